@@ -1,0 +1,47 @@
+using System.Linq;
+
+namespace HutongGames.PlayMaker.Actions
+{
+    public class HasAvailableSkill : FsmStateAction
+    {
+        [RequiredField]
+        [Tooltip("Set the value of the variable.")]
+        public FsmInt setValue;
+
+        [Tooltip("Event to send if the Bool variable is True.")]
+        public FsmEvent isTrue;
+        
+        [Tooltip("Event to send if the Bool variable is False.")]
+        public FsmEvent isFalse;
+        
+        public override void Reset()
+        {
+            isTrue = null;
+            isFalse = null;
+        }
+
+        /// <summary>
+        /// Stores the 1-based position of the first usable skill, e.g. the third list entry gives
+        /// 3; the value is left untouched when nothing is usable.
+        /// </summary>
+        public override void OnEnter()
+        {
+            var useAbleSkillList = WebAPIManager.GetInstance().CharacterEquipmentInfo.GetUseableSkillList();
+            var hud = Fsm.GetFsmObject("GolfCourseHUD Component").Value as GolfCourseHUD;
+
+            foreach (var ski in useAbleSkillList.Select((value, index) => new { value, index }))
+            {
+                if (hud.Player.CanUseSkill(ski.value))
+                {
+                    Fsm.Event(isTrue);
+                    // Set after the event is sent, so anything reading setValue during the event
+                    // sees the old value.
+                    setValue.Value = ski.index + 1;
+                    return;
+                }
+            }
+
+            Fsm.Event(isFalse);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a serialized friction value, editable in the Inspector.
+/// </summary>
+public class ObstacleParam : MonoBehaviour {
+
+	[SerializeField]
+	private float friction;
+
+	public ObstacleParam() {
+	}
+
+	public float Friction {
+		get { return this.friction; }
+		set { this.friction = value; }
+	}
+}

@@ -1,0 +1,52 @@
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+/// <summary>
+/// Turns NGUI button messages into PlayMaker FSM events on the same object.
+/// </summary>
+public class PlayMakerController : MonoBehaviour
+{
+	public static readonly string tutorialStartEvent = "TUTORIAL START";
+
+	public static readonly string initEent = "INIT";
+
+	public static readonly string OnYesButtonClickEvent = "YES";
+
+	public static readonly string OnNoButtonClickEvent = "NO";
+
+	public static readonly string OnReleaseEventName = "OnRelease";
+
+	private PlayMakerFSM fsm;
+
+	private GameObject prevSend;
+
+	private void Awake()
+	{
+		fsm = GetComponent<PlayMakerFSM>();
+	}
+
+	private void OnYesButtonClick(GameObject send = null)
+	{
+		// Ignores a repeat from the same sender, so only the first press reaches the FSM; a null
+		// sender counts as the same sender after the first.
+		if (prevSend != send)
+		{
+			fsm.SendEvent(OnYesButtonClickEvent);
+		}
+		prevSend = send;
+	}
+
+	private void OnNoButtonClick(GameObject send = null)
+	{
+		if (prevSend != send)
+		{
+			fsm.SendEvent(OnNoButtonClickEvent);
+		}
+		prevSend = send;
+	}
+
+	private void OnRelease()
+	{
+		fsm.SendEvent(OnReleaseEventName);
+	}
+}

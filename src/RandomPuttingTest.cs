@@ -1,0 +1,10 @@
+using Eagle;
+using UnityEngine;
+using Solleren.Eagle.Network;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class RandomPuttingTest : MonoBehaviour
+{
+}
