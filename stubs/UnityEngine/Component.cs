@@ -1,0 +1,71 @@
+// Stand-in for Unity's Component and Behaviour: the link to the GameObject and shortcuts to it.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		[ThreadStatic] internal static GameObject s_pendingOwner;
+		internal GameObject m_gameObject;
+
+		public Component()
+		{
+			m_gameObject = s_pendingOwner;
+			s_pendingOwner = null;
+		}
+
+		internal override string GetName() { return m_gameObject != null ? m_gameObject.name : ""; }
+		internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; }
+
+		public GameObject gameObject { get { return m_gameObject; } }
+		public Transform transform { get { return m_gameObject.transform; } }
+		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
+
+		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
+		public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
+		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
+		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
+		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
+		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
+
+		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName); }
+		public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_enabled = true;
+
+		public bool enabled
+		{
+			get { return m_enabled; }
+			set
+			{
+				if (m_enabled == value) return;
+				m_enabled = value;
+				MonoBehaviour mb = this as MonoBehaviour;
+				if (mb != null && mb.m_awoken && m_gameObject.activeInHierarchy) EngineHost.SetLive(mb, value);
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
+	}
+}
