@@ -1,0 +1,31 @@
+using UnityConstants;
+using UnityEngine;
+
+namespace Eagle
+{
+	/// <summary>
+	/// Loads the game's scenes.
+	/// </summary>
+	public static class SceneSelector
+	{
+		public static void LoadTitle()
+		{
+			Application.LoadLevel(Scenes.Title);
+		}
+
+		public static void LoadCharacterSelect()
+		{
+			Application.LoadLevel(Scenes.CharacterSelect);
+		}
+
+		public static void LoadMainMenu()
+		{
+			Application.LoadLevel(Scenes.MainMenu);
+		}
+
+		public static void LoadNightmareBreak()
+		{
+			Application.LoadLevel(Scenes.NightmareBreak);
+		}
+	}
+}

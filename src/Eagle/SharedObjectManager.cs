@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace Eagle
+{
+	/// <summary>
+	/// Objects handed from one scene to the next, by key. Get returns null for a key not registered.
+	/// </summary>
+	public static class SharedObjectManager
+	{
+		static Dictionary<string, object> objects = new Dictionary<string, object>();
+
+		public static void Register(string key, object obj)
+		{
+			objects[key] = obj;
+		}
+
+		public static object Get(string key)
+		{
+			object obj;
+			objects.TryGetValue(key, out obj);
+			return obj;
+		}
+
+		public static void Unregister(string key)
+		{
+			objects.Remove(key);
+		}
+	}
+}

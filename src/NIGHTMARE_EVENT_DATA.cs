@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// A row of the nightmare event master.
+/// </summary>
+[Serializable]
+public class NIGHTMARE_EVENT_DATA
+{
+	public int code;
+	public string start_at;
+	public string end_at;
+
+	public DateTime StartAt { get { return DateTime.Parse(start_at); } }
+	public DateTime EndAt { get { return DateTime.Parse(end_at); } }
+}

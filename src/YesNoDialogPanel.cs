@@ -1,0 +1,53 @@
+using System;
+using Eagle.UI;
+using UnityEngine;
+
+/// <summary>
+/// A dialog with a title, a message and a yes (right) button, plus a no (left) button for YES_NO.
+/// A press runs its handlers, then closes the dialog.
+/// </summary>
+public class YesNoDialogPanel : MonoBehaviour
+{
+	public enum DIALOG_TYPE
+	{
+		YES_ONLY,
+		YES_NO,
+	}
+
+	[SerializeField] UILabel titleLabel;
+	[SerializeField] UILabel messageLabel;
+	[SerializeField] GameObject rightButton;
+	[SerializeField] UILabel rightButtonLabel;
+	[SerializeField] GameObject leftButton;
+	[SerializeField] UILabel leftButtonLabel;
+
+	public event Action onYesClick;
+	public event Action onNoClick;
+
+	public string RightButtonText { set { rightButtonLabel.text = value; } }
+	public string LeftButtonText { set { leftButtonLabel.text = value; } }
+
+	public static YesNoDialogPanel CreateDialog(Transform parent, string message, string title, DIALOG_TYPE type)
+	{
+		var dialog = UIBehaviour.LoadChildUIFromPath(parent, "UIs/Shareds/YesNo Dialog UI").GetComponent<YesNoDialogPanel>();
+		dialog.titleLabel.text = title;
+		dialog.messageLabel.text = message;
+		dialog.leftButton.SetActive(type == DIALOG_TYPE.YES_NO);
+		return dialog;
+	}
+
+	void Awake()
+	{
+		UIEventListener.Get(rightButton).onClick = go => Answer(onYesClick);
+		UIEventListener.Get(leftButton).onClick = go => Answer(onNoClick);
+	}
+
+	void Answer(Action handler)
+	{
+		if (handler != null)
+		{
+			handler();
+		}
+		Destroy(gameObject);
+	}
+}
