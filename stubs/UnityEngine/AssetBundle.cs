@@ -83,7 +83,24 @@ namespace UnityEngine
 				? Activator.CreateInstance(type, true)
 				: RuntimeHelpers.GetUninitializedObject(type);
 			if (o is Object && ((Object)o).m_instanceID == 0) ((Object)o).m_instanceID = Object.NextID();
-			if (fields.ValueKind != JsonValueKind.Object) return o;
+			Populate(o, fields);
+			return o;
+		}
+
+		// Sets an object's fields from the "fields" of an asset entry (the same format as above).
+		internal static void Populate(object o, byte[] entry)
+		{
+			using (JsonDocument doc = JsonDocument.Parse(entry))
+			{
+				JsonElement fields;
+				if (doc.RootElement.TryGetProperty("fields", out fields)) Populate(o, fields);
+			}
+		}
+
+		static void Populate(object o, JsonElement fields)
+		{
+			if (fields.ValueKind != JsonValueKind.Object) return;
+			Type type = o.GetType();
 			foreach (JsonProperty p in fields.EnumerateObject())
 			{
 				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -97,7 +114,6 @@ namespace UnityEngine
 				if (f != null) f.SetValue(o, Convert(p.Value, f.FieldType));
 				else if (pi != null && pi.CanWrite) pi.SetValue(o, Convert(p.Value, pi.PropertyType));
 			}
-			return o;
 		}
 
 		static object Convert(JsonElement v, Type type)

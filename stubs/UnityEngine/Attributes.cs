@@ -12,12 +12,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class PropertyAttribute : Attribute { }
 
-	public sealed class TooltipAttribute : PropertyAttribute
-	{
-		public readonly string tooltip;
-		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-	}
-
 	public sealed class RangeAttribute : PropertyAttribute
 	{
 		public readonly float min, max;

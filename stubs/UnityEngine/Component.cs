@@ -21,6 +21,9 @@ namespace UnityEngine
 		public Transform transform { get { return m_gameObject.transform; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
+		public Animation animation { get { return m_gameObject.animation; } }
+		public Collider collider { get { return m_gameObject.collider; } }
+		public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }

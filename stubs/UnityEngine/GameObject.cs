@@ -35,6 +35,9 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get { return m_tag; } set { m_tag = value; } }
 		public bool CompareTag(string tag) { return m_tag == tag; }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public bool activeSelf { get { return m_active; } }
 

@@ -89,6 +89,8 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
 	// A running routine: a stack of nested enumerators and what the top one waits for.
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -35,6 +35,9 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureOffset { get; set; }
+
+		public void SetTextureOffset(string propertyName, Vector2 offset) { if (propertyName == "_MainTex") mainTextureOffset = offset; }
 	}
 
 	public class Renderer : Component
@@ -44,27 +47,79 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled { get; set; } = true;
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-	}
-
+	// Projects as a camera looking down its z axis with one world unit to a pixel, the screen centred on it.
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 		public float fieldOfView { get; set; } = 60f;
 		public int cullingMask { get; set; } = -1;
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 local = transform.InverseTransformPoint(position);
+			return new Vector3(local.x + Screen.width / 2f, local.y + Screen.height / 2f, local.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return transform.TransformPoint(new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z));
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 screen = WorldToScreenPoint(position);
+			return new Vector3(screen.x / Screen.width, screen.y / Screen.height, screen.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
+		}
 	}
 
 	public class AnimationClip : Object
 	{
+		List<AnimationEvent> m_events = new List<AnimationEvent>();
+
 		public float length { get; set; }
+		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+
+		public Keyframe(float time, float value, float inTangent, float outTangent)
+		{
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
+		}
+	}
+
+	// Evaluates linearly between its keys.
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0f;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, Mathf.InverseLerp(keys[i - 1].time, keys[i].time, time));
+			return keys[keys.Length - 1].value;
+		}
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -127,6 +182,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public bool enableEmission { get; set; } = true;
+		public float startSpeed { get; set; } = 5f;
+		public bool loop { get; set; } = true;
 		public bool isPlaying { get { return false; } }
 		public void Play() { }
 		public void Stop() { }

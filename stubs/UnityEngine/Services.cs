@@ -189,6 +189,7 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
+		public static long maximumAvailableDiskSpace { get; set; } = 4L << 30;
 		public static bool CleanCache() { return true; }
 	}
 
