@@ -118,7 +118,7 @@ namespace UnityEngine
 		{
 			if (m_wait is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame || Time.frameCount <= m_waitFrame) return false;
-			if (m_wait is WaitForSeconds) return Time.time >= m_waitUntil;
+			if (m_wait is WaitForSeconds) return Time.time >= m_waitUntil - 1E-04f;
 			if (m_wait is Coroutine) return ((Coroutine)m_wait).m_done;
 			if (m_wait is WWW) return ((WWW)m_wait).isDone;
 			if (m_wait is AsyncOperation) return ((AsyncOperation)m_wait).isDone;
@@ -145,6 +145,7 @@ namespace UnityEngine
 				if (!more)
 				{
 					m_stack.Pop();
+					if (m_stack.Count == 0) ResumeWaiting();
 					continue;
 				}
 				object current = top.Current;
@@ -159,6 +160,14 @@ namespace UnityEngine
 				return;
 			}
 			Finish();
+		}
+
+		// Routines that yielded this one go on in the frame it ends, as in Unity.
+		void ResumeWaiting()
+		{
+			Finish();
+			foreach (Coroutine c in EngineHost.s_coroutines.ToArray())
+				if (c.m_wait == this && !c.m_done && Time.frameCount > c.m_waitFrame) c.Advance();
 		}
 
 		internal void Finish()

@@ -12,11 +12,13 @@ namespace UnityEngine
 		// The fixed length of one simulated frame in seconds.
 		public const float Step = 1f / 30f;
 
-		public static float time { get; private set; }
+		static double s_time, s_realtime;
+
+		public static float time { get { return (float)s_time; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return Step; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup { get; private set; }
+		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 
@@ -24,16 +26,16 @@ namespace UnityEngine
 		{
 			frameCount++;
 			deltaTime = Step * timeScale;
-			time += deltaTime;
-			realtimeSinceStartup += Step;
+			s_time += (double)Step * timeScale;
+			s_realtime += Step;
 		}
 
 		internal static void Reset()
 		{
-			time = 0f;
+			s_time = 0;
+			s_realtime = 0;
 			deltaTime = 0f;
 			timeScale = 1f;
-			realtimeSinceStartup = 0f;
 			frameCount = 0;
 		}
 	}
