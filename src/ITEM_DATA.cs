@@ -1,0 +1,8 @@
+/// <summary>
+/// A row of the item master.
+/// </summary>
+[System.Serializable]
+public class ITEM_DATA
+{
+	public int code;
+}

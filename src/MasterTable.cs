@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A master data table: the rows of one kind, loaded by MasterDataManager.
+/// </summary>
+public abstract class MasterTable<TRow> : ScriptableObject
+{
+	public List<TRow> rows = new List<TRow>();
+
+	public List<TRow> All()
+	{
+		return rows;
+	}
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using LitJson;
+
+namespace Solleren.Eagle.Network
+{
+	/// <summary>キャラクターアイテム情報</summary>
+	[System.Serializable]
+	public class CharacterItemInfo
+	{
+		public int Id { get; set; }
+		public int MasterItemCode { get; set; }
+		public int Level { get; set; }
+		public int SkillLevel { get; set; }
+		public bool Locked { get; set; }
+		public int Amount { get; set; }
+
+		/// <summary>JSONデータからの作成</summary>
+		public static CharacterItemInfo Create(JsonData jsonData)
+		{
+			if (jsonData == null) return null;
+			var instance = new CharacterItemInfo();
+			JsonData v;
+			if (jsonData.TryGetValue("id", out v)) instance.Id = (int)v;
+			if (jsonData.TryGetValue("masterItemCode", out v)) instance.MasterItemCode = (int)v;
+			if (jsonData.TryGetValue("level", out v)) instance.Level = (int)v;
+			if (jsonData.TryGetValue("skillLevel", out v)) instance.SkillLevel = (int)v;
+			if (jsonData.TryGetValue("locked", out v)) instance.Locked = (bool)v;
+			if (jsonData.TryGetValue("amount", out v)) instance.Amount = (int)v;
+			return instance;
+		}
+
+		public static List<CharacterItemInfo> CreateList(JsonData jsonData)
+		{
+			if (jsonData == null) return null;
+			var list = new List<CharacterItemInfo>();
+			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
+			return list;
+		}
+	}
+}

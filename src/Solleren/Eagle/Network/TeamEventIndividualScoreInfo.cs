@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using LitJson;
+
+namespace Solleren.Eagle.Network
+{
+	/// <summary>チームイベント個人スコア情報</summary>
+	[System.Serializable]
+	public class TeamEventIndividualScoreInfo
+	{
+		public int TotalPp { get; set; }
+
+		/// <summary>JSONデータからの作成</summary>
+		public static TeamEventIndividualScoreInfo Create(JsonData jsonData)
+		{
+			if (jsonData == null) return null;
+			var instance = new TeamEventIndividualScoreInfo();
+			JsonData v;
+			if (jsonData.TryGetValue("totalPp", out v)) instance.TotalPp = (int)v;
+			return instance;
+		}
+
+		public static List<TeamEventIndividualScoreInfo> CreateList(JsonData jsonData)
+		{
+			if (jsonData == null) return null;
+			var list = new List<TeamEventIndividualScoreInfo>();
+			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
+			return list;
+		}
+	}
+}

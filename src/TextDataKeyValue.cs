@@ -1,0 +1,9 @@
+/// <summary>
+/// One row of a TextDataAsset.
+/// </summary>
+[System.Serializable]
+public class TextDataKeyValue
+{
+	public string key;
+	public string value;
+}
