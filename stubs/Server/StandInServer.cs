@@ -109,9 +109,19 @@ namespace Server
 			using (var response = context.Response)
 			{
 				byte[] body;
-				lock (State)
+				try
 				{
-					body = Answer(context.Request);
+					lock (State)
+					{
+						body = Answer(context.Request);
+					}
+				}
+				catch (Exception e)
+				{
+					// A handler's fault answers 500, which the client takes as a failed request.
+					Console.WriteLine(e);
+					response.StatusCode = 500;
+					return;
 				}
 				if (body == null)
 				{
