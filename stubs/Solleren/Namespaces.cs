@@ -1,0 +1,15 @@
+// Stand-in for the maker's libraries that the game imports but calls nothing from: their namespaces only.
+namespace Solleren.UI.NGUIHelper
+{
+	static class Library { }
+}
+
+namespace Solleren.UnityNetworking
+{
+	static class Library { }
+}
+
+namespace Solleren.EditorExtensions
+{
+	static class Library { }
+}
