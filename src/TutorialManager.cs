@@ -23,6 +23,11 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The step of the tutorial running now; None while none runs.
+	/// </summary>
+	public TutorialStepID TutorialStep { get; private set; } = TutorialStepID.None;
+
+	/// <summary>
 	/// Takes a player whose tutorial is not finished back to it: every step after character
 	/// creation goes on from the main menu's tutorial.
 	/// </summary>
