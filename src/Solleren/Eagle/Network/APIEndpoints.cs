@@ -272,6 +272,11 @@ namespace Solleren.Eagle.Network {
                 j => new GetUserInfoResponse { UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")) });
         }
 
+        public Task<GiveupNightmareStageResponse> GiveupNightmareStageAsync(int characterId, string sessionKey) {
+            return Call("/nightmare/giveup", Args("characterId", characterId, "sessionKey", sessionKey),
+                j => new GiveupNightmareStageResponse { UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")) });
+        }
+
         public Task<JoinGuildResponse> JoinGuildAsync(int characterId, int guildId) {
             return Call("/guilds/join", Args("characterId", characterId, "guildId", guildId),
                 j => new JoinGuildResponse { IsSuccess = (bool)j.GetValueOrDefault("isSuccess") });

@@ -30,6 +30,7 @@ namespace Solleren.Eagle.Network {
         Task<GetTrialEventProgressResponse> GetTrialEventProgressAsync(int characterId, int trialEventCode);
         Task<GetUserFlagsResponse> GetUserFlagsAsync();
         Task<GetUserInfoResponse> GetUserInfoAsync();
+        Task<GiveupNightmareStageResponse> GiveupNightmareStageAsync(int characterId, string sessionKey);
         Task<JoinGuildResponse> JoinGuildAsync(int characterId, int guildId);
         Task<KickMemberResponse> KickMemberAsync(int guildId, int characterId, int targetCharacterId);
         Task<LastOwnGuildMessageResponse> LastOwnGuildMessageAsync(int characterId);

@@ -15,6 +15,14 @@ namespace Solleren.Eagle.Network
 		/// <summary>The weakest unlocked course's code, as the last login gave it.</summary>
 		public static int lastCourseId;
 
+		/// <summary>The codes of the unlocked holes, as the last hole list registered them.</summary>
+		public static List<int> GetUnlockedHoleCodes()
+		{
+			// The key is Hole.sharedKeyUnlockHoleList.
+			var holes = global::Eagle.SharedObjectManager.Get("UnlockHoleList") as List<CharacterHoleInfo>;
+			return holes == null ? new List<int>() : holes.ConvertAll(hole => hole.MasterHoleCode);
+		}
+
 		/// <summary>JSONデータからの作成</summary>
 		public static CharacterHoleInfo Create(JsonData jsonData)
 		{
