@@ -1,0 +1,26 @@
+// Server stand-in records for a player who has played before.
+using LitJson;
+using Server;
+
+namespace Example
+{
+	public static class Players
+	{
+		/// <summary>Adds a user with the login id and one character, its tutorial at the step.</summary>
+		public static void Add(State state, string loginId, int tutorialStep)
+		{
+			var character = StandInServer.Obj();
+			character["id"] = state.NextId();
+			character["name"] = "Player";
+			character["gender"] = 1;
+			character["level"] = 1;
+			state.Characters.Add(character);
+			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
+			user["id"] = state.NextId();
+			user["loginId"] = loginId;
+			user["selectedCharacterId"] = character["id"];
+			user["tutorialStep"] = tutorialStep;
+			state.Users.Add(user);
+		}
+	}
+}

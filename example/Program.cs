@@ -1,0 +1,80 @@
+// The start: the server stand-in in this process, the Title scene, the frame loop, and typed commands in place of a finger and a screen.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Server;
+using UnityEngine;
+
+namespace Example
+{
+	public static class Program
+	{
+		const string Help = "commands: tap <path> [message] | type <path> <text> | wait <seconds> | tree | quit  (quote a path with spaces)";
+
+		/// <summary>
+		/// With "--player", the device has logged in before as a player with a character whose
+		/// tutorial is done.
+		/// </summary>
+		public static void Main(string[] args)
+		{
+			var server = new StandInServer();
+			server.Start();
+			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
+			if (Array.IndexOf(args, "--player") >= 0)
+			{
+				Players.Add(server.State, "device/player", 700);
+				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+			}
+			Console.WriteLine("Server stand-in at " + server.BaseUrl);
+			Console.WriteLine(Help);
+			EngineHost.SceneLoaded = SceneMap.Load;
+			Application.LoadLevel("Title");
+			Wait(3);
+			string line;
+			while ((line = Console.ReadLine()) != null && Run(line))
+			{
+			}
+			server.Stop();
+		}
+
+		static bool Run(string line)
+		{
+			var words = new List<string>();
+			foreach (Match m in Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+			{
+				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+			}
+			if (words.Count == 0) return true;
+			GameObject target = words.Count > 1 ? GameObject.Find(words[1]) : null;
+			switch (words[0])
+			{
+			case "quit":
+				return false;
+			case "tree":
+				Console.Write(UiTree.Dump());
+				return true;
+			case "wait":
+				Wait(float.Parse(words[1]));
+				return true;
+			case "tap":
+				if (target == null) break;
+				// The click NGUI delivers, or the message that the scene's button would send.
+				target.SendMessage(words.Count > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
+				Wait(1);
+				return true;
+			case "type":
+				if (target == null || words.Count < 3) break;
+				target.GetComponent<UIInput>().text = words[2];
+				return true;
+			}
+			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);
+			return true;
+		}
+
+		static void Wait(float seconds)
+		{
+			float end = Time.time + seconds;
+			EngineHost.RunUntil(() => Time.time >= end, int.MaxValue);
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// The scenes, as the engine would load them from their files: each scene's root object with its controller.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+	public static class SceneMap
+	{
+		/// <summary>
+		/// The controllers on each scene's root object, for the scenes whose controller is in the
+		/// build; a later area adds its scene here.
+		/// </summary>
+		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
+		{
+			{ "Title", new[] { typeof(TitleController) } },
+		};
+
+		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
+		public static void Load(string scene)
+		{
+			Type[] controllers;
+			if (!Controllers.TryGetValue(scene, out controllers))
+			{
+				Console.WriteLine("[scene] " + scene + " (no controller in the build yet)");
+				return;
+			}
+			Console.WriteLine("[scene] " + scene);
+			var root = new GameObject("Controller");
+			foreach (Type type in controllers)
+			{
+				typeof(EngineHost).GetMethod("AddSceneComponent").MakeGenericMethod(type).Invoke(null, new object[] { root });
+			}
+			if (scene == "Title")
+			{
+				// As the scene holds them: the version label shows the version; the start sprite and
+				// the achievements button wait hidden.
+				root.transform.Find("versionLabel").gameObject.AddComponent<VersionLabel>();
+				root.transform.Find("StartOKSprite").gameObject.SetActive(false);
+				root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.SetActive(false);
+				// The full-screen start button: a tap anywhere sends OnGameStart to the controller.
+				var start = new GameObject("GameStart Panel").AddComponent<UIButtonMessage>();
+				start.target = root;
+				start.functionName = "OnGameStart";
+			}
+		}
+	}
+}
