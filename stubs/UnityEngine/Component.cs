@@ -68,7 +68,5 @@ namespace UnityEngine
 				if (mb != null && mb.m_awoken && m_gameObject.activeInHierarchy) EngineHost.SetLive(mb, value);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
 	}
 }

@@ -10,10 +10,6 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_started, m_live;
 
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message) { Debug.Log(message); }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!m_gameObject.activeInHierarchy)
@@ -71,12 +67,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Stop(c => c.m_invoke); }
 		public void CancelInvoke(string methodName) { Stop(c => c.m_invoke && c.m_method == methodName); }
-		public bool IsInvoking() { return IsInvoking(null); }
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.s_coroutines.Exists(c => c.m_owner == this && c.m_invoke && (methodName == null || c.m_method == methodName));
-		}
 	}
 
 	public class YieldInstruction { }
@@ -121,7 +111,6 @@ namespace UnityEngine
 			if (m_wait is WaitForSeconds) return Time.time >= m_waitUntil - 1E-04f;
 			if (m_wait is Coroutine) return ((Coroutine)m_wait).m_done;
 			if (m_wait is WWW) return ((WWW)m_wait).isDone;
-			if (m_wait is AsyncOperation) return ((AsyncOperation)m_wait).isDone;
 			return true;
 		}
 

@@ -19,10 +19,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_name; }
 		internal virtual void SetName(string value) { m_name = value; }
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return m_instanceID; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public override bool Equals(object other)
@@ -85,14 +81,7 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object[] FindObjectsOfType(Type type) { return EngineHost.FindLive(type).ToArray(); }
-
-		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.FindLive(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
 	// Clones objects and GameObject hierarchies as Instantiate does, remapping references inside the clone.
 	static class Cloner

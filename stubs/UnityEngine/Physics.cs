@@ -49,8 +49,6 @@ namespace UnityEngine
 			return s_names.Count - 1;
 		}
 
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Count ? s_names[layer] : ""; }
-
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Time, Debug, Application, PlayerPrefs, SystemInfo, Screen, Input and Caching.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -16,10 +15,8 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_time; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return Step; } }
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -78,33 +75,17 @@ namespace UnityEngine
 		internal static string s_loadedLevelName = "";
 		static LogCallback s_registered;
 
-		public static event LogCallback logMessageReceived;
-
 		public static void RegisterLogCallback(LogCallback handler) { s_registered = handler; }
 
 		internal static void Raise(string condition, string stackTrace, LogType type)
 		{
 			if (s_registered != null) s_registered(condition, stackTrace, type);
-			if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
 		}
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static string version { get { return "1.0.0"; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-
-		public static string persistentDataPath { get { return TempDir("persistent"); } }
-		public static string temporaryCachePath { get { return TempDir("cache"); } }
-
-		static string TempDir(string name)
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "eagle-" + Environment.ProcessId, name);
-			Directory.CreateDirectory(dir);
-			return dir;
-		}
 
 		public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
 
@@ -144,60 +125,32 @@ namespace UnityEngine
 		{
 			get { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
 		}
-
-		public static string deviceModel { get { return "Stand-in Device"; } }
-		public static string operatingSystem { get { return "Android OS"; } }
 	}
 
 	public static class Screen
 	{
 		public static int width { get { return 960; } }
 		public static int height { get { return 640; } }
-		public static float dpi { get { return 160f; } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1 = 324 }
-
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-	}
 
 	// No input device: nothing is pressed or touched.
 	public static class Input
 	{
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool anyKey { get { return false; } }
-		public static bool anyKeyDown { get { return false; } }
 		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static bool multiTouchEnabled { get; set; }
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static float GetAxis(string axisName) { return 0f; }
 	}
 
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
 		public static long maximumAvailableDiskSpace { get; set; } = 4L << 30;
-		public static bool CleanCache() { return true; }
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
 
 		class NoUser : ILocalUser
 		{
-			public bool authenticated { get { return false; } }
 			public void Authenticate(Action<bool> callback) { Fail("Authenticate", callback); }
 		}
 	}
@@ -61,7 +60,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
