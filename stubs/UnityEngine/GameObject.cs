@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool m_kept;
 		internal bool m_asset;
 		internal bool m_placeholder;
-		internal string m_tag = "Untagged";
 		Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -33,8 +32,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get { return m_tag; } set { m_tag = value; } }
-		public bool CompareTag(string tag) { return m_tag == tag; }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -50,8 +47,6 @@ namespace UnityEngine
 				return p == null ? !m_asset : p.gameObject.activeInHierarchy;
 			}
 		}
-
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -76,21 +71,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() { return Collect<T>(false, false, false).ToArray(); }
-		public Component[] GetComponents(Type type) { return Collect(type, false, false, false).ToArray(); }
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
 
-		public Component GetComponentInChildren(Type type, bool includeInactive)
+		internal Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			List<Component> all = Collect(type, true, includeInactive, true);
 			return all.Count > 0 ? all[0] : null;
@@ -98,19 +83,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(true, includeInactive, false).ToArray(); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, true, includeInactive, false).ToArray(); }
-
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (t.gameObject.activeInHierarchy)
-					foreach (Component c in t.gameObject.m_components)
-						if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
-			return null;
-		}
 
 		List<T> Collect<T>(bool children, bool includeInactive, bool first)
 		{
@@ -151,28 +123,22 @@ namespace UnityEngine
 			Messages.Check(received, methodName, options);
 		}
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null); }
 
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		public void SendMessageUpwards(string methodName, object value)
 		{
 			bool received = false;
 			for (Transform t = m_transform; t != null; t = t.m_parent)
 				received |= Messages.Send(t.gameObject, methodName, value);
-			Messages.Check(received, methodName, options);
+			Messages.Check(received, methodName, SendMessageOptions.RequireReceiver);
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, object parameter)
 		{
 			bool received = false;
 			foreach (Transform t in GetComponentsInChildren<Transform>())
 				received |= Messages.Send(t.gameObject, methodName, parameter);
-			Messages.Check(received, methodName, options);
+			Messages.Check(received, methodName, SendMessageOptions.RequireReceiver);
 		}
 
 		public static GameObject Find(string name)
@@ -195,18 +161,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return EngineHost.LiveObjects().FindAll(go => go.m_tag == tag && go.activeInHierarchy).ToArray();
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }

@@ -60,9 +60,7 @@ namespace UnityEngine
 			EngineHost.QueueDestroy(obj, Time.time + t);
 		}
 
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj)) return;
 			EngineHost.DestroyNow(obj);
@@ -115,7 +113,6 @@ namespace UnityEngine
 			var go = new GameObject(src.name);
 			go.m_active = src.m_active;
 			go.m_placeholder = src.m_placeholder;
-			go.m_tag = src.m_tag;
 			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
