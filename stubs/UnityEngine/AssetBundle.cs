@@ -71,10 +71,18 @@ namespace UnityEngine
 
 		static Type FindType(string name)
 		{
+			Type byName = null;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in a.GetTypes())
-					if (t.FullName == name || t.Name == name) return t;
-			throw new Exception("no type " + name);
+			{
+				if (a.IsDynamic) continue;
+				Type t = a.GetType(name);
+				if (t != null) return t;
+				if (byName == null)
+					foreach (Type e in a.GetExportedTypes())
+						if (e.Name == name) { byName = e; break; }
+			}
+			if (byName == null) throw new Exception("no type " + name);
+			return byName;
 		}
 
 		static object New(Type type, JsonElement fields)

@@ -64,7 +64,7 @@ namespace UnityEngine
 		// Adds a component as a scene file would: its object fields filled with blank child objects before its Awake.
 		public static T AddSceneComponent<T>(GameObject go) where T : Component { return (T)AddComponent(go, typeof(T), 0); }
 
-		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level and the scene hook.
+		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level, the log callback and the scene hook.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects.ToArray())
@@ -78,6 +78,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
 			Application.s_loadedLevelName = "";
+			Application.RegisterLogCallback(null);
 			Resources.s_loaded.Clear();
 		}
 

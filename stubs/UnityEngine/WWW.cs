@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -14,72 +15,80 @@ namespace UnityEngine
 		const int TimeoutMilliseconds = 5000;
 		static readonly HttpClient s_client = new HttpClient();
 
-		readonly System.Threading.Tasks.Task m_request;
-		readonly string m_url;
-		byte[] m_bytes = new byte[0];
-		string m_error;
-		Dictionary<string, string> m_headers = new Dictionary<string, string>();
-		bool m_done;
+		class Answer
+		{
+			public byte[] bytes = new byte[0];
+			public string error;
+			public Dictionary<string, string> headers = new Dictionary<string, string>();
+		}
+
+		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
+		readonly System.Threading.Tasks.Task<Answer> m_request;
+		Answer m_answer;
 
 		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, byte[] postData)
 		{
-			m_url = url;
-			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null)
+			m_request = System.Threading.Tasks.Task.Run(() => Send(url, postData, m_cancel.Token));
+		}
+
+		static async System.Threading.Tasks.Task<Answer> Send(string url, byte[] postData, CancellationToken token)
+		{
+			var answer = new Answer();
+			try
 			{
-				request.Content = new ByteArrayContent(postData);
-				request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+				var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+				if (postData != null)
+				{
+					request.Content = new ByteArrayContent(postData);
+					request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+				}
+				using (HttpResponseMessage response = await s_client.SendAsync(request, token))
+				{
+					answer.bytes = await response.Content.ReadAsByteArrayAsync(token);
+					int status = (int)response.StatusCode;
+					answer.headers["STATUS"] = "HTTP/" + response.Version + " " + status + " " + response.ReasonPhrase;
+					foreach (var h in response.Headers) answer.headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					foreach (var h in response.Content.Headers) answer.headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					if (status >= 400) answer.error = status + " " + response.ReasonPhrase;
+				}
 			}
-			m_request = System.Threading.Tasks.Task.Run(async () =>
+			catch (Exception e)
 			{
-				try
-				{
-					using (HttpResponseMessage response = await s_client.SendAsync(request))
-					{
-						m_bytes = await response.Content.ReadAsByteArrayAsync();
-						var headers = new Dictionary<string, string>();
-						headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-						foreach (var h in response.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (var h in response.Content.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						m_headers = headers;
-						if ((int)response.StatusCode >= 400) m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					}
-				}
-				catch (Exception e)
-				{
-					m_error = e.Message;
-				}
-			});
+				answer.error = e.Message;
+			}
+			return answer;
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-
-		public string url { get { return m_url; } }
 
 		public bool isDone
 		{
 			get
 			{
-				if (!m_done)
+				if (m_answer == null)
 				{
-					if (!m_request.Wait(TimeoutMilliseconds)) m_error = "Request timeout";
-					m_done = true;
+					if (m_request.Wait(TimeoutMilliseconds)) m_answer = m_request.Result;
+					else
+					{
+						m_cancel.Cancel();
+						m_answer = new Answer { error = "Request timeout" };
+					}
 				}
 				return true;
 			}
 		}
 
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public string error { get { return isDone ? m_error : null; } }
-		public byte[] bytes { get { return isDone ? m_bytes : null; } }
-		public string text { get { return isDone ? Encoding.UTF8.GetString(m_bytes) : null; } }
-		public Dictionary<string, string> responseHeaders { get { return isDone ? m_headers : null; } }
+		public string error { get { return isDone ? m_answer.error : null; } }
+		public byte[] bytes { get { return isDone ? m_answer.bytes : null; } }
+		public string text { get { return isDone ? Encoding.UTF8.GetString(m_answer.bytes) : null; } }
+		public Dictionary<string, string> responseHeaders { get { return isDone ? m_answer.headers : null; } }
 		public Texture2D texture { get { return new Texture2D(2, 2); } }
-		public AssetBundle assetBundle { get { return isDone && m_error == null ? AssetBundle.FromJson(m_bytes) : null; } }
+		public AssetBundle assetBundle { get { return isDone && m_answer.error == null ? AssetBundle.FromJson(m_answer.bytes) : null; } }
 
-		public void Dispose() { }
+		public void Dispose() { m_cancel.Cancel(); }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
