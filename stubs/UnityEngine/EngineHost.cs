@@ -37,7 +37,7 @@ namespace UnityEngine
 				Each("LateUpdate");
 				RunCoroutines(true);
 				foreach (var entry in s_destroyQueue.ToArray())
-					if (entry.Value <= Time.time)
+					if (entry.Value <= Time.time + 1E-04f)
 					{
 						s_destroyQueue.Remove(entry);
 						DestroyNow(entry.Key);
