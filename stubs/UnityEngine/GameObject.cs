@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, active flags, tag, layer, messages and Find.
+// Stand-in for Unity's GameObject: components, active flags, layer, messages and Find.
 using System;
 using System.Collections.Generic;
 
