@@ -5,7 +5,7 @@ public class UIImageButton : MonoBehaviour
 {
 	public string normalSprite, hoverSprite, pressedSprite;
 	UISprite m_target;
-	bool m_enabled = true;
+	bool m_isEnabled = true;
 
 	// The sprite that shows the button: a sprite on or under it when no scene file set one.
 	public UISprite target
@@ -28,11 +28,11 @@ public class UIImageButton : MonoBehaviour
 		get
 		{
 			Collider c = GetComponent<Collider>();
-			return c != null ? c.enabled : m_enabled;
+			return c != null ? c.enabled : m_isEnabled;
 		}
 		set
 		{
-			m_enabled = value;
+			m_isEnabled = value;
 			Collider c = GetComponent<Collider>();
 			if (c != null) c.enabled = value;
 		}
