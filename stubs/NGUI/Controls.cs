@@ -7,7 +7,7 @@ public class UIImageButton : MonoBehaviour
 	UISprite m_target;
 	bool m_isEnabled = true;
 
-	// The sprite that shows the button: a sprite on or under it when no scene file set one.
+	// The sprite that shows the button: the first sprite on or under it (one is added if none), as no scene file sets one.
 	public UISprite target
 	{
 		get
@@ -19,7 +19,6 @@ public class UIImageButton : MonoBehaviour
 			}
 			return m_target;
 		}
-		set { m_target = value; }
 	}
 
 	// Follows the collider when there is one: a disabled button takes no touch.

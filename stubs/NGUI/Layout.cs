@@ -103,7 +103,7 @@ public class UIDraggablePanel : MonoBehaviour
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
-	// A child bar when no scene file set one.
+	// A bar beside the panel, made on first use as no scene file sets one.
 	public UIScrollBar verticalScrollBar
 	{
 		get
@@ -116,7 +116,6 @@ public class UIDraggablePanel : MonoBehaviour
 			}
 			return m_verticalScrollBar;
 		}
-		set { m_verticalScrollBar = value; }
 	}
 
 	public void ResetPosition()
