@@ -19,10 +19,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_name; }
 		internal virtual void SetName(string value) { m_name = value; }
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return m_instanceID; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public override bool Equals(object other)
@@ -64,9 +60,7 @@ namespace UnityEngine
 			EngineHost.QueueDestroy(obj, Time.time + t);
 		}
 
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj)) return;
 			EngineHost.DestroyNow(obj);
@@ -85,14 +79,7 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object[] FindObjectsOfType(Type type) { return EngineHost.FindLive(type).ToArray(); }
-
-		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.FindLive(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
 	// Clones objects and GameObject hierarchies as Instantiate does, remapping references inside the clone.
 	static class Cloner
@@ -126,7 +113,6 @@ namespace UnityEngine
 			var go = new GameObject(src.name);
 			go.m_active = src.m_active;
 			go.m_placeholder = src.m_placeholder;
-			go.m_tag = src.m_tag;
 			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
