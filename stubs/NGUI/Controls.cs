@@ -5,9 +5,9 @@ public class UIImageButton : MonoBehaviour
 {
 	public string normalSprite, hoverSprite, pressedSprite;
 	UISprite m_target;
-	bool m_enabled = true;
+	bool m_isEnabled = true;
 
-	// The sprite that shows the button: a sprite on or under it when no scene file set one.
+	// The sprite that shows the button: the first sprite on or under it (one is added if none), as no scene file sets one.
 	public UISprite target
 	{
 		get
@@ -19,7 +19,6 @@ public class UIImageButton : MonoBehaviour
 			}
 			return m_target;
 		}
-		set { m_target = value; }
 	}
 
 	// Follows the collider when there is one: a disabled button takes no touch.
@@ -28,11 +27,11 @@ public class UIImageButton : MonoBehaviour
 		get
 		{
 			Collider c = GetComponent<Collider>();
-			return c != null ? c.enabled : m_enabled;
+			return c != null ? c.enabled : m_isEnabled;
 		}
 		set
 		{
-			m_enabled = value;
+			m_isEnabled = value;
 			Collider c = GetComponent<Collider>();
 			if (c != null) c.enabled = value;
 		}
