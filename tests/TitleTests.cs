@@ -1,0 +1,54 @@
+using System;
+using Example;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests : IDisposable
+{
+	readonly StandInServer server = new StandInServer();
+
+	public TitleTests()
+	{
+		EngineHost.Reset();
+		server.Start();
+		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
+		EngineHost.SceneLoaded = SceneMap.Load;
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	// Loads the title, waits for the login, taps to start and approves the terms.
+	void StartAndApprove()
+	{
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/StartOKSprite") != null, 300));
+		GameObject.Find("GameStart Panel").SendMessage("OnClick");
+		GameObject.Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void NewInstallLogsInAndStartsCharacterCreation()
+	{
+		StartAndApprove();
+		// A new install is shown the transfer guide first; new data goes on to character creation.
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/uiCamera/Smartict Manual(Clone)") != null, 100));
+		GameObject.Find("Controller/uiCamera/Smartict Manual(Clone)").SendMessage("OnCreateNewDataButton");
+
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "CharacterSelect", 100));
+	}
+
+	[Fact]
+	public void PlayerPastTheTutorialGoesToMainMenu()
+	{
+		Players.Add(server.State, "device/player", 700);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+
+		StartAndApprove();
+
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+	}
+}
