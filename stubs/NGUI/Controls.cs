@@ -104,7 +104,8 @@ public class UIInput : MonoBehaviour
 	void Init()
 	{
 		if (m_text != null) return;
-		m_label = GetComponentInChildren<UILabel>(true);
+		UILabel[] labels = GetComponentsInChildren<UILabel>(true);
+		m_label = labels.Length > 0 ? labels[0] : null;
 		m_defaultText = m_label != null ? m_label.text : "";
 		m_text = m_defaultText;
 	}

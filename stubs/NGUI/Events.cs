@@ -1,10 +1,15 @@
 // Stand-in for NGUI's event delivery: UICamera's touch messages and the scripts that turn them into calls.
+using System.Collections.Generic;
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
+	internal static List<UICamera> s_live = new List<UICamera>();
 	static GameObject s_generic, s_selected;
+
+	void OnEnable() { s_live.Add(this); }
+	void OnDisable() { s_live.Remove(this); }
 
 	// The object that is told of every touch event besides the touched one, made on first use.
 	public GameObject GetGenericEventHandler()

@@ -1,4 +1,5 @@
 // Stand-in for NGUI's layout: tables, grids, draggable panels, springs, root, anchor and stretch, by setting transforms.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -166,7 +167,7 @@ public class SpringPanel : MonoBehaviour
 	void Update()
 	{
 		Vector3 before = transform.localPosition;
-		Vector3 after = Vector3.Lerp(before, m_target, 1f - Mathf.Exp(-m_strength * Time.deltaTime));
+		Vector3 after = Vector3.Lerp(before, m_target, 1f - (float)Math.Exp(-m_strength * Time.deltaTime));
 		bool done = (after - m_target).magnitude < 0.01f;
 		if (done) after = m_target;
 		transform.localPosition = after;
@@ -259,8 +260,8 @@ public class UIStretch : MonoBehaviour
 	public enum Style { None, Both }
 
 	public Style style;
-	public Vector2 relativeSize = Vector2.one;
-	public Vector2 initialSize = Vector2.one;
+	public Vector2 relativeSize = new Vector2(1f, 1f);
+	public Vector2 initialSize = new Vector2(1f, 1f);
 
 	// Scales the object to relativeSize times the screen, in UI units.
 	public void Adjust()

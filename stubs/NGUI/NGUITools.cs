@@ -1,5 +1,8 @@
 // Stand-in for NGUI's NGUITools and NGUIMath: adding and removing children, finding parents and cameras, widget bounds.
+using System;
 using UnityEngine;
+
+using Object = UnityEngine.Object;
 
 public static class NGUITools
 {
@@ -40,18 +43,12 @@ public static class NGUITools
 		return null;
 	}
 
-	// The first camera that draws the layer, one with a UICamera first.
+	// The camera of the UI camera on that layer, else of the first UI camera.
 	public static Camera FindCameraForLayer(int layer)
 	{
-		int mask = 1 << layer;
-		Camera any = null;
-		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
-		{
-			if ((cam.cullingMask & mask) == 0) continue;
-			if (cam.GetComponents<UICamera>().Length > 0) return cam;
-			if (any == null) any = cam;
-		}
-		return any;
+		UICamera found = UICamera.s_live.Find(c => c.gameObject.layer == layer);
+		if (found == null && UICamera.s_live.Count > 0) found = UICamera.s_live[0];
+		return found != null ? found.GetComponent<Camera>() : null;
 	}
 }
 
@@ -68,8 +65,8 @@ public static class NGUIMath
 			foreach (Vector3 corner in new[] { ll, ll + new Vector3(1f, 1f, 0f) })
 			{
 				Vector3 p = root.InverseTransformPoint(w.transform.TransformPoint(corner));
-				min = any ? Vector3.Min(min, p) : p;
-				max = any ? Vector3.Max(max, p) : p;
+				min = any ? new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z)) : p;
+				max = any ? new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z)) : p;
 				any = true;
 			}
 		}

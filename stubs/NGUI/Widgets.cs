@@ -1,4 +1,5 @@
 // Stand-in for NGUI's widgets, panel and atlas: they keep their state; nothing is drawn.
+using System;
 using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
@@ -14,10 +15,12 @@ public abstract class UIWidget : MonoBehaviour
 	public virtual void MakePixelPerfect()
 	{
 		Vector3 p = transform.localPosition;
-		transform.localPosition = new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), p.z);
+		transform.localPosition = new Vector3(Round(p.x), Round(p.y), p.z);
 		Vector3 s = transform.localScale;
-		transform.localScale = new Vector3(Mathf.Round(s.x), Mathf.Round(s.y), 1f);
+		transform.localScale = new Vector3(Round(s.x), Round(s.y), 1f);
 	}
+
+	static float Round(float f) { return (float)Math.Round(f); }
 
 	// The widget covers a unit square scaled by its transform, placed by its pivot.
 	internal Vector3 LowerLeft { get { return new Vector3(pivot == Pivot.Left ? 0f : -0.5f, -0.5f, 0f); } }
@@ -47,7 +50,6 @@ public class UIFilledSprite : UISprite
 public class UITexture : UIWidget
 {
 	public Texture mainTexture;
-	public Shader shader;
 
 	// Sizes the widget to its texture.
 	public override void MakePixelPerfect()
