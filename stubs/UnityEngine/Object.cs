@@ -79,6 +79,8 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.FindLive(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}
 
 	// Clones objects and GameObject hierarchies as Instantiate does, remapping references inside the clone.

@@ -125,6 +125,8 @@ namespace UnityEngine
 		{
 			get { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
 		}
+		public static string deviceModel { get { return "Stand-in Device"; } }
+		public static string operatingSystem { get { return "Android OS"; } }
 	}
 
 	public static class Screen
