@@ -77,9 +77,12 @@ namespace UnityEngine
 
 		public static void RegisterLogCallback(LogCallback handler) { s_registered = handler; }
 
+		public static event LogCallback logMessageReceived;
+
 		internal static void Raise(string condition, string stackTrace, LogType type)
 		{
 			if (s_registered != null) s_registered(condition, stackTrace, type);
+			if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
 		}
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
