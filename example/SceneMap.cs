@@ -33,8 +33,11 @@ namespace Example
 			}
 			if (scene == "Title")
 			{
-				// As the scene holds them: the version label shows the version; the start sprite and
-				// the achievements button wait hidden.
+				// As the scene holds them: the UI camera draws the 2D UI; the version label shows the
+				// version; the start sprite and the achievements button wait hidden.
+				GameObject camera = root.transform.Find("uiCamera").gameObject;
+				camera.layer = LayerMask.NameToLayer("2D UI");
+				camera.AddComponent<UICamera>();
 				root.transform.Find("versionLabel").gameObject.AddComponent<VersionLabel>();
 				root.transform.Find("StartOKSprite").gameObject.SetActive(false);
 				root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.SetActive(false);
