@@ -125,6 +125,10 @@ namespace UnityEngine
 		{
 			get { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
 		}
+
+		public static string deviceModel { get { return "Stand-in device"; } }
+
+		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Screen
