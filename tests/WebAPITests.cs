@@ -12,8 +12,7 @@ public class WebAPITests
 		var server = new StandInServer();
 		server.Start();
 		var log = new List<string>();
-		Application.LogCallback onLog = (text, trace, type) => log.Add(text);
-		Application.logMessageReceived += onLog;
+		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
 		try
 		{
 			var manager = WebAPIManager.GetInstance();
@@ -29,7 +28,7 @@ public class WebAPITests
 		}
 		finally
 		{
-			Application.logMessageReceived -= onLog;
+			Application.RegisterLogCallback(null);
 			server.Stop();
 		}
 	}
