@@ -104,6 +104,9 @@ public class UIDraggablePanel : MonoBehaviour
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
+	// The rectangle of the widgets under the panel, in its space.
+	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform); } }
+
 	// A bar beside the panel, made on first use as no scene file sets one.
 	public UIScrollBar verticalScrollBar
 	{

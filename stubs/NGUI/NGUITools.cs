@@ -54,6 +54,13 @@ public static class NGUITools
 
 public static class NGUIMath
 {
+	public static Bounds CalculateRelativeWidgetBounds(Transform root)
+	{
+		Vector3 min, max;
+		if (!WidgetRect(root, out min, out max)) return new Bounds(Vector3.zero, Vector3.zero);
+		return new Bounds((min + max) * 0.5f, max - min);
+	}
+
 	// The corners of the active widgets at and under root, in root's space; false when there are none.
 	internal static bool WidgetRect(Transform root, out Vector3 min, out Vector3 max)
 	{

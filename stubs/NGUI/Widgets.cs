@@ -50,6 +50,7 @@ public class UIFilledSprite : UISprite
 public class UITexture : UIWidget
 {
 	public Texture mainTexture;
+	public Shader shader;
 
 	// Sizes the widget to its texture.
 	public override void MakePixelPerfect()

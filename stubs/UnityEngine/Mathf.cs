@@ -85,6 +85,14 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+	}
+
 	public struct Rect
 	{
 		public float x, y, width, height;

@@ -14,6 +14,11 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
 	public class Material : Object
 	{
 		public Vector2 mainTextureOffset { get; set; }
