@@ -77,12 +77,9 @@ namespace UnityEngine
 
 		public static void RegisterLogCallback(LogCallback handler) { s_registered = handler; }
 
-		public static event LogCallback logMessageReceived;
-
 		internal static void Raise(string condition, string stackTrace, LogType type)
 		{
 			if (s_registered != null) s_registered(condition, stackTrace, type);
-			if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
 		}
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
@@ -128,8 +125,10 @@ namespace UnityEngine
 		{
 			get { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
 		}
-		public static string deviceModel { get { return "Stand-in Device"; } }
-		public static string operatingSystem { get { return "Android OS"; } }
+
+		public static string deviceModel { get { return "Stand-in device"; } }
+
+		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Screen
