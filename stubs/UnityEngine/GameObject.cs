@@ -78,7 +78,7 @@ namespace UnityEngine
 		internal Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			List<Component> all = Collect(type, true, includeInactive, true);
-			return all.Count > 0 ? all[0] : null;
+			return all.Count > 0 ? all[0] : GetComponent(type);
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
