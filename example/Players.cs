@@ -14,6 +14,9 @@ namespace Example
 			character["name"] = "Player";
 			character["gender"] = 1;
 			character["level"] = 1;
+			character["experience"] = 0;
+			character["stamina"] = 30;
+			character["maxStamina"] = 30;
 			state.Characters.Add(character);
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();

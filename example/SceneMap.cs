@@ -14,6 +14,8 @@ namespace Example
 		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
 		{
 			{ "Title", new[] { typeof(TitleController) } },
+			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
+			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -27,10 +29,12 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			var root = new GameObject("Controller");
+			GolfScenes.Before(scene, root);
 			foreach (Type type in controllers)
 			{
 				typeof(EngineHost).GetMethod("AddSceneComponent").MakeGenericMethod(type).Invoke(null, new object[] { root });
 			}
+			GolfScenes.After(scene, root);
 			if (scene == "Title")
 			{
 				// As the scene holds them: the UI camera draws the 2D UI; the version label shows the

@@ -27,5 +27,25 @@ namespace Eagle
 		{
 			Application.LoadLevel(Scenes.NightmareBreak);
 		}
+
+		public static void LoadCourseSelect()
+		{
+			Application.LoadLevel(Scenes.CourseSelect);
+		}
+
+		public static void LoadHoleSelect()
+		{
+			Application.LoadLevel(Scenes.HoleSelect);
+		}
+
+		public static void LoadGolfCourseScene()
+		{
+			Application.LoadLevel(Scenes.GolfCourse);
+		}
+
+		public static void LoadLockerRoom()
+		{
+			Application.LoadLevel(Scenes.LockerRoom);
+		}
 	}
 }

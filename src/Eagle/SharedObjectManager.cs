@@ -25,5 +25,16 @@ namespace Eagle
 		{
 			objects.Remove(key);
 		}
+
+		/// <summary>Registers the object under its type, for Get&lt;T&gt;.</summary>
+		public static void Register(object obj)
+		{
+			Register(obj.GetType().FullName, obj);
+		}
+
+		public static T Get<T>() where T : class
+		{
+			return Get(typeof(T).FullName) as T;
+		}
 	}
 }

@@ -9,5 +9,9 @@ namespace UnityConstants
 		public const string CharacterSelect = "CharacterSelect";
 		public const string MainMenu = "MainMenu";
 		public const string NightmareBreak = "NightmareBreak";
+		public const string CourseSelect = "CourseSelect";
+		public const string HoleSelect = "HoleSelect";
+		public const string GolfCourse = "GolfCourse";
+		public const string LockerRoom = "LockerRoom";
 	}
 }

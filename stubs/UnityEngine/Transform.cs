@@ -45,7 +45,10 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 
-		public Transform Find(string name)
+		// On a placeholder (a prefab or scene part that is not written), a path the code asks for is there: blank children.
+		public Transform Find(string name) { return Find(name, true); }
+
+		internal Transform Find(string name, bool makeOnPlaceholder)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
@@ -53,6 +56,13 @@ namespace UnityEngine
 				Transform found = null;
 				foreach (Transform c in t.m_children)
 					if (c.name == part) { found = c; break; }
+				if (found == null && makeOnPlaceholder && t.gameObject.m_placeholder)
+				{
+					var child = new GameObject(part);
+					child.m_placeholder = true;
+					child.transform.SetParent(t, false);
+					found = child.transform;
+				}
 				if (found == null) return null;
 				t = found;
 			}

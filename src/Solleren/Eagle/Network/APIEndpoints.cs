@@ -473,5 +473,19 @@ namespace Solleren.Eagle.Network {
         public Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode) {
             return new Task<UseSerialCodeResponse>(success => UseSerialCode(characterId, serialCode, success));
         }
+
+        public Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode) {
+            return Call("/holes/confirm", Args("characterId", characterId, "masterHoleCode", masterHoleCode),
+                j => new ConfirmHoleResponse { CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo")) });
+        }
+
+        public Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode) {
+            return Call("/holes/start", Args("characterId", characterId, "masterHoleCode", masterHoleCode),
+                j => new StartHoleResponse {
+                    Started = (bool)j.GetValueOrDefault("started"),
+                    SessionKey = (string)j.GetValueOrDefault("sessionKey"),
+                    CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo"))
+                });
+        }
     }
 }

@@ -61,5 +61,7 @@ namespace Solleren.Eagle.Network {
         Task<UseInviteCodeResponse> UseInviteCodeAsync(int characterId, string inviteCode);
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
+        Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
+        Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
     }
 }

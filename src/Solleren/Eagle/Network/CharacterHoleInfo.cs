@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -5,7 +6,7 @@ namespace Solleren.Eagle.Network
 {
 	/// <summary>キャラクターのコース情報</summary>
 	[System.Serializable]
-	public class CharacterHoleInfo
+	public partial class CharacterHoleInfo
 	{
 		public int CharacterId { get; set; }
 		public int MasterHoleCode { get; set; }
@@ -33,6 +34,8 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("masterHoleCode", out v)) instance.MasterHoleCode = (int)v;
 			if (jsonData.TryGetValue("strokeRecord", out v)) instance.StrokeRecord = (int?)v;
 			if (jsonData.TryGetValue("playPointsRecord", out v)) instance.PlayPointsRecord = (int?)v;
+			if (jsonData.TryGetValue("windAngle", out v)) instance.WindAngle = (float)(double)v;
+			if (jsonData.TryGetValue("windVelocity", out v)) instance.WindVelocity = (float)(double)v;
 			return instance;
 		}
 
@@ -42,6 +45,144 @@ namespace Solleren.Eagle.Network
 			var list = new List<CharacterHoleInfo>();
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
+		}
+
+		/// <summary>The shared object key of the session key that StartHole registers.</summary>
+		public static readonly string sharedKeySession = "HoleSessionKey";
+
+		/// <summary>The wind of the hole's play: its direction in degrees and its velocity.</summary>
+		public float WindAngle { get; set; }
+		public float WindVelocity { get; set; }
+
+		/// <summary>The green (the cup's position) to play; unset, the course chooses one.</summary>
+		public int? GreenType { get; set; }
+
+		/// <summary>The recorded play of the opponent, if the hole has one.</summary>
+		public HolePlayRecordInfo PlayRecordInfo { get; set; }
+
+		/// <summary>The character who tees off first.</summary>
+		public int HonorCharacterId { get; set; }
+
+		public HOLE_DATA GetHoleData()
+		{
+			return MasterDataManager.Instance.Get<HoleTable>().Get(MasterHoleCode);
+		}
+
+		public bool IsEnemyDataPresent()
+		{
+			return PlayRecordInfo != null;
+		}
+
+		/// <summary>
+		/// Asks the server for the hole's play (its wind), then opens the golf course in single play.
+		/// </summary>
+		public void ConfirmHole()
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.ConfirmHoleAsync(manager.UserInfo.SelectedCharacterId, MasterHoleCode).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				global::Eagle.GameMode.Current = global::Eagle.GameMode.Type.SinglePlay;
+				global::Eagle.SharedObjectManager.Register(t.Result.CharacterHoleInfo);
+				global::Eagle.SceneSelector.LoadGolfCourseScene();
+			});
+			manager.WebAPI.StartTask(task, ConfirmHole, true);
+		}
+
+		public static void ConfirmHole(HOLE_DATA holeData)
+		{
+			var characterId = WebAPIManager.GetInstance().UserInfo.SelectedCharacterId;
+			new CharacterHoleInfo { CharacterId = characterId, MasterHoleCode = holeData.code }.ConfirmHole();
+		}
+
+		/// <summary>
+		/// Starts the hole's session on the server, which spends the stamina; the session key is kept
+		/// for the hole's finish.
+		/// </summary>
+		public void StartHole(Action onStarted)
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.StartHoleAsync(manager.UserInfo.SelectedCharacterId, MasterHoleCode).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				global::Eagle.SharedObjectManager.Register(sharedKeySession, t.Result.SessionKey);
+				manager.CharacterInfo.UseStamina(GetHoleData().stamina_cost);
+				if (onStarted != null)
+				{
+					onStarted();
+				}
+			});
+			manager.WebAPI.StartTask(task, () => StartHole(onStarted), true);
+		}
+
+		/// <summary>The unlocked holes, as the last hole list registered them.</summary>
+		public static List<CharacterHoleInfo> GetUnlockedHoleInfoList()
+		{
+			var holes = global::Eagle.SharedObjectManager.Get("UnlockHoleList") as List<CharacterHoleInfo>;
+			if (holes == null)
+			{
+				holes = new List<CharacterHoleInfo>();
+				global::Eagle.SharedObjectManager.Register("UnlockHoleList", holes);
+			}
+			return holes;
+		}
+
+		public static CharacterHoleInfo GetUnlockedHoleInfo(int masterHoleCode)
+		{
+			return GetUnlockedHoleInfoList().Find(hole => hole.MasterHoleCode == masterHoleCode);
+		}
+
+		/// <summary>Puts the hole's info in the list, in place of the one it had.</summary>
+		public static void AddUnlockedHoleInfo(CharacterHoleInfo info)
+		{
+			var holes = GetUnlockedHoleInfoList();
+			holes.RemoveAll(hole => hole.MasterHoleCode == info.MasterHoleCode);
+			holes.Add(info);
+		}
+
+		/// <summary>Adds the newly unlocked holes, with no records yet, and notes the time of the unlock.</summary>
+		public static void AddUnlockedHoleIds(List<int> holeIds)
+		{
+			if (holeIds == null || holeIds.Count == 0)
+			{
+				return;
+			}
+			var characterId = WebAPIManager.GetInstance().UserInfo.SelectedCharacterId;
+			foreach (var holeId in holeIds)
+			{
+				if (GetUnlockedHoleInfo(holeId) == null)
+				{
+					AddUnlockedHoleInfo(new CharacterHoleInfo { CharacterId = characterId, MasterHoleCode = holeId });
+				}
+			}
+			PlayerPrefsManager.SetDateTime(PlayerPrefsManager.CharacterKey.LastHoleUnlockTime, DateTime.Now);
+		}
+
+		/// <summary>
+		/// The sprite of a score against par ("HoleInOne", "Eagle", ... "DoubleBogey"); null past
+		/// those.
+		/// </summary>
+		public static string GetScoreSpriteName(int stroke, int par)
+		{
+			if (stroke == 1)
+			{
+				return "HoleInOne";
+			}
+			switch (stroke - par)
+			{
+			case -4: return "Condor";
+			case -3: return "Albatross";
+			case -2: return "Eagle";
+			case -1: return "Birdie";
+			case 0: return "Par";
+			case 1: return "Bogey";
+			case 2: return "DoubleBogey";
+			}
+			return null;
 		}
 	}
 }

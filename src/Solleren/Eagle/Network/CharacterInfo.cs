@@ -44,6 +44,7 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("guildMembershipType", out v)) instance.GuildMembershipType = (int)v;
 			if (jsonData.TryGetValue("mp", out v)) instance.Mp = (int)v;
 			if (jsonData.TryGetValue("maxStamina", out v)) instance.MaxStamina = (int)v;
+			if (jsonData.TryGetValue("stamina", out v)) instance.Stamina = (int)v;
 			if (jsonData.TryGetValue("maxStorage", out v)) instance.MaxStorage = (int)v;
 			if (jsonData.TryGetValue("buyableStorage", out v)) instance.BuyableStorage = (int)v;
 			if (jsonData.TryGetValue("presentItemCount", out v)) instance.PresentItemCount = (int)v;
@@ -59,6 +60,30 @@ namespace Solleren.Eagle.Network
 			var list = new List<CharacterInfo>();
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
+		}
+
+		/// <summary>The stamina when this info was made; it recovers a point every StaminaRecoverySeconds.</summary>
+		public int Stamina { get; set; }
+
+		public const int StaminaRecoverySeconds = 120;
+
+		System.DateTime staminaTime = System.DateTime.Now;
+
+		/// <summary>The stamina now, recovered up to the maximum since the info was made.</summary>
+		public int ExpectedStamina
+		{
+			get
+			{
+				if (Stamina >= MaxStamina) return Stamina;
+				int recovered = (int)((System.DateTime.Now - staminaTime).TotalSeconds / StaminaRecoverySeconds);
+				return System.Math.Min(MaxStamina, Stamina + recovered);
+			}
+		}
+
+		public void UseStamina(int cost)
+		{
+			Stamina = ExpectedStamina - cost;
+			staminaTime = System.DateTime.Now;
 		}
 	}
 }
