@@ -14,6 +14,11 @@ namespace Example
 			character["name"] = "Player";
 			character["gender"] = 1;
 			character["level"] = 1;
+			character["experience"] = 50;
+			character["rank"] = 0;
+			character["maxStamina"] = 30;
+			character["stamina"] = 20;
+			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();

@@ -22,7 +22,7 @@ namespace Example
 			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 			if (Array.IndexOf(args, "--player") >= 0)
 			{
-				Players.Add(server.State, "device/player", 700);
+				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);

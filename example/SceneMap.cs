@@ -14,6 +14,15 @@ namespace Example
 		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
 		{
 			{ "Title", new[] { typeof(TitleController) } },
+			{ "MainMenu", new[] { typeof(MainMenuController) } },
+		};
+
+		/// <summary>
+		/// What a scene's file sets on its root before the root wakes (prefabs its controller holds).
+		/// </summary>
+		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
+		{
+			{ "MainMenu", Prefabs.MainMenu },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -26,11 +35,19 @@ namespace Example
 				return;
 			}
 			Console.WriteLine("[scene] " + scene);
+			Prefabs.Load();
 			var root = new GameObject("Controller");
+			root.SetActive(false);
 			foreach (Type type in controllers)
 			{
 				typeof(EngineHost).GetMethod("AddSceneComponent").MakeGenericMethod(type).Invoke(null, new object[] { root });
 			}
+			Action<GameObject> setup;
+			if (Setups.TryGetValue(scene, out setup))
+			{
+				setup(root);
+			}
+			root.SetActive(true);
 			if (scene == "Title")
 			{
 				// As the scene holds them: the UI camera draws the 2D UI; the version label shows the

@@ -16,4 +16,8 @@ public class EVENT_DATA
 	public DateTime EventStartAt { get { return DateTime.Parse(start_at); } }
 	public DateTime EventEndAt { get { return DateTime.Parse(end_at); } }
 	public DateTime EventExpireAt { get { return DateTime.Parse(expire_at); } }
+
+	public string banner_image;
+
+	public string EventBanner { get { return banner_image; } }
 }

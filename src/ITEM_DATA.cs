@@ -5,4 +5,7 @@
 public class ITEM_DATA
 {
 	public int code;
+	public string name;
+	public string iconPath;
+	public int rarity;
 }

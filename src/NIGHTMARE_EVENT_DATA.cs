@@ -12,4 +12,8 @@ public class NIGHTMARE_EVENT_DATA
 
 	public DateTime StartAt { get { return DateTime.Parse(start_at); } }
 	public DateTime EndAt { get { return DateTime.Parse(end_at); } }
+
+	public string banner_image;
+
+	public string EventBanner { get { return banner_image; } }
 }

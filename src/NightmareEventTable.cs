@@ -16,4 +16,9 @@ public class NightmareEventTable : MasterTable<NIGHTMARE_EVENT_DATA>
 			return MasterDataManager.Instance.Get<NightmareEventTable>().All().Find(e => e.StartAt <= now && now < e.EndAt);
 		}
 	}
+
+	public static bool IsEventExists
+	{
+		get { return CurrentEvent != null; }
+	}
 }

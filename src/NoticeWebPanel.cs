@@ -64,4 +64,9 @@ public class NoticeWebPanel : MonoBehaviour
 			callback();
 		}
 	}
+
+	public static NoticeWebPanel OpenSmartictRegisterDialog()
+	{
+		return Open(UrlManager.GetWebViewUrl("SMARTICT_REGISTER"));
+	}
 }

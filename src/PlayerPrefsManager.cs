@@ -50,6 +50,7 @@ public static class PlayerPrefsManager
 		NightmareResumeSessionKey,
 		NightmareResumeShot,
 		NoticeShowLastTime,
+		LastRankPoints,
 	}
 
 	static string Key<K>(K key)

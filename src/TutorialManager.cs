@@ -1,3 +1,4 @@
+using System;
 using Eagle;
 using UnityEngine;
 
@@ -34,5 +35,56 @@ public class TutorialManager : MonoBehaviour
 	public void ReturnTutorialStep()
 	{
 		SceneSelector.LoadMainMenu();
+	}
+
+	/// <summary>
+	/// The running tutorial's FSM; null while none runs.
+	/// </summary>
+	public PlayMakerFSM Fsm { get; private set; }
+
+	Transform coverParent;
+
+	/// <summary>
+	/// Sets up the tutorial of the scene for the player's step, then calls back. The tutorials'
+	/// graphs are PlayMaker data, not the game's code, so none is attached here and Fsm stays null.
+	/// </summary>
+	public void SetUpTutorial(Action onSetUp)
+	{
+		if (onSetUp != null)
+		{
+			onSetUp();
+		}
+	}
+
+	/// <summary>
+	/// The tutorial's cover, which keeps touches to the tutorial's target, goes under this parent.
+	/// </summary>
+	public void AttachCover(Transform parent)
+	{
+		coverParent = parent;
+	}
+
+	/// <summary>
+	/// Sends the event to the running tutorial; logEvent logs it.
+	/// </summary>
+	public void SendEvent(string eventName, bool logEvent = true)
+	{
+		if (Fsm == null)
+		{
+			return;
+		}
+		if (logEvent)
+		{
+			Debug.Log("[TUTORIAL] " + eventName);
+		}
+		Fsm.SendEvent(eventName);
+	}
+
+	/// <summary>
+	/// Whether the player has passed the step; with no step, the whole tutorial.
+	/// </summary>
+	public bool IsTutorialAchieved(TutorialStepID step = TutorialStepID.GolfPlayTips)
+	{
+		return WebAPIManager.GetInstance().UserInfo.TutorialStep >= (int)step;
 	}
 }

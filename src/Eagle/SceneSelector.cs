@@ -27,5 +27,229 @@ namespace Eagle
 		{
 			Application.LoadLevel(Scenes.NightmareBreak);
 		}
+
+		public static void LoadLockerRoom()
+		{
+			Load(Scenes.LockerRoom);
+		}
+
+		public static void LoadComposition()
+		{
+			Load(Scenes.Composition);
+		}
+
+		public static void LoadCourseSelect()
+		{
+			Load(Scenes.CourseSelect);
+		}
+
+		public static void LoadGuild()
+		{
+			Load(Scenes.Guild);
+		}
+
+		public static void LoadReplayHoleSetSelect()
+		{
+			Load(Scenes.ReplayHoleSetSelect);
+		}
+
+		public static void LoadPresentBox()
+		{
+			Load(Scenes.PresentBox);
+		}
+
+		public static void LoadCloset()
+		{
+			Load(Scenes.Closet);
+		}
+
+		public static void LoadEvent()
+		{
+			Load(Scenes.Event);
+		}
+
+		public static void LoadEventRankingScene()
+		{
+			Load(Scenes.EventRanking);
+		}
+
+		public static void LoadRanking()
+		{
+			Load(Scenes.Ranking);
+		}
+
+		public static void LoadTeamEvent()
+		{
+			Load(Scenes.TeamEvent);
+		}
+
+		public static void LoadCodeInput()
+		{
+			Load(Scenes.CodeInput);
+		}
+
+		public static void LoadConfig()
+		{
+			Load(Scenes.Config);
+		}
+
+		public static void LoadAvatarCustomize()
+		{
+			Load(Scenes.AvatarCustomize);
+		}
+
+		public static void LoadTradeShop()
+		{
+			Load(Scenes.TradeShop);
+		}
+
+		public static void LoadTrial()
+		{
+			Load(Scenes.Trial);
+		}
+
+		public static void LoadTrialEvent()
+		{
+			Load(Scenes.TrialEvent);
+		}
+
+		public static void LoadNightmare()
+		{
+			Load(Scenes.Nightmare);
+		}
+
+		public static void LoadGolfCourseScene()
+		{
+			Load(Scenes.GolfCourse);
+		}
+
+		/// <summary>
+		/// The gacha scene; 0 opens its top, another value that gacha.
+		/// </summary>
+		public static void LoadGacha(int gachaId)
+		{
+			SharedObjectManager.Register("GachaId", gachaId);
+			Load(Scenes.Gacha);
+		}
+
+		public static void LoadItemShop(ShopHUD.Mode mode, object option = null)
+		{
+			SharedObjectManager.Register("ShopMode", mode);
+			Load(Scenes.ItemShop);
+		}
+
+		/// <summary>
+		/// The team scene, opened on the list of other teams.
+		/// </summary>
+		public static void LoadGuildWithOtherTeam()
+		{
+			SharedObjectManager.Register("STATE_OF_START", true);
+			Load(Scenes.Guild);
+		}
+
+		public static bool IsMainMenu()
+		{
+			return Application.loadedLevelName == Scenes.MainMenu;
+		}
+
+		public static bool IsLockerRoom()
+		{
+			return Application.loadedLevelName == Scenes.LockerRoom;
+		}
+
+		public static bool IsComposition()
+		{
+			return Application.loadedLevelName == Scenes.Composition;
+		}
+
+		public static bool IsGacha()
+		{
+			return Application.loadedLevelName == Scenes.Gacha;
+		}
+
+		public static bool IsCourseSelect()
+		{
+			return Application.loadedLevelName == Scenes.CourseSelect;
+		}
+
+		public static bool IsGuild()
+		{
+			return Application.loadedLevelName == Scenes.Guild;
+		}
+
+		public static bool IsReplayHoleSetSelect()
+		{
+			return Application.loadedLevelName == Scenes.ReplayHoleSetSelect;
+		}
+
+		public static bool IsPresentBox()
+		{
+			return Application.loadedLevelName == Scenes.PresentBox;
+		}
+
+		public static bool IsCloset()
+		{
+			return Application.loadedLevelName == Scenes.Closet;
+		}
+
+		public static bool IsItemShop()
+		{
+			return Application.loadedLevelName == Scenes.ItemShop;
+		}
+
+		public static bool IsRanking()
+		{
+			return Application.loadedLevelName == Scenes.Ranking;
+		}
+
+		public static bool IsCodeInput()
+		{
+			return Application.loadedLevelName == Scenes.CodeInput;
+		}
+
+		public static bool IsConfig()
+		{
+			return Application.loadedLevelName == Scenes.Config;
+		}
+
+		public static bool IsAvatarCustomize()
+		{
+			return Application.loadedLevelName == Scenes.AvatarCustomize;
+		}
+
+		public static bool IsTradeShop()
+		{
+			return Application.loadedLevelName == Scenes.TradeShop;
+		}
+
+		public static bool IsTrial()
+		{
+			return Application.loadedLevelName == Scenes.Trial;
+		}
+
+		static GameObject nowLoading;
+
+		/// <summary>
+		/// Shows the Now Loading overlay, which stays over the scene load until the new scene closes
+		/// it, then loads the scene.
+		/// </summary>
+		static void Load(string scene)
+		{
+			if (nowLoading == null)
+			{
+				nowLoading = Object.Instantiate(Resources.Load("UIs/NowLoading")) as GameObject;
+				Object.DontDestroyOnLoad(nowLoading);
+			}
+			nowLoading.SetActive(true);
+			Application.LoadLevel(scene);
+		}
+
+		public static void CloseNowLoading()
+		{
+			if (nowLoading != null)
+			{
+				nowLoading.SetActive(false);
+			}
+		}
 	}
 }

@@ -37,5 +37,10 @@ namespace Eagle.UI
 		{
 			return LoadChildUIFromPrefab(parent, Resources.Load(path) as GameObject);
 		}
+
+		protected GameObject LoadChildUI(Transform parent, string path)
+		{
+			return LoadChildUIFromPath(parent, path);
+		}
 	}
 }

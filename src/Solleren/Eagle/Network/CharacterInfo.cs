@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -50,6 +51,8 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("lastLoginTime", out v)) instance.LastLoginTime = (string)v;
 			if (jsonData.TryGetValue("resetRankFlag", out v)) instance.ResetRankFlag = (bool)v;
 			if (jsonData.TryGetValue("belongToGraveGuild", out v)) instance.BelongToGraveGuild = (bool)v;
+			if (jsonData.TryGetValue("stamina", out v)) instance.Stamina = (int)v;
+			if (jsonData.TryGetValue("staminaUpdatedAt", out v)) instance.StaminaUpdatedAt = (string)v;
 			return instance;
 		}
 
@@ -59,6 +62,74 @@ namespace Solleren.Eagle.Network
 			var list = new List<CharacterInfo>();
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
+		}
+
+		/// <summary>The stamina when the server last counted it, at StaminaUpdatedAt.</summary>
+		public int Stamina { get; set; }
+		public string StaminaUpdatedAt { get; set; }
+
+		/// <summary>One stamina point comes back every 120 seconds.</summary>
+		const int staminaRecoverySeconds = 120;
+
+		double StaminaElapsedSeconds
+		{
+			get { return string.IsNullOrEmpty(StaminaUpdatedAt) ? 0 : (DateTime.Now - DateTime.Parse(StaminaUpdatedAt)).TotalSeconds; }
+		}
+
+		/// <summary>The stamina now: the counted stamina and the points recovered since, up to the maximum.</summary>
+		public int ExpectedStamina
+		{
+			get
+			{
+				if (Stamina >= MaxStamina) return Stamina;
+				return Math.Min(MaxStamina, Stamina + (int)(StaminaElapsedSeconds / staminaRecoverySeconds));
+			}
+		}
+
+		public bool IsStaminaMax()
+		{
+			return ExpectedStamina >= MaxStamina;
+		}
+
+		/// <summary>The share of the maximum stamina that is there now.</summary>
+		public float StaminaRecoveryProgressRate
+		{
+			get { return MaxStamina > 0 ? Math.Min(1f, (float)ExpectedStamina / MaxStamina) : 1f; }
+		}
+
+		/// <summary>The seconds recovered towards the next stamina point.</summary>
+		public float GetStaminaRestoredSeconds()
+		{
+			return (float)(StaminaElapsedSeconds % staminaRecoverySeconds);
+		}
+
+		/// <summary>How far the experience has come from this level towards the next; 1 at the top level.</summary>
+		public float ExperienceProgressRate
+		{
+			get
+			{
+				var levels = MasterDataManager.Instance.Get<LevelTable>();
+				LEVEL_DATA current = levels.Get(Level), next = levels.Get(Level + 1);
+				if (current == null || next == null) return 1f;
+				return Math.Min(1f, (float)(Experience - current.experience) / (next.experience - current.experience));
+			}
+		}
+
+		/// <summary>Rank and points as one figure: each rank is 1000 points.</summary>
+		public int GetTotalRankPoints()
+		{
+			return Rank * 1000 + RankPoints;
+		}
+
+		public void SaveLastRankPoints()
+		{
+			PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.LastRankPoints, GetTotalRankPoints());
+		}
+
+		/// <summary>The team's master or sub-master (membership types 1 and 2).</summary>
+		public bool IsGuildAdmin()
+		{
+			return GuildId != null && (GuildMembershipType == 1 || GuildMembershipType == 2);
 		}
 	}
 }

@@ -36,5 +36,11 @@ namespace Solleren.Eagle.Network
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
 		}
+
+		/// <summary>The background sprite of an item's icon, by its rarity.</summary>
+		public static string GetIconBackgroundSpriteName(ITEM_DATA itemData)
+		{
+			return "Bg icon_rank" + itemData.rarity;
+		}
 	}
 }

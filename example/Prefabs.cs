@@ -1,0 +1,96 @@
+// The prefabs, as the engine would load them from the game's files: the components and children that the game's code finds on them.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	public static class Prefabs
+	{
+		/// <summary>
+		/// Puts the components on the placeholder prefabs that the game loads by path. The engine
+		/// forgets loaded prefabs on a reset, so this runs at each scene load.
+		/// </summary>
+		public static void Load()
+		{
+			Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
+			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
+			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden.
+			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
+			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);
+			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
+			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
+			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
+			var subMenu = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu");
+			if (subMenu.transform.Find("Menu Button Panel") == null)
+			{
+				Transform grid = Child(Child(subMenu.transform, "Menu Button Panel"), "Menu Button Grid");
+				foreach (string name in ((Dictionary<string, string>)Field(subMenu, "senderToProcDict")).Keys)
+				{
+					var button = Child(grid, name).gameObject.AddComponent<UIButtonMessage>();
+					button.target = subMenu.gameObject;
+					button.functionName = "OnClickShotcutButton";
+				}
+			}
+		}
+
+		/// <summary>
+		/// MainMenu's controller holds the home HUD (its 2D UI camera, the banner, the profile and
+		/// encounter buttons, the closed sub-menus and mini profile) and the avatar carousel with five
+		/// places.
+		/// </summary>
+		public static void MainMenu(GameObject root)
+		{
+			var hud = Resources.Load<MainMenuHUD>("MainMenu/Main Menu HUD");
+			if (hud.transform.Find("ui2dCamera/Information Banner") == null)
+			{
+				hud.ui2dCamera.layer = LayerMask.NameToLayer("2D UI");
+				hud.ui2dCamera.GetComponent<UICamera>();
+				// The sub-menus and the mini profile wait closed.
+				foreach (string closed in new[] { "playSubMenuButton", "propertySubMenuButton", "miniProfileWindow" })
+				{
+					((Component)Field(hud, closed)).gameObject.SetActive(false);
+				}
+				((GameObject)Field(hud, "encountButton")).AddComponent<EncountButton>();
+				EngineHost.AddSceneComponent<ProfileButton>(Child(hud.ui2dCamera.transform, "Profile Button").gameObject);
+				// A balloon's name and power labels.
+				var balloon = ((GameObject)Field(hud.Balloons, "mainMenuBalloonPrefab")).GetComponent<MainMenuBalloon>();
+				((List<UILabel>)Field(balloon, "nameLabels")).Add(Child(balloon.transform, "nameLabel").gameObject.AddComponent<UILabel>());
+				((List<UILabel>)Field(balloon, "paraLabels")).Add(Child(balloon.transform, "paraLabel").gameObject.AddComponent<UILabel>());
+				var banner = EngineHost.AddSceneComponent<InformationBanner>(Child(hud.ui2dCamera.transform, "Information Banner").gameObject);
+				var dots = ((UIGrid)Field(banner, "dotsGrid")).transform;
+				for (int i = 0; i < 5; i++)
+				{
+					Child(dots, "Dot " + i).gameObject.AddComponent<UISprite>();
+				}
+			}
+			var avatars = Resources.Load<MainMenuAvatarList>("MainMenu/Main Menu Avatar List");
+			var locators = (Transform)Field(avatars, "avatarLocatorRoot");
+			while (locators.childCount < 5)
+			{
+				double angle = locators.childCount * System.Math.PI * 2 / 5;
+				Child(locators, "Locator " + locators.childCount).localPosition = new Vector3((float)System.Math.Sin(angle) * 2f, 0f, 2f - (float)System.Math.Cos(angle) * 2f);
+			}
+			var controller = root.GetComponent<MainMenuController>();
+			Set(controller, "mainMenuHudPrefab", hud.gameObject);
+			Set(controller, "mainMenuAvatarPrefab", avatars.gameObject);
+		}
+
+		static Transform Child(Transform parent, string name)
+		{
+			var child = new GameObject(name).transform;
+			child.parent = parent;
+			return child;
+		}
+
+		static object Field(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		static void Set(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The effect shown on a button while it is held.
+/// </summary>
+public class InstantiateLongPressEffect : MonoBehaviour
+{
+}

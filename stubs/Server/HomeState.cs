@@ -1,0 +1,27 @@
+// Stands in for the game server's database: the home screen's records (unlocked holes, presents, team requests, login bonus days).
+using System.Collections.Generic;
+using LitJson;
+
+namespace Server
+{
+	public partial class State
+	{
+		/// <summary>Unlocked holes: characterId, masterHoleCode, strokeRecord, playPointsRecord.</summary>
+		public List<JsonData> UnlockedHoles { get; } = new List<JsonData>();
+
+		/// <summary>Presents waiting in a character's box: id, characterId, masterItemCode, amount.</summary>
+		public List<JsonData> Presents { get; } = new List<JsonData>();
+
+		/// <summary>Requests to join a team: id, guildId, characterId.</summary>
+		public List<JsonData> GuildRequests { get; } = new List<JsonData>();
+
+		/// <summary>Per character: the day of its last login bonus ("yyyy-MM-dd") and its login days.</summary>
+		public Dictionary<int, KeyValuePair<string, int>> LoginBonusDays { get; } = new Dictionary<int, KeyValuePair<string, int>>();
+
+		/// <summary>The rows of a master table from the seed's bundles.</summary>
+		public JsonData MasterRows(string table)
+		{
+			return Bundles["MasterData/" + table]["mainAsset"]["fields"]["rows"];
+		}
+	}
+}
