@@ -7,66 +7,68 @@ namespace Example
 {
 	public static class GolfScenes
 	{
-		/// <summary>The objects that the scene's controllers find when they wake.</summary>
-		public static void Before(string scene, GameObject root)
+		/// <summary>The course select's map: a button for each course.</summary>
+		public static void CourseSelect(GameObject root)
 		{
-			if (scene == "HoleSelect")
+			foreach (var course in MasterDataManager.Instance.Get<CourseTable>().All())
 			{
-				var camera = new GameObject("2D UI Camera").AddComponent<UICamera>();
-				camera.gameObject.layer = LayerMask.NameToLayer("2D UI");
-				camera.transform.parent = new GameObject("2D UI Objects").transform;
-				camera.transform.parent.parent = root.transform;
+				Child(root.transform, "Course" + course.code).gameObject.AddComponent<CourseButton>().CourseNum = course.code;
 			}
 		}
 
-		/// <summary>The rest of the scene's objects, some on the objects its controllers hold.</summary>
-		public static void After(string scene, GameObject root)
+		/// <summary>
+		/// The hole select's 2D UI camera, its area arrows, the detail dialog's play button and the
+		/// icons of the area's holes, normal and hard.
+		/// </summary>
+		public static void HoleSelect(GameObject root)
 		{
-			switch (scene)
+			var camera = Child(root.transform, "2D UI Objects/2D UI Camera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
+			Child(root.transform, "leftArrow").gameObject.AddComponent<AreaChangeButton>();
+			Child(root.transform, "rightArrow").gameObject.AddComponent<AreaChangeButton>();
+			var dialog = Child(root.transform, "holeDetailDialog").gameObject;
+			Button(Child(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
+			foreach (string background in new[] { "normalHoleRoot/Area Bg", "hardHoleRoot/Normal Root/Area Normal Bg", "hardHoleRoot/Hard Root/Area Hard Bg" })
 			{
-			case "CourseSelect":
-				// A button for each course on the map.
-				foreach (var course in MasterDataManager.Instance.Get<CourseTable>().All())
-				{
-					var button = new GameObject("Course" + course.code).AddComponent<CourseButton>();
-					button.CourseNum = course.code;
-					button.transform.parent = root.transform;
-				}
-				break;
-			case "HoleSelect":
-				BuildHoleSelect(root);
-				break;
+				Child(root.transform, background).gameObject.AddComponent<UITiledSprite>();
 			}
-		}
-
-		static void BuildHoleSelect(GameObject root)
-		{
-			// The area arrows and the detail dialog's buttons.
-			root.transform.Find("leftArrow").gameObject.AddComponent<AreaChangeButton>();
-			root.transform.Find("rightArrow").gameObject.AddComponent<AreaChangeButton>();
-			var dialog = root.transform.Find("holeDetailDialog").gameObject;
-			Button(dialog.transform.Find("PlayButton").gameObject, dialog, "OnStartHole");
-			// The icons of the course's holes: the normal ones, then the hard ones.
+			var atlas = Child(root.transform, "Hole Atlas").gameObject.AddComponent<UIAtlas>();
 			int courseId = (int)SharedObjectManager.Get(CourseButton.sharedKeySelectCourse);
-			var atlas = new GameObject("Hole Atlas").AddComponent<UIAtlas>();
-			atlas.transform.parent = root.transform;
-			foreach (var category in new[] { HOLE_CATEGORY.NORMAL, HOLE_CATEGORY.HARD })
+			foreach (var row in MasterDataManager.Instance.Get<HoleTable>().All().Where(h => h.master_course_code == courseId))
 			{
-				var holeRoot = root.transform.Find(category == HOLE_CATEGORY.NORMAL ? "normalHoleRoot" : "hardHoleRoot");
-				holeRoot.gameObject.AddComponent<HoleIconRoot>();
-				var rows = MasterDataManager.Instance.Get<HoleTable>().All().Where(h => h.master_course_code == courseId && h.category == category);
-				foreach (var row in rows)
+				var icon = Child(root.transform, (row.IsNormal() ? "normalHoleRoot/Hole" : "hardHoleRoot/Hole") + row.hole_num);
+				// The hole root, a part that the HUD holds, gets its icon root on first ask.
+				icon.parent.gameObject.GetComponent<HoleIconRoot>();
+				var board = Child(icon, "Board Root/Board").gameObject.AddComponent<UISprite>();
+				board.atlas = atlas;
+				icon.gameObject.AddComponent<UIImageButton>();
+				Child(icon, "Hole Label").gameObject.AddComponent<UILabel>().text = row.hole_num.ToString();
+				foreach (string part in new[] { "Medals/Medal1", "Medals/Medal2", "Medals/Medal3", "HoleIn1" })
 				{
-					var icon = (GameObject)Object.Instantiate(Resources.Load("UIs/HoleSelectHUD/Hole Icon"));
-					icon.name = "Hole" + row.hole_num;
-					icon.transform.parent = holeRoot;
-					new GameObject("Lock").AddComponent<HoleLockButton>().transform.parent = icon.transform;
-					icon.transform.Find("Board Root/Board").gameObject.AddComponent<UISprite>().atlas = atlas;
-					var hole = icon.GetComponent<Hole>();
-					hole.holeNum = row.hole_num;
-					hole.holeCategory = category;
+					Child(icon, part);
 				}
+				Child(icon, "Lock").gameObject.AddComponent<HoleLockButton>();
+				var hole = icon.gameObject.AddComponent<Hole>();
+				hole.holeNum = row.hole_num;
+				hole.holeCategory = row.category;
 			}
+		}
+
+		/// <summary>The object at the path under the parent, made where it is not yet there.</summary>
+		static Transform Child(Transform parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				var child = parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.parent = parent;
+				}
+				parent = child;
+			}
+			return parent;
 		}
 
 		static void Button(GameObject button, GameObject target, string functionName)

@@ -14,10 +14,13 @@ namespace Example
 			character["name"] = "Player";
 			character["gender"] = 1;
 			character["level"] = 1;
-			character["experience"] = 0;
-			character["stamina"] = 30;
+			character["experience"] = 50;
+			character["rank"] = 0;
 			character["maxStamina"] = 30;
+			character["stamina"] = 20;
+			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
+			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
 			user["loginId"] = loginId;

@@ -1,3 +1,4 @@
+using System;
 using Eagle;
 using UnityEngine;
 
@@ -37,50 +38,52 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The FSM of the tutorial step running in this scene; null while none runs.
+	/// The running tutorial's FSM; null while none runs.
 	/// </summary>
 	public PlayMakerFSM Fsm { get; private set; }
 
+	Transform coverParent;
+
 	/// <summary>
-	/// Starts the scene's part of the running step from its FSM prefab; with no step running there
-	/// is nothing to start.
+	/// Sets up the tutorial of the scene for the player's step, then calls back. The tutorials'
+	/// graphs are PlayMaker data, not the game's code, so none is attached here and Fsm stays null.
 	/// </summary>
-	public void SetUpTutorial(GameObject fsmPrefab)
+	public void SetUpTutorial(Action onSetUp)
 	{
-		Fsm = null;
-		if (TutorialStep == TutorialStepID.None || fsmPrefab == null)
+		if (onSetUp != null)
+		{
+			onSetUp();
+		}
+	}
+
+	/// <summary>
+	/// The tutorial's cover, which keeps touches to the tutorial's target, goes under this parent.
+	/// </summary>
+	public void AttachCover(Transform parent)
+	{
+		coverParent = parent;
+	}
+
+	/// <summary>
+	/// Sends the event to the running tutorial; logEvent logs it.
+	/// </summary>
+	public void SendEvent(string eventName, bool logEvent = true)
+	{
+		if (Fsm == null)
 		{
 			return;
 		}
-		Fsm = ((GameObject)Instantiate(fsmPrefab)).GetComponent<PlayMakerFSM>();
-	}
-
-	/// <summary>
-	/// Puts the tutorial's cover, which takes the touches the step does not allow, over the UI.
-	/// </summary>
-	public void AttachCover(Transform uiCamera)
-	{
-		if (Fsm != null)
+		if (logEvent)
 		{
-			Eagle.UI.UIBehaviour.LoadChildUIFromPath(uiCamera, "UIs/Tutorial/Tutorial Cover");
+			Debug.Log("[TUTORIAL] " + eventName);
 		}
+		Fsm.SendEvent(eventName);
 	}
 
 	/// <summary>
-	/// Sends the event to the running step's FSM, if any.
+	/// Whether the player has passed the step; with no step, the whole tutorial.
 	/// </summary>
-	public void SendEvent(string eventName, bool isLog = true)
-	{
-		if (Fsm != null)
-		{
-			Fsm.SendEvent(eventName);
-		}
-	}
-
-	/// <summary>
-	/// Whether the player's tutorial has passed the step; by default, its solo golf steps.
-	/// </summary>
-	public bool IsTutorialAchieved(TutorialStepID step = TutorialStepID.Review)
+	public bool IsTutorialAchieved(TutorialStepID step = TutorialStepID.GolfPlayTips)
 	{
 		return WebAPIManager.GetInstance().UserInfo.TutorialStep >= (int)step;
 	}

@@ -1,5 +1,11 @@
-// Placeholder until the team chat brings GuildChatUI.cs: only what the hole select names. Delete it then.
-public class GuildChatUI
+// Placeholder until GuildChatUI.cs enters the build with the team chat: only what the home screen's files name. Delete it then.
+using UnityEngine;
+
+public class GuildChatUI : MonoBehaviour
 {
-	public static readonly string chatUIPath = "UIs/GuildChatUI/2DParts/Chat Container";
+	public static readonly string chatUIPath = "UIs/GuildChatUI/Guild Chat UI";
+
+	public void ShowMiniChatMessageWindow()
+	{
+	}
 }

@@ -1,4 +1,4 @@
-// Stands in for the game server's holes: the unlocked holes, a hole's confirm, start and finish.
+// Stands in for the game server's holes: a hole's confirm, start and finish.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -7,26 +7,16 @@ namespace Server
 {
 	public partial class State
 	{
-		/// <summary>Each character's unlocked holes (CharacterHoleInfo records), by character id.</summary>
-		public Dictionary<int, List<JsonData>> UnlockedHoles { get; } = new Dictionary<int, List<JsonData>>();
-
 		/// <summary>The started holes by session key: characterId and masterHoleCode.</summary>
 		public Dictionary<string, JsonData> HoleSessions { get; } = new Dictionary<string, JsonData>();
 
 		/// <summary>The wind of a confirmed hole; seeded, so a run plays the same wind.</summary>
 		public Random Wind { get; } = new Random(1);
 
-		/// <summary>A character's unlocked holes; a character that has none has the seed's first holes.</summary>
+		/// <summary>A character's unlocked holes (CharacterHoleInfo records).</summary>
 		public List<JsonData> HolesOf(int characterId)
 		{
-			List<JsonData> holes;
-			if (!UnlockedHoles.TryGetValue(characterId, out holes))
-			{
-				holes = new List<JsonData>();
-				foreach (JsonData code in Seed["golf"]["firstHoles"]) holes.Add(HoleRecord(characterId, (int)code));
-				UnlockedHoles[characterId] = holes;
-			}
-			return holes;
+			return UnlockedHoles.FindAll(h => (int)h["characterId"] == characterId);
 		}
 
 		public static JsonData HoleRecord(int characterId, int code)
@@ -48,17 +38,6 @@ namespace Server
 
 	public partial class StandInServer
 	{
-		[Route("/holes/unlocked")]
-		JsonData UnlockedHoleList(Call call)
-		{
-			var holes = new JsonData();
-			holes.SetJsonType(JsonType.Array);
-			foreach (var hole in State.HolesOf((int)call.Args["characterId"])) holes.Add(hole);
-			var reply = Obj();
-			reply["unlockedHoles"] = holes;
-			return reply;
-		}
-
 		/// <summary>A hole that the character has unlocked, with the wind it is played in.</summary>
 		[Route("/holes/confirm")]
 		JsonData ConfirmHole(Call call)
@@ -136,7 +115,7 @@ namespace Server
 			if (nextRow != null && holes.Find(h => (int)h["masterHoleCode"] == (int)nextRow["code"]) == null)
 			{
 				next = State.HoleRecord(characterId, (int)nextRow["code"]);
-				holes.Add(next);
+				State.UnlockedHoles.Add(next);
 				unlocked.Add((int)nextRow["code"]);
 			}
 			var reply = Obj();

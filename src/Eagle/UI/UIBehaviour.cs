@@ -38,7 +38,7 @@ namespace Eagle.UI
 			return LoadChildUIFromPrefab(parent, Resources.Load(path) as GameObject);
 		}
 
-		public static GameObject LoadChildUI(Transform parent, string path)
+		protected GameObject LoadChildUI(Transform parent, string path)
 		{
 			return LoadChildUIFromPath(parent, path);
 		}

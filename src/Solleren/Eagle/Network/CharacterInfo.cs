@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -44,13 +45,14 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("guildMembershipType", out v)) instance.GuildMembershipType = (int)v;
 			if (jsonData.TryGetValue("mp", out v)) instance.Mp = (int)v;
 			if (jsonData.TryGetValue("maxStamina", out v)) instance.MaxStamina = (int)v;
-			if (jsonData.TryGetValue("stamina", out v)) instance.Stamina = (int)v;
 			if (jsonData.TryGetValue("maxStorage", out v)) instance.MaxStorage = (int)v;
 			if (jsonData.TryGetValue("buyableStorage", out v)) instance.BuyableStorage = (int)v;
 			if (jsonData.TryGetValue("presentItemCount", out v)) instance.PresentItemCount = (int)v;
 			if (jsonData.TryGetValue("lastLoginTime", out v)) instance.LastLoginTime = (string)v;
 			if (jsonData.TryGetValue("resetRankFlag", out v)) instance.ResetRankFlag = (bool)v;
 			if (jsonData.TryGetValue("belongToGraveGuild", out v)) instance.BelongToGraveGuild = (bool)v;
+			if (jsonData.TryGetValue("stamina", out v)) instance.Stamina = (int)v;
+			if (jsonData.TryGetValue("staminaUpdatedAt", out v)) instance.StaminaUpdatedAt = (string)v;
 			return instance;
 		}
 
@@ -62,28 +64,79 @@ namespace Solleren.Eagle.Network
 			return list;
 		}
 
-		/// <summary>The stamina when this info was made; it recovers a point every StaminaRecoverySeconds.</summary>
+		/// <summary>The stamina when the server last counted it, at StaminaUpdatedAt.</summary>
 		public int Stamina { get; set; }
+		public string StaminaUpdatedAt { get; set; }
 
-		public const int StaminaRecoverySeconds = 120;
+		/// <summary>One stamina point comes back every 120 seconds.</summary>
+		const int staminaRecoverySeconds = 120;
 
-		System.DateTime staminaTime = System.DateTime.Now;
+		double StaminaElapsedSeconds
+		{
+			get { return string.IsNullOrEmpty(StaminaUpdatedAt) ? 0 : (DateTime.Now - DateTime.Parse(StaminaUpdatedAt)).TotalSeconds; }
+		}
 
-		/// <summary>The stamina now, recovered up to the maximum since the info was made.</summary>
+		/// <summary>The stamina now: the counted stamina and the points recovered since, up to the maximum.</summary>
 		public int ExpectedStamina
 		{
 			get
 			{
 				if (Stamina >= MaxStamina) return Stamina;
-				int recovered = (int)((System.DateTime.Now - staminaTime).TotalSeconds / StaminaRecoverySeconds);
-				return System.Math.Min(MaxStamina, Stamina + recovered);
+				return Math.Min(MaxStamina, Stamina + (int)(StaminaElapsedSeconds / staminaRecoverySeconds));
 			}
 		}
 
+		public bool IsStaminaMax()
+		{
+			return ExpectedStamina >= MaxStamina;
+		}
+
+		/// <summary>The share of the maximum stamina that is there now.</summary>
+		public float StaminaRecoveryProgressRate
+		{
+			get { return MaxStamina > 0 ? Math.Min(1f, (float)ExpectedStamina / MaxStamina) : 1f; }
+		}
+
+		/// <summary>The seconds recovered towards the next stamina point.</summary>
+		public float GetStaminaRestoredSeconds()
+		{
+			return (float)(StaminaElapsedSeconds % staminaRecoverySeconds);
+		}
+
+		/// <summary>How far the experience has come from this level towards the next; 1 at the top level.</summary>
+		public float ExperienceProgressRate
+		{
+			get
+			{
+				var levels = MasterDataManager.Instance.Get<LevelTable>();
+				LEVEL_DATA current = levels.Get(Level), next = levels.Get(Level + 1);
+				if (current == null || next == null) return 1f;
+				return Math.Min(1f, (float)(Experience - current.experience) / (next.experience - current.experience));
+			}
+		}
+
+		/// <summary>Rank and points as one figure: each rank is 1000 points.</summary>
+		public int GetTotalRankPoints()
+		{
+			return Rank * 1000 + RankPoints;
+		}
+
+		public void SaveLastRankPoints()
+		{
+			PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.LastRankPoints, GetTotalRankPoints());
+		}
+
+		/// <summary>The team's master or sub-master (membership types 1 and 2).</summary>
+		public bool IsGuildAdmin()
+		{
+			return GuildId != null && (GuildMembershipType == 1 || GuildMembershipType == 2);
+		}
+
+		/// <summary>Spends stamina as the server does when a play starts.</summary>
 		public void UseStamina(int cost)
 		{
 			Stamina = ExpectedStamina - cost;
-			staminaTime = System.DateTime.Now;
+			StaminaUpdatedAt = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 		}
 	}
 }
