@@ -1,5 +1,8 @@
 // What the course select, hole select and golf course scenes hold besides their controllers.
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Eagle;
 using UnityEngine;
 
@@ -53,6 +56,70 @@ namespace Example
 				hole.holeNum = row.hole_num;
 				hole.holeCategory = row.category;
 			}
+		}
+
+		/// <summary>
+		/// The golf course: its controller waits disabled for the loader. The prefabs it loads
+		/// get the parts and effects they hold: the HUD's cameras, shot button and message
+		/// receivers, the ball's effects, the play point board, and the effect sources.
+		/// </summary>
+		public static void GolfCourse(GameObject root)
+		{
+			root.GetComponent<GolfCourseController>().enabled = false;
+			const string hud = "UIs/GolfCourseHUD/";
+			var hudPrefab = Resources.Load<GolfCourseHUD>(hud + "GolfCourseHUD").transform;
+			if (hudPrefab.Find("2D UI Objects") != null)
+			{
+				return;
+			}
+			var camera2d = Child(hudPrefab, "2D UI Objects/2D UI Camera").gameObject;
+			camera2d.layer = LayerMask.NameToLayer("2D UI");
+			camera2d.AddComponent<UICamera>();
+			var camera3d = Child(hudPrefab, "3D UI Objects/3D UI Camera").gameObject;
+			camera3d.AddComponent<UICamera>();
+			camera3d.AddComponent<Camera>();
+			Child(Resources.Load<ShotGauge>(hud + "2DParts/Shot Gauge UI").transform, "Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button");
+			Resources.Load<ShotTypeLabel>(hud + "2DParts/Shot Type UI");
+			Resources.Load<LandFormTexture>(hud + "2DParts/Land Form Texture UI");
+			Resources.Load<ShotResultUI>(hud + "2DParts/Shot Result UI");
+			Resources.Load<LieUI>(hud + "2DParts/Lie UI");
+			Resources.Load<HoleInformation>(hud + "2DParts/Hole Information UI");
+			Resources.Load<ClubTableUI>(hud + "2DParts/Club Table UI");
+			Resources.Load<CurveTypeTableUI>(hud + "2DParts/Curve Type Table UI");
+			Resources.Load<PlayPointDirector>(hud + "2DParts/Pp Board");
+			Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall");
+
+			var effect = Resources.Load("Effects/Effect") as GameObject;
+			Set(Resources.Load<OneShotEffect>("GolfCourseObjects/OneShotEffect"), "effectSources",
+				new[] { New<EffectSource>(new { id = EffectID.CupIn }) });
+			var results = new List<GolfCourseResultEffectSource>();
+			foreach (GolfCourseResultID id in Enum.GetValues(typeof(GolfCourseResultID)))
+			{
+				results.Add(New<GolfCourseResultEffectSource>(new { id, visualEffect = effect, removeDelay = 3f }));
+			}
+			Set(Resources.Load<GolfCourseResultEffect>("GolfCourseObjects/GolfCourseResultEffect"), "effectSources", results.ToArray());
+			var skills = new List<SkillEffectSource>();
+			foreach (SkillEffectID id in Enum.GetValues(typeof(SkillEffectID)))
+			{
+				skills.Add(New<SkillEffectSource>(new { id, visualEffect = effect, removeDelay = 1f }));
+			}
+			Set(Resources.Load<SkillEffect>("GolfCourseObjects/SkillEffect"), "effectSources", skills.ToArray());
+		}
+
+		/// <summary>An object of the type with the fields (private ones too) that the values name.</summary>
+		static T New<T>(object values) where T : new()
+		{
+			var made = new T();
+			foreach (PropertyInfo value in values.GetType().GetProperties())
+			{
+				Set(made, value.Name, value.GetValue(values));
+			}
+			return made;
+		}
+
+		static void Set(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}
 
 		/// <summary>The object at the path under the parent, made where it is not yet there.</summary>

@@ -20,7 +20,10 @@ namespace Example
 			character["stamina"] = 20;
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
+			character["mp"] = 100;
 			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
+			// A club with a skill in hand.
+			state.Equipments[(int)character["id"]] = JsonMapper.ToObject("{\"club\": {\"mainCharacterItem\": {\"id\": " + state.NextId() + ", \"masterItemCode\": 201, \"level\": 1, \"skillLevel\": 1}}}");
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
 			user["loginId"] = loginId;

@@ -17,6 +17,7 @@ namespace Example
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
+			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
 		/// <summary>
@@ -27,6 +28,7 @@ namespace Example
 			{ "MainMenu", Prefabs.MainMenu },
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
+			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -291,10 +291,10 @@ public class GolfCourseController : MonoBehaviour
 	
 	private void UpdateWind(float velocity, float angle)
 	{
-		// Velocity is held in 0..100 and angle in 0..360 before reaching the engine, HUD and wind
-		// effect, so relative changes like SetRelativeWindVelocity cannot push wind negative.
+		// Velocity is held in 0..100 and angle wrapped into 0..360 before reaching the engine, HUD
+		// and wind effect, so relative changes like SetRelativeWindVelocity cannot push wind negative.
 		velocity = Mathf.Clamp(velocity, 0.0f, 100.0f);
-		angle = Mathf.Clamp(angle, 0.0f, 360.0f);
+		angle = Mathf.Repeat(angle, 360.0f);
 		GolfEngine.WindVelocity = velocity;
 		// Rotates world forward about the vertical axis by the angle in degrees, giving a
 		// horizontal wind direction vector.
@@ -315,8 +315,8 @@ public class GolfCourseController : MonoBehaviour
 		var angle = UnityEngine.Random.Range(0.0f, 360.0f);
 		// If the random angle lands within 30 degrees of the hole's base angle it is flipped by
 		// 180, so the skill visibly changes the direction. The flipped value can exceed 360;
-		// UpdateWind clamps it to 360.
-		if(Mathf.Abs(angle - CharacterHoleInfo.WindAngle) < 30.0f)
+		// UpdateWind wraps it.
+		if(Mathf.Abs(Mathf.DeltaAngle(angle, CharacterHoleInfo.WindAngle)) < 30.0f)
 		{
 			angle += 180.0f;
 		}
@@ -772,8 +772,7 @@ public class GolfCourseController : MonoBehaviour
 	
 	public void SelectCurveType(SHOT_CURVE_DATA curveType)
 	{	
-		// Checks the current curve type against the player's control, not the requested one.
-		if(! Player.ShotCurveType.IsAllowed(Player.Control)) {
+		if(! curveType.IsAllowed(Player.Control)) {
 			return;
 		}
 		Player.ShotCurveType = curveType;

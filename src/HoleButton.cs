@@ -40,6 +40,6 @@ public class HoleButton : MonoBehaviour
 	public void Unlock()
 	{
 		locked = false;
-		background.color = outOfStamina ? Color.red : Color.gray;
+		background.color = outOfStamina ? Color.red : Color.blue;
 	}
 }

@@ -8,4 +8,11 @@ public class ITEM_DATA
 	public string name;
 	public string iconPath;
 	public int rarity;
+	/// <summary>The skill the item gives when it is equipped; 0 for none.</summary>
+	public int master_skill_code;
+
+	public SKILL_DATA GetSkillData()
+	{
+		return MasterDataManager.Instance.Get<SkillTable>().Get(master_skill_code);
+	}
 }

@@ -51,6 +51,7 @@ public static class PlayerPrefsManager
 		NightmareResumeShot,
 		NoticeShowLastTime,
 		LastRankPoints,
+		PrefsMp,
 	}
 
 	static string Key<K>(K key)

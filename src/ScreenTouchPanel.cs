@@ -15,4 +15,9 @@ public class ScreenTouchPanel : MonoBehaviour
 			onFirstTouchScreen();
 		}
 	}
+
+	/// <summary>A drag on the panel, a touch leaving it, a pinch by two fingers.</summary>
+	public event Action<Vector2> onDragScreen;
+	public event Action onLeaveScreen;
+	public event Action<float> onPinchScreen;
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -35,5 +36,12 @@ public class ShotDistanceInfoManager : ScriptableObject
 				onComplete();
 			}
 		});
+	}
+
+	public List<ShotDistanceClubInfo> clubs = new List<ShotDistanceClubInfo>();
+
+	public ShotDistanceClubInfo GetInfoByClub(GolfClubEnum club)
+	{
+		return clubs.Find(info => info.club == club);
 	}
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using Eagle;
 using Example;
 using Server;
@@ -9,6 +9,8 @@ using Xunit;
 
 public class GolfTests : IDisposable
 {
+	const string Gauge = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Shot Gauge UI(Clone)";
+
 	readonly StandInServer server = new StandInServer();
 
 	public GolfTests()
@@ -17,6 +19,8 @@ public class GolfTests : IDisposable
 		server.Start();
 		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 		EngineHost.SceneLoaded = SceneMap.Load;
+		Players.Add(server.State, "device/golfer", 700);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/golfer");
 	}
 
 	public void Dispose()
@@ -24,45 +28,69 @@ public class GolfTests : IDisposable
 		server.Stop();
 	}
 
-	// A player logs in and gets to the main menu with the unlocked holes that it registers.
-	void LogIn()
-	{
-		Players.Add(server.State, "device/golfer", 700);
-		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/golfer");
-		TitleTests.StartAndApprove();
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
-		var manager = WebAPIManager.GetInstance();
-		var task = manager.WebAPI.Interface.UnlockedHoleListAsync(manager.UserInfo.SelectedCharacterId)
-			.OnComplete(t => SharedObjectManager.Register(Hole.sharedKeyUnlockHoleList, t.Result.UnlockedHoles));
-		manager.WebAPI.StartTask(task, null);
-		Assert.True(EngineHost.RunUntil(() => task.IsDone, 100));
-	}
-
 	static void Tap(string path, string message = "OnClick")
 	{
 		GameObject.Find(path).SendMessage(message);
 	}
 
-	// From the course select to the golf course: the area's holes, the hole's detail, its confirm.
-	void ChooseHole(string hole)
+	// Logs in, waits for the main menu's unlocked holes and opens the course's hole select.
+	static void OpenHoleSelect()
 	{
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => CharacterHoleInfo.GetUnlockedHoleCodes().Count > 0, 100));
 		SceneSelector.LoadCourseSelect();
 		Tap("Controller/Course1");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "HoleSelect", 10));
 		EngineHost.Step();
-		Tap("Controller/normalHoleRoot/" + hole);
+	}
+
+	// Hole 1 on its first green, up to the first address.
+	static void PlayHole1()
+	{
+		OpenHoleSelect();
+		Tap("Controller/normalHoleRoot/Hole1");
 		Tap("Controller/holeDetailDialog/PlayButton");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse", 100));
+		SharedObjectManager.Get<CharacterHoleInfo>().GreenType = 1;
+		Assert.True(EngineHost.RunUntil(IsReady, 600));
+	}
+
+	// The player addresses the ball: the shot button shows.
+	static bool IsReady()
+	{
+		return GameObject.Find(Gauge + "/Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button") != null;
+	}
+
+	static float GaugeValue(string part)
+	{
+		return part == "gauge" ? GameObject.Find(Gauge + "/gauge").GetComponent<UIFilledSprite>().fillAmount
+			: GameObject.Find(Gauge + "/" + part).transform.localPosition.x;
+	}
+
+	// Presses the gauge as a finger would: at the hinted power less the shortfall, then at the
+	// impact zone's centre, or lets the impact pointer run out.
+	static void Shoot(float shortfall = 0f, bool hitImpact = true)
+	{
+		float power = GaugeValue("powerAssistPointer") - shortfall;
+		Tap("GolfCourseHUD(Clone)", "OnPressShotGaugeButton");
+		Assert.True(EngineHost.RunUntil(() => GaugeValue("gauge") >= power, 100));
+		Tap("GolfCourseHUD(Clone)", "OnPressShotGaugeButton");
+		if (hitImpact && GolfEngine.Player.CurrentClub.IsPutter() == false)
+		{
+			Assert.True(EngineHost.RunUntil(() => Math.Abs(GaugeValue("positionPointer")) < 0.02f, 100));
+			Tap("GolfCourseHUD(Clone)", "OnPressShotGaugeButton");
+		}
+		Assert.True(EngineHost.RunUntil(() => !IsReady(), 100));
+	}
+
+	static bool ResultShown()
+	{
+		return GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Single Play Result(Clone)") != null;
 	}
 
 	[Fact]
 	public void ChoosingAndConfirmingAHoleOpensTheGolfCourse()
 	{
-		LogIn();
-		SceneSelector.LoadCourseSelect();
-		Tap("Controller/Course1");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "HoleSelect", 10));
-		EngineHost.Step();
+		OpenHoleSelect();
 		// Hole 2 is locked: its tap opens nothing.
 		Tap("Controller/normalHoleRoot/Hole2");
 		Assert.Null(GameObject.Find("Controller/holeDetailDialog"));
@@ -73,5 +101,60 @@ public class GolfTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse", 100));
 		Assert.True(GameMode.IsSinglePlay);
 		Assert.Equal(1, SharedObjectManager.Get<CharacterHoleInfo>().MasterHoleCode);
+	}
+
+	[Fact]
+	public void AHolePlayedToTheCupSendsItsStrokesAndUnlocksTheNext()
+	{
+		PlayHole1();
+		int strokes = 0;
+		while (!ResultShown())
+		{
+			Shoot();
+			strokes++;
+			Assert.True(EngineHost.RunUntil(() => IsReady() || ResultShown(), 1000));
+		}
+
+		var hole = server.State.UnlockedHoles.Find(h => (int)h["masterHoleCode"] == 1);
+		Assert.Equal(strokes, (int)hole["strokeRecord"]);
+		Assert.Contains(server.State.UnlockedHoles, h => (int)h["masterHoleCode"] == 2);
+		Assert.Equal(strokes.ToString(), GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Single Play Result(Clone)/strokeLabel").GetComponent<UILabel>().text);
+		// The second tap goes back to the hole select.
+		var touch = GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Screen Touch UI(Clone)");
+		touch.SendMessage("OnPress", true);
+		touch.SendMessage("OnPress", true);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "HoleSelect", 10));
+	}
+
+	[Fact]
+	public void ABallOutOfBoundsCostsAStrokeAndIsPlayedAgainFromWhereItWas()
+	{
+		PlayHole1();
+		var tee = GolfEngine.Player.GolfBall.ShotPosition;
+		// The impact pointer runs out: the worst hit, far off line.
+		Shoot(0f, false);
+		Assert.True(EngineHost.RunUntil(IsReady, 1000));
+
+		var record = GolfEngine.Scorerer.GetHoleRecord();
+		Assert.Equal(3, record.StrokeCount);
+		Assert.True(GroundTypeHelper.IsOutObBoundGround(record.GetShotRecord(0).GroundType));
+		Assert.False(record.GetShotRecord(1).IsPlayerShot);
+		Assert.Equal(tee, GolfEngine.Player.GolfBall.transform.position);
+	}
+
+	[Fact]
+	public void ABallByTheCupIsPuttedInForThePlayer()
+	{
+		PlayHole1();
+		Shoot();
+		Assert.True(EngineHost.RunUntil(IsReady, 1000));
+		// The putt stops short, by the cup.
+		Shoot(0.04f);
+		Assert.True(EngineHost.RunUntil(() => GolfEngine.Player.IsAutoPutting, 1000));
+		Assert.True(EngineHost.RunUntil(ResultShown, 1000));
+
+		var record = GolfEngine.Scorerer.GetHoleRecord();
+		Assert.Equal(3, record.StrokeCount);
+		Assert.Equal(GroundType.Cup, record.GetLatestShotRecord().GroundType);
 	}
 }

@@ -256,5 +256,14 @@ namespace Eagle
 		{
 			Load(Scenes.HoleSelect);
 		}
+
+		/// <summary>Keeps the Now Loading overlay up while a scene downloads what it needs.</summary>
+		public static void ActivateProgressBar()
+		{
+			if (nowLoading != null)
+			{
+				nowLoading.SetActive(true);
+			}
+		}
 	}
 }

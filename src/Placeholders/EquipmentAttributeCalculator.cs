@@ -9,6 +9,7 @@ public class EquipmentAttributeCalculator
 	public int Spin { get; private set; }
 	public int Control { get; private set; }
 	public int Stability { get; private set; }
+	public int Mp { get; private set; }
 
 	public void UpdateAttributes(CharacterEquipmentInfo equipment)
 	{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AssetBundle; format: {"mainAsset": {"type": "TypeName", "fields": {...}}, "assets": {"name": {"type": ..., "fields": {...}}}}.
+// Stand-in for Unity's AssetBundle; format: {"mainAsset": {"type": "TypeName", "fields": {...}}, "assets": {"name": {"type": ..., "fields": {...}}}}, a GameObject with "components".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,14 +56,17 @@ namespace UnityEngine
 		static object Build(JsonElement spec, string name)
 		{
 			Type type = FindType(spec.GetProperty("type").GetString());
+			JsonElement fields;
 			if (type == typeof(GameObject))
 			{
 				var go = new GameObject(name);
 				go.m_asset = true;
 				go.m_placeholder = true;
+				// A prefab's scripts with the fields it sets on them: {"components": {"TypeName": {...}}}.
+				if (spec.TryGetProperty("components", out fields))
+					foreach (JsonProperty c in fields.EnumerateObject()) Populate(go.GetComponent(FindType(c.Name)), c.Value);
 				return go;
 			}
-			JsonElement fields;
 			object built = New(type, spec.TryGetProperty("fields", out fields) ? fields : default(JsonElement));
 			if (built is Object && string.IsNullOrEmpty(((Object)built).name)) ((Object)built).name = name;
 			return built;

@@ -22,6 +22,7 @@ namespace UnityEngine
 		public Animation animation { get { return m_gameObject.animation; } }
 		public Collider collider { get { return m_gameObject.collider; } }
 		public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
+		public Renderer renderer { get { return m_gameObject.GetComponent<Renderer>(); } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }

@@ -30,6 +30,7 @@ namespace UnityEngine
 	{
 		Material m_material;
 
+		public bool enabled { get; set; } = true;
 		public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
 	}
 
@@ -121,6 +122,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component

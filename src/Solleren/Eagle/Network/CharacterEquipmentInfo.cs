@@ -34,6 +34,53 @@ namespace Solleren.Eagle.Network
 				Face = CharacterEquipmentSlotInfo.Create(jsonData.GetValueOrDefault("face"))
 			};
 		}
+
+		EquipmentAttributeCalculator attributes;
+
+		/// <summary>The parameters that the equipment gives.</summary>
+		public EquipmentAttributeCalculator calculator
+		{
+			get
+			{
+				if (attributes == null)
+				{
+					attributes = new EquipmentAttributeCalculator();
+					attributes.UpdateAttributes(this);
+				}
+				return attributes;
+			}
+		}
+
+		CharacterEquipmentSlotInfo[] Slots
+		{
+			get { return new[] { Head, UpperBody, LowerBody, Hands, Feet, Club, Accessory, Hair, Face }; }
+		}
+
+		/// <summary>The skills of the equipped items, at the items' skill levels.</summary>
+		public List<SkillInfo> GetUseableSkillList()
+		{
+			var skills = new List<SkillInfo>();
+			foreach (var slot in Slots)
+			{
+				if (slot == null || slot.MainCharacterItem == null)
+				{
+					continue;
+				}
+				var item = slot.MainCharacterItem;
+				var skill = SkillInfo.Create(MasterDataManager.Instance.GetItemData(item.MasterItemCode).master_skill_code, item.SkillLevel);
+				if (skill != null)
+				{
+					skills.Add(skill);
+				}
+			}
+			return skills;
+		}
+
+		/// <summary>The enchant level of the club, which its shots show; 0 without a club.</summary>
+		public int GetEnchantEffectLevel()
+		{
+			return Club == null || Club.MainCharacterItem == null ? 0 : Club.MainCharacterItem.Level;
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>

@@ -138,5 +138,12 @@ namespace Solleren.Eagle.Network
 			Stamina = ExpectedStamina - cost;
 			StaminaUpdatedAt = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 		}
+
+		/// <summary>The MP of golf play, kept on the device; the character's MP until it is first kept.</summary>
+		public int PrefsMp
+		{
+			get { return PlayerPrefsManager.GetInt(PlayerPrefsManager.CharacterKey.PrefsMp, Mp); }
+			set { PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.PrefsMp, value); }
+		}
 	}
 }

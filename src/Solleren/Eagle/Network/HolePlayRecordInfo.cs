@@ -5,7 +5,7 @@ namespace Solleren.Eagle.Network
 {
 	/// <summary>ホールのプレイ記録</summary>
 	[System.Serializable]
-	public class HolePlayRecordInfo
+	public partial class HolePlayRecordInfo
 	{
 		public int CharacterId { get; set; }
 		public int CharacterFirstMp { get; set; }

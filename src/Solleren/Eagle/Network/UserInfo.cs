@@ -53,5 +53,12 @@ namespace Solleren.Eagle.Network
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
 		}
+
+		/// <summary>Takes the gold and gacha points that a finished hole gave.</summary>
+		public void FinishHole(FinishHoleResponse response)
+		{
+			Gold += response.RewardGold;
+			GachaPoints += response.RewardGachaPoints;
+		}
 	}
 }

@@ -1,0 +1,11 @@
+/// <summary>
+/// A player's main parameters.
+/// </summary>
+public enum MAIN_PARAMETER
+{
+	POWER,
+	CONTROL,
+	SPIN,
+	STABILITY,
+	SKILL_POWER,
+}
