@@ -44,13 +44,12 @@ public class GachaHistoryDialog : MonoBehaviour {
 			if (t.IsCompleted) {
 
 				maxPage = t.Result.Pages;
-				// Clamps the stored page when the requested page is past the last one; the label
-				// still shows the requested number.
+				// Clamps the stored page when the requested page is past the last one.
 				if (currentPageNum > maxPage) {
 					currentPageNum = maxPage;
 				}
 				DestroyTableChild();
-				UpdatePageLabel(pageNumber, t.Result.Pages);
+				UpdatePageLabel(currentPageNum, t.Result.Pages);
 				CreateRecord(t.Result.GachaLog);
 
 				// The open tween plays only when the dialog becomes visible, not on each page

@@ -5,4 +5,5 @@
 public class ITEM_DATA
 {
 	public int code;
+	public string name;
 }

@@ -53,5 +53,20 @@ namespace Solleren.Eagle.Network
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
 		}
+
+		/// <summary>
+		/// Takes what a draw cost once the server has answered: gacha points for each item drawn,
+		/// else the draw's price in its currency.
+		/// </summary>
+		public void UseGachaPoints(GACHA_DRAW_TYPE_DATA drawType, int drawCount)
+		{
+			switch (drawType.cost_type)
+			{
+			case GACHA_COST_TYPE.FREE: GachaPoints -= drawType.cost_value * drawCount; break;
+			case GACHA_COST_TYPE.CP: Cp -= drawType.cost_value; break;
+			case GACHA_COST_TYPE.TICKET: RaidGachaTickets -= drawType.cost_value; break;
+			case GACHA_COST_TYPE.BOX_TICKET: BoxGachaTickets -= drawType.cost_value; break;
+			}
+		}
 	}
 }
