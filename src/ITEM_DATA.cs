@@ -6,4 +6,6 @@ public class ITEM_DATA
 {
 	public int code;
 	public string name;
+	public string iconPath;
+	public int rarity;
 }
