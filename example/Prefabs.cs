@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Example
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		/// <summary>
 		/// Puts the components on the placeholder prefabs that the game loads by path. The engine

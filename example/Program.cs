@@ -9,7 +9,7 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | type <path> <text> | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
@@ -60,6 +60,14 @@ namespace Example
 				if (target == null) break;
 				// The click NGUI delivers, or the message that the scene's button would send.
 				target.SendMessage(words.Count > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
+				Wait(1);
+				return true;
+			case "press":
+				if (target == null) break;
+				// A finger held on the object for the seconds, then lifted.
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Wait(words.Count > 2 ? float.Parse(words[2]) : 0f);
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Wait(1);
 				return true;
 			case "type":

@@ -15,6 +15,8 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "Gacha", new[] { typeof(GachaManager) } },
+			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
 		};
 
 		/// <summary>
@@ -23,6 +25,8 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "Gacha", Prefabs.Gacha },
+			{ "GachaPerformance", Prefabs.GachaPerformance },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

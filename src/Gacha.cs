@@ -238,12 +238,6 @@ using Eagle.UI;
 			}
 			TutorialManager.Instance.SendEvent("EXECUTE GACHA", false);
 
-			if (boxGachaInfo != null) {
-				// Local count is lowered before the request and is not restored if it fails; the
-				// retry subtracts again.
-				boxGachaInfo.contents_num -= drawData.draw_count;
-			}
-
 			CloseExecuteDialog();
 
 			var webAPIManager = WebAPIManager.GetInstance();
@@ -252,6 +246,10 @@ using Eagle.UI;
 			var task = webAPI.Interface.GachaExecuteAsync(webAPIManager.UserInfo.SelectedCharacterId, GachaData.code, drawData.code).OnComplete(t =>
 			{
 				if (t.IsCompleted) {
+					if (boxGachaInfo != null) {
+						boxGachaInfo.contents_num -= drawData.draw_count;
+					}
+
 					// The performance scene reads these shared keys, so they must be registered
 					// before the scene load below.
 					SharedObjectManager.Register(sharedKeyGachaData, GachaData);
@@ -266,8 +264,7 @@ using Eagle.UI;
 				}
 			});
 
-			// Failure retries the whole method, including the tutorial events and the stock
-			// decrement.
+			// Failure retries the whole method, including the tutorial events.
 			webAPI.StartTask(task, () => ExecuteGacha(drawData));
 		}
 

@@ -5,4 +5,26 @@ using UnityEngine;
 /// </summary>
 public class InstantiateLongPressEffect : MonoBehaviour
 {
+	[SerializeField]
+	private GameObject effectPrefab;
+
+	private GameObject effect;
+
+	/// <summary>Shows the effect, made from its prefab the first time.</summary>
+	public void Show()
+	{
+		if (effect == null)
+		{
+			effect = NGUITools.AddChild(gameObject, effectPrefab);
+		}
+		effect.SetActive(true);
+	}
+
+	public void Hide()
+	{
+		if (effect != null)
+		{
+			effect.SetActive(false);
+		}
+	}
 }

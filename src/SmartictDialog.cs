@@ -27,4 +27,17 @@ public static class SmartictDialog
 		dialog.onYesClick += () => NoticeWebPanel.OpenSmartictRegisterDialog().onClose += onClose;
 		dialog.onNoClick += onClose;
 	}
+
+	/// <summary>Shows the dialog first when it is due (and clears the flag), else runs onClose at once.</summary>
+	public static void CheckFlagAndShowDialog(Action onClose)
+	{
+		if (ShouldShowSmartict)
+		{
+			ShowDialog(onClose, true);
+		}
+		else
+		{
+			onClose();
+		}
+	}
 }

@@ -251,5 +251,13 @@ namespace Eagle
 				nowLoading.SetActive(false);
 			}
 		}
+
+		/// <summary>
+		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
+		/// </summary>
+		public static void LoadGachaPerformanceScene()
+		{
+			Application.LoadLevel(Scenes.GachaPerformance);
+		}
 	}
 }

@@ -30,5 +30,6 @@ namespace UnityConstants
 		public const string TrialEvent = "TrialEvent";
 		public const string Nightmare = "Nightmare";
 		public const string GolfCourse = "GolfCourse";
+		public const string GachaPerformance = "GachaPerformance";
 	}
 }
