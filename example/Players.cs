@@ -20,6 +20,7 @@ namespace Example
 			character["stamina"] = 20;
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
+			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
 			user["loginId"] = loginId;
