@@ -252,6 +252,11 @@ namespace Eagle
 			}
 		}
 
+		public static void LoadHoleSelect()
+		{
+			Load(Scenes.HoleSelect);
+		}
+
 		/// <summary>
 		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
 		/// </summary>
