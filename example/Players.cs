@@ -21,6 +21,11 @@ namespace Example
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
+			// What a player has come by: the seed's currencies, stamina, storage and items.
+			var stock = state.Seed["player"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
+			foreach (JsonData item in stock["items"]) state.GiveItem((int)character["id"], (int)item["masterItemCode"], (int)item["amount"]);
 		}
 	}
 }

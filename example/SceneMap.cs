@@ -14,6 +14,8 @@ namespace Example
 		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
 		{
 			{ "Title", new[] { typeof(TitleController) } },
+			{ "ItemShop", new[] { typeof(ShopHUD) } },
+			{ "TradeShop", new[] { typeof(TradeShopController) } },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -27,6 +29,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			var root = new GameObject("Controller");
+			if (scene == "ItemShop" || scene == "TradeShop") ShopScenes.AddCamera(root);
 			foreach (Type type in controllers)
 			{
 				typeof(EngineHost).GetMethod("AddSceneComponent").MakeGenericMethod(type).Invoke(null, new object[] { root });
@@ -46,6 +49,8 @@ namespace Example
 				start.target = root;
 				start.functionName = "OnGameStart";
 			}
+			if (scene == "ItemShop") ShopScenes.AddModeButtons(root);
+			if (scene == "TradeShop") ShopScenes.AddTradeButtons(root);
 		}
 	}
 }

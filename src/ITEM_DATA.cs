@@ -5,4 +5,12 @@
 public class ITEM_DATA
 {
 	public int code;
+	public string name;
+	public string description;
+	public string iconPath;
+	public int gold;
+	public int gender;		// 0 = both, 1 = male, 2 = female
+	public int attachPoint;	// ATTACH_POINT; 0 = not worn (consumables)
+	public int resultType;	// RESULT_TYPE
+	public int resultValue;
 }

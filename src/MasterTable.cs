@@ -8,8 +8,9 @@ public abstract class MasterTable<TRow> : ScriptableObject
 {
 	public List<TRow> rows = new List<TRow>();
 
+	/// <summary>The rows in a new list, which the caller may filter.</summary>
 	public List<TRow> All()
 	{
-		return rows;
+		return new List<TRow>(rows);
 	}
 }

@@ -27,5 +27,17 @@ namespace Eagle
 		{
 			Application.LoadLevel(Scenes.NightmareBreak);
 		}
+
+		/// <summary>The item shop, opened on the mode's tab (ShopHUD reads it as "ShopMode").</summary>
+		public static void LoadItemShop(ShopHUD.Mode mode, object option = null)
+		{
+			SharedObjectManager.Register("ShopMode", mode);
+			Application.LoadLevel(Scenes.ItemShop);
+		}
+
+		public static void LoadTradeShop()
+		{
+			Application.LoadLevel(Scenes.TradeShop);
+		}
 	}
 }

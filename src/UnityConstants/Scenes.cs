@@ -9,5 +9,7 @@ namespace UnityConstants
 		public const string CharacterSelect = "CharacterSelect";
 		public const string MainMenu = "MainMenu";
 		public const string NightmareBreak = "NightmareBreak";
+		public const string ItemShop = "ItemShop";
+		public const string TradeShop = "TradeShop";
 	}
 }

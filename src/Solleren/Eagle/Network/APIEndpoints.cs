@@ -473,5 +473,43 @@ namespace Solleren.Eagle.Network {
         public Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode) {
             return new Task<UseSerialCodeResponse>(success => UseSerialCode(characterId, serialCode, success));
         }
+
+        public Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId) {
+            return Call("/items/list", Args("characterId", characterId),
+                j => new ListCharacterItemsResponse { Items = CharacterItemInfo.CreateList(j.GetValueOrDefault("items")) });
+        }
+
+        public Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode) {
+            return Call("/shop/buy", Args("characterId", characterId, "lineupCode", lineupCode),
+                j => new BuyShopItemResponse {
+                    CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo"))
+                });
+        }
+
+        public Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId) {
+            return Call("/items/sell", Args("characterId", characterId, "characterItemId", characterItemId),
+                j => new SellCharacterItemResponse { Price = (int)j.GetValueOrDefault("price") });
+        }
+
+        public Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId) {
+            return Call("/items/use", Args("characterId", characterId, "characterItemId", characterItemId),
+                j => new UseCharacterItemResponse { CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")) });
+        }
+
+        public Task<ListBillingsResponse> ListBillingsAsync() {
+            return Call("/billings/list", Args(),
+                j => new ListBillingsResponse { Billings = MasterBillingInfo.CreateList(j.GetValueOrDefault("billings")) });
+        }
+
+        public Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature) {
+            return Call("/billings/android/consume", Args("receipt", receipt, "signature", signature),
+                j => new ConsumeAndroidReceiptResponse {
+                    Status = (int)j.GetValueOrDefault("status"),
+                    ProductId = (string)j.GetValueOrDefault("productId"),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo"))
+                });
+        }
     }
 }

@@ -61,5 +61,11 @@ namespace Solleren.Eagle.Network {
         Task<UseInviteCodeResponse> UseInviteCodeAsync(int characterId, string inviteCode);
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
+        Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId);
+        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
+        Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId);
+        Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId);
+        Task<ListBillingsResponse> ListBillingsAsync();
+        Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
     }
 }

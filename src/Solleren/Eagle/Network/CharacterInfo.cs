@@ -50,6 +50,7 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("lastLoginTime", out v)) instance.LastLoginTime = (string)v;
 			if (jsonData.TryGetValue("resetRankFlag", out v)) instance.ResetRankFlag = (bool)v;
 			if (jsonData.TryGetValue("belongToGraveGuild", out v)) instance.BelongToGraveGuild = (bool)v;
+			if (jsonData.TryGetValue("stamina", out v)) instance.Stamina = (int)v;
 			return instance;
 		}
 
@@ -59,6 +60,19 @@ namespace Solleren.Eagle.Network
 			var list = new List<CharacterInfo>();
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
+		}
+
+		public int Stamina { get; set; }
+
+		/// <summary>The stamina as the server last gave it.</summary>
+		public int ExpectedStamina
+		{
+			get { return Stamina; }
+		}
+
+		public bool IsStaminaMax()
+		{
+			return ExpectedStamina >= MaxStamina;
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -35,6 +36,29 @@ namespace Solleren.Eagle.Network
 			var list = new List<CharacterItemInfo>();
 			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
 			return list;
+		}
+
+		public ITEM_DATA GetItemData()
+		{
+			return MasterDataManager.Instance.GetItemData(MasterItemCode);
+		}
+
+		/// <summary>An item that is not worn: it is used up and held as an amount.</summary>
+		public bool IsConsumable()
+		{
+			return GetItemData().attachPoint == 0;
+		}
+
+		/// <summary>The selected character's items, from the server.</summary>
+		public static void LoadItems(Action<List<CharacterItemInfo>> onLoaded)
+		{
+			var webAPI = WebAPIManager.GetInstance();
+			webAPI.WebAPI.StartTask(
+				webAPI.WebAPI.Interface.ListCharacterItemsAsync(webAPI.CharacterInfo.Id).OnComplete(t => {
+					if (t.IsCompleted) onLoaded(t.Result.Items);
+				}),
+				() => LoadItems(onLoaded),
+				true);
 		}
 	}
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The trade shop's lineups.
+/// </summary>
+public class TradeShopLineupTable : MasterTable<TRADE_SHOP_LINEUP_DATA>
+{
+}
