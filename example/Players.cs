@@ -14,6 +14,11 @@ namespace Example
 			character["name"] = "Player";
 			character["gender"] = 1;
 			character["level"] = 1;
+			character["experience"] = 50;
+			character["rank"] = 0;
+			character["maxStamina"] = 30;
+			character["stamina"] = 20;
+			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
@@ -21,7 +26,7 @@ namespace Example
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
-			// What a player has come by: the seed's currencies, stamina, storage and items.
+			// What a player has come by: the seed's currencies, storage and items.
 			var stock = state.Seed["player"];
 			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
 			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];

@@ -1,42 +1,31 @@
-// The shop scenes' objects that their scene files hold besides the root's controllers: the UI camera and the tab buttons.
-using System.Reflection;
+// What the shop scenes' files set on their roots before the roots wake: the 2D UI camera and the tab buttons.
 using UnityEngine;
 
 namespace Example
 {
 	public static class ShopScenes
 	{
-		/// <summary>The camera that draws the 2D UI, which the header and the dialogs go under.</summary>
-		public static void AddCamera(GameObject root)
-		{
-			var camera = new GameObject("uiCamera");
-			camera.transform.parent = root.transform;
-			camera.layer = LayerMask.NameToLayer("2D UI");
-			camera.AddComponent<UICamera>();
-		}
-
 		/// <summary>The item shop's tabs: each button shows its screen and tells the HUD its mode.</summary>
-		public static void AddModeButtons(GameObject root)
+		public static void ItemShop(GameObject root)
 		{
+			AddCamera(root);
 			string[] screens = { "inventoryGrid", "itemShopGrid", "cpShopGrid" };
 			for (int i = 0; i < screens.Length; i++)
 			{
-				var button = new GameObject(((ShopHUD.Mode)i) + " Button");
-				button.transform.parent = root.transform;
-				var tab = button.AddComponent<ShopModeSwitchButton>();
-				Set(tab, "mode", (ShopHUD.Mode)i);
-				Set(tab, "sendMessage", "OnModeSwitch");
-				Set(tab, "messageTarget", root);
-				Set(tab, "activeSwitchObjects", new[] { root.transform.Find(screens[i]).gameObject });
+				var tab = Prefabs.Child(root.transform, (ShopHUD.Mode)i + " Button").gameObject.AddComponent<ShopModeSwitchButton>();
+				Prefabs.Set(tab, "mode", (ShopHUD.Mode)i);
+				Prefabs.Set(tab, "sendMessage", "OnModeSwitch");
+				Prefabs.Set(tab, "messageTarget", root);
+				Prefabs.Set(tab, "activeSwitchObjects", new[] { root.transform.Find(screens[i]).gameObject });
 			}
 		}
 
 		/// <summary>The trade shop's tab buttons, which the controller tells apart by their names.</summary>
-		public static void AddTradeButtons(GameObject root)
+		public static void TradeShop(GameObject root)
 		{
+			AddCamera(root);
 			Transform hud = root.transform.Find("hud");
-			var top = new GameObject("topButton");
-			top.transform.parent = hud;
+			Prefabs.Child(hud, "topButton");
 			string[,] buttons = { { "topButton", "Top Button" }, { "equipButton", "Equip Button" }, { "combinedButton", "Combined Button" }, { "avaterButton", "Avater Button" }, { "itemButton", "Item Button" } };
 			for (int i = 0; i < buttons.GetLength(0); i++)
 			{
@@ -48,9 +37,12 @@ namespace Example
 			}
 		}
 
-		static void Set(Component component, string field, object value)
+		/// <summary>The camera that draws the 2D UI, which the header and the dialogs go under.</summary>
+		static void AddCamera(GameObject root)
 		{
-			component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+			GameObject camera = Prefabs.Child(root.transform, "uiCamera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
 		}
 	}
 }

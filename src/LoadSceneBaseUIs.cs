@@ -6,12 +6,10 @@ using UnityEngine;
 /// </summary>
 public class LoadSceneBaseUIs : UIBehaviour
 {
-	[SerializeField] GameObject headerPrefab;
-
 	public HeaderUI Header { get; private set; }
 
-	void Awake()
+	void Start()
 	{
-		Header = LoadChildUIFromPrefab(Find2DUiCamera(false), headerPrefab).GetComponent<HeaderUI>();
+		Header = LoadChildUI(Find2DUiCamera(false), "UIs/HeaderUI/Header UI").GetComponent<HeaderUI>();
 	}
 }

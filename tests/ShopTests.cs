@@ -50,7 +50,7 @@ public class ShopTests : IDisposable
 
 	JsonData Potions()
 	{
-		return server.State.CharacterItems.Find(item => (int)item["masterItemCode"] == 1001);
+		return server.State.CharacterItems.Find(item => (int)item["masterItemCode"] == 102);
 	}
 
 	[Fact]
@@ -90,19 +90,19 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void InventorySellsAndUsesAConsumableButNotAtFullStamina()
 	{
-		Open(() => SceneSelector.LoadItemShop(ShopHUD.Mode.Inventory), "Controller/inventoryGrid/1001");
-		Tap("Controller/inventoryGrid/1001", "OnSellButton");
+		Open(() => SceneSelector.LoadItemShop(ShopHUD.Mode.Inventory), "Controller/inventoryGrid/102");
+		Tap("Controller/inventoryGrid/102", "OnSellButton");
 		Tap("Controller/uiCamera/confirmDialog(Clone)", "OnYesClick");
 		Assert.Equal(1050, (int)user["gold"]);
 		Assert.Equal(1050, WebAPIManager.GetInstance().UserInfo.Gold);
 
-		Tap("Controller/inventoryGrid/1001", "OnUseButton");
+		Tap("Controller/inventoryGrid/102", "OnUseButton");
 		Tap("Controller/uiCamera/confirmDialog(Clone)", "OnYesClick");
-		Assert.Equal(70, (int)server.State.Characters[0]["stamina"]);
+		Assert.Equal(30, (int)server.State.Characters[0]["stamina"]);
 		Assert.Equal(1, (int)Potions()["amount"]);
 
-		WebAPIManager.GetInstance().CharacterInfo.Stamina = 100;
-		Tap("Controller/inventoryGrid/1001", "OnUseButton");
+		// Now full: the drink is not used.
+		Tap("Controller/inventoryGrid/102", "OnUseButton");
 		Assert.Null(GameObject.Find("Controller/uiCamera/confirmDialog(Clone)"));
 		Assert.Equal(1, (int)Potions()["amount"]);
 	}

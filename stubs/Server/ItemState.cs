@@ -18,7 +18,7 @@ namespace Server
 		/// <summary>A row of a master table in the seed's bundles, or null.</summary>
 		public JsonData MasterRow(string table, int code)
 		{
-			var rows = Bundles["MasterData/" + table]["mainAsset"]["fields"]["rows"];
+			var rows = MasterRows(table);
 			for (int i = 0; i < rows.Count; i++)
 			{
 				if ((int)rows[i]["code"] == code) return rows[i];

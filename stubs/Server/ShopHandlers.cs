@@ -6,19 +6,6 @@ namespace Server
 {
 	public partial class StandInServer
 	{
-		static JsonData List(IEnumerable<JsonData> records)
-		{
-			var list = new JsonData();
-			list.SetJsonType(JsonType.Array);
-			foreach (var record in records) list.Add(record);
-			return list;
-		}
-
-		JsonData Character(Call call)
-		{
-			return State.Find(State.Characters, "id", (int)call.Args["characterId"]);
-		}
-
 		JsonData CharacterItem(Call call)
 		{
 			int id = (int)call.Args["characterItemId"];
@@ -39,7 +26,7 @@ namespace Server
 		{
 			int characterId = (int)call.Args["characterId"];
 			var reply = Obj();
-			reply["items"] = List(State.CharacterItems.FindAll(item => (int)item["characterId"] == characterId));
+			reply["items"] = Array(State.CharacterItems.FindAll(item => (int)item["characterId"] == characterId));
 			return reply;
 		}
 
@@ -66,7 +53,14 @@ namespace Server
 			int max = State.Int(character, "maxStamina");
 			int value = State.Int(data, "resultValue");
 			int restored = State.Int(data, "resultType") == 1 ? value : State.Int(data, "resultType") == 2 ? max * value / 100 : 0;
-			character["stamina"] = System.Math.Min(max, State.Int(character, "stamina") + restored);
+			// The stamina now, one point back every 120 seconds since it was counted, and what the item restores.
+			int stamina = State.Int(character, "stamina");
+			if (stamina < max && character.ContainsKey("staminaUpdatedAt"))
+			{
+				stamina = (int)System.Math.Min(max, stamina + (System.DateTime.Now - System.DateTime.Parse((string)character["staminaUpdatedAt"])).TotalSeconds / 120);
+			}
+			character["stamina"] = System.Math.Min(max, stamina + restored);
+			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			TakeOne(item);
 			var reply = Obj();
 			reply["characterInfo"] = character;
@@ -96,7 +90,7 @@ namespace Server
 			}
 			call.User["cp"] = cp - (int)lineup["cp"];
 			var reply = Obj();
-			reply["characterItems"] = List(items);
+			reply["characterItems"] = Array(items);
 			reply["userInfo"] = call.User;
 			reply["characterInfo"] = character;
 			return reply;
@@ -137,7 +131,7 @@ namespace Server
 			var codes = new List<JsonData>();
 			foreach (var log in State.TradeLogs.FindAll(log => (int)log["characterId"] == characterId)) codes.Add(log["lineupCode"]);
 			var reply = Obj();
-			reply["transactionLogs"] = List(codes);
+			reply["transactionLogs"] = Array(codes);
 			return reply;
 		}
 

@@ -60,5 +60,11 @@ namespace Solleren.Eagle.Network
 				() => LoadItems(onLoaded),
 				true);
 		}
+
+		/// <summary>The background sprite of an item's icon, by its rarity.</summary>
+		public static string GetIconBackgroundSpriteName(ITEM_DATA itemData)
+		{
+			return "Bg icon_rank" + itemData.rarity;
+		}
 	}
 }
