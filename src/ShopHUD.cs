@@ -41,6 +41,7 @@ public class ShopHUD : UIBehaviour
 		{
 			items = loaded;
 			OnModeSwitch(mode);
+			SceneSelector.CloseNowLoading();
 		});
 	}
 
@@ -219,7 +220,7 @@ public class ShopHUD : UIBehaviour
 			{
 				sceneBaseUI.Header.Refresh();
 			}
-			YesNoDialogPanel.Open(TextManager.GetString("ITEM_SHOP_CP_TITLE"), TextManager.GetString(purchased ? "ITEM_SHOP_CP_PURCHASED" : "ITEM_SHOP_CP_NOT_PURCHASED"));
+			YesNoDialogPanel.Open(TextManager.GetString("ITEM_SHOP_CP_TITLE"), TextManager.GetString(purchased ? "ITEM_SHOP_CP_PURCHASED" : "ITEM_SHOP_CP_NOT_PURCHASED"), null, null, YesNoDialogPanel.DIALOG_TYPE.YES_ONLY);
 		});
 	}
 }

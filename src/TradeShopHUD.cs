@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Eagle;
 using Eagle.UI;
 using Solleren.Eagle.Network;
 using UnityEngine;
@@ -19,6 +20,11 @@ public class TradeShopHUD : UIBehaviour
 	[SerializeField] UIImageButton combinedButton;
 	[SerializeField] UIImageButton avaterButton;
 	[SerializeField] UIImageButton itemButton;
+
+	void Start()
+	{
+		SceneSelector.CloseNowLoading();
+	}
 
 	public void UpdateHeader(UserInfo userInfo)
 	{
