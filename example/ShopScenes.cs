@@ -20,11 +20,15 @@ namespace Example
 			}
 		}
 
-		/// <summary>The trade shop's tab buttons, which the controller tells apart by their names.</summary>
+		/// <summary>
+		/// The trade shop's top page with its banner, and the tab buttons, which the controller tells
+		/// apart by their names.
+		/// </summary>
 		public static void TradeShop(GameObject root)
 		{
 			AddCamera(root);
 			Transform hud = root.transform.Find("hud");
+			EngineHost.AddSceneComponent<InformationBanner>(Prefabs.Child(hud.Find("topPage"), "Information Banner").gameObject);
 			Prefabs.Child(hud, "topButton");
 			string[,] buttons = { { "topButton", "Top Button" }, { "equipButton", "Equip Button" }, { "combinedButton", "Combined Button" }, { "avaterButton", "Avater Button" }, { "itemButton", "Item Button" } };
 			for (int i = 0; i < buttons.GetLength(0); i++)

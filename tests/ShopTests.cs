@@ -18,7 +18,7 @@ public class ShopTests : IDisposable
 		server.Start();
 		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 		EngineHost.SceneLoaded = SceneMap.Load;
-		Players.Add(server.State, "device/player", 700);
+		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 		user = server.State.Users[0];
 	}
 
@@ -134,7 +134,8 @@ public class ShopTests : IDisposable
 	public void TradeGivesTheItemForEpAndCountsIt()
 	{
 		Open(SceneSelector.LoadTradeShop, "Controller/hud/Equip Button");
-		GameObject.Find("Controller").SendMessage("JumpLineup", 1);
+		// The top page's banner jumps to the lineup.
+		Tap("Controller/hud/topPage/Information Banner/bannerObjectCenter");
 		Tap("Controller/hud/lineupGrid/1", "OnTradeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
 
