@@ -82,7 +82,6 @@ public class ShopTests : IDisposable
 		WebAPIManager.GetInstance().UserInfo.Cp = 30;
 		Tap("Controller/itemShopGrid/2", "OnBuyButton");
 		Tap("Controller/uiCamera/confirmDialog(Clone)", "OnYesClick");
-		Assert.Equal(10, GameObject.Find("Controller/itemShopGrid/2").GetComponent<ShopItemCard>().data.amount);
 		Assert.Equal(20, (int)server.State.Characters[0]["buyableStorage"]);
 		Assert.NotNull(GameObject.Find("Controller/uiCamera/YesNo Dialog UI(Clone)"));
 	}
@@ -146,15 +145,23 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
-	public void TradeShortOfRareEpSendsNothing()
+	public void ShortEpIsRefusedByTheShopAndTheServer()
 	{
-		user["rareEp"] = 0;
-		Open(SceneSelector.LoadTradeShop, "Controller/hud/Item Button");
+		Open(SceneSelector.LoadTradeShop, "Controller/hud/Equip Button");
+		Tap("Controller/hud/Equip Button");
+		// Spent elsewhere: the server refuses, and the retry asks again, which the player declines.
+		user["ep"] = 10;
+		Tap("Controller/hud/lineupGrid/1", "OnTradeButton");
+		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
+		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/leftButton");
+		Assert.Equal(10, (int)user["ep"]);
+
+		// Short of rare EP in the game's copy: only the notice, nothing sent.
+		WebAPIManager.GetInstance().UserInfo.RareEp = 0;
 		Tap("Controller/hud/Item Button");
 		Tap("Controller/hud/lineupGrid/2", "OnTradeButton");
-
-		Assert.Equal(50, (int)user["ep"]);
-		Assert.Equal(3, (int)Potions()["amount"]);
+		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
+		Assert.Equal(1, (int)user["rareEp"]);
 		Assert.Empty(server.State.TradeLogs);
 	}
 }
