@@ -17,6 +17,8 @@ namespace Example
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
 			{ "ItemShop", new[] { typeof(ShopHUD) } },
 			{ "TradeShop", new[] { typeof(TradeShopController) } },
+			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
+			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 		};
 
 		/// <summary>
@@ -27,6 +29,8 @@ namespace Example
 			{ "MainMenu", Prefabs.MainMenu },
 			{ "ItemShop", ShopScenes.ItemShop },
 			{ "TradeShop", ShopScenes.TradeShop },
+			{ "CourseSelect", GolfScenes.CourseSelect },
+			{ "HoleSelect", GolfScenes.HoleSelect },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

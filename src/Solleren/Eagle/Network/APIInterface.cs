@@ -67,5 +67,7 @@ namespace Solleren.Eagle.Network {
         Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId);
         Task<ListBillingsResponse> ListBillingsAsync();
         Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
+        Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
+        Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
     }
 }
