@@ -1,4 +1,4 @@
-// Stands in for the game server's records of the characters' items, the shops' receipts and trades.
+// Stands in for the game server's item records: the characters' items.
 using System.Collections.Generic;
 using LitJson;
 
@@ -8,12 +8,6 @@ namespace Server
 	{
 		/// <summary>The characters' items, in the shape the API sends them, with their "characterId".</summary>
 		public List<JsonData> CharacterItems { get; } = new List<JsonData>();
-
-		/// <summary>The order ids of the store receipts already consumed.</summary>
-		public HashSet<string> ConsumedReceipts { get; } = new HashSet<string>();
-
-		/// <summary>One record a trade: "characterId" and "lineupCode".</summary>
-		public List<JsonData> TradeLogs { get; } = new List<JsonData>();
 
 		/// <summary>A row of a master table in the seed's bundles, or null.</summary>
 		public JsonData MasterRow(string table, int code)

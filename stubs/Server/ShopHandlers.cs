@@ -31,7 +31,7 @@ namespace Server
 		}
 
 		/// <summary>Sells one unit for half the item's gold.</summary>
-		[Route("/items/sell")]
+		[Route("/items/consumables/sell")]
 		JsonData SellCharacterItem(Call call)
 		{
 			var item = CharacterItem(call);
@@ -44,7 +44,7 @@ namespace Server
 		}
 
 		/// <summary>Uses one unit: a stamina item restores points or a percent of the maximum, up to it.</summary>
-		[Route("/items/use")]
+		[Route("/items/consumables/use")]
 		JsonData UseCharacterItem(Call call)
 		{
 			var item = CharacterItem(call);

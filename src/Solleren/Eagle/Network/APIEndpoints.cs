@@ -489,12 +489,12 @@ namespace Solleren.Eagle.Network {
         }
 
         public Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId) {
-            return Call("/items/sell", Args("characterId", characterId, "characterItemId", characterItemId),
+            return Call("/items/consumables/sell", Args("characterId", characterId, "characterItemId", characterItemId),
                 j => new SellCharacterItemResponse { Price = (int)j.GetValueOrDefault("price") });
         }
 
         public Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId) {
-            return Call("/items/use", Args("characterId", characterId, "characterItemId", characterItemId),
+            return Call("/items/consumables/use", Args("characterId", characterId, "characterItemId", characterItemId),
                 j => new UseCharacterItemResponse { CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")) });
         }
 
