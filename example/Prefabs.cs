@@ -13,13 +13,37 @@ namespace Example
 		/// </summary>
 		public static void Load()
 		{
-			Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
+			// The header's menu button (a tap, or a hold that opens the sub-menu) and its return button.
+			var header = Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
+			if (header.menuButton.GetComponents<UIButtonMessage>().Length == 0)
+			{
+				Button(header.menuButton, header.gameObject, "OnClickSubMenuButton");
+				header.menuButton.AddComponent<HeaderHomeButton>();
+				Button(header.returnButton, header.gameObject, "OnPressReturnButton");
+			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden.
 			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
 			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
+			// The NPC window: a centred dialog with its window and the table of its parts, its gray-out; a text part and
+			// an OK button that answers yes.
+			var npcWindow = Resources.Load<NPCWindow>("UIs/NPCWindow/NPCWindow");
+			if (npcWindow.transform.Find("Dialog Center") == null)
+			{
+				Transform panel = Child(Child(npcWindow.transform, "Dialog Center"), "Panel");
+				Child(panel, "Window").localScale = new Vector3(600f, 300f, 1f);
+				Child(panel, "Table").gameObject.AddComponent<UITable>();
+				Child(Child(Child(npcWindow.transform, "Top Left Anchor"), "Panel"), "Sprite");
+			}
+			EngineHost.Fix(Resources.Load<UILabel>("UIs/NPCWindow/Components/Text").gameObject);
+			var okButtons = (GameObject)Resources.Load("UIs/NPCWindow/Components/Button Set1");
+			if (okButtons.transform.childCount == 0)
+			{
+				Child(okButtons.transform, "OK Button").gameObject.AddComponent<UIButtonMessage>().functionName = "OnYesButtonClick";
+				EngineHost.Fix(okButtons);
+			}
 			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
 			var subMenu = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu");
 			if (subMenu.transform.Find("Menu Button Panel") == null)
@@ -27,9 +51,7 @@ namespace Example
 				Transform grid = Child(Child(subMenu.transform, "Menu Button Panel"), "Menu Button Grid");
 				foreach (string name in ((Dictionary<string, string>)Field(subMenu, "senderToProcDict")).Keys)
 				{
-					var button = Child(grid, name).gameObject.AddComponent<UIButtonMessage>();
-					button.target = subMenu.gameObject;
-					button.functionName = "OnClickShotcutButton";
+					Button(Child(grid, name).gameObject, subMenu.gameObject, "OnClickShotcutButton");
 				}
 			}
 		}
@@ -81,6 +103,13 @@ namespace Example
 			var child = new GameObject(name).transform;
 			child.parent = parent;
 			return child;
+		}
+
+		static void Button(GameObject button, GameObject target, string functionName)
+		{
+			var message = button.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = functionName;
 		}
 
 		static object Field(object target, string name)

@@ -9,7 +9,7 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | type <path> <text> | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | type <path> <text> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
@@ -52,6 +52,11 @@ namespace Example
 				return false;
 			case "tree":
 				Console.Write(UiTree.Dump());
+				return true;
+			case "back":
+				// The Android back key.
+				EngineHost.PressKey(KeyCode.Escape);
+				Wait(1);
 				return true;
 			case "wait":
 				Wait(float.Parse(words[1]));

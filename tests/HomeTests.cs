@@ -1,12 +1,19 @@
 using System;
 using Eagle;
 using Example;
+using LitJson;
 using Server;
 using UnityEngine;
 using Xunit;
 
 public class HomeTests : IDisposable
 {
+	const string Hud = "Main Menu HUD(Clone)/";
+	const string Camera = Hud + "ui2dCamera/";
+	const string Header = Camera + "Header UI(Clone)/";
+	const string Bonus = Camera + "Login Bonus HUD(Clone)";
+	const string Message = Camera + "NPCWindow(Clone)/Dialog Center/Panel/Table/";
+
 	readonly StandInServer server = new StandInServer();
 
 	public HomeTests()
@@ -37,20 +44,40 @@ public class HomeTests : IDisposable
 		return Find(path).GetComponent<UILabel>().text;
 	}
 
-	// A player past the tutorial logs in from the title and reaches home.
-	void GoHome()
+	static void Wait(float seconds)
 	{
-		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
-		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
-		Application.LoadLevel("Title");
-		Assert.True(EngineHost.RunUntil(() => Find("Controller/StartOKSprite") != null, 300));
-		Find("GameStart Panel").SendMessage("OnClick");
-		Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
-		Assert.True(EngineHost.RunUntil(() => Find(Hud + "ui2dCamera/noticeWebPanelPrefab(Clone)") != null, 300));
+		float end = Time.time + seconds;
+		EngineHost.RunUntil(() => Time.time >= end, 10000);
 	}
 
-	const string Hud = "Main Menu HUD(Clone)/";
-	const string Header = Hud + "ui2dCamera/Header UI(Clone)/";
+	static bool Shows(string path)
+	{
+		return EngineHost.RunUntil(() => Find(path) != null, 300);
+	}
+
+	JsonData Character
+	{
+		get { return server.State.Characters[0]; }
+	}
+
+	// A player at the tutorial step logs in from the title and reaches home; past the tutorial's hole
+	// steps, home opens the day's news first.
+	void GoHome(TutorialStepID step = TutorialStepID.GolfPlayTips, Action setUp = null)
+	{
+		Players.Add(server.State, "device/player", (int)step);
+		if (setUp != null) setUp();
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		Application.LoadLevel("Title");
+		Assert.True(Shows("Controller/StartOKSprite"));
+		Find("GameStart Panel").SendMessage("OnClick");
+		Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
+		Assert.True(Shows(step >= TutorialStepID.GuideToTheHole3 ? Camera + "noticeWebPanelPrefab(Clone)" : Header + "staminaLabel"));
+	}
+
+	void CloseNews()
+	{
+		Find(Camera + "noticeWebPanelPrefab(Clone)/closeButton").SendMessage("OnClick");
+	}
 
 	[Fact]
 	public void HomeShowsTheHeaderThePlayersAvatarAndItsMiniProfile()
@@ -64,5 +91,158 @@ public class HomeTests : IDisposable
 
 		Find("Main Menu Avatar List(Clone)/avatarLocatorRoot/avatarPrefab(Clone)").SendMessage("OnClick");
 		Assert.Equal("Player", Text(Hud + "miniProfileWindow/profileButtonNameLabel"));
+	}
+
+	[Fact]
+	public void TeamMembersJoinTheCarouselInTurnAndASwipeTurnsIt()
+	{
+		GoHome(TutorialStepID.GolfPlayTips, () =>
+		{
+			Character["guildId"] = 7;
+			Character["guildMembershipType"] = 1;
+			var member = JsonMapper.ToObject("{\"id\": 99, \"name\": \"Mate\", \"gender\": 2, \"guildId\": 7}");
+			server.State.Characters.Add(member);
+			server.State.GuildRequests.Add(JsonMapper.ToObject("{\"id\": 1, \"guildId\": 7, \"characterId\": 99}"));
+		});
+		Assert.Equal("1", Text(Hud + "joinPersonsLabel"));
+		Wait(3.5f);
+		var balloons = Find(Hud + "Balloons").transform;
+		Assert.Equal("Mate", balloons.GetChild(balloons.childCount - 1).Find("nameLabel").GetComponent<UILabel>().text);
+
+		var carousel = Find("Main Menu Avatar List(Clone)");
+		carousel.SendMessage("OnDrag", new Vector2(-10f, 0f));
+		Wait(1f);
+		carousel.GetComponent<MainMenuAvatarList>().FirstAvatar.SendMessage("OnClick");
+		Assert.Equal("Mate", Text(Hud + "miniProfileWindow/profileButtonNameLabel"));
+	}
+
+	[Fact]
+	public void LoginChainGivesTheDaysBonusThenTheLoginMessageThenRetiresBattles()
+	{
+		GoHome();
+		CloseNews();
+		Wait(2);
+
+		Assert.Equal("ゴールド袋 × 10", Text(Bonus + "/itemGetPanel/itemName"));
+		Assert.NotNull(Find(Bonus + "/rewardRoot/rewardCardPref(Clone)/stamp"));
+		Assert.Single(server.State.Presents);
+		Find(Bonus).SendMessage("OnClose");
+		Assert.True(Shows(Message + "1Text(Clone)"));
+		Assert.Equal("おかえりなさい！", Text(Message + "1Text(Clone)"));
+
+		var manager = WebAPIManager.GetInstance();
+		var before = manager.CharacterInfo;
+		Find(Message + "0Button Set1(Clone)/OK Button").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => manager.CharacterInfo != before, 300));
+	}
+
+	[Fact]
+	public void SecondLoginOfTheDayGivesNoBonusAndARetiredBattleShowsThePointsLost()
+	{
+		GoHome();
+		server.State.LoginBonusDays[(int)Character["id"]] = new System.Collections.Generic.KeyValuePair<string, int>(DateTime.Now.ToString("yyyy-MM-dd"), 3);
+		WebAPIManager.GetInstance().CharacterInfo.RankPoints = 300;
+		CloseNews();
+
+		Assert.True(Shows(Message + "1Text(Clone)"));
+		Assert.Null(Find(Bonus));
+		Assert.Empty(server.State.Presents);
+		Find(Message + "0Button Set1(Clone)/OK Button").SendMessage("OnClick");
+		Assert.True(Shows(Camera + "YesNo Dialog UI(Clone)"));
+		Assert.Contains("300pt", Text(Camera + "YesNo Dialog UI(Clone)/messageLabel"));
+	}
+
+	[Fact]
+	public void HeaderCountsStaminaAndItsMenuButtonOpensTheSubMenu()
+	{
+		GoHome(TutorialStepID.Review);
+		WebAPIManager.GetInstance().CharacterInfo.StaminaUpdatedAt = DateTime.Now.AddSeconds(-150).ToString("yyyy/MM/dd HH:mm:ss");
+		Wait(0.1f);
+		Assert.Equal("21/30", Text(Header + "staminaLabel"));
+		Assert.StartsWith("あと1:", Text(Header + "staminaCountDownLabel"));
+
+		Find(Header + "menuButton").SendMessage("OnClick");
+		Assert.NotNull(Find(Header + "SubMenu(Clone)"));
+		Find(Header + "returnButton").SendMessage("OnClick");
+		Assert.Null(Find(Header + "SubMenu(Clone)"));
+		// A hold opens it too.
+		Find(Header + "menuButton").SendMessage("OnPress", true);
+		Wait(0.5f);
+		Assert.NotNull(Find(Header + "SubMenu(Clone)"));
+	}
+
+	[Fact]
+	public void SubMenuShortcutsOpenTheirSceneOrDialog()
+	{
+		GoHome(TutorialStepID.Review);
+		Find(Header + "menuButton").SendMessage("OnClick");
+		Find(Header + "SubMenu(Clone)/Menu Button Panel/Menu Button Grid/Profile").SendMessage("OnClick");
+		Assert.True(ProfileHUDManager.IsPanelVisible);
+
+		Find(Header + "menuButton").SendMessage("OnClick");
+		Find(Header + "SubMenu(Clone)/Menu Button Panel/Menu Button Grid/Closet").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Closet", 10));
+	}
+
+	[Fact]
+	public void GachaJumpPicksTheGachaOfThePlayersGender()
+	{
+		GoHome(TutorialStepID.Review);
+		WebAPIManager.GetInstance().CharacterInfo.Gender = 2;
+		JumpScene.Jump(JumpScene.SceneName.Gacha, "12|15");
+		Assert.Equal(15, SharedObjectManager.Get("GachaId"));
+	}
+
+	[Fact]
+	public void BannersSlideAndATapJumpsToTheirScene()
+	{
+		GoHome();
+		const string banner = Camera + "Information Banner/";
+		Assert.Equal("Dot on", Find(banner + "dotsGrid/Dot 0").GetComponent<UISprite>().spriteName);
+		Assert.Null(Find(banner + "dotsGrid/Dot 2"));
+		Wait(1.1f);
+		Assert.Equal("Dot on", Find(banner + "dotsGrid/Dot 1").GetComponent<UISprite>().spriteName);
+
+		Find(banner + "bannerObjectCenter").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Closet", 10));
+	}
+
+	[Fact]
+	public void BannersAreHiddenWhenTheFeatureSaysSo()
+	{
+		var flag = StandInServer.Obj();
+		flag["key"] = "DisableHomeBanner";
+		server.State.Features.Add(flag);
+		GoHome();
+		Assert.Null(Find(Camera + "Information Banner"));
+	}
+
+	[Fact]
+	public void WebPagesOpenOverTheSceneAndTheNoticeSceneReturnsToTheTitle()
+	{
+		GoHome(TutorialStepID.Review);
+		Find(Hud.TrimEnd('/')).SendMessage("OpenQuestionnaire");
+		Assert.EndsWith("/QUESTIONNAIRE", WebViewManager.Instance.uniWebView.url);
+
+		SharedObjectManager.Register("WebViewUrl", "http://127.0.0.1/notice");
+		EngineHost.AddSceneComponent<NoticeController>(new GameObject("Notice"));
+		Assert.Equal("http://127.0.0.1/notice", Find("Notice/uiCamera/noticeWebPanelPrefab(Clone)").GetComponent<UniWebView>().url);
+		Find("Notice/uiCamera/noticeWebPanelPrefab(Clone)/closeButton").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Title", 10));
+	}
+
+	[Fact]
+	public void BackKeyClosesTheSubMenuThenAsksToQuit()
+	{
+		GoHome(TutorialStepID.Review);
+		Find(Header + "menuButton").SendMessage("OnClick");
+		EngineHost.PressKey(KeyCode.Escape);
+		Wait(0.1f);
+		Assert.Null(Find(Header + "SubMenu(Clone)"));
+		Assert.Null(Find(Camera + "YesNo Dialog UI(Clone)"));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		Wait(0.1f);
+		Assert.Equal("ゲームを終了しますか？", Text(Camera + "YesNo Dialog UI(Clone)/messageLabel"));
 	}
 }

@@ -45,6 +45,7 @@ namespace UnityEngine
 			}
 			finally
 			{
+				Input.s_pressed = null;
 				s_inStep = false;
 			}
 			if (s_pendingScene != null)
@@ -63,6 +64,12 @@ namespace UnityEngine
 
 		// Adds a component as a scene file would: its object fields filled with blank child objects before its Awake.
 		public static T AddSceneComponent<T>(GameObject go) where T : Component { return (T)AddComponent(go, typeof(T), 0); }
+
+		// For hosts: a key press (the Android back key is Escape), down during the next frame.
+		public static void PressKey(KeyCode key) { Input.s_pressed = key; }
+
+		// For hosts: the object (a prefab as its file holds it) has only the components put on it; asked for another, it answers null.
+		public static void Fix(GameObject go) { go.m_placeholder = false; }
 
 		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level, the log callback and the scene hook.
 		public static void Reset()

@@ -148,7 +148,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		// A key the host pressed reads as down during the next frame.
+		internal static KeyCode? s_pressed;
+		public static bool GetKeyDown(KeyCode key) { return s_pressed == key; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 	}
 
