@@ -15,6 +15,8 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
+			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 		};
 
 		/// <summary>
@@ -23,6 +25,8 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "CourseSelect", GolfScenes.CourseSelect },
+			{ "HoleSelect", GolfScenes.HoleSelect },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

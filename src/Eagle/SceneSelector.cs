@@ -251,5 +251,10 @@ namespace Eagle
 				nowLoading.SetActive(false);
 			}
 		}
+
+		public static void LoadHoleSelect()
+		{
+			Load(Scenes.HoleSelect);
+		}
 	}
 }
