@@ -69,7 +69,7 @@ namespace UnityEngine
 			return built;
 		}
 
-		static Type FindType(string name)
+		internal static Type FindType(string name)
 		{
 			Type byName = null;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
@@ -124,7 +124,7 @@ namespace UnityEngine
 			}
 		}
 
-		static object Convert(JsonElement v, Type type)
+		internal static object Convert(JsonElement v, Type type)
 		{
 			if (v.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
 			if (type == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();

@@ -50,6 +50,13 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 			{
+				// ".." is the parent, as in Unity.
+				if (part == "..")
+				{
+					t = t.m_parent;
+					if (t == null) return null;
+					continue;
+				}
 				Transform found = null;
 				foreach (Transform c in t.m_children)
 					if (c.name == part) { found = c; break; }
