@@ -3,4 +3,8 @@
 /// </summary>
 public class HoleTable : MasterTable<HOLE_DATA>
 {
+	public HOLE_DATA Get(int code)
+	{
+		return rows.Find(row => row.code == code);
+	}
 }

@@ -1,4 +1,5 @@
 using Eagle;
+using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
@@ -34,5 +35,39 @@ public class TutorialManager : MonoBehaviour
 	public void ReturnTutorialStep()
 	{
 		SceneSelector.LoadMainMenu();
+	}
+
+	/// <summary>
+	/// The tutorial's state machine, on this object with the PlayMakerController that passes the
+	/// tutorial windows' presses to it; null while no tutorial runs.
+	/// </summary>
+	public PlayMakerFSM Fsm { get; private set; }
+
+	GameObject cover;
+
+	/// <summary>
+	/// Starts the tutorial at the step: its state machine is sent "TUTORIAL START".
+	/// </summary>
+	public void StartTutorial(TutorialStepID step)
+	{
+		TutorialStep = step;
+		if (Fsm == null)
+		{
+			Fsm = gameObject.AddComponent<PlayMakerFSM>();
+			gameObject.AddComponent<PlayMakerController>();
+		}
+		Fsm.SendEvent(PlayMakerController.tutorialStartEvent);
+	}
+
+	/// <summary>
+	/// Shows or hides the cover over the 2D UI that keeps taps from the screen while a step plays.
+	/// </summary>
+	public void SetActiveCover(bool enable)
+	{
+		if (cover == null)
+		{
+			cover = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(), "Tutorial/Tutorial Cover");
+		}
+		cover.SetActive(enable);
 	}
 }

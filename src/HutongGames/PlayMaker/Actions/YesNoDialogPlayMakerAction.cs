@@ -59,13 +59,13 @@ namespace HutongGames.PlayMaker.Actions
         private void yesAction()
         {
             GameObject receiver = Fsm.GetOwnerDefaultTarget(eventReceiver);
-            receiver.SendMessage("OnYesButtonClick", receiver);
+            receiver.SendMessage("OnYesButtonClick", yesNoDialog.gameObject);
         }
 
         private void noAction()
         {
             GameObject receiver = Fsm.GetOwnerDefaultTarget(eventReceiver);
-            receiver.SendMessage("OnNoButtonClick", receiver);
+            receiver.SendMessage("OnNoButtonClick", yesNoDialog.gameObject);
         }
     }
 }
