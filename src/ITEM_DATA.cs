@@ -5,4 +5,8 @@
 public class ITEM_DATA
 {
 	public int code;
+	public string name;
+	public string iconPath;
+	public int rarity;
+	public int powerBase;
 }

@@ -1,7 +1,7 @@
 /// <summary>
-/// A line of a scenario: rows with the same name play in order. window_type says what the line does,
-/// value holds its window id or flag, yes_event and no_event what follows a press ("play:name",
-/// "stop", "jump:scene").
+/// A line of a scenario: its window type ("npc_window", "event", "once", ...), its value (a window
+/// id, a flag or an analytics label) and the events of its yes and no answers ("play:Name",
+/// "stop", "jump:Scene@option").
 /// </summary>
 [System.Serializable]
 public class SCENARIO_DATA

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The scenario lines, in the order they play.
+/// The scenarios' lines; a scenario is the lines of one name, in table order.
 /// </summary>
 public class ScenarioTable : MasterTable<SCENARIO_DATA>
 {

@@ -1,3 +1,4 @@
+using System;
 using Eagle;
 using Eagle.UI;
 using UnityEngine;
@@ -38,15 +39,61 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The tutorial's state machine, on this object with the PlayMakerController that passes the
-	/// tutorial windows' presses to it; null while no tutorial runs.
+	/// The running tutorial's FSM; null while none runs.
 	/// </summary>
 	public PlayMakerFSM Fsm { get; private set; }
+
+	Transform coverParent;
+
+	/// <summary>
+	/// Sets up the tutorial of the scene for the player's step, then calls back. The tutorials'
+	/// graphs are PlayMaker data, not the game's code, so none is attached here and Fsm stays null.
+	/// </summary>
+	public void SetUpTutorial(Action onSetUp)
+	{
+		if (onSetUp != null)
+		{
+			onSetUp();
+		}
+	}
+
+	/// <summary>
+	/// The tutorial's cover, which keeps touches to the tutorial's target, goes under this parent.
+	/// </summary>
+	public void AttachCover(Transform parent)
+	{
+		coverParent = parent;
+	}
+
+	/// <summary>
+	/// Sends the event to the running tutorial; logEvent logs it.
+	/// </summary>
+	public void SendEvent(string eventName, bool logEvent = true)
+	{
+		if (Fsm == null)
+		{
+			return;
+		}
+		if (logEvent)
+		{
+			Debug.Log("[TUTORIAL] " + eventName);
+		}
+		Fsm.SendEvent(eventName);
+	}
+
+	/// <summary>
+	/// Whether the player has passed the step; with no step, the whole tutorial.
+	/// </summary>
+	public bool IsTutorialAchieved(TutorialStepID step = TutorialStepID.GolfPlayTips)
+	{
+		return WebAPIManager.GetInstance().UserInfo.TutorialStep >= (int)step;
+	}
 
 	GameObject cover;
 
 	/// <summary>
-	/// Starts the tutorial at the step: its state machine is sent "TUTORIAL START".
+	/// Starts the tutorial at the step: its FSM goes on this object with the PlayMakerController
+	/// that passes the tutorial windows' presses to it, and is sent "TUTORIAL START".
 	/// </summary>
 	public void StartTutorial(TutorialStepID step)
 	{
@@ -60,13 +107,14 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows or hides the cover over the 2D UI that keeps taps from the screen while a step plays.
+	/// Shows or hides the cover, made on first use under the parent that AttachCover gave, else
+	/// under the 2D UI camera.
 	/// </summary>
 	public void SetActiveCover(bool enable)
 	{
 		if (cover == null)
 		{
-			cover = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(), "Tutorial/Tutorial Cover");
+			cover = UIBehaviour.LoadChildUIFromPath(coverParent != null ? coverParent : UIBehaviour.Find2DUiCamera(), "Tutorial/Tutorial Cover");
 		}
 		cover.SetActive(enable);
 	}

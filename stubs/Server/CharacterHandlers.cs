@@ -1,19 +1,23 @@
-// Stands in for the game server's character creation, unlocked holes, tutorial progress, user info and user flags.
+// Stands in for the game server's character creation, tutorial progress, user info and user flags.
+using System;
 using LitJson;
 
 namespace Server
 {
 	public partial class StandInServer
 	{
-		/// <summary>The new character becomes the user's; the seed's "newCharacterHoles" are unlocked for it.</summary>
+		/// <summary>
+		/// A character as the seed's "newCharacter" becomes the user's; the seed's "newCharacterHoles"
+		/// are unlocked for it.
+		/// </summary>
 		[Route("/characters/create")]
 		JsonData CreateCharacter(Call call)
 		{
-			var character = Obj();
+			var character = JsonMapper.ToObject(State.Seed["newCharacter"].ToJson());
 			character["id"] = State.NextId();
 			character["name"] = call.Args["name"];
 			character["gender"] = call.Args["gender"];
-			character["level"] = 1;
+			character["staminaUpdatedAt"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			State.Characters.Add(character);
 			call.User["selectedCharacterId"] = character["id"];
 			foreach (JsonData code in State.Seed["newCharacterHoles"])
@@ -23,21 +27,10 @@ namespace Server
 				hole["masterHoleCode"] = code;
 				hole["strokeRecord"] = null;
 				hole["playPointsRecord"] = null;
-				State.CharacterHoles.Add(hole);
+				State.UnlockedHoles.Add(hole);
 			}
 			var reply = Obj();
 			reply["characterId"] = character["id"];
-			return reply;
-		}
-
-		[Route("/holes/unlocked")]
-		JsonData UnlockedHoleList(Call call)
-		{
-			var holes = new JsonData();
-			holes.SetJsonType(JsonType.Array);
-			foreach (var hole in State.CharacterHoles.FindAll(h => (int)h["characterId"] == (int)call.Args["characterId"])) holes.Add(hole);
-			var reply = Obj();
-			reply["unlockedHoles"] = holes;
 			return reply;
 		}
 
@@ -93,8 +86,7 @@ namespace Server
 			JsonData flags;
 			if (!State.UserFlags.TryGetValue((int)user["id"], out flags))
 			{
-				flags = new JsonData();
-				flags.SetJsonType(JsonType.Array);
+				flags = Array(new JsonData[0]);
 				State.UserFlags[(int)user["id"]] = flags;
 			}
 			return flags;

@@ -34,6 +34,17 @@ namespace Solleren.Eagle.Network
 				Face = CharacterEquipmentSlotInfo.Create(jsonData.GetValueOrDefault("face"))
 			};
 		}
+
+		/// <summary>The attributes of the equipment as it is now.</summary>
+		public EquipmentAttributeCalculator calculator
+		{
+			get
+			{
+				var attributes = new EquipmentAttributeCalculator();
+				attributes.UpdateAttributes(this);
+				return attributes;
+			}
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>
