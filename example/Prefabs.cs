@@ -27,23 +27,6 @@ namespace Example
 			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
-			// The NPC window: a centred dialog with its window and the table of its parts, its gray-out; a text part and
-			// an OK button that answers yes.
-			var npcWindow = Resources.Load<NPCWindow>("UIs/NPCWindow/NPCWindow");
-			if (npcWindow.transform.Find("Dialog Center") == null)
-			{
-				Transform panel = Child(Child(npcWindow.transform, "Dialog Center"), "Panel");
-				Child(panel, "Window").localScale = new Vector3(600f, 300f, 1f);
-				Child(panel, "Table").gameObject.AddComponent<UITable>();
-				Child(Child(Child(npcWindow.transform, "Top Left Anchor"), "Panel"), "Sprite");
-			}
-			EngineHost.Fix(Resources.Load<UILabel>("UIs/NPCWindow/Components/Text").gameObject);
-			var okButtons = (GameObject)Resources.Load("UIs/NPCWindow/Components/Button Set1");
-			if (okButtons.transform.childCount == 0)
-			{
-				Child(okButtons.transform, "OK Button").gameObject.AddComponent<UIButtonMessage>().functionName = "OnYesButtonClick";
-				EngineHost.Fix(okButtons);
-			}
 			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
 			var subMenu = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu");
 			if (subMenu.transform.Find("Menu Button Panel") == null)

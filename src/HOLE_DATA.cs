@@ -15,6 +15,8 @@ public class HOLE_DATA
 	public int stamina_cost;
 	/// <summary>The course asset bundle of the hole.</summary>
 	public string scenePath;
+	/// <summary>The NPC window shown when the hole is unlocked; 0 for none.</summary>
+	public int unlock_npc_window;
 
 	public bool IsNormal()
 	{

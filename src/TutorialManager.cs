@@ -1,5 +1,6 @@
 using System;
 using Eagle;
+using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
@@ -86,5 +87,35 @@ public class TutorialManager : MonoBehaviour
 	public bool IsTutorialAchieved(TutorialStepID step = TutorialStepID.GolfPlayTips)
 	{
 		return WebAPIManager.GetInstance().UserInfo.TutorialStep >= (int)step;
+	}
+
+	GameObject cover;
+
+	/// <summary>
+	/// Starts the tutorial at the step: its FSM goes on this object with the PlayMakerController
+	/// that passes the tutorial windows' presses to it, and is sent "TUTORIAL START".
+	/// </summary>
+	public void StartTutorial(TutorialStepID step)
+	{
+		TutorialStep = step;
+		if (Fsm == null)
+		{
+			Fsm = gameObject.AddComponent<PlayMakerFSM>();
+			gameObject.AddComponent<PlayMakerController>();
+		}
+		Fsm.SendEvent(PlayMakerController.tutorialStartEvent);
+	}
+
+	/// <summary>
+	/// Shows or hides the cover, made on first use under the parent that AttachCover gave, else
+	/// under the 2D UI camera.
+	/// </summary>
+	public void SetActiveCover(bool enable)
+	{
+		if (cover == null)
+		{
+			cover = UIBehaviour.LoadChildUIFromPath(coverParent != null ? coverParent : UIBehaviour.Find2DUiCamera(), "Tutorial/Tutorial Cover");
+		}
+		cover.SetActive(enable);
 	}
 }

@@ -68,9 +68,6 @@ namespace UnityEngine
 		// For hosts: a key press (the Android back key is Escape), down during the next frame.
 		public static void PressKey(KeyCode key) { Input.s_pressed = key; }
 
-		// For hosts: the object (a prefab as its file holds it) has only the components put on it; asked for another, it answers null.
-		public static void Fix(GameObject go) { go.m_placeholder = false; }
-
 		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level, the log callback and the scene hook.
 		public static void Reset()
 		{

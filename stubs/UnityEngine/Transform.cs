@@ -50,7 +50,7 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 			{
-				// ".." steps up to the parent, as in the engine.
+				// ".." is the parent, as in Unity.
 				if (part == "..")
 				{
 					t = t.m_parent;
