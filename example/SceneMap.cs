@@ -19,6 +19,7 @@ namespace Example
 			{ "TradeShop", new[] { typeof(TradeShopController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
+			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 		};
 
 		/// <summary>
@@ -31,6 +32,7 @@ namespace Example
 			{ "TradeShop", ShopScenes.TradeShop },
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
+			{ "CharacterSelect", CharacterSelectScene.Build },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -8,6 +8,7 @@ public class ITEM_DATA
 	public string name;
 	public string iconPath;
 	public int rarity;
+	public int powerBase;
 	public string description;
 	public int gold;
 	public int gender;		// 0 = both, 1 = male, 2 = female
