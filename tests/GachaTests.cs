@@ -11,6 +11,7 @@ public class GachaTests : IDisposable
 {
 	readonly StandInServer server = new StandInServer();
 	JsonData user;
+	int itemsHeld;
 
 	public GachaTests()
 	{
@@ -41,6 +42,7 @@ public class GachaTests : IDisposable
 		SceneSelector.LoadGacha(gachaId);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/BoxGacha").GetComponent<BoxCollider>().enabled, 100));
 		EngineHost.RunUntil(() => false, 5);
+		itemsHeld = server.State.CharacterItems.Count;
 	}
 
 	void Tap(string path)
@@ -58,7 +60,7 @@ public class GachaTests : IDisposable
 
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GachaPerformance", 100));
 		Assert.NotNull(GameObject.Find("EP_gachaeffect01(Clone)"));
-		Assert.Equal(10, server.State.CharacterItems.Count);
+		Assert.Equal(itemsHeld + 10, server.State.CharacterItems.Count);
 		Assert.Equal(150, (int)user["gachaPoints"]);
 		Assert.Equal(150, WebAPIManager.GetInstance().UserInfo.GachaPoints);
 	}
@@ -72,7 +74,7 @@ public class GachaTests : IDisposable
 		Tap("Controller/NormalGacha/dialogRoot/Draw12");
 
 		Assert.Equal("Gacha", Application.loadedLevelName);
-		Assert.Empty(server.State.CharacterItems);
+		Assert.Equal(itemsHeld, server.State.CharacterItems.Count);
 		Assert.Equal(9, (int)user["gachaPoints"]);
 		Assert.Equal("CPショップでCPを購入しますか？", GameObject.Find("YesNo Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
 		Tap("YesNo Dialog UI(Clone)/rightButton");

@@ -52,17 +52,7 @@ namespace Server
 				{
 					code = (int)lineup[gachaRandom.Next(lineup.Count)];
 				}
-				var item = Obj();
-				item["id"] = State.NextId();
-				item["masterItemCode"] = code;
-				item["level"] = 1;
-				item["skillLevel"] = 1;
-				item["locked"] = false;
-				item["amount"] = 1;
-				items.Add(item);
-				var record = JsonMapper.ToObject(item.ToJson());
-				record["characterId"] = characterId;
-				State.CharacterItems.Add(record);
+				items.Add(State.GiveItem(characterId, code, 1));
 				var log = Obj();
 				log["characterId"] = characterId;
 				log["createdAt"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
