@@ -19,8 +19,8 @@ namespace Example
 			character["maxStamina"] = 30;
 			character["stamina"] = 20;
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-			state.Characters.Add(character);
 			character["mp"] = 100;
+			state.Characters.Add(character);
 			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
 			// A club with a skill in hand.
 			state.Equipments[(int)character["id"]] = JsonMapper.ToObject("{\"club\": {\"mainCharacterItem\": {\"id\": " + state.NextId() + ", \"masterItemCode\": 201, \"level\": 1, \"skillLevel\": 1}}}");
@@ -30,6 +30,11 @@ namespace Example
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
+			// What a player has come by: the seed's currencies, storage and items.
+			var stock = state.Seed["player"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
+			foreach (JsonData item in stock["items"]) state.GiveItem((int)character["id"], (int)item["masterItemCode"], (int)item["amount"]);
 		}
 	}
 }

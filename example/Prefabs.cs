@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Example
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		/// <summary>
 		/// Puts the components on the placeholder prefabs that the game loads by path. The engine
@@ -13,7 +13,14 @@ namespace Example
 		/// </summary>
 		public static void Load()
 		{
-			Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
+			// The header's menu button (a tap, or a hold that opens the sub-menu) and its return button.
+			var header = Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
+			if (header.menuButton.GetComponents<UIButtonMessage>().Length == 0)
+			{
+				Button(header.menuButton, header.gameObject, "OnClickSubMenuButton");
+				header.menuButton.AddComponent<HeaderHomeButton>();
+				Button(header.returnButton, header.gameObject, "OnPressReturnButton");
+			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden.
 			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
@@ -27,9 +34,7 @@ namespace Example
 				Transform grid = Child(Child(subMenu.transform, "Menu Button Panel"), "Menu Button Grid");
 				foreach (string name in ((Dictionary<string, string>)Field(subMenu, "senderToProcDict")).Keys)
 				{
-					var button = Child(grid, name).gameObject.AddComponent<UIButtonMessage>();
-					button.target = subMenu.gameObject;
-					button.functionName = "OnClickShotcutButton";
+					Button(Child(grid, name).gameObject, subMenu.gameObject, "OnClickShotcutButton");
 				}
 			}
 		}
@@ -76,11 +81,18 @@ namespace Example
 			Set(controller, "mainMenuAvatarPrefab", avatars.gameObject);
 		}
 
-		static Transform Child(Transform parent, string name)
+		internal static Transform Child(Transform parent, string name)
 		{
 			var child = new GameObject(name).transform;
 			child.parent = parent;
 			return child;
+		}
+
+		static void Button(GameObject button, GameObject target, string functionName)
+		{
+			var message = button.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = functionName;
 		}
 
 		static object Field(object target, string name)
@@ -88,7 +100,7 @@ namespace Example
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static void Set(object target, string name, object value)
+		internal static void Set(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}

@@ -15,8 +15,13 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "ItemShop", new[] { typeof(ShopHUD) } },
+			{ "TradeShop", new[] { typeof(TradeShopController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
+			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
+			{ "Gacha", new[] { typeof(GachaManager) } },
+			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
@@ -26,8 +31,13 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "ItemShop", ShopScenes.ItemShop },
+			{ "TradeShop", ShopScenes.TradeShop },
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
+			{ "CharacterSelect", CharacterSelectScene.Build },
+			{ "Gacha", Prefabs.Gacha },
+			{ "GachaPerformance", Prefabs.GachaPerformance },
 			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 

@@ -257,6 +257,14 @@ namespace Eagle
 			Load(Scenes.HoleSelect);
 		}
 
+		/// <summary>
+		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
+		/// </summary>
+		public static void LoadGachaPerformanceScene()
+		{
+			Application.LoadLevel(Scenes.GachaPerformance);
+		}
+
 		/// <summary>Keeps the Now Loading overlay up while a scene downloads what it needs.</summary>
 		public static void ActivateProgressBar()
 		{

@@ -61,6 +61,12 @@ namespace Solleren.Eagle.Network {
         Task<UseInviteCodeResponse> UseInviteCodeAsync(int characterId, string inviteCode);
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
+        Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId);
+        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
+        Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId);
+        Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId);
+        Task<ListBillingsResponse> ListBillingsAsync();
+        Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
         Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
         Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
     }

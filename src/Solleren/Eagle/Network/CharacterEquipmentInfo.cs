@@ -35,18 +35,13 @@ namespace Solleren.Eagle.Network
 			};
 		}
 
-		EquipmentAttributeCalculator attributes;
-
-		/// <summary>The parameters that the equipment gives.</summary>
+		/// <summary>The attributes of the equipment as it is now.</summary>
 		public EquipmentAttributeCalculator calculator
 		{
 			get
 			{
-				if (attributes == null)
-				{
-					attributes = new EquipmentAttributeCalculator();
-					attributes.UpdateAttributes(this);
-				}
+				var attributes = new EquipmentAttributeCalculator();
+				attributes.UpdateAttributes(this);
 				return attributes;
 			}
 		}
