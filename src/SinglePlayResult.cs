@@ -69,6 +69,6 @@ public class SinglePlayResult : MonoBehaviour
 			newPlayPointRecord.SetActive(isNewPlayPointRecord);
 			return;
 		}
-		SceneSelector.LoadHoleSelect();
+		UnlockedHoleNPCWindow.ShowWindow(SceneSelector.LoadHoleSelect);
 	}
 }

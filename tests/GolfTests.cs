@@ -119,10 +119,13 @@ public class GolfTests : IDisposable
 		Assert.Equal(strokes, (int)hole["strokeRecord"]);
 		Assert.Contains(server.State.UnlockedHoles, h => (int)h["masterHoleCode"] == 2);
 		Assert.Equal(strokes.ToString(), GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Single Play Result(Clone)/strokeLabel").GetComponent<UILabel>().text);
-		// The second tap goes back to the hole select.
+		// The second tap shows the unlocked hole's window, then goes back to the hole select.
 		var touch = GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Screen Touch UI(Clone)");
 		touch.SendMessage("OnPress", true);
 		touch.SendMessage("OnPress", true);
+		const string back = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/NPCWindow(Clone)/Back/Button";
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(back) != null && GameObject.Find(back).GetComponent<UIButtonMessage>().target != null, 100));
+		Tap(back);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "HoleSelect", 10));
 	}
 
@@ -156,5 +159,23 @@ public class GolfTests : IDisposable
 		var record = GolfEngine.Scorerer.GetHoleRecord();
 		Assert.Equal(3, record.StrokeCount);
 		Assert.Equal(GroundType.Cup, record.GetLatestShotRecord().GroundType);
+	}
+
+	[Fact]
+	public void ACurveBeyondThePlayersControlIsRefusedAndASkillCostsItsMp()
+	{
+		PlayHole1();
+		const string hud = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/";
+		Tap(hud + "Curve Type Select UI(Clone)");
+		Tap(hud + "Curve Type Table UI(Clone)/Buttons/フック");
+		Assert.Equal(0, GolfEngine.Player.ShotCurveType.code);
+		Tap(hud + "Curve Type Table UI(Clone)/Buttons/ドロー");
+		Assert.Equal(1, GolfEngine.Player.ShotCurveType.code);
+
+		Tap(hud + "Skill Select UI(Clone)");
+		Tap(hud + "Skill Select View(Clone)/Buttons/マジックストップ");
+		Assert.Equal(70, GolfEngine.Player.Mp);
+		// The skill stops the wind once its cut-in has played.
+		Assert.True(EngineHost.RunUntil(() => GolfEngine.WindVelocity == 0f, 100));
 	}
 }

@@ -144,7 +144,10 @@ namespace Solleren.Eagle.Network
 			holes.Add(info);
 		}
 
-		/// <summary>Adds the newly unlocked holes, with no records yet, and notes the time of the unlock.</summary>
+		/// <summary>
+		/// Adds the newly unlocked holes, with no records yet, keeps them for their NPC windows and
+		/// notes the time of the unlock.
+		/// </summary>
 		public static void AddUnlockedHoleIds(List<int> holeIds)
 		{
 			if (holeIds == null || holeIds.Count == 0)
@@ -158,6 +161,7 @@ namespace Solleren.Eagle.Network
 				{
 					AddUnlockedHoleInfo(new CharacterHoleInfo { CharacterId = characterId, MasterHoleCode = holeId });
 				}
+				UnlockedHoleNPCWindow.AddUnlockedHoleId(holeId);
 			}
 			PlayerPrefsManager.SetDateTime(PlayerPrefsManager.CharacterKey.LastHoleUnlockTime, DateTime.Now);
 		}
