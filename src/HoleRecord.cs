@@ -56,10 +56,10 @@ public class HoleRecord
 		return shotRecords[index];
 	}
 
-	/// <summary>The shot has been hit: a nice shot gives its play points, at or under par.</summary>
+	/// <summary>The shot has been hit: a nice shot off the putter gives its play points, at or under par.</summary>
 	public void SetShotRecord(ShotRecord record)
 	{
-		if (GetScore() <= 0 && record.ShotImpactType == ShotImpactType.NiceShot)
+		if (GetScore() <= 0 && record.ShotImpactType == ShotImpactType.NiceShot && !GolfClub.IsPutter(record.GolfClub))
 		{
 			record.PlayPointList.Add(new PlayPoint(PlayPointType.Shot, PlayPoint.NiceShot));
 		}

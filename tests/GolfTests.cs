@@ -178,4 +178,17 @@ public class GolfTests : IDisposable
 		// The skill stops the wind once its cut-in has played.
 		Assert.True(EngineHost.RunUntil(() => GolfEngine.WindVelocity == 0f, 100));
 	}
+
+	[Fact]
+	public void AHoleNeedsItsStaminaToStart()
+	{
+		server.State.Characters[0]["stamina"] = 2;
+		OpenHoleSelect();
+		Tap("Controller/normalHoleRoot/Hole1");
+		Tap("Controller/holeDetailDialog/PlayButton");
+		EngineHost.RunUntil(() => false, 30);
+
+		Assert.Equal("HoleSelect", Application.loadedLevelName);
+		Assert.Equal("スタミナが5必要です。", GameObject.Find("Controller/2D UI Objects/2D UI Camera/YesNo Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
+	}
 }
