@@ -26,6 +26,11 @@ namespace Example
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
+			// What a player has come by: the seed's currencies, items and what the character wears.
+			var stock = state.Seed["player"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
+			state.Outfit((int)character["id"], stock["items"]);
 		}
 	}
 }

@@ -76,19 +76,19 @@ namespace Example
 			Set(controller, "mainMenuAvatarPrefab", avatars.gameObject);
 		}
 
-		static Transform Child(Transform parent, string name)
+		internal static Transform Child(Transform parent, string name)
 		{
 			var child = new GameObject(name).transform;
 			child.parent = parent;
 			return child;
 		}
 
-		static object Field(object target, string name)
+		internal static object Field(object target, string name)
 		{
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static void Set(object target, string name, object value)
+		internal static void Set(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}

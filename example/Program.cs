@@ -45,7 +45,7 @@ namespace Example
 				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
 			}
 			if (words.Count == 0) return true;
-			GameObject target = words.Count > 1 ? GameObject.Find(words[1]) : null;
+			GameObject target = words.Count > 1 ? Find(words[1]) : null;
 			switch (words[0])
 			{
 			case "quit":
@@ -69,6 +69,31 @@ namespace Example
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);
 			return true;
+		}
+
+		/// <summary>GameObject.Find, where a name below the root may end in [n]: the n-th active child of that name, from 1.</summary>
+		static GameObject Find(string path)
+		{
+			if (!path.Contains("[")) return GameObject.Find(path);
+			string[] parts = path.Split('/');
+			GameObject found = GameObject.Find(parts[0]);
+			for (int i = 1; i < parts.Length && found != null; i++)
+			{
+				Match m = Regex.Match(parts[i], "^(.*)\\[(\\d+)\\]$");
+				string name = m.Success ? m.Groups[1].Value : parts[i];
+				int n = m.Success ? int.Parse(m.Groups[2].Value) : 1;
+				Transform parent = found.transform;
+				found = null;
+				foreach (Transform child in parent)
+				{
+					if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
+					{
+						found = child.gameObject;
+						break;
+					}
+				}
+			}
+			return found;
 		}
 
 		static void Wait(float seconds)

@@ -15,6 +15,9 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "Closet", new[] { typeof(ClosetHUD) } },
+			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
+			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
 		};
 
 		/// <summary>
@@ -23,6 +26,9 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "Closet", ItemScenes.Closet },
+			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
+			{ "LockerRoom", ItemScenes.LockerRoom },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

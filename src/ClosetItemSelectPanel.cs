@@ -370,7 +370,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 
 	public void ChangePageNumber(int page)
 	{
-		pageLabel.text = string.Format("{0}/{1}", page, pageList.Count);
+		pageLabel.text = string.Format("{0}/{1}", page + 1, pageList.Count);
 	}
 
 	void UpdateCardListSelectable()

@@ -50,4 +50,18 @@ public class YesNoDialogPanel : MonoBehaviour
 		}
 		Destroy(gameObject);
 	}
+
+	/// <summary>Opens a dialog under the 2D UI camera; a button without a handler only closes it.</summary>
+	public static YesNoDialogPanel Open(string title, string message, Action onYes = null, Action onNo = null, DIALOG_TYPE type = DIALOG_TYPE.YES_NO)
+	{
+		var dialog = CreateDialog(UIBehaviour.Find2DUiCamera(), message, title, type);
+		dialog.onYesClick += onYes;
+		dialog.onNoClick += onNo;
+		return dialog;
+	}
+
+	public DIALOG_TYPE Type
+	{
+		set { leftButton.SetActive(value == DIALOG_TYPE.YES_NO); }
+	}
 }

@@ -13,3 +13,8 @@ namespace Solleren.EditorExtensions
 {
 	static class Library { }
 }
+
+namespace Eagle.Sam
+{
+	static class Library { }
+}

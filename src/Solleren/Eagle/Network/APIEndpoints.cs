@@ -473,5 +473,34 @@ namespace Solleren.Eagle.Network {
         public Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode) {
             return new Task<UseSerialCodeResponse>(success => UseSerialCode(characterId, serialCode, success));
         }
+
+        public Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId) {
+            return Call("/items/list", Args("characterId", characterId),
+                j => new ListCharacterItemsResponse { Items = CharacterItemInfo.CreateList(j.GetValueOrDefault("items")) });
+        }
+
+        public Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds) {
+            return Call("/characters/equipment/change", Args("characterId", characterId, "mainCharacterItemIds", mainCharacterItemIds, "subCharacterItemIds", subCharacterItemIds),
+                j => new ChangeCharacterEquipmentResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
+
+        public Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint) {
+            return Call("/avatar_customize/list", Args("characterId", characterId, "attachPoint", attachPoint),
+                j => new ListAvatarCustomizeByAttachPointResponse { CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")) });
+        }
+
+        public Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId) {
+            return Call("/avatar_customize/change", Args("characterId", characterId, "attachPoint", attachPoint, "characterItemId", characterItemId),
+                j => new ChangeAvatarCustomizeResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
+
+        public Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode) {
+            return Call("/shop/buy", Args("characterId", characterId, "lineupCode", lineupCode),
+                j => new BuyShopItemResponse {
+                    CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo"))
+                });
+        }
     }
 }

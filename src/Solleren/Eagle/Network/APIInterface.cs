@@ -61,5 +61,10 @@ namespace Solleren.Eagle.Network {
         Task<UseInviteCodeResponse> UseInviteCodeAsync(int characterId, string inviteCode);
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
+        Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId);
+        Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds);
+        Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint);
+        Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId);
+        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
     }
 }

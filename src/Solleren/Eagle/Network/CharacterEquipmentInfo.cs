@@ -34,6 +34,46 @@ namespace Solleren.Eagle.Network
 				Face = CharacterEquipmentSlotInfo.Create(jsonData.GetValueOrDefault("face"))
 			};
 		}
+
+		/// <summary>The slot of an attach point, or null for none.</summary>
+		public CharacterEquipmentSlotInfo GetSlot(ATTACH_POINT point)
+		{
+			switch (point)
+			{
+				case ATTACH_POINT.UPPER_BODY: return UpperBody;
+				case ATTACH_POINT.LOWER_BODY: return LowerBody;
+				case ATTACH_POINT.HEAD: return Head;
+				case ATTACH_POINT.HANDS: return Hands;
+				case ATTACH_POINT.FEET: return Feet;
+				case ATTACH_POINT.CLUB: return Club;
+				case ATTACH_POINT.ACCESSORY: return Accessory;
+				case ATTACH_POINT.HAIR: return Hair;
+				case ATTACH_POINT.FACE: return Face;
+			}
+			return null;
+		}
+
+		/// <summary>The parameters of what is worn now.</summary>
+		public EquipmentAttributeCalculator calculator
+		{
+			get
+			{
+				var calculator = new EquipmentAttributeCalculator();
+				calculator.UpdateAttributes(this);
+				return calculator;
+			}
+		}
+
+		/// <summary>A copy whose slots can be changed without changing this one.</summary>
+		public CharacterEquipmentInfo Clone()
+		{
+			return new CharacterEquipmentInfo
+			{
+				Head = Head.Clone(), UpperBody = UpperBody.Clone(), LowerBody = LowerBody.Clone(),
+				Hands = Hands.Clone(), Feet = Feet.Clone(), Club = Club.Clone(),
+				Accessory = Accessory.Clone(), Hair = Hair.Clone(), Face = Face.Clone()
+			};
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>
@@ -52,6 +92,23 @@ namespace Solleren.Eagle.Network
 				MainCharacterItem = CharacterItemInfo.Create(jsonData.GetValueOrDefault("mainCharacterItem")),
 				SubCharacterItems = CharacterItemInfo.CreateList(jsonData.GetValueOrDefault("subCharacterItems"))
 			};
+		}
+
+		public CharacterEquipmentSlotInfo Clone()
+		{
+			return new CharacterEquipmentSlotInfo
+			{
+				MainCharacterItem = MainCharacterItem,
+				SubCharacterItems = SubCharacterItems == null ? new List<CharacterItemInfo>() : new List<CharacterItemInfo>(SubCharacterItems)
+			};
+		}
+
+		/// <summary>The cost of the main item and the sub-slot items.</summary>
+		public int GetTotalCost()
+		{
+			int cost = MainCharacterItem == null ? 0 : MainCharacterItem.GetItemData().cost;
+			if (SubCharacterItems != null) SubCharacterItems.ForEach(item => cost += item.GetItemData().cost);
+			return cost;
 		}
 	}
 }

@@ -1,0 +1,111 @@
+// The item scenes' objects that their scene files hold besides the root's controllers: the UI camera, the prefabs the controllers hold, the buttons.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+	public static class ItemScenes
+	{
+		/// <summary>An item card's prefab: its button sends the tap to the card; the parameter switcher's two sides.</summary>
+		static GameObject Card()
+		{
+			var card = Resources.Load<SelectableItemCard>("UIs/Items/Selectable Item Card");
+			if (card.transform.Find("Root") == null)
+			{
+				Transform sides = Prefabs.Child(card.transform, "Root");
+				Prefabs.Child(sides, "Enchant");
+				Prefabs.Child(sides, "Normal");
+				Button(card.CardButton, card.gameObject, "OnClickSelectableItemCard");
+			}
+			return card.gameObject;
+		}
+
+		static void Button(GameObject button, GameObject target, string message)
+		{
+			var sender = button.AddComponent<UIButtonMessage>();
+			sender.target = target;
+			sender.functionName = message;
+		}
+
+		static void UiCamera(Component hud, string field)
+		{
+			((Component)Prefabs.Field(hud, field)).gameObject.layer = LayerMask.NameToLayer("2D UI");
+		}
+
+		/// <summary>The closet's header and item panel, whose pages, cards and sale dialog (ten icons) are prefabs too.</summary>
+		public static void Closet(GameObject root)
+		{
+			var hud = root.GetComponent<ClosetHUD>();
+			UiCamera(hud, "camera2D");
+			var panel = Resources.Load<ClosetItemSelectPanel>("UIs/Closet/Item Select Panel");
+			var dialog = Resources.Load<ItemSellConfirmDialog>("UIs/Closet/Sell Confirm Dialog");
+			var icons = (List<GameObject>)Prefabs.Field(dialog, "iconList");
+			if (icons.Count == 0)
+			{
+				for (int i = 0; i < 10; i++)
+				{
+					Transform icon = Prefabs.Child(dialog.transform, "Icon " + i);
+					Prefabs.Child(icon, "Elements Icon Bg").gameObject.AddComponent<UISprite>();
+					Prefabs.Child(icon, "Elements Icon Rank").gameObject.AddComponent<UISprite>();
+					Prefabs.Child(icon, "Elements Item Icon").gameObject.AddComponent<UITexture>();
+					icon.gameObject.SetActive(false);
+					icons.Add(icon.gameObject);
+				}
+				((GameObject)Prefabs.Field(panel, "itemCardPagePrefab")).AddComponent<BoxCollider>();
+				Prefabs.Set(panel, "selectableItemCardPrefab", Card());
+				Prefabs.Set(panel, "sellConfirmDialogPrefab", dialog.gameObject);
+			}
+			Prefabs.Set(hud, "itemSelectPrefab", panel.gameObject);
+			Prefabs.Set(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
+		}
+
+		/// <summary>The tabs by attach point, and the buy and equip buttons of the chosen item's panel.</summary>
+		public static void AvatarCustomize(GameObject root)
+		{
+			var controller = root.GetComponent<AvatarCustomizeController>();
+			UiCamera(controller, "uiCamera");
+			foreach (string tab in new[] { "HAIR", "FACE" })
+			{
+				Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
+			}
+			var info = (AvatarCustomizeSelectItemInfo)Prefabs.Field(controller, "selectItemInfo");
+			Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
+			Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
+		}
+
+		/// <summary>
+		/// The locker's slots named by attach point, four sub-slots, the first page of cards, the pager
+		/// label, the undress and mode buttons.
+		/// </summary>
+		public static void LockerRoom(GameObject root)
+		{
+			var hud = root.GetComponent<NewLockerHUD>();
+			UiCamera(hud, "uiCamera");
+			var menu = (Component)Prefabs.Field(hud, "mainMenuPanel");
+			foreach (string slot in new[] { "UPPER_BODY", "LOWER_BODY", "HEAD", "HANDS", "FEET", "CLUB", "ACCESSORY" })
+			{
+				GameObject parts = Prefabs.Child(menu.transform, slot).gameObject;
+				EngineHost.AddSceneComponent<LockerMainMenuParts>(parts);
+				parts.AddComponent<InstantiateItemDetailDialog>();
+				Button(parts, root, "OnClickMainMenuParts");
+			}
+			var subSlotPanel = (Component)Prefabs.Field(hud, "subSlotPanel");
+			Prefabs.Child(subSlotPanel.transform, "Slot DraggablePanel");
+			var subSlots = new LockerSubSlot[4];
+			for (int i = 0; i < subSlots.Length; i++)
+			{
+				subSlots[i] = EngineHost.AddSceneComponent<LockerSubSlot>(Prefabs.Child(subSlotPanel.transform, "Sub Slot " + i).gameObject);
+				Prefabs.Set(subSlots[i], "itemCardPrefab", Card());
+			}
+			Prefabs.Set(subSlotPanel, "subSlots", subSlots);
+			var table = (Component)Prefabs.Field(hud, "itemCardTable");
+			var page = EngineHost.AddSceneComponent<LockerSelectableItemCardRoot>(Prefabs.Child(table.transform, "ItemCard Root").gameObject);
+			Prefabs.Set(page, "itemCardPrefab", Card());
+			Prefabs.Child(((Component)Prefabs.Field(hud, "itemListPanel")).transform, "Page Label").gameObject.AddComponent<UILabel>();
+			Transform undress = Prefabs.Child(((Component)Prefabs.Field(hud, "getundressedPanel")).transform, "Getundressed Button");
+			Prefabs.Child(undress, "Spritetext Getundressed").gameObject.AddComponent<UISprite>();
+			Button(undress.gameObject, root, "OnClickGetundressedButton");
+			Button(Prefabs.Child(root.transform, "Equip Mode Button").gameObject, root, "OnClickEquipModeButton");
+		}
+	}
+}
