@@ -59,11 +59,20 @@ namespace Example
 			Prefabs.Set(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
 		}
 
-		/// <summary>The tabs by attach point, and the buy and equip buttons of the chosen item's panel.</summary>
+		/// <summary>
+		/// The card prefab with its marks and price hidden, the tabs by attach point, and the buy and
+		/// equip buttons of the chosen item's panel.
+		/// </summary>
 		public static void AvatarCustomize(GameObject root)
 		{
 			var controller = root.GetComponent<AvatarCustomizeController>();
 			UiCamera(controller, "uiCamera");
+			var card = Resources.Load<AvatarCustomizeItemCard>("UIs/AvatarCustomize/Item Card");
+			foreach (string mark in new[] { "havingMark", "equipedMark", "fittingMark", "saleFlagRoot", "priceRoot", "lockIcon" })
+			{
+				((GameObject)Prefabs.Field(card, mark)).SetActive(false);
+			}
+			Prefabs.Set(controller, "itemCardPrefab", card.gameObject);
 			foreach (string tab in new[] { "HAIR", "FACE" })
 			{
 				Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
@@ -74,23 +83,29 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The locker's slots named by attach point, four sub-slots, the first page of cards, the pager
-		/// label, the undress and mode buttons.
+		/// The locker's slots named by attach point, the sub-slot panel's slide and four sub-slots, the
+		/// first page of cards, the pager label, the undress and mode buttons.
 		/// </summary>
 		public static void LockerRoom(GameObject root)
 		{
 			var hud = root.GetComponent<NewLockerHUD>();
 			UiCamera(hud, "uiCamera");
 			var menu = (Component)Prefabs.Field(hud, "mainMenuPanel");
-			foreach (string slot in new[] { "UPPER_BODY", "LOWER_BODY", "HEAD", "HANDS", "FEET", "CLUB", "ACCESSORY" })
+			string[,] slots = { { "topsParts", "UPPER_BODY" }, { "bottomParts", "LOWER_BODY" }, { "headParts", "HEAD" }, { "handParts", "HANDS" }, { "shoesParts", "FEET" }, { "clubParts", "CLUB" }, { "acceParts", "ACCESSORY" } };
+			for (int i = 0; i < slots.GetLength(0); i++)
 			{
-				GameObject parts = Prefabs.Child(menu.transform, slot).gameObject;
-				EngineHost.AddSceneComponent<LockerMainMenuParts>(parts);
+				GameObject parts = ((Component)Prefabs.Field(menu, slots[i, 0])).gameObject;
+				parts.name = slots[i, 1];
 				parts.AddComponent<InstantiateItemDetailDialog>();
 				Button(parts, root, "OnClickMainMenuParts");
 			}
 			var subSlotPanel = (Component)Prefabs.Field(hud, "subSlotPanel");
 			Prefabs.Child(subSlotPanel.transform, "Slot DraggablePanel");
+			// Its slide, whose end tells the panel it is open or closed.
+			var slide = subSlotPanel.gameObject.AddComponent<TweenPosition>();
+			slide.duration = 0.3f;
+			slide.eventReceiver = subSlotPanel.gameObject;
+			slide.callWhenFinished = "OnFinishTween";
 			var subSlots = new LockerSubSlot[4];
 			for (int i = 0; i < subSlots.Length; i++)
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Eagle;
@@ -9,7 +10,7 @@ using UnityEngine;
 /// <summary>
 /// The locker room, on the scene's root: the equipment by slot (main mode) or by sub-slot (sub
 /// mode), the items of the chosen slot as cards, and the parameter window. A card puts its item on
-/// or takes it off; going back to the top saves the equipment. The statics read the equipment as
+/// or takes it off, or tells that the cost is over; going back to the top saves the equipment. The statics read the equipment as
 /// it is being edited here.
 /// </summary>
 public class NewLockerHUD : UIBehaviour
@@ -69,9 +70,12 @@ public class NewLockerHUD : UIBehaviour
 		attachPoint = initalAttachPoint;
 	}
 
-	void Start()
+	/// <summary>The items go in once the card table has laid out its pages, at the end of the first frame.</summary>
+	IEnumerator Start()
 	{
 		LoadChildUI(uiCamera.transform, "UIs/HeaderUI/Header UI");
+		costOverPanel.Hide();
+		yield return new WaitForEndOfFrame();
 		CharacterItemInfo.LoadItems(list => {
 			items = list.FindAll(item => item.IsEquipment());
 			ShowTop();
@@ -148,18 +152,17 @@ public class NewLockerHUD : UIBehaviour
 		}
 		else
 		{
-			switch (CanEquip(item))
-			{
-				case EquipResult.NotEnoughCost:
-					costOverPanel.Show();
-					return;
-				case EquipResult.NotEnoughSlot:
-					return;
-			}
+			if (CanEquip(item) != EquipResult.Ok) return;
 			if (lockerState == eLOCKERSTATE.SubSelecting) slot.SubCharacterItems.Add(item);
 			else slot.MainCharacterItem = item;
 		}
 		ShowItems();
+	}
+
+	/// <summary>A tap on a card that the cost keeps from going on shows the cost-over panel.</summary>
+	void OnClickCardButton(SelectableItemCard card)
+	{
+		if (!card.Selectable && CanEquip(card.ItemInfo) == EquipResult.NotEnoughCost) costOverPanel.Show();
 	}
 
 	/// <summary>Sent by a slot of the main menu, named after its attach point.</summary>
@@ -226,6 +229,10 @@ public class NewLockerHUD : UIBehaviour
 		mainMenuPanel.SetItemChange(attachPoint, true);
 		itemCardTable.RemoveAllItemCard();
 		items.FindAll(item => item.GetItemData().IsAttachPoint(attachPoint)).ForEach(itemCardTable.AddItemCard);
+		foreach (var card in itemCardTable.GetComponentsInChildren<SelectableItemCard>())
+		{
+			UIEventListener.Get(card.CardButton).onClick = button => OnClickCardButton(card);
+		}
 		itemListPanel.SetItemListPanelPager(1, Math.Max(1, itemCardTable.CountOfActiveItemCardRoot()));
 		if (lockerState == eLOCKERSTATE.SubSelecting)
 		{
