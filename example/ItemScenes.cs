@@ -15,16 +15,9 @@ namespace Example
 				Transform sides = Prefabs.Child(card.transform, "Root");
 				Prefabs.Child(sides, "Enchant");
 				Prefabs.Child(sides, "Normal");
-				Button(card.CardButton, card.gameObject, "OnClickSelectableItemCard");
+				Prefabs.Button(card.CardButton, card.gameObject, "OnClickSelectableItemCard");
 			}
 			return card.gameObject;
-		}
-
-		static void Button(GameObject button, GameObject target, string message)
-		{
-			var sender = button.AddComponent<UIButtonMessage>();
-			sender.target = target;
-			sender.functionName = message;
 		}
 
 		static void UiCamera(Component hud, string field)
@@ -75,11 +68,11 @@ namespace Example
 			Prefabs.Set(controller, "itemCardPrefab", card.gameObject);
 			foreach (string tab in new[] { "HAIR", "FACE" })
 			{
-				Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
+				Prefabs.Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
 			}
 			var info = (AvatarCustomizeSelectItemInfo)Prefabs.Field(controller, "selectItemInfo");
-			Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
-			Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
+			Prefabs.Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
+			Prefabs.Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
 		}
 
 		/// <summary>
@@ -97,7 +90,7 @@ namespace Example
 				GameObject parts = ((Component)Prefabs.Field(menu, slots[i, 0])).gameObject;
 				parts.name = slots[i, 1];
 				parts.AddComponent<InstantiateItemDetailDialog>();
-				Button(parts, root, "OnClickMainMenuParts");
+				Prefabs.Button(parts, root, "OnClickMainMenuParts");
 			}
 			var subSlotPanel = (Component)Prefabs.Field(hud, "subSlotPanel");
 			Prefabs.Child(subSlotPanel.transform, "Slot DraggablePanel");
@@ -119,8 +112,8 @@ namespace Example
 			Prefabs.Child(((Component)Prefabs.Field(hud, "itemListPanel")).transform, "Page Label").gameObject.AddComponent<UILabel>();
 			Transform undress = Prefabs.Child(((Component)Prefabs.Field(hud, "getundressedPanel")).transform, "Getundressed Button");
 			Prefabs.Child(undress, "Spritetext Getundressed").gameObject.AddComponent<UISprite>();
-			Button(undress.gameObject, root, "OnClickGetundressedButton");
-			Button(Prefabs.Child(root.transform, "Equip Mode Button").gameObject, root, "OnClickEquipModeButton");
+			Prefabs.Button(undress.gameObject, root, "OnClickGetundressedButton");
+			Prefabs.Button(Prefabs.Child(root.transform, "Equip Mode Button").gameObject, root, "OnClickEquipModeButton");
 		}
 	}
 }

@@ -15,6 +15,11 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "ItemShop", new[] { typeof(ShopHUD) } },
+			{ "TradeShop", new[] { typeof(TradeShopController) } },
+			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
+			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
+			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
@@ -26,6 +31,11 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "ItemShop", ShopScenes.ItemShop },
+			{ "TradeShop", ShopScenes.TradeShop },
+			{ "CourseSelect", GolfScenes.CourseSelect },
+			{ "HoleSelect", GolfScenes.HoleSelect },
+			{ "CharacterSelect", CharacterSelectScene.Build },
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },

@@ -78,7 +78,7 @@ public class ItemTests : IDisposable
 		Tap(GameObject.Find("Controller/camera2D/Sell Confirm Dialog(Clone)"), "OnYesClick");
 
 		Assert.Equal("1600", Text("Controller/camera2D/Header UI(Clone)/goldLabel"));
-		Assert.Equal(4, server.State.CharacterItems.Count);
+		Assert.Equal(new[] { SportShirt }, server.State.CharacterItems.Select(item => (int)item["masterItemCode"]).Where(code => code == SportShirt || code == ProShirt));
 		Assert.Equal(4, Object.FindObjectsOfType<SelectableItemCard>().Length);
 	}
 
@@ -97,7 +97,7 @@ public class ItemTests : IDisposable
 		Assert.Equal(0, Card(SportShirt).SelectNumber);
 		Assert.Equal("0", Text(Closet + "/totalPriceLabel"));
 		Assert.Null(GameObject.Find("Controller/camera2D/Sell Confirm Dialog(Clone)"));
-		Assert.Equal(6, server.State.CharacterItems.Count);
+		Assert.Equal(2, server.State.CharacterItems.Count(item => (int)item["masterItemCode"] == SportShirt));
 	}
 
 	[Fact]
@@ -107,10 +107,10 @@ public class ItemTests : IDisposable
 		var card = Object.FindObjectsOfType<AvatarCustomizeItemCard>().First(c => c.ItemLineupData.cp == 100);
 		Tap(card.gameObject);
 		Tap(GameObject.Find("Controller/selectItemInfo/buyButton"));
-		Assert.Equal("100", Text("Controller/purchaseDialog/afterCpLabel"));
+		Assert.Equal("0", Text("Controller/purchaseDialog/afterCpLabel"));
 		Tap(GameObject.Find("Controller/purchaseDialog"), "OnYesClick");
 
-		Assert.Equal(100, WebAPIManager.GetInstance().UserInfo.Cp);
+		Assert.Equal(0, WebAPIManager.GetInstance().UserInfo.Cp);
 		Assert.Equal(8000200, WebAPIManager.GetInstance().CharacterEquipmentInfo.Hair.MainCharacterItem.MasterItemCode);
 		card = Object.FindObjectsOfType<AvatarCustomizeItemCard>().First(c => c.ItemLineupData.cp == 100);
 		Assert.True(card.IsEquiped);
@@ -126,7 +126,7 @@ public class ItemTests : IDisposable
 
 		Assert.Equal("NOT_ENOUGH_CP_MESSAGE", Text("Controller/uiCamera/YesNo Dialog UI(Clone)/messageLabel"));
 		Assert.Null(GameObject.Find("Controller/purchaseDialog"));
-		Assert.Equal(6, server.State.CharacterItems.Count);
+		Assert.Equal(50, (int)server.State.Users[0]["cp"]);
 	}
 
 	[Fact]

@@ -70,7 +70,8 @@ namespace Server
 				{
 					var slot = StandInServer.Obj();
 					slot["mainCharacterItem"] = null;
-					slot["subCharacterItems"] = StandInServer.Arr();
+					slot["subCharacterItems"] = new JsonData();
+					slot["subCharacterItems"].SetJsonType(JsonType.Array);
 					equipment[SlotKeys[point]] = slot;
 				}
 				Equipments[characterId] = equipment;

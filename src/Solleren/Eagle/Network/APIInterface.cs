@@ -62,9 +62,15 @@ namespace Solleren.Eagle.Network {
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
         Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId);
+        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
+        Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId);
+        Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId);
+        Task<ListBillingsResponse> ListBillingsAsync();
+        Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
+        Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
+        Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
         Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds);
         Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint);
         Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId);
-        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
     }
 }

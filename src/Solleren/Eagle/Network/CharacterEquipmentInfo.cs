@@ -53,14 +53,14 @@ namespace Solleren.Eagle.Network
 			return null;
 		}
 
-		/// <summary>The parameters of what is worn now.</summary>
+		/// <summary>The attributes of the equipment as it is now.</summary>
 		public EquipmentAttributeCalculator calculator
 		{
 			get
 			{
-				var calculator = new EquipmentAttributeCalculator();
-				calculator.UpdateAttributes(this);
-				return calculator;
+				var attributes = new EquipmentAttributeCalculator();
+				attributes.UpdateAttributes(this);
+				return attributes;
 			}
 		}
 
