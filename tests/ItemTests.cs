@@ -132,11 +132,7 @@ public class ItemTests : IDisposable
 	[Fact]
 	public void LockerEquipsAnItemWithinTheCostAndSavesTheEquipment()
 	{
-		// The cost-over explanation (an NPC window) was seen before.
-		Enter(() => {
-			PlayerPrefsManager.SetBool(PlayerPrefsManager.CharacterKey.CostOverShow, true);
-			SceneSelector.LoadLockerRoom();
-		});
+		Enter(SceneSelector.LoadLockerRoom);
 		Assert.True(EngineHost.RunUntil(() => Text("Controller/mainMenuPanel/UPPER_BODY/costLabel") == "3", 30));
 		Tap(GameObject.Find("Controller/mainMenuPanel/UPPER_BODY"));
 
@@ -144,7 +140,9 @@ public class ItemTests : IDisposable
 		Assert.Equal("4", Text("Controller/mainMenuPanel/UPPER_BODY/costLabel"));
 		var pc = Card(ProShirt);
 		Tap(Card(ProShirt).CardButton);
-		Assert.True(GameObject.Find("Controller/costOverPanel") != null);
+		// The first time, an NPC window explains the cost.
+		Assert.NotNull(GameObject.Find("Controller/costOverPanel"));
+		Assert.NotNull(GameObject.Find("CommonNPCWindow"));
 		Assert.Equal("4", Text("Controller/mainMenuPanel/UPPER_BODY/costLabel"));
 
 		Tap(GameObject.Find("Controller"), "OnPressReturnButton");
