@@ -97,7 +97,7 @@ public class AvatarCustomizeController : UIBehaviour
 		if (selectedCard == null || selectedCard.IsHaving || IsLocked(selectedCard.ItemLineupData)) return;
 		if (WebAPIManager.GetInstance().UserInfo.Cp < selectedCard.ItemLineupData.cp)
 		{
-			YesNoDialogPanel.CreateDialog(uiCamera.transform, TextManager.GetString("NOT_ENOUGH_CP_MESSAGE"), TextManager.GetString("NOT_ENOUGH_CP_TITLE"), YesNoDialogPanel.DIALOG_TYPE.YES_ONLY);
+			YesNoDialogPanel.CreateDialog(uiCamera.transform, TextManager.GetString("NOT_ENOUGH_CP_NO_SHOP_MESSAGE"), TextManager.GetString("NOT_ENOUGH_CP_TITLE"), YesNoDialogPanel.DIALOG_TYPE.YES_ONLY);
 			return;
 		}
 		purchaseDialog.Show(selectedCard.ItemLineupData);

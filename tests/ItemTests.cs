@@ -124,7 +124,7 @@ public class ItemTests : IDisposable
 		Tap(Object.FindObjectsOfType<AvatarCustomizeItemCard>().First(c => c.ItemLineupData.cp == 100).gameObject);
 		Tap(GameObject.Find("Controller/selectItemInfo/buyButton"));
 
-		Assert.Equal("NOT_ENOUGH_CP_MESSAGE", Text("Controller/uiCamera/YesNo Dialog UI(Clone)/messageLabel"));
+		Assert.Equal(TextManager.GetString("NOT_ENOUGH_CP_NO_SHOP_MESSAGE"), Text("Controller/uiCamera/YesNo Dialog UI(Clone)/messageLabel"));
 		Assert.Null(GameObject.Find("Controller/purchaseDialog"));
 		Assert.Equal(50, (int)server.State.Users[0]["cp"]);
 	}
