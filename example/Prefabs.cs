@@ -88,14 +88,14 @@ namespace Example
 			return child;
 		}
 
-		static void Button(GameObject button, GameObject target, string functionName)
+		internal static void Button(GameObject button, GameObject target, string functionName)
 		{
 			var message = button.AddComponent<UIButtonMessage>();
 			message.target = target;
 			message.functionName = functionName;
 		}
 
-		static object Field(object target, string name)
+		internal static object Field(object target, string name)
 		{
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 		}

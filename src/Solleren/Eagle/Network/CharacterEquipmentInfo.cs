@@ -35,6 +35,24 @@ namespace Solleren.Eagle.Network
 			};
 		}
 
+		/// <summary>The slot of an attach point, or null for none.</summary>
+		public CharacterEquipmentSlotInfo GetSlot(ATTACH_POINT point)
+		{
+			switch (point)
+			{
+				case ATTACH_POINT.UPPER_BODY: return UpperBody;
+				case ATTACH_POINT.LOWER_BODY: return LowerBody;
+				case ATTACH_POINT.HEAD: return Head;
+				case ATTACH_POINT.HANDS: return Hands;
+				case ATTACH_POINT.FEET: return Feet;
+				case ATTACH_POINT.CLUB: return Club;
+				case ATTACH_POINT.ACCESSORY: return Accessory;
+				case ATTACH_POINT.HAIR: return Hair;
+				case ATTACH_POINT.FACE: return Face;
+			}
+			return null;
+		}
+
 		/// <summary>The attributes of the equipment as it is now.</summary>
 		public EquipmentAttributeCalculator calculator
 		{
@@ -46,23 +64,35 @@ namespace Solleren.Eagle.Network
 			}
 		}
 
-		CharacterEquipmentSlotInfo[] Slots
+		/// <summary>A copy whose slots can be changed without changing this one.</summary>
+		public CharacterEquipmentInfo Clone()
 		{
-			get { return new[] { Head, UpperBody, LowerBody, Hands, Feet, Club, Accessory, Hair, Face }; }
+			return new CharacterEquipmentInfo
+			{
+				Head = Head.Clone(), UpperBody = UpperBody.Clone(), LowerBody = LowerBody.Clone(),
+				Hands = Hands.Clone(), Feet = Feet.Clone(), Club = Club.Clone(),
+				Accessory = Accessory.Clone(), Hair = Hair.Clone(), Face = Face.Clone()
+			};
+		}
+
+		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
+		public static void UnregisterEquipmentInfo()
+		{
+			WebAPIManager.GetInstance().CharacterEquipmentInfo = null;
 		}
 
 		/// <summary>The skills of the equipped items, at the items' skill levels.</summary>
 		public List<SkillInfo> GetUseableSkillList()
 		{
 			var skills = new List<SkillInfo>();
-			foreach (var slot in Slots)
+			foreach (var slot in new[] { Head, UpperBody, LowerBody, Hands, Feet, Club, Accessory, Hair, Face })
 			{
 				if (slot == null || slot.MainCharacterItem == null)
 				{
 					continue;
 				}
 				var item = slot.MainCharacterItem;
-				var skill = SkillInfo.Create(MasterDataManager.Instance.GetItemData(item.MasterItemCode).master_skill_code, item.SkillLevel);
+				var skill = SkillInfo.Create(item.GetItemData().skillCode, item.SkillLevel);
 				if (skill != null)
 				{
 					skills.Add(skill);
@@ -94,6 +124,23 @@ namespace Solleren.Eagle.Network
 				MainCharacterItem = CharacterItemInfo.Create(jsonData.GetValueOrDefault("mainCharacterItem")),
 				SubCharacterItems = CharacterItemInfo.CreateList(jsonData.GetValueOrDefault("subCharacterItems"))
 			};
+		}
+
+		public CharacterEquipmentSlotInfo Clone()
+		{
+			return new CharacterEquipmentSlotInfo
+			{
+				MainCharacterItem = MainCharacterItem,
+				SubCharacterItems = SubCharacterItems == null ? new List<CharacterItemInfo>() : new List<CharacterItemInfo>(SubCharacterItems)
+			};
+		}
+
+		/// <summary>The cost of the main item and the sub-slot items.</summary>
+		public int GetTotalCost()
+		{
+			int cost = MainCharacterItem == null ? 0 : MainCharacterItem.GetItemData().cost;
+			if (SubCharacterItems != null) SubCharacterItems.ForEach(item => cost += item.GetItemData().cost);
+			return cost;
 		}
 	}
 }
