@@ -56,20 +56,13 @@ public class CameraSelector : MonoBehaviour
 
 	public Camera ActiveCamera
 	{
-		get
-		{
-			if (activeCamera == null)
-			{
-				activeCamera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
-				activeCamera.transform.parent = transform;
-			}
-			return activeCamera;
-		}
+		get { return activeCamera; }
 	}
 
 	void Awake()
 	{
-		ActiveCamera.enabled = true;
+		activeCamera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
+		activeCamera.transform.parent = transform;
 	}
 
 	/// <summary>Flies along the course's path; false when the course has no path animation.</summary>
