@@ -16,6 +16,8 @@ public static class PlayerPrefsManager
 		SEVolumeDefault,
 		EquipEffectDisabled,
 		SkillCutInDisabled,
+		BGMVolume,
+		SEVolume,
 	}
 
 	public enum UserKey

@@ -1,41 +1,27 @@
 using System;
-using UnityEngine;
+using Eagle;
+using Eagle.UI;
 
 /// <summary>
-/// Asks the player, after a download stalled, to retry it or to go back to the title. Until a
-/// dialog is set in Show, the download is retried at once.
+/// Asks the player, after a download stalled, to retry it or to go back to the title; open until
+/// one is chosen.
 /// </summary>
 public class RetryOrTitleDialog
 {
-	public static Action<RetryOrTitleDialog> Show;
-
-	Action onTitle;
-
 	public bool IsOpen { get; private set; }
 
 	public void Open(Action onTitle)
 	{
-		this.onTitle = onTitle;
 		IsOpen = true;
-		if (Show != null)
+		var dialog = YesNoDialogPanel.CreateDialog(UIBehaviour.Find2DUiCamera(false), TextManager.GetString("DOWNLOAD_TIMEOUT_DIALOG_MESSAGE"), TextManager.GetString("DOWNLOAD_TIMEOUT_DIALOG_TITLE"), YesNoDialogPanel.DIALOG_TYPE.YES_NO);
+		dialog.RightButtonText = TextManager.GetString("DOWNLOAD_TIMEOUT_DIALOG_RETRY");
+		dialog.LeftButtonText = TextManager.GetString("DOWNLOAD_TIMEOUT_DIALOG_TITLE_BUTTON");
+		dialog.onYesClick += () => IsOpen = false;
+		dialog.onNoClick += () =>
 		{
-			Show(this);
-		}
-		else
-		{
-			Retry();
-		}
-	}
-
-	public void Retry()
-	{
-		IsOpen = false;
-	}
-
-	public void BackToTitle()
-	{
-		IsOpen = false;
-		onTitle();
-		Application.LoadLevel("Title");
+			IsOpen = false;
+			onTitle();
+			SceneSelector.LoadTitle();
+		};
 	}
 }

@@ -1,9 +1,30 @@
+using Eagle;
 using UnityEngine;
 
 /// <summary>
-/// The account transfer login panel, shown over the camera it is given.
+/// The account transfer login panel, shown over the camera it is given: the player types the id that
+/// the transfer service gave, the device takes it as its login, and the title logs in again with it
+/// and tells that the transfer succeeded.
 /// </summary>
+[RequireComponent(typeof(SmartictMenu))]
 public class SmartictLogin : MonoBehaviour
 {
+	[SerializeField] UIInput transferIdInput;
+
 	public Camera UiCamera { get; set; }
+
+	void OnLoginButton()
+	{
+		string transferId = transferIdInput.text.Trim();
+		if (string.IsNullOrEmpty(transferId)) return;
+
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "smartict/" + transferId);
+		SharedObjectManager.Register("SMARTICTLOGIN", transferId);
+		SceneSelector.LoadTitle();
+	}
+
+	void OnCloseButton()
+	{
+		Destroy(gameObject);
+	}
 }

@@ -22,7 +22,7 @@ public class TitleTests : IDisposable
 	}
 
 	// Loads the title, waits for the login, taps to start and approves the terms.
-	void StartAndApprove()
+	internal static void StartAndApprove()
 	{
 		Application.LoadLevel("Title");
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/StartOKSprite") != null, 300));

@@ -1,4 +1,4 @@
-// Stands in for the game server's error reports: each report is written to the console.
+// Stands in for the game server's error reports: each report is kept and written to the console.
 using System;
 using LitJson;
 
@@ -9,6 +9,7 @@ namespace Server
 		[Route("/errors/report")]
 		JsonData ErrorReport(Call call)
 		{
+			State.ErrorReports.Add(call.Args);
 			Console.WriteLine("[error report] " + (string)call.Args["logType"] + ": " + (string)call.Args["text"]);
 			return Obj();
 		}

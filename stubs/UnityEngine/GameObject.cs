@@ -151,7 +151,7 @@ namespace UnityEngine
 				foreach (GameObject go in EngineHost.LiveObjects())
 					if (go.m_transform.m_parent == null && go.name == rootName && go.activeInHierarchy)
 					{
-						Transform t = slash < 0 ? go.m_transform : go.m_transform.Find(path.Substring(slash + 1));
+						Transform t = slash < 0 ? go.m_transform : go.m_transform.Find(path.Substring(slash + 1), false);
 						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 					}
 				return null;

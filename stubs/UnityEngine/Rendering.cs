@@ -120,6 +120,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		public float volume { get; set; } = 1f;
 		public void PlayOneShot(AudioClip clip) { }
 	}
 

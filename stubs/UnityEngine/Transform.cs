@@ -45,7 +45,10 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 
-		public Transform Find(string name)
+		public Transform Find(string name) { return Find(name, true); }
+
+		// Only the game's own lookups make a placeholder's missing child; GameObject.Find does not.
+		internal Transform Find(string name, bool make)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
@@ -53,7 +56,15 @@ namespace UnityEngine
 				Transform found = null;
 				foreach (Transform c in t.m_children)
 					if (c.name == part) { found = c; break; }
-				if (found == null) return null;
+				if (found == null && !(make && t.gameObject.m_placeholder)) return null;
+				if (found == null)
+				{
+					// A placeholder stands for a prefab not written: it has any child asked for, a blank placeholder too.
+					var child = new GameObject(part);
+					child.m_placeholder = true;
+					child.transform.SetParent(t, false);
+					found = child.transform;
+				}
 				t = found;
 			}
 			return t;

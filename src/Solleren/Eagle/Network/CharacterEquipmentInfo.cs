@@ -34,6 +34,12 @@ namespace Solleren.Eagle.Network
 				Face = CharacterEquipmentSlotInfo.Create(jsonData.GetValueOrDefault("face"))
 			};
 		}
+
+		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
+		public static void UnregisterEquipmentInfo()
+		{
+			WebAPIManager.GetInstance().CharacterEquipmentInfo = null;
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>

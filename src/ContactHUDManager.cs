@@ -1,0 +1,73 @@
+using Eagle.UI;
+using UnityEngine;
+
+/// <summary>
+/// The contact form: opens it over the 2D UI, keeps the type and text the player gave (also while
+/// the form is closed), marks the fields that are not filled in as they should be, and hands the
+/// mail to the device's mail view.
+/// </summary>
+public static class ContactHUDManager
+{
+	public const int contentTextMaxLegnth = 500;
+
+	static ContactHUD contactHUD;
+	static string contactType;
+	static string contactText = string.Empty;
+
+	public static void ShowPanel()
+	{
+		if (contactHUD != null) return;
+		var obj = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(false), "UIs/ContactUI/Contact HUD");
+		contactHUD = obj.GetComponent<ContactHUD>();
+		contactHUD.SetPresetTexts(WebAPIManager.GetInstance().CharacterInfo.Name, string.Empty, TypeText(), contactText);
+	}
+
+	public static void HidePanel()
+	{
+		if (contactHUD == null) return;
+		Object.Destroy(contactHUD.gameObject);
+		contactHUD = null;
+	}
+
+	public static void SetContextType(string type)
+	{
+		contactType = type;
+		UpdateContextType();
+	}
+
+	/// <summary>A type not chosen yet turns its field pink.</summary>
+	public static void UpdateContextType()
+	{
+		contactHUD.SetContentTypeWithSatisfy(TypeText(), contactType != null);
+	}
+
+	/// <summary>An empty text, or one over the limit, turns its field pink.</summary>
+	public static void SetContextText(string text)
+	{
+		contactText = text;
+		contactHUD.SetContentTextWithSatisfy(text, text.Length > 0 && text.Length <= contentTextMaxLegnth);
+	}
+
+	/// <summary>
+	/// 1 when the mail view opened; 0 when the type or the text is missing; else the text's length,
+	/// which is over the limit.
+	/// </summary>
+	public static int OpenMailView()
+	{
+		UpdateContextType();
+		SetContextText(contactText);
+		if (contactType == null || contactText.Length == 0) return 0;
+		if (contactText.Length > contentTextMaxLegnth) return contactText.Length;
+
+		var webAPIManager = WebAPIManager.GetInstance();
+		string body = string.Format("{0}\n\nID: {1}\n{2}\n{3} {4}", contactText, webAPIManager.UserInfo.Id,
+			webAPIManager.CharacterInfo.Name, VersionLabel.version, Solleren.Eagle.Network.UserInfo.DeviceInfo);
+		Application.OpenURL(UrlManager.GetUrl("CONTACT_MAIL") + "?subject=" + System.Uri.EscapeDataString(contactType) + "&body=" + System.Uri.EscapeDataString(body));
+		return 1;
+	}
+
+	static string TypeText()
+	{
+		return contactType ?? TextManager.GetString("CONTACT_TYPE_DEFAULT");
+	}
+}
