@@ -185,9 +185,8 @@ public class ContactHUD : UIBehaviour
         // プルダウンしてたら戻す
         if (this.popupRootObj.activeInHierarchy)
         {
-            // This path leaves the pull-down button sprite and the scroll lock in their open
-            // state, unlike the click handlers.
             this.popupRootObj.SetActive(false);
+            this.contactPanel.SetPullDownButtonDirection(false);
             return;
         }
         else

@@ -40,4 +40,57 @@ public class SupportTests : IDisposable
 		Assert.Equal("smartict/T123", PlayerPrefsManager.GetString(PlayerPrefsManager.AppKey.LoginId));
 		Assert.Null(SharedObjectManager.Get("SMARTICTLOGIN"));
 	}
+
+	// A player past the tutorial, logged in and at the main menu.
+	void LogInPlayer()
+	{
+		Players.Add(server.State, "device/player", 700);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
+	}
+
+	[Fact]
+	public void ContactFormChecksFieldsThenOpensMail()
+	{
+		LogInPlayer();
+		ContactHUDManager.ShowPanel();
+		var hud = GameObject.Find("Contact HUD(Clone)");
+		const string contents = "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
+		var textBg = GameObject.Find("Contact HUD(Clone)/" + contents + "Contact Contents Root/Contact Contents Input/Text Background").GetComponent<UISprite>();
+
+		// Nothing chosen or typed: both fields turn pink and the dialog says so.
+		hud.SendMessage("OnClickSendContact");
+		Assert.NotEqual(Color.white, textBg.color);
+		Assert.NotNull(GameObject.Find("YesNo Dialog UI(Clone)"));
+
+		hud.SendMessage("OnClickButtonPullDown");
+		var entry = new GameObject("Bug");
+		entry.transform.parent = GameObject.Find("Contact HUD(Clone)/popupRootObj").transform;
+		entry.AddComponent<UILabel>().text = "不具合";
+		hud.SendMessage("OnClickContentTypeL", entry);
+		GameObject.Find("Contact HUD(Clone)/" + contents + "Contact Contents Root/Contact Contents Input").GetComponent<UIInput>().text = "ボールが消えました";
+		hud.SendMessage("OnSubmitContentText");
+		hud.SendMessage("OnClickSendContact");
+
+		Assert.Equal(Color.white, textBg.color);
+		Assert.Contains(log, line => line.StartsWith("OpenURL mailto:") && line.Contains(Uri.EscapeDataString("不具合")));
+	}
+
+	[Fact]
+	public void AndroidBackClosesPullDownAndFormScrollsAgain()
+	{
+		LogInPlayer();
+		ContactHUDManager.ShowPanel();
+		var hud = GameObject.Find("Contact HUD(Clone)");
+		var form = GameObject.Find("Contact HUD(Clone)/contactPanel/Contact Draggable Panel").GetComponent<UIDraggablePanel>();
+		hud.SendMessage("OnClickTextPullDown");
+		Assert.False(form.enabled);
+
+		hud.SendMessage("OnAndroidBackButton", GameObject.Find("AndroidBackListener").GetComponent<AndroidBackListener>());
+
+		Assert.Null(GameObject.Find("Contact HUD(Clone)/popupRootObj"));
+		Assert.True(form.enabled);
+	}
 }
