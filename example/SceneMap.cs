@@ -14,6 +14,7 @@ namespace Example
 		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
 		{
 			{ "Title", new[] { typeof(TitleController) } },
+			{ "Config", new Type[0] },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -46,6 +47,7 @@ namespace Example
 				start.target = root;
 				start.functionName = "OnGameStart";
 			}
+			SupportScenes.Build(scene, root);
 		}
 	}
 }

@@ -93,4 +93,38 @@ public class SupportTests : IDisposable
 		Assert.Null(GameObject.Find("Contact HUD(Clone)/popupRootObj"));
 		Assert.True(form.enabled);
 	}
+
+	[Fact]
+	public void VolumeSliderAndMuteAreStoredAndApplied()
+	{
+		Application.LoadLevel("Config");
+		var row = GameObject.Find("Controller/BGM Volume");
+		var slider = GameObject.Find("Controller/BGM Volume/slider").GetComponent<UISlider>();
+
+		slider.sliderValue = 0.4f;
+		Assert.Equal(0.4f, VolumeManager.BGM);
+		Assert.Equal(0.4f, GameObject.Find("SoundManager").GetComponent<AudioSource>().volume);
+		Assert.Null(GameObject.Find("Controller/BGM Volume/bar2"));
+
+		row.SendMessage("OnClickMuteButton");
+		Assert.Equal(0f, VolumeManager.BGM);
+		row.SendMessage("OnClickMuteButton");
+		Assert.Equal(0.4f, VolumeManager.BGM);
+		Assert.Equal(1f, VolumeManager.SE);
+	}
+
+	[Fact]
+	public void PlayGamesSignsInShowsButtonAndLeaderboard()
+	{
+		var flag = new LitJson.JsonData();
+		flag["key"] = "GooglePlayGameServices";
+		server.State.Features.Add(flag);
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/googlePlayGameServiceAchievementsButton") != null, 300));
+		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
+
+		GameObject.Find("Controller/googlePlayGameServiceAchievementsButton").SendMessage("OnClick");
+
+		Assert.Contains("PlayGames: leaderboard", log);
+	}
 }

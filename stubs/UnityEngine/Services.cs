@@ -27,10 +27,10 @@ namespace UnityEngine
 			s_realtime += Step;
 		}
 
+		// The real time since startup goes on: the process has not started again.
 		internal static void Reset()
 		{
 			s_time = 0;
-			s_realtime = 0;
 			deltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
