@@ -127,4 +127,47 @@ public class SupportTests : IDisposable
 
 		Assert.Contains("PlayGames: leaderboard", log);
 	}
+
+	// The texts of the error reports that the server got, in order.
+	List<string> Reports()
+	{
+		lock (server.State)
+		{
+			return server.State.ErrorReports.ConvertAll(report => (string)report["text"]);
+		}
+	}
+
+	static void Wait(float seconds)
+	{
+		float end = Time.time + seconds;
+		EngineHost.RunUntil(() => Time.time >= end, 1000);
+	}
+
+	[Fact]
+	public void ExceptionIsReportedAndLoadsErrorScene()
+	{
+		Application.LoadLevel("Title");
+		Wait(6);
+
+		Debug.LogException(new InvalidOperationException("boom"));
+
+		Assert.True(EngineHost.RunUntil(() => Reports().Exists(text => text.StartsWith("InvalidOperationException: boom")), 100));
+		Assert.Equal("Error", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ReportsAreThrottledAndFiltered()
+	{
+		Application.LoadLevel("Title");
+		Wait(6);
+
+		Debug.LogError("first");
+		Debug.LogError("second");
+		Wait(6);
+		Debug.LogWarning("RpcException 1 - メンテナンス中です");
+		Debug.LogWarning("third");
+		Wait(1);
+
+		Assert.Equal(new[] { "first", "third" }, Reports().ConvertAll(text => text.Trim()));
+	}
 }
