@@ -22,7 +22,7 @@ namespace Example
 			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 			if (Array.IndexOf(args, "--player") >= 0)
 			{
-				Players.Add(server.State, "device/player", 700);
+				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
@@ -65,6 +65,8 @@ namespace Example
 			case "type":
 				if (target == null || words.Count < 3) break;
 				target.GetComponent<UIInput>().text = words[2];
+				// The finger goes elsewhere: the input loses the focus.
+				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);

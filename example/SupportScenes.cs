@@ -1,4 +1,4 @@
-// The support area's parts of scenes as their files hold them: the title's Play Games button, the config's volume rows.
+// The support area's parts of scenes and prefabs as their files hold them: the title's Play Games button, the config's volume rows, the contact form and the transfer menu.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,36 +8,97 @@ namespace Example
 {
 	public static class SupportScenes
 	{
-		public static void Build(string scene, GameObject root)
+		/// <summary>The Play Games button opens the leaderboard.</summary>
+		public static void Title(GameObject root)
 		{
-			if (scene == "Title")
+			root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.AddComponent<ShowLeaderBoardButton>();
+		}
+
+		/// <summary>
+		/// A row for music and one for sound effects: a slider that tells the row of a change, a mute
+		/// button and three bars.
+		/// </summary>
+		public static void Config(GameObject root)
+		{
+			foreach (string type in new[] { "BGM", "SE" })
 			{
-				// The Play Games button opens the leaderboard.
-				root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.AddComponent<ShowLeaderBoardButton>();
-			}
-			if (scene == "Config")
-			{
-				// A row for music and one for sound effects: a slider that tells the row of a change,
-				// a mute button and three bars.
-				foreach (string type in new[] { "BGM", "SE" })
+				var row = new GameObject(type + " Volume");
+				row.transform.parent = root.transform;
+				var volume = EngineHost.AddSceneComponent<Volume>(row);
+				Set(volume, "type", Enum.Parse(volume.GetType().GetField("type", Fields).FieldType, type));
+				var bars = new List<UISprite>();
+				for (int i = 1; i <= 3; i++)
 				{
-					var row = new GameObject(type + " Volume");
-					row.SetActive(false);
-					row.transform.parent = root.transform;
-					var volume = EngineHost.AddSceneComponent<Volume>(row);
-					Set(volume, "type", Enum.Parse(volume.GetType().GetField("type", Fields).FieldType, type));
-					var bars = new List<UISprite>();
-					for (int i = 1; i <= 3; i++)
-					{
-						var bar = new GameObject("bar" + i).AddComponent<UISprite>();
-						bar.transform.parent = row.transform;
-						bars.Add(bar);
-					}
-					Set(volume, "volumeSprites", bars);
-					row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
-					row.SetActive(true);
+					var bar = new GameObject("bar" + i).AddComponent<UISprite>();
+					bar.transform.parent = row.transform;
+					bars.Add(bar);
 				}
+				Set(volume, "volumeSprites", bars);
+				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
 			}
+		}
+
+		/// <summary>
+		/// The contact form (its fields where the form's code looks for them, its buttons, the types
+		/// in its pull-down) and the transfer menu, which logs in.
+		/// </summary>
+		public static void Prefabs()
+		{
+			Resources.Load<SmartictMenu>("UIs/SmartictUI/Smartict Menu").GetComponent<SmartictLogin>();
+			var hud = Resources.Load<ContactHUD>("UIs/ContactUI/Contact HUD");
+			Transform panel = hud.transform.Find("contactPanel");
+			if (panel.Find("Contact Draggable Panel") != null)
+			{
+				return;
+			}
+			Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
+			Transform contents = Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
+			Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();
+			Path(contents, "Team Name Root/Team Name Label").gameObject.AddComponent<UILabel>();
+			Transform type = Path(contents, "Contact Type Root/Contact Type Pull Down/Contact Type Button Main");
+			Path(type, "Contact Type  ButtonL/Contact Type Massage Label").gameObject.AddComponent<UILabel>();
+			Path(type, "Contact Type  ButtonL/Contact Type Button BgL").gameObject.AddComponent<UISprite>();
+			Path(type, "Contact Type ButtonS/Contact Type Button BgS").gameObject.AddComponent<UISprite>();
+			Button(hud, Path(type, "Contact Type ButtonS"), "OnClickButtonPullDown");
+			Transform input = Path(contents, "Contact Contents Root/Contact Contents Input");
+			Path(input, "Submit Text Label").gameObject.AddComponent<UILabel>();
+			Path(input, "Text Background").gameObject.AddComponent<UISprite>();
+			input.gameObject.AddComponent<UIInput>();
+			Set(input.gameObject.AddComponent<ContactContensInput>(), "contactHUDObject", hud.gameObject);
+			Button(hud, Path(contents, "Submit Button"), "OnClickSendContact");
+			Button(hud, Path(hud.transform, "Close Button"), "OnClickCloseButton");
+			Button(hud, Path(hud.transform, "Privacy Policy Button"), "OnPrivacyPolicy");
+			Path(hud.transform, "Anchor").gameObject.AddComponent<UIAnchor>();
+			Transform popup = ((GameObject)hud.GetType().GetField("popupRootObj", Fields).GetValue(hud)).transform;
+			foreach (string name in new[] { "不具合", "アカウント", "その他" })
+			{
+				Transform entry = Path(popup, name);
+				Path(entry, "Label").gameObject.AddComponent<UILabel>().text = name;
+				Button(hud, entry, "OnClickContentTypeL");
+			}
+		}
+
+		/// <summary>The child at the path, made where missing.</summary>
+		static Transform Path(Transform parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform child = parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.parent = parent;
+				}
+				parent = child;
+			}
+			return parent;
+		}
+
+		static void Button(Component target, Transform button, string message)
+		{
+			var click = button.gameObject.AddComponent<UIButtonMessage>();
+			click.target = target.gameObject;
+			click.functionName = message;
 		}
 
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

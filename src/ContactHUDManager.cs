@@ -2,9 +2,9 @@ using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
-/// The contact form: opens it over the 2D UI, keeps the type and text the player gave (also while
-/// the form is closed), marks the fields that are not filled in as they should be, and hands the
-/// mail to the device's mail view.
+/// The contact form: opens it over the 2D UI with the player's name, keeps the type and text that
+/// the player gives, marks the fields that are not filled in as they should be, and hands the mail
+/// to the device's mail view.
 /// </summary>
 public static class ContactHUDManager
 {
@@ -17,6 +17,8 @@ public static class ContactHUDManager
 	public static void ShowPanel()
 	{
 		if (contactHUD != null) return;
+		contactType = null;
+		contactText = string.Empty;
 		var obj = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(false), "UIs/ContactUI/Contact HUD");
 		contactHUD = obj.GetComponent<ContactHUD>();
 		contactHUD.SetPresetTexts(WebAPIManager.GetInstance().CharacterInfo.Name, string.Empty, TypeText(), contactText);

@@ -6,7 +6,6 @@ using UnityEngine;
 /// the transfer service gave, the device takes it as its login, and the title logs in again with it
 /// and tells that the transfer succeeded.
 /// </summary>
-[RequireComponent(typeof(SmartictMenu))]
 public class SmartictLogin : MonoBehaviour
 {
 	[SerializeField] UIInput transferIdInput;

@@ -29,68 +29,86 @@ public class SupportTests : IDisposable
 	{
 		Players.Add(server.State, "smartict/T123", 700);
 		Application.LoadLevel("Title");
-		GameObject.Find("Controller").SendMessage("OnShowSmartictWeb");
-		var menu = GameObject.Find("Controller/uiCamera/Smartict Menu(Clone)");
-		Assert.True(menu.transform.Find("loginPanel").gameObject.activeSelf);
+		Find("Controller").SendMessage("OnShowSmartictWeb");
+		Assert.NotNull(Find("Controller/uiCamera/Smartict Menu(Clone)/loginPanel"));
 
-		menu.transform.Find("transferIdInput").GetComponent<UIInput>().text = "T123";
-		menu.SendMessage("OnLoginButton");
+		Find("Controller/uiCamera/Smartict Menu(Clone)/transferIdInput").GetComponent<UIInput>().text = "T123";
+		Find("Controller/uiCamera/Smartict Menu(Clone)").SendMessage("OnLoginButton");
 
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/uiCamera/Close Dialog UI(Clone)") != null, 300));
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/uiCamera/Close Dialog UI(Clone)") != null, 300));
 		Assert.Equal("smartict/T123", PlayerPrefsManager.GetString(PlayerPrefsManager.AppKey.LoginId));
 		Assert.Null(SharedObjectManager.Get("SMARTICTLOGIN"));
 	}
 
-	// A player past the tutorial, logged in and at the main menu.
-	void LogInPlayer()
+	const string Hud = "Main Menu HUD(Clone)/ui2dCamera/";
+	const string Form = Hud + "Contact HUD(Clone)/";
+	const string Contents = Form + "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
+
+	static GameObject Find(string path)
+	{
+		return GameObject.Find(path);
+	}
+
+	// A player past the tutorial logs in and opens a sub-menu entry at home.
+	void OpenFromSubMenu(string entry)
 	{
 		Players.Add(server.State, "device/player", 700);
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 		TitleTests.StartAndApprove();
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		Assert.True(EngineHost.RunUntil(() => Find(Hud + "Header UI(Clone)") != null, 300));
 		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
+		Find(Hud + "Header UI(Clone)").SendMessage("OnClickSubMenuButton");
+		Find(Hud + "Header UI(Clone)/SubMenu(Clone)/Menu Button Panel/Menu Button Grid/" + entry).SendMessage("OnClick");
 	}
 
 	[Fact]
 	public void ContactFormChecksFieldsThenOpensMail()
 	{
-		LogInPlayer();
-		ContactHUDManager.ShowPanel();
-		var hud = GameObject.Find("Contact HUD(Clone)");
-		const string contents = "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
-		var textBg = GameObject.Find("Contact HUD(Clone)/" + contents + "Contact Contents Root/Contact Contents Input/Text Background").GetComponent<UISprite>();
+		OpenFromSubMenu("Contact");
+		var textBg = Find(Contents + "Contact Contents Root/Contact Contents Input/Text Background").GetComponent<UISprite>();
 
-		// Nothing chosen or typed: both fields turn pink and the dialog says so.
-		hud.SendMessage("OnClickSendContact");
+		// Nothing chosen or typed: the fields turn pink and the dialog says so.
+		Find(Contents + "Submit Button").SendMessage("OnClick");
 		Assert.NotEqual(Color.white, textBg.color);
-		Assert.NotNull(GameObject.Find("YesNo Dialog UI(Clone)"));
+		Find(Hud + "YesNo Dialog UI(Clone)/rightButton").SendMessage("OnClick");
 
-		hud.SendMessage("OnClickButtonPullDown");
-		var entry = new GameObject("Bug");
-		entry.transform.parent = GameObject.Find("Contact HUD(Clone)/popupRootObj").transform;
-		entry.AddComponent<UILabel>().text = "不具合";
-		hud.SendMessage("OnClickContentTypeL", entry);
-		GameObject.Find("Contact HUD(Clone)/" + contents + "Contact Contents Root/Contact Contents Input").GetComponent<UIInput>().text = "ボールが消えました";
-		hud.SendMessage("OnSubmitContentText");
-		hud.SendMessage("OnClickSendContact");
+		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
+		Find(Form + "popupRootObj/不具合").SendMessage("OnClick");
+		var input = Find(Contents + "Contact Contents Root/Contact Contents Input");
+		input.GetComponent<UIInput>().text = "ボールが消えました";
+		input.SendMessage("OnSelect", false);
+		Find(Contents + "Submit Button").SendMessage("OnClick");
 
 		Assert.Equal(Color.white, textBg.color);
 		Assert.Contains(log, line => line.StartsWith("OpenURL mailto:") && line.Contains(Uri.EscapeDataString("不具合")));
 	}
 
 	[Fact]
+	public void ContactTextOverTheLimitIsNotSent()
+	{
+		OpenFromSubMenu("Contact");
+		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
+		Find(Form + "popupRootObj/不具合").SendMessage("OnClick");
+		var input = Find(Contents + "Contact Contents Root/Contact Contents Input");
+		input.GetComponent<UIInput>().text = new string('a', ContactHUDManager.contentTextMaxLegnth + 1);
+		input.SendMessage("OnSelect", false);
+		Find(Contents + "Submit Button").SendMessage("OnClick");
+
+		Assert.Contains(ContactHUDManager.contentTextMaxLegnth.ToString(), Find(Hud + "YesNo Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
+		Assert.DoesNotContain(log, line => line.StartsWith("OpenURL"));
+	}
+
+	[Fact]
 	public void AndroidBackClosesPullDownAndFormScrollsAgain()
 	{
-		LogInPlayer();
-		ContactHUDManager.ShowPanel();
-		var hud = GameObject.Find("Contact HUD(Clone)");
-		var form = GameObject.Find("Contact HUD(Clone)/contactPanel/Contact Draggable Panel").GetComponent<UIDraggablePanel>();
-		hud.SendMessage("OnClickTextPullDown");
+		OpenFromSubMenu("Contact");
+		var form = Find(Form + "contactPanel/Contact Draggable Panel").GetComponent<UIDraggablePanel>();
+		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
 		Assert.False(form.enabled);
 
-		hud.SendMessage("OnAndroidBackButton", GameObject.Find("AndroidBackListener").GetComponent<AndroidBackListener>());
+		Find(Form.TrimEnd('/')).SendMessage("OnAndroidBackButton", Find("AndroidBackListener").GetComponent<AndroidBackListener>());
 
-		Assert.Null(GameObject.Find("Contact HUD(Clone)/popupRootObj"));
+		Assert.Null(Find(Form + "popupRootObj"));
 		Assert.True(form.enabled);
 	}
 
@@ -98,13 +116,13 @@ public class SupportTests : IDisposable
 	public void VolumeSliderAndMuteAreStoredAndApplied()
 	{
 		Application.LoadLevel("Config");
-		var row = GameObject.Find("Controller/BGM Volume");
-		var slider = GameObject.Find("Controller/BGM Volume/slider").GetComponent<UISlider>();
+		var row = Find("Controller/BGM Volume");
+		var slider = Find("Controller/BGM Volume/slider").GetComponent<UISlider>();
 
 		slider.sliderValue = 0.4f;
 		Assert.Equal(0.4f, VolumeManager.BGM);
-		Assert.Equal(0.4f, GameObject.Find("SoundManager").GetComponent<AudioSource>().volume);
-		Assert.Null(GameObject.Find("Controller/BGM Volume/bar2"));
+		Assert.Equal(0.4f, Find("SoundManager").GetComponent<AudioSource>().volume);
+		Assert.Null(Find("Controller/BGM Volume/bar2"));
 
 		row.SendMessage("OnClickMuteButton");
 		Assert.Equal(0f, VolumeManager.BGM);
@@ -120,10 +138,10 @@ public class SupportTests : IDisposable
 		flag["key"] = "GooglePlayGameServices";
 		server.State.Features.Add(flag);
 		Application.LoadLevel("Title");
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/googlePlayGameServiceAchievementsButton") != null, 300));
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/googlePlayGameServiceAchievementsButton") != null, 300));
 		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
 
-		GameObject.Find("Controller/googlePlayGameServiceAchievementsButton").SendMessage("OnClick");
+		Find("Controller/googlePlayGameServiceAchievementsButton").SendMessage("OnClick");
 
 		Assert.Contains("PlayGames: leaderboard", log);
 	}
