@@ -16,6 +16,7 @@ namespace Example
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
 			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
 		};
 
 		/// <summary>
@@ -26,6 +27,7 @@ namespace Example
 			{ "MainMenu", Prefabs.MainMenu },
 			{ "Title", SupportScenes.Title },
 			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

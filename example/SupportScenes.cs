@@ -1,4 +1,4 @@
-// The support area's parts of scenes and prefabs as their files hold them: the title's Play Games button, the config's volume rows, the contact form and the transfer menu.
+// The support area's parts of scenes and prefabs as their files hold them: the title's Play Games button, the config, the error screen, the Now Loading overlay's progress, the contact form and the transfer menu.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,11 +15,15 @@ namespace Example
 		}
 
 		/// <summary>
-		/// A row for music and one for sound effects: a slider that tells the row of a change, a mute
+		/// The config's panel, from its asset bundle, and a row for music and one for sound effects: a slider that tells the row of a change, a mute
 		/// button and three bars.
 		/// </summary>
 		public static void Config(GameObject root)
 		{
+			// The config's panel comes in an asset bundle.
+			var panel = EngineHost.AddSceneComponent<InstantiateAssetBundle>(root);
+			Set(panel, "path", "UIs/ConfigUI");
+			Set(panel, "closeNowLoading", true);
 			foreach (string type in new[] { "BGM", "SE" })
 			{
 				var row = new GameObject(type + " Volume");
@@ -38,6 +42,12 @@ namespace Example
 			}
 		}
 
+		/// <summary>The error screen: a tap anywhere goes back to the title.</summary>
+		public static void Error(GameObject root)
+		{
+			Button(root.transform, new GameObject("Error Panel").transform, "OnStartClick");
+		}
+
 		/// <summary>
 		/// The contact form (its fields where the form's code looks for them, its buttons, the types
 		/// in its pull-down) and the transfer menu, which logs in.
@@ -45,6 +55,12 @@ namespace Example
 		public static void Prefabs()
 		{
 			Resources.Load<SmartictMenu>("UIs/SmartictUI/Smartict Menu").GetComponent<SmartictLogin>();
+			var nowLoading = Resources.Load<UpdateProgressLabel>("UIs/NowLoading");
+			GameObject progress = Path(nowLoading.transform, "Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").gameObject;
+			if (progress.GetComponent<UILabel>() == null)
+			{
+				progress.AddComponent<UILabel>();
+			}
 			var hud = Resources.Load<ContactHUD>("UIs/ContactUI/Contact HUD");
 			Transform panel = hud.transform.Find("contactPanel");
 			if (panel.Find("Contact Draggable Panel") != null)

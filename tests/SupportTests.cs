@@ -115,7 +115,8 @@ public class SupportTests : IDisposable
 	[Fact]
 	public void VolumeSliderAndMuteAreStoredAndApplied()
 	{
-		Application.LoadLevel("Config");
+		OpenFromSubMenu("Config");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/BGM Volume") != null, 100));
 		var row = Find("Controller/BGM Volume");
 		var slider = Find("Controller/BGM Volume/slider").GetComponent<UISlider>();
 
@@ -162,7 +163,7 @@ public class SupportTests : IDisposable
 	}
 
 	[Fact]
-	public void ExceptionIsReportedAndLoadsErrorScene()
+	public void ExceptionIsReportedAndErrorSceneReturnsToTitle()
 	{
 		Application.LoadLevel("Title");
 		Wait(6);
@@ -171,6 +172,8 @@ public class SupportTests : IDisposable
 
 		Assert.True(EngineHost.RunUntil(() => Reports().Exists(text => text.StartsWith("InvalidOperationException: boom")), 100));
 		Assert.Equal("Error", Application.loadedLevelName);
+		Find("Error Panel").SendMessage("OnClick");
+		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -187,5 +190,54 @@ public class SupportTests : IDisposable
 		Wait(1);
 
 		Assert.Equal(new[] { "first", "third" }, Reports().ConvertAll(text => text.Trim()));
+	}
+
+	[Fact]
+	public void ConfigPanelIsDownloadedWithItsCrcUnderTheProgress()
+	{
+		OpenFromSubMenu("Config");
+		var progress = Find("NowLoading(Clone)/Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").GetComponent<UILabel>();
+
+		Assert.True(EngineHost.RunUntil(() => Find("mainAsset(Clone)") != null, 100));
+		Assert.EndsWith("%", progress.text);
+		Assert.Null(Find("NowLoading(Clone)"));
+		Assert.DoesNotContain(log, line => line.StartsWith("Unknown asset"));
+	}
+
+	// The title logs in, which gives the asset URL and the bundles' versions.
+	void TitleLogsIn()
+	{
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/StartOKSprite") != null, 300));
+		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
+	}
+
+	static LoadObject Download(string path)
+	{
+		LoadObject result = null;
+		AssetLoader.LoadAsync(path, load => result = load);
+		EngineHost.RunUntil(() => result != null, 300);
+		return result;
+	}
+
+	[Fact]
+	public void MissingBundleIsNotRetried()
+	{
+		TitleLogsIn();
+		var load = Download("UIs/Missing");
+
+		Assert.Contains("404", load.ErrorMsg);
+		Assert.DoesNotContain(log, line => line.StartsWith("[ASSET BUNDLE] Retry"));
+	}
+
+	[Fact]
+	public void FailedDownloadIsRetriedThreeTimes()
+	{
+		TitleLogsIn();
+		server.Stop();
+		var load = Download("UIs/ConfigUI");
+
+		Assert.NotNull(load.ErrorMsg);
+		Assert.Equal(3, log.FindAll(line => line.StartsWith("[ASSET BUNDLE] Retry")).Count);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityConstants;
 using UnityEngine;
 
@@ -249,6 +250,28 @@ namespace Eagle
 			if (nowLoading != null)
 			{
 				nowLoading.SetActive(false);
+			}
+		}
+
+		/// <summary>
+		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
+		/// </summary>
+		public static void ActivateProgressBar()
+		{
+			if (nowLoading != null && nowLoading.activeInHierarchy)
+			{
+				var label = nowLoading.GetComponent<UpdateProgressLabel>();
+				label.StartCoroutine(SendProgress(label.gameObject));
+			}
+		}
+
+		static IEnumerator SendProgress(GameObject overlay)
+		{
+			AssetLoader loader;
+			while ((loader = Object.FindObjectOfType<AssetLoader>()) != null)
+			{
+				overlay.SendMessage("UpdateLabel", loader.Progress);
+				yield return null;
 			}
 		}
 	}
