@@ -15,6 +15,8 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
+			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
 		};
@@ -25,6 +27,8 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "CourseSelect", GolfScenes.CourseSelect },
+			{ "HoleSelect", GolfScenes.HoleSelect },
 			{ "Title", SupportScenes.Title },
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },

@@ -253,6 +253,11 @@ namespace Eagle
 			}
 		}
 
+		public static void LoadHoleSelect()
+		{
+			Load(Scenes.HoleSelect);
+		}
+
 		/// <summary>
 		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
 		/// </summary>

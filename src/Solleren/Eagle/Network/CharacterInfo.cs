@@ -131,5 +131,12 @@ namespace Solleren.Eagle.Network
 		{
 			return GuildId != null && (GuildMembershipType == 1 || GuildMembershipType == 2);
 		}
+
+		/// <summary>Spends stamina as the server does when a play starts.</summary>
+		public void UseStamina(int cost)
+		{
+			Stamina = ExpectedStamina - cost;
+			StaminaUpdatedAt = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+		}
 	}
 }
