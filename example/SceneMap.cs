@@ -17,6 +17,7 @@ namespace Example
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
+			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
 		};
@@ -29,6 +30,7 @@ namespace Example
 			{ "MainMenu", Prefabs.MainMenu },
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
+			{ "CharacterSelect", CharacterSelectScene.Build },
 			{ "Title", SupportScenes.Title },
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },

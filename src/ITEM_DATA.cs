@@ -8,4 +8,5 @@ public class ITEM_DATA
 	public string name;
 	public string iconPath;
 	public int rarity;
+	public int powerBase;
 }

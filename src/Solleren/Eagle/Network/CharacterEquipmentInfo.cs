@@ -35,6 +35,17 @@ namespace Solleren.Eagle.Network
 			};
 		}
 
+		/// <summary>The attributes of the equipment as it is now.</summary>
+		public EquipmentAttributeCalculator calculator
+		{
+			get
+			{
+				var attributes = new EquipmentAttributeCalculator();
+				attributes.UpdateAttributes(this);
+				return attributes;
+			}
+		}
+
 		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
 		public static void UnregisterEquipmentInfo()
 		{
