@@ -133,18 +133,22 @@ public class SupportTests : IDisposable
 	}
 
 	[Fact]
-	public void PlayGamesSignsInShowsButtonAndLeaderboard()
+	public void PlayGamesSignsInOpensLeaderboardAndReportsAtHome()
 	{
-		var flag = new LitJson.JsonData();
-		flag["key"] = "GooglePlayGameServices";
-		server.State.Features.Add(flag);
+		Players.Add(server.State, "device/player", 700);
+		server.State.UnlockedHoles.Add(State.HoleRecord((int)server.State.Characters[0]["id"], 10));
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 		Application.LoadLevel("Title");
 		Assert.True(EngineHost.RunUntil(() => Find("Controller/googlePlayGameServiceAchievementsButton") != null, 300));
 		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
 
 		Find("Controller/googlePlayGameServiceAchievementsButton").SendMessage("OnClick");
+		Find("GameStart Panel").SendMessage("OnClick");
+		Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
 
+		Assert.True(EngineHost.RunUntil(() => log.Contains("PlayGames: achievement ACHIEVEMENT_ID_HOLE_10 100"), 300));
 		Assert.Contains("PlayGames: leaderboard", log);
+		Assert.Contains("PlayGames: score 0 on LEADERBOARD_ID_TOTAL_PLAY_POINT", log);
 	}
 
 	// The texts of the error reports that the server got, in order.
