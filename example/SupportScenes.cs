@@ -15,8 +15,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The config's panel, from its asset bundle, and a row for music and one for sound effects: a slider that tells the row of a change, a mute
-		/// button and three bars.
+		/// The config's panel, from its asset bundle, and a row for music and one for sound effects:
+		/// a slider that tells the row of a change, a mute button, its hidden mute mark and three bars.
 		/// </summary>
 		public static void Config(GameObject root)
 		{
@@ -39,6 +39,7 @@ namespace Example
 				}
 				Set(volume, "volumeSprites", bars);
 				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
+				row.transform.Find("muteSprite").gameObject.SetActive(false);
 			}
 		}
 
