@@ -1,4 +1,4 @@
-// The support area's parts of scenes and prefabs as their files hold them: the title's Play Games button, the config, the error screen, the Now Loading overlay's progress, the contact form and the transfer menu.
+// The support area's scenes and prefabs as their files hold them: Play Games button, config, code input, error screen, loading progress, contact form, transfer menu.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -41,6 +41,31 @@ namespace Example
 				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
 				row.transform.Find("muteSprite").gameObject.SetActive(false);
 			}
+		}
+
+		/// <summary>
+		/// The code input: its 2D UI camera, a panel for each kind of code with an input for each of
+		/// the code's parts (two for an invite code, three for a serial code, one for a pass code),
+		/// and the send button.
+		/// </summary>
+		public static void CodeInput(GameObject root)
+		{
+			GameObject camera = Path(root.transform, "Camera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
+			foreach (var panel in new[] { new KeyValuePair<string, int>("inviteCodePanel", 2), new KeyValuePair<string, int>("serialCodePanel", 3), new KeyValuePair<string, int>("passCodePanel", 1) })
+			{
+				var codePanel = root.transform.Find(panel.Key).gameObject.AddComponent<CodeInputPanel>();
+				var labels = new UILabel[panel.Value];
+				for (int i = 0; i < labels.Length; i++)
+				{
+					Transform input = Path(codePanel.transform, "Input " + (i + 1));
+					input.gameObject.AddComponent<UIInput>();
+					labels[i] = Path(input, "Label").gameObject.AddComponent<UILabel>();
+				}
+				Set(codePanel, "labels", labels);
+			}
+			Button(root.transform, Path(root.transform, "Submit Button"), "OnPressSubmitButton");
 		}
 
 		/// <summary>The error screen: a tap anywhere goes back to the title.</summary>
