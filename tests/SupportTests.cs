@@ -81,6 +81,9 @@ public class SupportTests : IDisposable
 
 		Assert.Equal(Color.white, textBg.color);
 		Assert.Contains(log, line => line.StartsWith("OpenURL mailto:") && line.Contains(Uri.EscapeDataString("不具合")));
+
+		Find(Form + "Privacy Policy Button").SendMessage("OnClick");
+		Assert.Contains(log, line => line.StartsWith("UniWebView: load") && line.EndsWith("PRIVACY_POLICY"));
 	}
 
 	[Fact]
