@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Example
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		/// <summary>
 		/// Puts the components on the placeholder prefabs that the game loads by path. The engine
@@ -81,7 +81,7 @@ namespace Example
 			Set(controller, "mainMenuAvatarPrefab", avatars.gameObject);
 		}
 
-		static Transform Child(Transform parent, string name)
+		internal static Transform Child(Transform parent, string name)
 		{
 			var child = new GameObject(name).transform;
 			child.parent = parent;
@@ -100,7 +100,7 @@ namespace Example
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static void Set(object target, string name, object value)
+		internal static void Set(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}

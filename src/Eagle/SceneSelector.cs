@@ -259,6 +259,14 @@ namespace Eagle
 		}
 
 		/// <summary>
+		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
+		/// </summary>
+		public static void LoadGachaPerformanceScene()
+		{
+			Application.LoadLevel(Scenes.GachaPerformance);
+		}
+
+		/// <summary>
 		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
 		/// </summary>
 		public static void ActivateProgressBar()
