@@ -247,4 +247,21 @@ public class SupportTests : IDisposable
 		Assert.NotNull(load.ErrorMsg);
 		Assert.Equal(3, log.FindAll(line => line.StartsWith("[ASSET BUNDLE] Retry")).Count);
 	}
+
+	[Fact]
+	public void ImageIsDownloadedOnceAndThenServedFromTheCache()
+	{
+		TitleLogsIn();
+		var first = new GameObject("first").AddComponent<UITexture>();
+		bool loaded = false;
+		ImageLoader.LoadImageToTexture("Banner_Event01", first, () => loaded = true);
+		Assert.True(EngineHost.RunUntil(() => loaded, 100));
+
+		var second = new GameObject("second").AddComponent<UITexture>();
+		ImageLoader.LoadImageToTexture("Banner_Event01", second);
+
+		Assert.Null(UnityEngine.Object.FindObjectOfType<AssetLoader>());
+		Assert.Same(first.mainTexture, second.mainTexture);
+		Assert.NotNull(first.mainTexture);
+	}
 }
