@@ -35,6 +35,24 @@ namespace Solleren.Eagle.Network
 			};
 		}
 
+		/// <summary>The slot of an attach point, or null for none.</summary>
+		public CharacterEquipmentSlotInfo GetSlot(ATTACH_POINT point)
+		{
+			switch (point)
+			{
+				case ATTACH_POINT.UPPER_BODY: return UpperBody;
+				case ATTACH_POINT.LOWER_BODY: return LowerBody;
+				case ATTACH_POINT.HEAD: return Head;
+				case ATTACH_POINT.HANDS: return Hands;
+				case ATTACH_POINT.FEET: return Feet;
+				case ATTACH_POINT.CLUB: return Club;
+				case ATTACH_POINT.ACCESSORY: return Accessory;
+				case ATTACH_POINT.HAIR: return Hair;
+				case ATTACH_POINT.FACE: return Face;
+			}
+			return null;
+		}
+
 		/// <summary>The attributes of the equipment as it is now.</summary>
 		public EquipmentAttributeCalculator calculator
 		{
@@ -44,6 +62,17 @@ namespace Solleren.Eagle.Network
 				attributes.UpdateAttributes(this);
 				return attributes;
 			}
+		}
+
+		/// <summary>A copy whose slots can be changed without changing this one.</summary>
+		public CharacterEquipmentInfo Clone()
+		{
+			return new CharacterEquipmentInfo
+			{
+				Head = Head.Clone(), UpperBody = UpperBody.Clone(), LowerBody = LowerBody.Clone(),
+				Hands = Hands.Clone(), Feet = Feet.Clone(), Club = Club.Clone(),
+				Accessory = Accessory.Clone(), Hair = Hair.Clone(), Face = Face.Clone()
+			};
 		}
 
 		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
@@ -69,6 +98,23 @@ namespace Solleren.Eagle.Network
 				MainCharacterItem = CharacterItemInfo.Create(jsonData.GetValueOrDefault("mainCharacterItem")),
 				SubCharacterItems = CharacterItemInfo.CreateList(jsonData.GetValueOrDefault("subCharacterItems"))
 			};
+		}
+
+		public CharacterEquipmentSlotInfo Clone()
+		{
+			return new CharacterEquipmentSlotInfo
+			{
+				MainCharacterItem = MainCharacterItem,
+				SubCharacterItems = SubCharacterItems == null ? new List<CharacterItemInfo>() : new List<CharacterItemInfo>(SubCharacterItems)
+			};
+		}
+
+		/// <summary>The cost of the main item and the sub-slot items.</summary>
+		public int GetTotalCost()
+		{
+			int cost = MainCharacterItem == null ? 0 : MainCharacterItem.GetItemData().cost;
+			if (SubCharacterItems != null) SubCharacterItems.ForEach(item => cost += item.GetItemData().cost);
+			return cost;
 		}
 	}
 }
