@@ -27,6 +27,7 @@ namespace Example
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 		};
 
 		/// <summary>
@@ -48,6 +49,7 @@ namespace Example
 			{ "Title", SupportScenes.Title },
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -264,4 +264,44 @@ public class SupportTests : IDisposable
 		Assert.Same(first.mainTexture, second.mainTexture);
 		Assert.NotNull(first.mainTexture);
 	}
+
+	// Types the code's parts into the code panel's inputs and sends it.
+	static void SendCode(string panel, params string[] parts)
+	{
+		for (int i = 0; i < parts.Length; i++)
+		{
+			Find("Controller/" + panel + "/Input " + (i + 1)).GetComponent<UIInput>().text = parts[i];
+		}
+		Find("Controller/Submit Button").SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void InviteCodeGivesAPresentOnce()
+	{
+		OpenFromSubMenu("Invite Code");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/Camera/Header UI(Clone)") != null, 100));
+		Assert.Null(Find("Controller/serialCodePanel"));
+
+		SendCode("inviteCodePanel", "AB12", "CD34");
+
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/Camera/YesNo Dialog UI(Clone)") != null, 100));
+		Assert.StartsWith("招待コード", Find("Controller/Camera/YesNo Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
+		Assert.Equal(1, WebAPIManager.GetInstance().CharacterInfo.PresentItemCount);
+		Assert.Equal("", Find("Controller/inviteCodePanel/Input 1/Label").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void WrongCodeShowsTheServersErrorAndStays()
+	{
+		OpenFromSubMenu("Serial Code");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/Camera/Header UI(Clone)") != null, 100));
+
+		SendCode("serialCodePanel", "SR01", "2024", "BALL");
+
+		Assert.True(EngineHost.RunUntil(() => log.Contains("RpcException 3 - このコードは使えません"), 100));
+		EngineHost.RunUntil(() => false, 30);
+		Assert.Null(Find("Controller/Camera/YesNo Dialog UI(Clone)"));
+		Assert.Equal("CodeInput", Application.loadedLevelName);
+		Assert.Equal("BALL", Find("Controller/serialCodePanel/Input 3/Label").GetComponent<UILabel>().text);
+	}
 }
