@@ -43,6 +43,7 @@ public class SupportTests : IDisposable
 	const string Hud = "Main Menu HUD(Clone)/ui2dCamera/";
 	const string Form = Hud + "Contact HUD(Clone)/";
 	const string Contents = Form + "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
+	const string PullDown = Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS";
 
 	static GameObject Find(string path)
 	{
@@ -72,7 +73,7 @@ public class SupportTests : IDisposable
 		Assert.NotEqual(Color.white, textBg.color);
 		Find(Hud + "YesNo Dialog UI(Clone)/rightButton").SendMessage("OnClick");
 
-		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
+		Find(PullDown).SendMessage("OnClick");
 		Find(Form + "popupRootObj/不具合").SendMessage("OnClick");
 		var input = Find(Contents + "Contact Contents Root/Contact Contents Input");
 		input.GetComponent<UIInput>().text = "ボールが消えました";
@@ -90,7 +91,7 @@ public class SupportTests : IDisposable
 	public void ContactTextOverTheLimitIsNotSent()
 	{
 		OpenFromSubMenu("Contact");
-		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
+		Find(PullDown).SendMessage("OnClick");
 		Find(Form + "popupRootObj/不具合").SendMessage("OnClick");
 		var input = Find(Contents + "Contact Contents Root/Contact Contents Input");
 		input.GetComponent<UIInput>().text = new string('a', ContactHUDManager.contentTextMaxLegnth + 1);
@@ -106,7 +107,7 @@ public class SupportTests : IDisposable
 	{
 		OpenFromSubMenu("Contact");
 		var form = Find(Form + "contactPanel/Contact Draggable Panel").GetComponent<UIDraggablePanel>();
-		Find(Contents + "Contact Type Root/Contact Type Pull Down/Contact Type Button Main/Contact Type ButtonS").SendMessage("OnClick");
+		Find(PullDown).SendMessage("OnClick");
 		Assert.False(form.enabled);
 
 		Find(Form.TrimEnd('/')).SendMessage("OnAndroidBackButton", Find("AndroidBackListener").GetComponent<AndroidBackListener>());
