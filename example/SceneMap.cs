@@ -25,6 +25,9 @@ namespace Example
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 		};
 
 		/// <summary>
@@ -43,6 +46,10 @@ namespace Example
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Title", SupportScenes.Title },
+			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -56,6 +63,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			Prefabs.Load();
+			SupportScenes.Prefabs();
 			var root = new GameObject("Controller");
 			root.SetActive(false);
 			foreach (Type type in controllers)
