@@ -78,6 +78,8 @@ namespace Example
 			case "type":
 				if (target == null || words.Count < 3) break;
 				target.GetComponent<UIInput>().text = words[2];
+				// The finger goes elsewhere: the input loses the focus.
+				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);

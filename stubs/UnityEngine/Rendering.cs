@@ -121,6 +121,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		public float volume { get; set; } = 1f;
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { }
