@@ -5,8 +5,8 @@ using Solleren.IteratorTasks;
 using UnityEngine;
 
 /// <summary>
-/// Runs the API's tasks and handles their failures: the error is logged and shown, then the caller's
-/// retry runs, or the player is sent to the scene the error names.
+/// Runs the API's tasks and handles their failures: the error is logged and shown, and once it is
+/// closed the caller's retry runs, or the player is sent to the scene the error names.
 /// </summary>
 public class WebAPI
 {
@@ -24,12 +24,6 @@ public class WebAPI
 
 	/// <summary>Raised when an error has sent the player back to the title or to its scene.</summary>
 	public event Action OnErrorHandlerFinished;
-
-	/// <summary>
-	/// Shows a failed call's error to the player and runs the action when it is closed. Until a
-	/// dialog is set here, the error is only logged and the action runs at once.
-	/// </summary>
-	public Action<RpcException, Action> ShowError;
 
 	public WebAPI(MonoBehaviour runner, APIInterface api)
 	{
@@ -74,15 +68,20 @@ public class WebAPI
 			yield break;
 		}
 		Debug.LogWarning(string.Format("RpcException {0} - {1}", error.Code, error.Message));
-		Action next = () => HandleError(error, retry, retryForever);
-		if (ShowError != null)
+		// The error is shown until the player closes it; with no UI camera it is only logged.
+		var camera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("2D UI"));
+		if (camera != null)
 		{
-			ShowError(error, next);
+			var dialog = NGUITools.AddChild(camera.gameObject, Resources.Load("UIs/Shareds/Close Dialog UI") as GameObject).GetComponentInChildren<CloseDialog>();
+			dialog.Message = error.Message;
+			dialog.EnableLeftButton(false);
+			dialog.EnableRightButton(false);
+			while (dialog != null)
+			{
+				yield return null;
+			}
 		}
-		else
-		{
-			next();
-		}
+		HandleError(error, retry, retryForever);
 	}
 
 	void HandleError(RpcException error, Action retry, bool retryForever)

@@ -153,6 +153,7 @@ public class ShopTests : IDisposable
 		user["ep"] = 10;
 		Tap("Controller/hud/lineupGrid/1", "OnTradeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
+		Tap("Controller/uiCamera/Close Dialog UI(Clone)/closeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/leftButton");
 		Assert.Equal(10, (int)user["ep"]);
 
