@@ -66,5 +66,11 @@ namespace Solleren.Eagle.Network
 		{
 			return "Bg icon_rank" + itemData.rarity;
 		}
+
+		/// <summary>The same sprite; every caller passes false.</summary>
+		public static string GetIconBackgroundSpriteName(ITEM_DATA itemData, bool flag)
+		{
+			return GetIconBackgroundSpriteName(itemData);
+		}
 	}
 }
