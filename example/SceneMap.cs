@@ -20,6 +20,8 @@ namespace Example
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
+			{ "Gacha", new[] { typeof(GachaManager) } },
+			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
 		};
 
 		/// <summary>
@@ -33,6 +35,8 @@ namespace Example
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
 			{ "CharacterSelect", CharacterSelectScene.Build },
+			{ "Gacha", Prefabs.Gacha },
+			{ "GachaPerformance", Prefabs.GachaPerformance },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -256,5 +256,13 @@ namespace Eagle
 		{
 			Load(Scenes.HoleSelect);
 		}
+
+		/// <summary>
+		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
+		/// </summary>
+		public static void LoadGachaPerformanceScene()
+		{
+			Application.LoadLevel(Scenes.GachaPerformance);
+		}
 	}
 }
