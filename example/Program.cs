@@ -13,7 +13,7 @@ namespace Example
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
-		/// tutorial is done.
+		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -24,6 +24,7 @@ namespace Example
 			{
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);

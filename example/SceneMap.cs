@@ -25,6 +25,8 @@ namespace Example
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Event", new[] { typeof(EventHUD) } },
+			{ "EventRanking", new[] { typeof(EventRankingHUD) } },
 		};
 
 		/// <summary>
@@ -43,6 +45,8 @@ namespace Example
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Event", EventScenes.Event },
+			{ "EventRanking", EventScenes.EventRanking },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

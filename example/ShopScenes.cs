@@ -42,7 +42,7 @@ namespace Example
 		}
 
 		/// <summary>The camera that draws the 2D UI, which the header and the dialogs go under.</summary>
-		static void AddCamera(GameObject root)
+		internal static void AddCamera(GameObject root)
 		{
 			GameObject camera = Prefabs.Child(root.transform, "uiCamera").gameObject;
 			camera.layer = LayerMask.NameToLayer("2D UI");

@@ -49,8 +49,9 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The characters ranked by their total in the events shown now, equal totals sharing a rank:
-		/// a page (from 0) of ten, and the asking character's entry, null without a score.
+		/// The characters ranked by their total in the events shown now, equal totals sharing a rank,
+		/// whatever ranking type and term are asked: a page (from 0) of ten, and the asking
+		/// character's entry, null without a score.
 		/// </summary>
 		[Route("/rankings/list")]
 		JsonData ListRanking(Call call)
