@@ -27,6 +27,9 @@ namespace Example
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
 			{ "Event", new[] { typeof(EventHUD) } },
 			{ "EventRanking", new[] { typeof(EventRankingHUD) } },
+			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 		};
 
 		/// <summary>
@@ -47,6 +50,10 @@ namespace Example
 			{ "LockerRoom", ItemScenes.LockerRoom },
 			{ "Event", EventScenes.Event },
 			{ "EventRanking", EventScenes.EventRanking },
+			{ "Title", SupportScenes.Title },
+			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
@@ -60,6 +67,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			Prefabs.Load();
+			SupportScenes.Prefabs();
 			var root = new GameObject("Controller");
 			root.SetActive(false);
 			foreach (Type type in controllers)
