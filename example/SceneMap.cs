@@ -18,6 +18,9 @@ namespace Example
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
+			{ "Closet", new[] { typeof(ClosetHUD) } },
+			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
+			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
 		};
 
 		/// <summary>
@@ -29,6 +32,9 @@ namespace Example
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
 			{ "CharacterSelect", CharacterSelectScene.Build },
+			{ "Closet", ItemScenes.Closet },
+			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
+			{ "LockerRoom", ItemScenes.LockerRoom },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

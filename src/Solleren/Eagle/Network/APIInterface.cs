@@ -63,5 +63,10 @@ namespace Solleren.Eagle.Network {
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
         Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
         Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
+        Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId);
+        Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds);
+        Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint);
+        Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId);
+        Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode);
     }
 }
