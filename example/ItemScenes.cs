@@ -7,7 +7,7 @@ namespace Example
 	public static class ItemScenes
 	{
 		/// <summary>An item card's prefab: its button sends the tap to the card; the parameter switcher's two sides.</summary>
-		static GameObject Card()
+		internal static GameObject Card()
 		{
 			var card = Resources.Load<SelectableItemCard>("UIs/Items/Selectable Item Card");
 			if (card.transform.Find("Root") == null)

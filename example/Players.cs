@@ -33,5 +33,18 @@ namespace Example
 			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
 			state.Outfit((int)character["id"], stock["items"]);
 		}
+
+		/// <summary>Gives the player of the login id the seed's "veteran" stock: more gold, and rare items at their levels.</summary>
+		public static void AddVeteranStock(State state, string loginId)
+		{
+			var user = state.Users.Find(u => (string)u["loginId"] == loginId);
+			var stock = state.Seed["veteran"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (JsonData entry in stock["items"])
+			{
+				var item = state.GiveItem((int)user["selectedCharacterId"], (int)entry["masterItemCode"], (int)entry["amount"]);
+				if (entry.ContainsKey("level")) item["level"] = entry["level"];
+			}
+		}
 	}
 }

@@ -88,7 +88,7 @@ namespace Example
 			return child;
 		}
 
-		static void Button(GameObject button, GameObject target, string functionName)
+		internal static void Button(GameObject button, GameObject target, string functionName)
 		{
 			var message = button.AddComponent<UIButtonMessage>();
 			message.target = target;

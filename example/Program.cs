@@ -13,16 +13,18 @@ namespace Example
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
-		/// tutorial is done.
+		/// tutorial is done; with "--veteran", as that player with rare items too.
 		/// </summary>
 		public static void Main(string[] args)
 		{
 			var server = new StandInServer();
 			server.Start();
 			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-			if (Array.IndexOf(args, "--player") >= 0)
+			bool veteran = Array.IndexOf(args, "--veteran") >= 0;
+			if (veteran || Array.IndexOf(args, "--player") >= 0)
 			{
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
+				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);

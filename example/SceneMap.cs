@@ -21,6 +21,7 @@ namespace Example
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Composition", new[] { typeof(Composition2HUD) } },
 		};
 
 		/// <summary>
@@ -35,6 +36,7 @@ namespace Example
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Composition", CompositionScenes.Composition },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

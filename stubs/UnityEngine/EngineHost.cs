@@ -227,11 +227,10 @@ namespace UnityEngine
 				foreach (Transform t in all)
 					foreach (Component c in t.gameObject.m_components.ToArray()) EndComponent(c);
 				go.transform.SetParent(null, false);
-				foreach (Transform t in all)
-				{
-					t.gameObject.m_destroyed = true;
-					s_objects.Remove(t.gameObject);
-				}
+				foreach (Transform t in all) t.gameObject.m_destroyed = true;
+				// Taken out of the lists at once: one by one, a large tree costs the square of its size.
+				s_objects.RemoveAll(o => o.m_destroyed);
+				s_behaviours.RemoveAll(mb => mb.m_destroyed);
 			}
 			else if (component is Transform)
 				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
@@ -239,6 +238,7 @@ namespace UnityEngine
 			{
 				if (component is MonoBehaviour) SetLive((MonoBehaviour)component, false);
 				EndComponent(component);
+				s_behaviours.Remove(component as MonoBehaviour);
 				component.m_gameObject.m_components.Remove(component);
 			}
 			else obj.m_destroyed = true;
@@ -251,7 +251,6 @@ namespace UnityEngine
 			{
 				mb.Stop(co => true);
 				if (mb.m_awoken) Messages.Call(mb, "OnDestroy");
-				s_behaviours.Remove(mb);
 			}
 			c.m_destroyed = true;
 		}

@@ -1,5 +1,7 @@
 // Stand-in for Unity's rendering, animation, audio and particle types: plain state holders that show nothing.
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -63,7 +65,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		List<AnimationEvent> m_events = new List<AnimationEvent>();
+		internal List<AnimationEvent> m_events = new List<AnimationEvent>();
 
 		public float length { get; set; }
 		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
@@ -106,11 +108,37 @@ namespace UnityEngine
 		}
 	}
 
-	// Nothing animates: the clip is kept and stopping does nothing.
+	// Nothing moves: playing the clip sends each of its events' functions to the object at the event's time, while the object is active.
 	public class Animation : Behaviour
 	{
+		Coroutine m_playing;
+
 		public AnimationClip clip { get; set; }
-		public void Stop() { }
+
+		public bool Play()
+		{
+			Stop();
+			if (clip == null) return false;
+			m_playing = new Coroutine(null, Events(), null, false);
+			return true;
+		}
+
+		public void Stop()
+		{
+			if (m_playing != null) m_playing.Finish();
+			m_playing = null;
+		}
+
+		IEnumerator Events()
+		{
+			float start = Time.time;
+			foreach (AnimationEvent e in clip.m_events.OrderBy(e => e.time).ToList())
+			{
+				yield return new WaitForSeconds(start + e.time - Time.time);
+				if (!gameObject.activeInHierarchy) yield break;
+				gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 	}
 
 	public class AudioClip : Object

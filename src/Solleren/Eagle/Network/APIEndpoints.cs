@@ -516,5 +516,21 @@ namespace Solleren.Eagle.Network {
                     CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo"))
                 });
         }
+
+        public Task<CombineEquipmentResponse> CombineEquipmentAsync(int characterId, int baseCharacterItemId, List<int> materialCharacterItemIds) {
+            return Call("/items/combine", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemIds", materialCharacterItemIds),
+                j => new CombineEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
+
+        public Task<EnchantEquipmentResponse> EnchantEquipmentAsync(int characterId, int baseCharacterItemId, int materialCharacterItemId) {
+            return Call("/items/enchant", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemId", materialCharacterItemId),
+                j => new EnchantEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("amount", out v)) instance.Amount = (int)v;
 			if (jsonData.TryGetValue("enchantType", out v)) instance.EnchantType = (int)v;
 			if (jsonData.TryGetValue("enchantValue", out v)) instance.EnchantValue = (int)v;
+			if (jsonData.TryGetValue("experience", out v)) instance.Experience = (int)v;
 			return instance;
 		}
 
@@ -240,6 +241,38 @@ namespace Solleren.Eagle.Network
 		public static string GetIconBackgroundSpriteName(ITEM_DATA itemData)
 		{
 			return "Bg icon_rank" + itemData.rarity;
+		}
+
+		/// <summary>The experience gained into the item's level.</summary>
+		public int Experience { get; set; }
+
+		public bool HasSkill
+		{
+			get { return GetItemData().HasSkill; }
+		}
+
+		/// <summary>The enchanted parameter, 1 skill power ... 5 stability.</summary>
+		public int GetEnchantParamType()
+		{
+			return EnchantType;
+		}
+
+		public string GetEnchantParamName()
+		{
+			return Composition2HUD.GetParamJapaneseName(GetEnchantParamIconName());
+		}
+
+		/// <summary>Gold rarity (5) and above can be enchanted.</summary>
+		public bool IsEnchantableRarity()
+		{
+			return GetItemData().rarity >= 5;
+		}
+
+		/// <summary>Clubs and accessories cannot be enchanted.</summary>
+		public bool IsEnchantableAttachPoint()
+		{
+			var data = GetItemData();
+			return !data.IsAttachPoint(ATTACH_POINT.CLUB) && !data.IsAttachPoint(ATTACH_POINT.ACCESSORY);
 		}
 	}
 }
