@@ -9,11 +9,12 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | type <path> <text> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
-		/// tutorial is done; with "--veteran", as that player with rare items too.
+		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
+		/// with "--veteran" in place of "--player", that player has rare items too.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -26,6 +27,7 @@ namespace Example
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);
@@ -69,9 +71,19 @@ namespace Example
 				target.SendMessage(words.Count > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
 				Wait(1);
 				return true;
+			case "press":
+				if (target == null) break;
+				// A finger held on the object for the seconds, then lifted.
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Wait(words.Count > 2 ? float.Parse(words[2]) : 0f);
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				Wait(1);
+				return true;
 			case "type":
 				if (target == null || words.Count < 3) break;
 				target.GetComponent<UIInput>().text = words[2];
+				// The finger goes elsewhere: the input loses the focus.
+				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);

@@ -15,12 +15,21 @@ namespace Example
 		{
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
+			{ "ItemShop", new[] { typeof(ShopHUD) } },
+			{ "TradeShop", new[] { typeof(TradeShopController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
+			{ "Gacha", new[] { typeof(GachaManager) } },
+			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Event", new[] { typeof(EventHUD) } },
+			{ "EventRanking", new[] { typeof(EventRankingHUD) } },
+			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "Composition", new[] { typeof(Composition2HUD) } },
 		};
 
@@ -30,12 +39,22 @@ namespace Example
 		static readonly Dictionary<string, Action<GameObject>> Setups = new Dictionary<string, Action<GameObject>>
 		{
 			{ "MainMenu", Prefabs.MainMenu },
+			{ "ItemShop", ShopScenes.ItemShop },
+			{ "TradeShop", ShopScenes.TradeShop },
 			{ "CourseSelect", GolfScenes.CourseSelect },
 			{ "HoleSelect", GolfScenes.HoleSelect },
 			{ "CharacterSelect", CharacterSelectScene.Build },
+			{ "Gacha", Prefabs.Gacha },
+			{ "GachaPerformance", Prefabs.GachaPerformance },
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Event", EventScenes.Event },
+			{ "EventRanking", EventScenes.EventRanking },
+			{ "Title", SupportScenes.Title },
+			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
 			{ "Composition", CompositionScenes.Composition },
 		};
 
@@ -50,6 +69,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			Prefabs.Load();
+			SupportScenes.Prefabs();
 			var root = new GameObject("Controller");
 			root.SetActive(false);
 			foreach (Type type in controllers)

@@ -10,6 +10,7 @@ public class ITEM_DATA
 	public string name;
 	public string iconPath;
 	public int rarity;
+	public int powerBase;
 	public string description;
 	public int gold;
 	public int gender;		// 0 = both, 1 = male, 2 = female
@@ -21,7 +22,6 @@ public class ITEM_DATA
 	public int maxLevel;
 	public int growthRate;	// percent of each base parameter gained per level above 1
 	public int skillPowerBase;
-	public int powerBase;
 	public int controlBase;
 	public int spinBase;
 	public int stabilityBase;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityConstants;
 using UnityEngine;
 
@@ -255,6 +256,36 @@ namespace Eagle
 		public static void LoadHoleSelect()
 		{
 			Load(Scenes.HoleSelect);
+		}
+
+		/// <summary>
+		/// The draw's effect, with no Now Loading overlay: nothing in that scene would close it.
+		/// </summary>
+		public static void LoadGachaPerformanceScene()
+		{
+			Application.LoadLevel(Scenes.GachaPerformance);
+		}
+
+		/// <summary>
+		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
+		/// </summary>
+		public static void ActivateProgressBar()
+		{
+			if (nowLoading != null && nowLoading.activeInHierarchy)
+			{
+				var label = nowLoading.GetComponent<UpdateProgressLabel>();
+				label.StartCoroutine(SendProgress(label.gameObject));
+			}
+		}
+
+		static IEnumerator SendProgress(GameObject overlay)
+		{
+			AssetLoader loader;
+			while ((loader = Object.FindObjectOfType<AssetLoader>()) != null)
+			{
+				overlay.SendMessage("UpdateLabel", loader.Progress);
+				yield return null;
+			}
 		}
 	}
 }

@@ -31,5 +31,6 @@ namespace UnityConstants
 		public const string Nightmare = "Nightmare";
 		public const string GolfCourse = "GolfCourse";
 		public const string HoleSelect = "HoleSelect";
+		public const string GachaPerformance = "GachaPerformance";
 	}
 }

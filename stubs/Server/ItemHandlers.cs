@@ -1,4 +1,4 @@
-// Stands in for the game server's items: the list, lock, sale, equipment changes, avatar parts and the CP shop.
+// Stands in for the game server's equipment: lock, sale, equipment changes and avatar parts.
 using System.Collections.Generic;
 using LitJson;
 
@@ -6,15 +6,6 @@ namespace Server
 {
 	public partial class StandInServer
 	{
-		/// <summary>An empty JSON array, or one of the records.</summary>
-		public static JsonData Arr(IEnumerable<JsonData> records = null)
-		{
-			var data = new JsonData();
-			data.SetJsonType(JsonType.Array);
-			if (records != null) foreach (var record in records) data.Add(record);
-			return data;
-		}
-
 		List<JsonData> ItemsOf(Call call)
 		{
 			int characterId = (int)call.Args["characterId"];
@@ -46,14 +37,6 @@ namespace Server
 				}
 			}
 			return false;
-		}
-
-		[Route("/items/list")]
-		JsonData ListCharacterItems(Call call)
-		{
-			var reply = Obj();
-			reply["items"] = Arr(ItemsOf(call));
-			return reply;
 		}
 
 		[Route("/items/lock")]
@@ -97,7 +80,7 @@ namespace Server
 			for (int point = 1; point <= 7; point++)
 			{
 				equipment[State.SlotKey(point)]["mainCharacterItem"] = null;
-				equipment[State.SlotKey(point)]["subCharacterItems"] = Arr();
+				equipment[State.SlotKey(point)]["subCharacterItems"] = Array(new JsonData[0]);
 			}
 			var mainIds = call.Args["mainCharacterItemIds"];
 			for (int i = 0; i < mainIds.Count; i++)
@@ -121,7 +104,7 @@ namespace Server
 		{
 			int attachPoint = (int)call.Args["attachPoint"];
 			var reply = Obj();
-			reply["characterItems"] = Arr(ItemsOf(call).FindAll(item => AttachPoint(item) == attachPoint));
+			reply["characterItems"] = Array(ItemsOf(call).FindAll(item => AttachPoint(item) == attachPoint));
 			return reply;
 		}
 
@@ -134,21 +117,6 @@ namespace Server
 			equipment[State.SlotKey((int)call.Args["attachPoint"])]["mainCharacterItem"] = id == 0 ? null : ItemOf(call, id);
 			var reply = Obj();
 			reply["characterEquipmentInfo"] = equipment;
-			return reply;
-		}
-
-		/// <summary>Buys a lineup with CP; short CP is refused.</summary>
-		[Route("/shop/buy")]
-		JsonData BuyShopItem(Call call)
-		{
-			var lineup = State.MasterRow("ItemLineupTable", (int)call.Args["lineupCode"]);
-			int characterId = (int)call.Args["characterId"];
-			if ((int)call.User["cp"] < (int)lineup["cp"]) throw new RpcError("ERROR", 102, "CPが足りません");
-			call.User["cp"] = (int)call.User["cp"] - (int)lineup["cp"];
-			var reply = Obj();
-			reply["characterItems"] = Arr(new[] { State.GiveItem(characterId, (int)lineup["master_item_code"], (int)lineup["amount"]) });
-			reply["userInfo"] = call.User;
-			reply["characterInfo"] = State.Find(State.Characters, "id", characterId);
 			return reply;
 		}
 	}

@@ -53,14 +53,14 @@ namespace Solleren.Eagle.Network
 			return null;
 		}
 
-		/// <summary>The parameters of what is worn now.</summary>
+		/// <summary>The attributes of the equipment as it is now.</summary>
 		public EquipmentAttributeCalculator calculator
 		{
 			get
 			{
-				var calculator = new EquipmentAttributeCalculator();
-				calculator.UpdateAttributes(this);
-				return calculator;
+				var attributes = new EquipmentAttributeCalculator();
+				attributes.UpdateAttributes(this);
+				return attributes;
 			}
 		}
 
@@ -73,6 +73,12 @@ namespace Solleren.Eagle.Network
 				Hands = Hands.Clone(), Feet = Feet.Clone(), Club = Club.Clone(),
 				Accessory = Accessory.Clone(), Hair = Hair.Clone(), Face = Face.Clone()
 			};
+		}
+
+		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
+		public static void UnregisterEquipmentInfo()
+		{
+			WebAPIManager.GetInstance().CharacterEquipmentInfo = null;
 		}
 	}
 
