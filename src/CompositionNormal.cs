@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The normal composition view: the equipment as cards, first to choose the base and then up to ten
 /// materials, the base and materials chosen, what the composition costs and gives, and its result.
-/// The items come from the server and go to the scene's HUD (SetCharacterItemInfo), which hands them to the
-/// model.
+/// The items come from the server and go to the scene's HUD (SetCharacterItemInfo), which hands them
+/// to the model.
 /// </summary>
 public class CompositionNormal : MonoBehaviour
 {
