@@ -30,6 +30,7 @@ namespace Example
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
+			{ "Composition", new[] { typeof(Composition2HUD) } },
 		};
 
 		/// <summary>
@@ -54,6 +55,7 @@ namespace Example
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
+			{ "Composition", CompositionScenes.Composition },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>
