@@ -30,6 +30,7 @@ namespace Example
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
+			{ "Composition", new[] { typeof(Composition2HUD) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
@@ -55,6 +56,7 @@ namespace Example
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
+			{ "Composition", CompositionScenes.Composition },
 			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 
