@@ -31,6 +31,7 @@ namespace Example
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "Composition", new[] { typeof(Composition2HUD) } },
+			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
 		/// <summary>
@@ -56,6 +57,7 @@ namespace Example
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
 			{ "Composition", CompositionScenes.Composition },
+			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

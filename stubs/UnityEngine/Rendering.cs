@@ -32,6 +32,7 @@ namespace UnityEngine
 	{
 		Material m_material;
 
+		public bool enabled { get; set; } = true;
 		public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
 	}
 
@@ -150,6 +151,8 @@ namespace UnityEngine
 	{
 		public float volume { get; set; } = 1f;
 		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component
