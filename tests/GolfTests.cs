@@ -37,7 +37,7 @@ public class GolfTests : IDisposable
 	static void OpenHoleSelect()
 	{
 		TitleTests.StartAndApprove();
-		Assert.True(EngineHost.RunUntil(() => CharacterHoleInfo.GetUnlockedHoleCodes().Count > 0, 100));
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu" && CharacterHoleInfo.GetUnlockedHoleCodes().Count > 0, 100));
 		SceneSelector.LoadCourseSelect();
 		Tap("Controller/Course1");
 		EngineHost.Step();
