@@ -16,7 +16,7 @@ namespace Example
 			{ "Title", new[] { typeof(TitleController) } },
 			{ "MainMenu", new[] { typeof(MainMenuController) } },
 			{ "ItemShop", new[] { typeof(ShopHUD) } },
-			{ "TradeShop", new[] { typeof(TradeShopController) } },
+			{ "TradeShop", new[] { typeof(TradeShopHUD), typeof(TradeShopController) } },
 			{ "CourseSelect", new[] { typeof(UIRoot), typeof(UIPanel), typeof(HoleSelectAreaPanel) } },
 			{ "HoleSelect", new[] { typeof(HoleSelectHUD) } },
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },

@@ -21,13 +21,17 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The trade shop's top page with its banner, and the tab buttons, which the controller tells
+		/// The trade shop's screen on the root, its top page with its banner, and the tab buttons, which the controller tells
 		/// apart by their names.
 		/// </summary>
 		public static void TradeShop(GameObject root)
 		{
 			AddCamera(root);
-			Transform hud = root.transform.Find("hud");
+			// The screen is on the root, where the header's return goes: not the blank one made for the field.
+			var controller = root.GetComponent<TradeShopController>();
+			Object.DestroyImmediate(((Component)Prefabs.Field(controller, "hud")).gameObject);
+			Prefabs.Set(controller, "hud", root.GetComponent<TradeShopHUD>());
+			Transform hud = root.transform;
 			EngineHost.AddSceneComponent<InformationBanner>(Prefabs.Child(hud.Find("topPage"), "Information Banner").gameObject);
 			Prefabs.Child(hud, "topButton");
 			string[,] buttons = { { "topButton", "Top Button" }, { "equipButton", "Equip Button" }, { "combinedButton", "Combined Button" }, { "avaterButton", "Avater Button" }, { "itemButton", "Item Button" } };

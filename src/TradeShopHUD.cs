@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// The trade shop's screen: the EP held, the top page, the tab buttons and a tab's lineups with
-/// how often each was traded. TradeShopController on the scene root drives it.
+/// how often each was traded. It sits on the scene root with TradeShopController, which drives it.
 /// </summary>
 public class TradeShopHUD : UIBehaviour
 {
@@ -86,6 +86,12 @@ public class TradeShopHUD : UIBehaviour
 	public void ShowConfirmDialog(TRADE_SHOP_LINEUP_DATA data, int count, Action onYes)
 	{
 		YesNoDialogPanel.Open(TextManager.GetString("TRADE_SHOP_CONFIRM_TITLE"), TextManager.Format("TRADE_SHOP_CONFIRM_MESSAGE", data.name, data.ep, data.rare_ep, count), onYes);
+	}
+
+	/// <summary>Sent to the scene root by the header's return button and the back key.</summary>
+	void OnPressReturnButton()
+	{
+		SceneSelector.LoadMainMenu();
 	}
 
 	/// <summary>Sent up by a jump button on the page (JumpScene): the controller opens the lineup.</summary>

@@ -132,26 +132,26 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void TradeGivesTheItemForEpAndCountsIt()
 	{
-		Open(SceneSelector.LoadTradeShop, "Controller/hud/Equip Button");
+		Open(SceneSelector.LoadTradeShop, "Controller/Equip Button");
 		// The top page's banner jumps to the lineup.
-		Tap("Controller/hud/topPage/Information Banner/bannerObjectCenter");
-		Tap("Controller/hud/lineupGrid/1", "OnTradeButton");
+		Tap("Controller/topPage/Information Banner/bannerObjectCenter");
+		Tap("Controller/lineupGrid/1", "OnTradeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
 
 		Assert.Equal(20, (int)user["ep"]);
-		Assert.Equal("20", GameObject.Find("Controller/hud/epLabel").GetComponent<UILabel>().text);
+		Assert.Equal("20", GameObject.Find("Controller/epLabel").GetComponent<UILabel>().text);
 		Assert.Single(server.State.CharacterItems, item => (int)item["masterItemCode"] == 6000200);
-		Assert.Equal("1", GameObject.Find("Controller/hud/lineupGrid/1/countLabel").GetComponent<UILabel>().text);
+		Assert.Equal("1", GameObject.Find("Controller/lineupGrid/1/countLabel").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
 	public void ShortEpIsRefusedByTheShopAndTheServer()
 	{
-		Open(SceneSelector.LoadTradeShop, "Controller/hud/Equip Button");
-		Tap("Controller/hud/Equip Button");
+		Open(SceneSelector.LoadTradeShop, "Controller/Equip Button");
+		Tap("Controller/Equip Button");
 		// Spent elsewhere: the server refuses, and the retry asks again, which the player declines.
 		user["ep"] = 10;
-		Tap("Controller/hud/lineupGrid/1", "OnTradeButton");
+		Tap("Controller/lineupGrid/1", "OnTradeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
 		Tap("Controller/uiCamera/Close Dialog UI(Clone)/closeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/leftButton");
@@ -159,8 +159,8 @@ public class ShopTests : IDisposable
 
 		// Short of rare EP in the game's copy: only the notice, nothing sent.
 		WebAPIManager.GetInstance().UserInfo.RareEp = 0;
-		Tap("Controller/hud/Item Button");
-		Tap("Controller/hud/lineupGrid/2", "OnTradeButton");
+		Tap("Controller/Item Button");
+		Tap("Controller/lineupGrid/2", "OnTradeButton");
 		Tap("Controller/uiCamera/YesNo Dialog UI(Clone)/rightButton");
 		Assert.Equal(1, (int)user["rareEp"]);
 		Assert.Empty(server.State.TradeLogs);
