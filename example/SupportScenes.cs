@@ -16,7 +16,8 @@ namespace Example
 
 		/// <summary>
 		/// The config's panel, from its asset bundle, and a row for music and one for sound effects:
-		/// a slider that tells the row of a change, a mute button, its hidden mute mark and three bars.
+		/// a slider that tells the row of a change, a mute button, its hidden mute mark and three bars;
+		/// a return button.
 		/// </summary>
 		public static void Config(GameObject root)
 		{
@@ -41,6 +42,9 @@ namespace Example
 				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
 				row.transform.Find("muteSprite").gameObject.SetActive(false);
 			}
+			// The return button and the back key go home.
+			Set(Example.Prefabs.Child(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
+			Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
 		}
 
 		/// <summary>
