@@ -22,6 +22,9 @@ namespace Example
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 			{ "Gacha", new[] { typeof(GachaManager) } },
 			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
+			{ "Closet", new[] { typeof(ClosetHUD) } },
+			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
+			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
 		};
 
 		/// <summary>
@@ -37,6 +40,9 @@ namespace Example
 			{ "CharacterSelect", CharacterSelectScene.Build },
 			{ "Gacha", Prefabs.Gacha },
 			{ "GachaPerformance", Prefabs.GachaPerformance },
+			{ "Closet", ItemScenes.Closet },
+			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
+			{ "LockerRoom", ItemScenes.LockerRoom },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -20,6 +20,7 @@ namespace Server
 			character["staminaUpdatedAt"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			State.Characters.Add(character);
 			call.User["selectedCharacterId"] = character["id"];
+			State.Outfit((int)character["id"], State.Seed["newCharacterItems"]);
 			foreach (JsonData code in State.Seed["newCharacterHoles"])
 			{
 				var hole = Obj();

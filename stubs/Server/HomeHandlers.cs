@@ -76,7 +76,7 @@ namespace Server
 		JsonData ListCharacterEquipment(Call call)
 		{
 			var reply = Obj();
-			reply["characterEquipmentInfo"] = State.Equipments.GetValueOrDefault((int)call.Args["characterId"]);
+			reply["characterEquipmentInfo"] = State.Equipment((int)call.Args["characterId"]);
 			return reply;
 		}
 

@@ -525,5 +525,20 @@ namespace Solleren.Eagle.Network {
                     CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo"))
                 });
         }
+
+        public Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds) {
+            return Call("/characters/equipment/change", Args("characterId", characterId, "mainCharacterItemIds", mainCharacterItemIds, "subCharacterItemIds", subCharacterItemIds),
+                j => new ChangeCharacterEquipmentResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
+
+        public Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint) {
+            return Call("/avatar_customize/list", Args("characterId", characterId, "attachPoint", attachPoint),
+                j => new ListAvatarCustomizeByAttachPointResponse { CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")) });
+        }
+
+        public Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId) {
+            return Call("/avatar_customize/change", Args("characterId", characterId, "attachPoint", attachPoint, "characterItemId", characterItemId),
+                j => new ChangeAvatarCustomizeResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
     }
 }
