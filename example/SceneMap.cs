@@ -25,6 +25,7 @@ namespace Example
 			{ "Closet", new[] { typeof(ClosetHUD) } },
 			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
 			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
 		};
 
 		/// <summary>
@@ -43,6 +44,7 @@ namespace Example
 			{ "Closet", ItemScenes.Closet },
 			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
 			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "ReplayHoleSetSelect", Prefabs.ReplayHoleSetSelect },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

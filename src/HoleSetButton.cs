@@ -121,6 +121,10 @@ public class HoleSetButton : UIBehaviour
         WebAPIManager manager = WebAPIManager.GetInstance();
         Task task = manager.WebAPI.Interface.StartReplayBattleHoleAsync(manager.UserInfo.SelectedCharacterId, battleId, masterHoleCode)
             .OnComplete ((t) => {
+                if (!t.IsCompleted)
+                {
+                    return;
+                }
                 // Stamina is spent locally only once the hole has started, mirroring the
                 // server-side cost.
                 manager.CharacterInfo.UseStamina(holeSetData.stamina_cost);

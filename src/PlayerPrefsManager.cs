@@ -90,4 +90,15 @@ public static class PlayerPrefsManager
 	public static void SetDateTime<K>(K key, DateTime value) { SetString(key, value.ToBinary().ToString()); }
 
 	public static void Delete<K>(K key) { PlayerPrefs.DeleteKey(Key(key)); }
+
+	/// <summary>True only the first time it is read for the key.</summary>
+	public static bool ReadOnceFlag<K>(K key)
+	{
+		if (GetBool(key))
+		{
+			return false;
+		}
+		SetBool(key, true);
+		return true;
+	}
 }

@@ -13,4 +13,7 @@ public class REWARD_DATA
 	{
 		return MasterDataManager.Instance.GetItemData(master_item_code);
 	}
+
+	/// <summary>What kind of present the reward is given as.</summary>
+	public Solleren.Eagle.Network.PRESENT_TYPE reward_type;
 }

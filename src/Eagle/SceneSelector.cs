@@ -264,5 +264,19 @@ namespace Eagle
 		{
 			Application.LoadLevel(Scenes.GachaPerformance);
 		}
+
+		/// <summary>The scene that shows the matched opponent, then starts the battle's first hole.</summary>
+		public static void LoadReplayBattleMatching(int matchingType)
+		{
+			Load(Scenes.ReplayBattleMatching);
+		}
+
+		/// <summary>The golf course in a replay battle, on the hole that the hole info names.</summary>
+		public static void LoadReplayBattleGolfCourse(Solleren.Eagle.Network.CharacterHoleInfo holeInfo)
+		{
+			GameMode.Current = GameMode.Type.ReplayBattle;
+			SharedObjectManager.Register(holeInfo);
+			Load(Scenes.GolfCourse);
+		}
 	}
 }

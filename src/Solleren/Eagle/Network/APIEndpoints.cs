@@ -540,5 +540,10 @@ namespace Solleren.Eagle.Network {
             return Call("/avatar_customize/change", Args("characterId", characterId, "attachPoint", attachPoint, "characterItemId", characterItemId),
                 j => new ChangeAvatarCustomizeResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
         }
+
+        public Task<DecideReplayBattleHoleResponse> DecideReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode) {
+            return Call("/replay_battles/decide_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
+                j => new DecideReplayBattleHoleResponse());
+        }
     }
 }

@@ -184,5 +184,25 @@ namespace Solleren.Eagle.Network
 			}
 			return null;
 		}
+
+		/// <summary>The replay battle the hole is played in, and the battle whose records it plays against (0 for none).</summary>
+		public int ReplayBattleId { get; set; }
+		public int ParentBattleId { get; set; }
+		public int HoleSetCode { get; set; }
+
+		/// <summary>The codes of the courses with an unlocked hole.</summary>
+		public static List<int> GetUnlockedCourseCodes()
+		{
+			var codes = new List<int>();
+			foreach (var hole in GetUnlockedHoleInfoList())
+			{
+				int course = hole.GetHoleData().master_course_code;
+				if (!codes.Contains(course))
+				{
+					codes.Add(course);
+				}
+			}
+			return codes;
+		}
 	}
 }

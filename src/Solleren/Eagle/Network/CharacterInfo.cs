@@ -138,5 +138,17 @@ namespace Solleren.Eagle.Network
 			Stamina = ExpectedStamina - cost;
 			StaminaUpdatedAt = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 		}
+
+		/// <summary>In the demotion zone: a lost battle takes the character down a class.</summary>
+		public bool IsRankDemotive()
+		{
+			return Rank > 0 && RankPoints < PlayerRankTable.GetRankData(Rank).battle_points;
+		}
+
+		/// <summary>In the promotion zone: a won battle takes the character up a class.</summary>
+		public bool IsRankPromotive()
+		{
+			return PlayerRankTable.GetRankData(Rank + 1) != null && RankPoints + PlayerRankTable.GetRankData(Rank).battle_points >= 1000;
+		}
 	}
 }

@@ -247,5 +247,24 @@ namespace Solleren.Eagle.Network
 		{
 			return GetIconBackgroundSpriteName(itemData);
 		}
+
+		public static int LevelCap(ITEM_DATA itemData)
+		{
+			return itemData.LevelCap();
+		}
+
+		/// <summary>The rarity mark of an item, by its rarity.</summary>
+		public static string GetRaritySpriteName(ITEM_DATA itemData)
+		{
+			return "Icon Rare" + itemData.rarity;
+		}
+
+		static readonly string[] ParamTextKeys = { string.Empty, "SKILL_POWER", "POWER", "CONTROL", "SPIN", "STABILITY" };
+
+		/// <summary>The name of the parameter that a slot stands for.</summary>
+		public static string GetParamName(ATTACH_POINT type)
+		{
+			return TextManager.GetString(ParamTextKeys[ITEM_DATA.ParamKind(type)]);
+		}
 	}
 }

@@ -1,0 +1,39 @@
+// The replay battle's scenes as their files hold them: the hole set select HUD with its button and card prefabs and the class reward window.
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Prefabs
+	{
+		const string HoleSetSelectPath = "UIs/ReplayHoleSetSelectHUD/";
+
+		/// <summary>
+		/// The ReplayHoleSetSelect scene instantiates its HUD: the 2D UI camera with the class button,
+		/// the hole set table and its button prefab, and the class reward window, closed, with its
+		/// class cards, marker and reward cards.
+		/// </summary>
+		public static void ReplayHoleSetSelect(GameObject root)
+		{
+			var hud = Resources.Load<ReplayHoleSetSelectHUD>(HoleSetSelectPath + "ReplayHoleSetSelectHUD");
+			if (hud.transform.Find("2D UI Objects") == null)
+			{
+				var camera = Child(Child(hud.transform, "2D UI Objects"), "2D UI Camera").gameObject;
+				camera.layer = LayerMask.NameToLayer("2D UI");
+				camera.AddComponent<UICamera>();
+				Button(Child(camera.transform, "Class Button").gameObject, hud.gameObject, "OnClassButton");
+				var table = (HoleSetButtonTable)Field(hud, "holeSetButtonTable");
+				table.gameObject.AddComponent<UITable>();
+				Set(table, "holeSetButtonPrefab", Resources.Load<HoleSetButton>(HoleSetSelectPath + "Hole Set Button").gameObject);
+				var window = (ClassRewardWindow)Field(hud, "classRewardWindow");
+				var classSet = EngineHost.AddSceneComponent<ClassSetRoot>(Child(window.transform, "Class Set Root").gameObject);
+				Set(classSet, "classCardPrefab", Resources.Load<ClassRewardCard>(HoleSetSelectPath + "Class Reward Card").gameObject);
+				Set(classSet, "classMarkerPrefab", Resources.Load<ClassMarker>(HoleSetSelectPath + "Class Marker").gameObject);
+				var detail = (RewardDetailRoot)Field(window, "rewardDetailRoot");
+				Set(detail, "equipmentCardPrefab", Resources.Load<RewardEquipmentCard>(HoleSetSelectPath + "Reward Equipment Card").gameObject);
+				Set(detail, "itemCardPrefab", Resources.Load<RewardItemCard>(HoleSetSelectPath + "Reward Item Card").gameObject);
+				window.gameObject.SetActive(false);
+			}
+			Set(root.GetComponent<InstantiatePrefab>(), "prefab", hud.gameObject);
+		}
+	}
+}
