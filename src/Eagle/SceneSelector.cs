@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityConstants;
 using UnityEngine;
 
@@ -263,6 +264,28 @@ namespace Eagle
 		public static void LoadGachaPerformanceScene()
 		{
 			Application.LoadLevel(Scenes.GachaPerformance);
+		}
+
+		/// <summary>
+		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
+		/// </summary>
+		public static void ActivateProgressBar()
+		{
+			if (nowLoading != null && nowLoading.activeInHierarchy)
+			{
+				var label = nowLoading.GetComponent<UpdateProgressLabel>();
+				label.StartCoroutine(SendProgress(label.gameObject));
+			}
+		}
+
+		static IEnumerator SendProgress(GameObject overlay)
+		{
+			AssetLoader loader;
+			while ((loader = Object.FindObjectOfType<AssetLoader>()) != null)
+			{
+				overlay.SendMessage("UpdateLabel", loader.Progress);
+				yield return null;
+			}
 		}
 
 		/// <summary>The scene that shows the matched opponent, then starts the battle's first hole.</summary>

@@ -74,6 +74,12 @@ namespace Solleren.Eagle.Network
 				Accessory = Accessory.Clone(), Hair = Hair.Clone(), Face = Face.Clone()
 			};
 		}
+
+		/// <summary>Forgets the logged-in character's equipment; the next login sets it again.</summary>
+		public static void UnregisterEquipmentInfo()
+		{
+			WebAPIManager.GetInstance().CharacterEquipmentInfo = null;
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>
