@@ -19,6 +19,7 @@ namespace Example
 			character["maxStamina"] = 30;
 			character["stamina"] = 20;
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+			character["mp"] = 100;
 			state.Characters.Add(character);
 			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());

@@ -29,6 +29,7 @@ namespace Example
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
+			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
 		/// <summary>
@@ -52,6 +53,7 @@ namespace Example
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
 			{ "ReplayHoleSetSelect", Prefabs.ReplayHoleSetSelect },
+			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -150,5 +150,12 @@ namespace Solleren.Eagle.Network
 		{
 			return PlayerRankTable.GetRankData(Rank + 1) != null && RankPoints + PlayerRankTable.GetRankData(Rank).battle_points >= 1000;
 		}
+
+		/// <summary>The MP of golf play, kept on the device; the character's MP until it is first kept.</summary>
+		public int PrefsMp
+		{
+			get { return PlayerPrefsManager.GetInt(PlayerPrefsManager.CharacterKey.PrefsMp, Mp); }
+			set { PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.PrefsMp, value); }
+		}
 	}
 }

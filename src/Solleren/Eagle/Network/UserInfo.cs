@@ -68,5 +68,12 @@ namespace Solleren.Eagle.Network
 			case GACHA_COST_TYPE.BOX_TICKET: BoxGachaTickets -= drawType.cost_value; break;
 			}
 		}
+
+		/// <summary>Takes the gold and gacha points that a finished hole gave.</summary>
+		public void FinishHole(FinishHoleResponse response)
+		{
+			Gold += response.RewardGold;
+			GachaPoints += response.RewardGachaPoints;
+		}
 	}
 }
