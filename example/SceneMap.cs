@@ -29,6 +29,7 @@ namespace Example
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
+			{ "ReplayBattleMatching", new[] { typeof(ReplayBattleMatchingController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 

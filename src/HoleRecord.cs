@@ -144,4 +144,27 @@ public class HoleRecord
 			shotRecords[0].PlayPointList.Add(new PlayPoint(PlayPointType.Result, "", playPoints));
 		}
 	}
+
+	/// <summary>
+	/// The hole's play as its record for replay battles: the character, its equipment, the green and
+	/// wind, and the shots played (penalties are left out; the shots' numbers count them).
+	/// </summary>
+	public Solleren.Eagle.Network.HolePlayRecordInfo ToInfo(Solleren.Eagle.Network.CharacterInfo characterInfo, Solleren.Eagle.Network.CharacterEquipmentInfo equipmentInfo, string clubName, int holeSetCode, float windAngle, float windVelocity)
+	{
+		return new Solleren.Eagle.Network.HolePlayRecordInfo
+		{
+			CharacterId = characterInfo.Id,
+			CharacterName = characterInfo.Name,
+			CharacterGender = characterInfo.Gender,
+			CharacterFirstMp = PlayerFirstMp,
+			CharacterEquipmentInfo = equipmentInfo,
+			ClubName = clubName,
+			MasterHoleSetCode = holeSetCode,
+			MasterHoleCode = GetHoleId(),
+			CupPosition = GolfCourse.GreenNumber,
+			WindDirection = windAngle,
+			WindForce = windVelocity,
+			ShotRecords = shotRecords.FindAll(record => record.IsPlayerShot).ConvertAll(record => record.ToInfo()),
+		};
+	}
 }

@@ -8,11 +8,25 @@ namespace Server
 {
 	public partial class State
 	{
+		List<JsonData> replayBattles;
+
 		/// <summary>
 		/// The replay battles: id, characterId, holeSetCode, parentBattleId (the battle played
-		/// against, or null), started, and records (the saved play of each hole by its code).
+		/// against, or null), started, and records (the saved play of each hole by its code). The
+		/// seed's battles of other players come first.
 		/// </summary>
-		public List<JsonData> ReplayBattles { get; } = new List<JsonData>();
+		public List<JsonData> ReplayBattles
+		{
+			get
+			{
+				if (replayBattles == null)
+				{
+					replayBattles = new List<JsonData>();
+					foreach (JsonData battle in Seed["replayBattles"]) replayBattles.Add(JsonMapper.ToObject(battle.ToJson()));
+				}
+				return replayBattles;
+			}
+		}
 
 		/// <summary>The cup positions of the replay battles' holes; seeded, so a run plays the same greens.</summary>
 		public Random Greens { get; } = new Random(1);
@@ -79,7 +93,11 @@ namespace Server
 			JsonData record;
 			if (battle["parentBattleId"] != null)
 			{
-				record = State.Find(State.ReplayBattles, "id", (int)battle["parentBattleId"])["records"][code.ToString()];
+				// The record is saved without its player's name, which the server gives.
+				var parent = State.Find(State.ReplayBattles, "id", (int)battle["parentBattleId"]);
+				record = JsonMapper.ToObject(parent["records"][code.ToString()].ToJson());
+				var opponent = State.Find(State.Characters, "id", (int)parent["characterId"]);
+				if (opponent != null) record["characterName"] = opponent["name"];
 			}
 			else
 			{
@@ -87,6 +105,7 @@ namespace Server
 				record["characterId"] = battle["characterId"];
 				record["characterFirstMp"] = 0;
 				record["masterHoleSetCode"] = battle["holeSetCode"];
+				record["masterHoleCode"] = code;
 				record["cupPosition"] = State.Greens.Next(1, (int)State.Seed["replayBattle"]["greenCount"] + 1);
 				record["windDirection"] = Math.Round(State.Wind.NextDouble() * 360, 1);
 				record["windForce"] = Math.Round(State.Wind.NextDouble() * (int)State.Seed["golf"]["windVelocityMax"], 1);
@@ -170,11 +189,15 @@ namespace Server
 			return battle;
 		}
 
-		/// <summary>The strokes of the battle's saved records: the shots of every hole.</summary>
+		/// <summary>The strokes of the battle's saved records: each hole's last shot number, which counts the penalties.</summary>
 		static int Strokes(JsonData battle)
 		{
 			int strokes = 0;
-			foreach (string code in battle["records"].Keys) strokes += battle["records"][code]["shotRecords"].Count;
+			foreach (string code in battle["records"].Keys)
+			{
+				var shots = battle["records"][code]["shotRecords"];
+				if (shots.Count > 0) strokes += (int)shots[shots.Count - 1]["shotNumber"];
+			}
 			return strokes;
 		}
 

@@ -208,5 +208,88 @@ namespace Solleren.Eagle.Network
 			}
 			return codes;
 		}
+
+		/// <summary>The battle's progress: the index of the hole in the set, and the scores of the holes before.</summary>
+		public int CurrentHoleSetIndex { get; set; }
+		public int PlayerTotalScore { get; set; }
+		public int EnemyTotalScore { get; set; }
+
+		HOLE_SET_DATA GetHoleSetData()
+		{
+			return MasterDataManager.Instance.Get<HoleSetTable>().Get(HoleSetCode);
+		}
+
+		public int GetHoleCount()
+		{
+			return GetHoleSetData().master_hole_code.Count;
+		}
+
+		/// <summary>The hole after this one in the set, or null after the last.</summary>
+		public int? GetNextHoleCode()
+		{
+			var holes = GetHoleSetData().master_hole_code;
+			return CurrentHoleSetIndex + 1 < holes.Count ? holes[CurrentHoleSetIndex + 1] : (int?)null;
+		}
+
+		public int GetEnemyScore()
+		{
+			return PlayRecordInfo.GetScore();
+		}
+
+		/// <summary>The lower score of the hole takes the honor; a tie keeps it.</summary>
+		public void UpdateHonorCharacterId(List<GolfPlayer> players, int score)
+		{
+			var enemy = players.Find(p => p.IsReplay);
+			if (enemy == null)
+			{
+				return;
+			}
+			if (score < enemy.GetScore())
+			{
+				HonorCharacterId = players.Find(p => !p.IsReplay).CharacterInfo.Id;
+			}
+			else if (enemy.GetScore() < score)
+			{
+				HonorCharacterId = enemy.CharacterInfo.Id;
+			}
+		}
+
+		/// <summary>Tells the server that the battle plays this hole now, then starts it.</summary>
+		public void DecideReplayBattleHole(Action onDecided)
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.DecideReplayBattleHoleAsync(manager.UserInfo.SelectedCharacterId, ReplayBattleId, MasterHoleCode).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				if (onDecided != null)
+				{
+					onDecided();
+				}
+			});
+			manager.WebAPI.StartTask(task, () => DecideReplayBattleHole(onDecided), true);
+		}
+
+		/// <summary>
+		/// Starts the battle's hole on the server, which answers the opponent's record of it, and
+		/// opens the golf course on it with the record's green and wind.
+		/// </summary>
+		public void StartReplayBattle()
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.StartReplayBattleHoleAsync(manager.UserInfo.SelectedCharacterId, ReplayBattleId, MasterHoleCode).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				PlayRecordInfo = t.Result.HolePlayRecordInfo;
+				GreenType = PlayRecordInfo.CupPosition;
+				WindAngle = PlayRecordInfo.WindDirection;
+				WindVelocity = PlayRecordInfo.WindForce;
+				global::Eagle.SceneSelector.LoadReplayBattleGolfCourse(this);
+			});
+			manager.WebAPI.StartTask(task, StartReplayBattle, true);
+		}
 	}
 }
