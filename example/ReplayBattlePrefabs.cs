@@ -32,6 +32,8 @@ namespace Example
 				Set(detail, "equipmentCardPrefab", Resources.Load<RewardEquipmentCard>(HoleSetSelectPath + "Reward Equipment Card").gameObject);
 				Set(detail, "itemCardPrefab", Resources.Load<RewardItemCard>(HoleSetSelectPath + "Reward Item Card").gameObject);
 				window.gameObject.SetActive(false);
+				// The event's mini panel comes from an asset bundle while an event is held.
+				Set(hud, "eventMiniPanelPath", "UIs/ReplayHoleSetSelectHUD/EventMiniPanel");
 			}
 			Set(root.GetComponent<InstantiatePrefab>(), "prefab", hud.gameObject);
 		}

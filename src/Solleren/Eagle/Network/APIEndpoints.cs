@@ -541,6 +541,22 @@ namespace Solleren.Eagle.Network {
                 j => new ChangeAvatarCustomizeResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
         }
 
+        public Task<CombineEquipmentResponse> CombineEquipmentAsync(int characterId, int baseCharacterItemId, List<int> materialCharacterItemIds) {
+            return Call("/items/combine", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemIds", materialCharacterItemIds),
+                j => new CombineEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
+
+        public Task<EnchantEquipmentResponse> EnchantEquipmentAsync(int characterId, int baseCharacterItemId, int materialCharacterItemId) {
+            return Call("/items/enchant", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemId", materialCharacterItemId),
+                j => new EnchantEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
+
         public Task<DecideReplayBattleHoleResponse> DecideReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode) {
             return Call("/replay_battles/decide_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
                 j => new DecideReplayBattleHoleResponse());

@@ -29,6 +29,7 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("amount", out v)) instance.Amount = (int)v;
 			if (jsonData.TryGetValue("enchantType", out v)) instance.EnchantType = (int)v;
 			if (jsonData.TryGetValue("enchantValue", out v)) instance.EnchantValue = (int)v;
+			if (jsonData.TryGetValue("experience", out v)) instance.Experience = (int)v;
 			return instance;
 		}
 
@@ -248,6 +249,38 @@ namespace Solleren.Eagle.Network
 			return GetIconBackgroundSpriteName(itemData);
 		}
 
+		/// <summary>The experience gained into the item's level.</summary>
+		public int Experience { get; set; }
+
+		public bool HasSkill
+		{
+			get { return GetItemData().HasSkill; }
+		}
+
+		/// <summary>The enchanted parameter, 1 skill power ... 5 stability.</summary>
+		public int GetEnchantParamType()
+		{
+			return EnchantType;
+		}
+
+		public string GetEnchantParamName()
+		{
+			return Composition2HUD.GetParamJapaneseName(GetEnchantParamIconName());
+		}
+
+		/// <summary>Gold rarity (5) and above can be enchanted.</summary>
+		public bool IsEnchantableRarity()
+		{
+			return GetItemData().rarity >= 5;
+		}
+
+		/// <summary>Clubs and accessories cannot be enchanted.</summary>
+		public bool IsEnchantableAttachPoint()
+		{
+			var data = GetItemData();
+			return !data.IsAttachPoint(ATTACH_POINT.CLUB) && !data.IsAttachPoint(ATTACH_POINT.ACCESSORY);
+		}
+
 		public static int LevelCap(ITEM_DATA itemData)
 		{
 			return itemData.LevelCap();
@@ -259,12 +292,10 @@ namespace Solleren.Eagle.Network
 			return "Icon Rare" + itemData.rarity;
 		}
 
-		static readonly string[] ParamTextKeys = { string.Empty, "SKILL_POWER", "POWER", "CONTROL", "SPIN", "STABILITY" };
-
 		/// <summary>The name of the parameter that a slot stands for.</summary>
 		public static string GetParamName(ATTACH_POINT type)
 		{
-			return TextManager.GetString(ParamTextKeys[ITEM_DATA.ParamKind(type)]);
+			return Composition2HUD.GetParamJapaneseName(GetParamIconName(type));
 		}
 	}
 }
