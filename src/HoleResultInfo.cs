@@ -11,11 +11,6 @@ public class HoleResultInfo
 	public int PlayerScore { get; private set; }
 	public int EnemyScore { get; private set; }
 
-	public bool IsPlayerWin
-	{
-		get { return PlayerScore < EnemyScore; }
-	}
-
 	/// <summary>Empties the results, for a new battle.</summary>
 	public static void Clear()
 	{
@@ -25,12 +20,6 @@ public class HoleResultInfo
 	public static void Add(int playerScore, int enemyScore)
 	{
 		results.Add(new HoleResultInfo { PlayerScore = playerScore, EnemyScore = enemyScore });
-	}
-
-	/// <summary>The holes played so far, in order.</summary>
-	public static List<HoleResultInfo> All()
-	{
-		return new List<HoleResultInfo>(results);
 	}
 
 	/// <summary>The scores of the holes played so far, added up.</summary>
