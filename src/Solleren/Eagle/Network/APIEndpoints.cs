@@ -556,5 +556,10 @@ namespace Solleren.Eagle.Network {
                     CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
                 });
         }
+
+        public Task<DecideReplayBattleHoleResponse> DecideReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode) {
+            return Call("/replay_battles/decide_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
+                j => new DecideReplayBattleHoleResponse());
+        }
     }
 }
