@@ -31,6 +31,8 @@ namespace Example
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "Composition", new[] { typeof(Composition2HUD) } },
+			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
+			{ "ReplayBattleMatching", new[] { typeof(ReplayBattleMatchingController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 		};
 
@@ -57,6 +59,7 @@ namespace Example
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
 			{ "Composition", CompositionScenes.Composition },
+			{ "ReplayHoleSetSelect", Prefabs.ReplayHoleSetSelect },
 			{ "GolfCourse", GolfScenes.GolfCourse },
 		};
 

@@ -139,6 +139,18 @@ namespace Solleren.Eagle.Network
 			StaminaUpdatedAt = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 		}
 
+		/// <summary>In the demotion zone: a lost battle takes the character down a class.</summary>
+		public bool IsRankDemotive()
+		{
+			return Rank > 0 && RankPoints < PlayerRankTable.GetRankData(Rank).battle_points;
+		}
+
+		/// <summary>In the promotion zone: a won battle takes the character up a class.</summary>
+		public bool IsRankPromotive()
+		{
+			return PlayerRankTable.GetRankData(Rank + 1) != null && RankPoints + PlayerRankTable.GetRankData(Rank).battle_points >= 1000;
+		}
+
 		/// <summary>The MP of golf play, kept on the device; the character's MP until it is first kept.</summary>
 		public int PrefsMp
 		{

@@ -280,5 +280,22 @@ namespace Solleren.Eagle.Network
 			var data = GetItemData();
 			return !data.IsAttachPoint(ATTACH_POINT.CLUB) && !data.IsAttachPoint(ATTACH_POINT.ACCESSORY);
 		}
+
+		public static int LevelCap(ITEM_DATA itemData)
+		{
+			return itemData.LevelCap();
+		}
+
+		/// <summary>The rarity mark of an item, by its rarity.</summary>
+		public static string GetRaritySpriteName(ITEM_DATA itemData)
+		{
+			return "Icon Rare" + itemData.rarity;
+		}
+
+		/// <summary>The name of the parameter that a slot stands for.</summary>
+		public static string GetParamName(ATTACH_POINT type)
+		{
+			return Composition2HUD.GetParamJapaneseName(GetParamIconName(type));
+		}
 	}
 }
