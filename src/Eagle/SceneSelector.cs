@@ -41,7 +41,8 @@ namespace Eagle
 
 		public static void LoadCourseSelect()
 		{
-			Load(Scenes.CourseSelect);
+			// No Now Loading overlay: nothing in that scene would close it.
+			Application.LoadLevel(Scenes.CourseSelect);
 		}
 
 		public static void LoadGuild()
@@ -86,7 +87,8 @@ namespace Eagle
 
 		public static void LoadCodeInput()
 		{
-			Load(Scenes.CodeInput);
+			// No Now Loading overlay: nothing in that scene would close it.
+			Application.LoadLevel(Scenes.CodeInput);
 		}
 
 		public static void LoadConfig()
@@ -255,7 +257,8 @@ namespace Eagle
 
 		public static void LoadHoleSelect()
 		{
-			Load(Scenes.HoleSelect);
+			// No Now Loading overlay: nothing in that scene would close it.
+			Application.LoadLevel(Scenes.HoleSelect);
 		}
 
 		/// <summary>
