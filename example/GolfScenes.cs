@@ -10,13 +10,16 @@ namespace Example
 {
 	public static class GolfScenes
 	{
-		/// <summary>The course select's map: a button for each course.</summary>
+		/// <summary>The course select's map: a button for each course, and a return button.</summary>
 		public static void CourseSelect(GameObject root)
 		{
 			foreach (var course in MasterDataManager.Instance.Get<CourseTable>().All())
 			{
 				Child(root.transform, "Course" + course.code).gameObject.AddComponent<CourseButton>().CourseNum = course.code;
 			}
+			// The return button and the back key go home.
+			Set(Child(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
+			Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
 		}
 
 		/// <summary>
