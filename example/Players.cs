@@ -27,5 +27,14 @@ namespace Example
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
 		}
+
+		/// <summary>Puts the user's character in the team, in the role (GUILD_MEMBERSHIP_TYPE).</summary>
+		public static void JoinTeam(State state, string loginId, int guildId, int membershipType)
+		{
+			var user = state.Users.Find(u => (string)u["loginId"] == loginId);
+			var character = State.Find(state.Characters, "id", (int)user["selectedCharacterId"]);
+			character["guildId"] = guildId;
+			character["guildMembershipType"] = membershipType;
+		}
 	}
 }

@@ -15,6 +15,7 @@ namespace Example
 		{
 			Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI");
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
+			TeamScenes.Chat();
 			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden.
 			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
 			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);

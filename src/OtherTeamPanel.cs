@@ -113,8 +113,7 @@ public class OtherTeamPanel : MonoBehaviour
                     }
                 });
 
-        // On failure this retries a search instead of the creation request.
-        manager.WebAPI.StartTask(task, SearchGuilds);
+        manager.WebAPI.StartTask(task, OnCreateConfirmed);
     }
 
     void OnCreateCancelled()
@@ -207,8 +206,7 @@ public class OtherTeamPanel : MonoBehaviour
                     }
                 });
 
-        // On failure this retries SearchGuilds, not the recommendation request.
-        manager.WebAPI.StartTask(task, SearchGuilds);
+        manager.WebAPI.StartTask(task, RecommendedGuilds);
     }
 
     void ResetTeamList()

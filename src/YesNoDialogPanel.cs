@@ -48,6 +48,21 @@ public class YesNoDialogPanel : MonoBehaviour
 		{
 			handler();
 		}
-		Destroy(gameObject);
+		if (IsDestroyOnButoonClick)
+		{
+			Destroy(gameObject);
+		}
 	}
+
+	/// <summary>Opens a dialog under the 2D UI camera; a button without a handler only closes it.</summary>
+	public static YesNoDialogPanel Open(string title, string message, Action onYes = null, Action onNo = null, DIALOG_TYPE type = DIALOG_TYPE.YES_NO)
+	{
+		var dialog = CreateDialog(UIBehaviour.Find2DUiCamera(), message, title, type);
+		dialog.onYesClick += onYes;
+		dialog.onNoClick += onNo;
+		return dialog;
+	}
+
+	/// <summary>A press closes the dialog unless this is set false.</summary>
+	public bool IsDestroyOnButoonClick = true;
 }

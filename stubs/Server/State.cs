@@ -36,6 +36,7 @@ namespace Server
 			Features = seed["features"];
 			Bundles = new Dictionary<string, JsonData>();
 			foreach (var path in seed["bundles"].Keys) Bundles[path] = seed["bundles"][path];
+			LoadTeams();
 		}
 
 		public int NextId()

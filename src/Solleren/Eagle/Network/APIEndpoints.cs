@@ -473,5 +473,10 @@ namespace Solleren.Eagle.Network {
         public Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode) {
             return new Task<UseSerialCodeResponse>(success => UseSerialCode(characterId, serialCode, success));
         }
+
+        public Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId) {
+            return Call("/guilds/info", Args("guildId", guildId),
+                j => new GetGuildInfoResponse { GuildInfo = GuildInfo.Create(j.GetValueOrDefault("guildInfo")) });
+        }
     }
 }

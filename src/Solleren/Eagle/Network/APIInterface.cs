@@ -61,5 +61,6 @@ namespace Solleren.Eagle.Network {
         Task<UseInviteCodeResponse> UseInviteCodeAsync(int characterId, string inviteCode);
         Task<UsePassCodeResponse> UsePassCodeAsync(int characterId, string passCode);
         Task<UseSerialCodeResponse> UseSerialCodeAsync(int characterId, string serialCode);
+        Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId);
     }
 }

@@ -21,6 +21,18 @@ namespace Solleren.Eagle.Network
 			cache = null;
 		}
 
+		/// <summary>Keeps the info as the player's own guild, so the team screen shows it without a fetch.</summary>
+		public static void ForceUpdateGuildInfo(GuildInfo info)
+		{
+			cache = info;
+		}
+
+		/// <summary>The kept info of the guild, or null when the guild kept is another or none.</summary>
+		public static GuildInfo GetCachedGuildInfo(int guildId)
+		{
+			return cache != null && cache.Id == guildId ? cache : null;
+		}
+
 		/// <summary>JSONデータからの作成</summary>
 		public static GuildInfo Create(JsonData jsonData)
 		{

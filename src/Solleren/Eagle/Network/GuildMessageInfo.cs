@@ -11,6 +11,13 @@ namespace Solleren.Eagle.Network
 		public CharacterInfo CharacterInfo { get; set; }
 		public string Message { get; set; }
 		public bool Alert { get; set; }
+		public string CreatedAt { get; set; }
+
+		/// <summary>The day the message was sent, as the chat's day separators show it.</summary>
+		public string DateStr()
+		{
+			return System.DateTime.Parse(CreatedAt).ToString("yyyy/MM/dd");
+		}
 
 		/// <summary>JSONデータからの作成</summary>
 		public static GuildMessageInfo Create(JsonData jsonData)
@@ -22,6 +29,7 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("characterInfo", out v)) instance.CharacterInfo = CharacterInfo.Create(v);
 			if (jsonData.TryGetValue("message", out v)) instance.Message = (string)v;
 			if (jsonData.TryGetValue("alert", out v)) instance.Alert = (bool)v;
+			if (jsonData.TryGetValue("createdAt", out v)) instance.CreatedAt = (string)v;
 			return instance;
 		}
 

@@ -1,0 +1,284 @@
+using System;
+using System.Linq;
+using Example;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class TeamTests : IDisposable
+{
+	const int Eagles = 9101, Hawks = 9102, Rival = 9001, Robin = 9002, Newbie = 9004;
+	const string Main = "Controller/teamMainPanel";
+	const string Others = Main + "/otherTeamsPanel";
+	const string Rows = Others + "/teamListPanel/teamListTable/";
+	const string Info = Main + "/teamInfoPanel";
+	const string Chat = "Controller/2D UI Objects/2D UI Camera/Chat Container(Clone)";
+	readonly StandInServer server = new StandInServer();
+
+	public TeamTests()
+	{
+		EngineHost.Reset();
+		server.Start();
+		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
+		EngineHost.SceneLoaded = SceneMap.Load;
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	/// <summary>A player past the tutorial logs in, in the team in the role if one is given, and opens the team screen.</summary>
+	void OpenTeamScreen(int guildId = 0, int membershipType = 0)
+	{
+		LogIn(guildId, membershipType);
+		Eagle.SceneSelector.LoadGuild();
+		Settle();
+	}
+
+	void LogIn(int guildId, int membershipType)
+	{
+		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
+		if (guildId != 0) Players.JoinTeam(server.State, "device/player", guildId, membershipType);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/StartOKSprite") != null, 300));
+		GameObject.Find("GameStart Panel").SendMessage("OnClick");
+		GameObject.Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+	}
+
+	/// <summary>The server fails the next call, and only that one.</summary>
+	void FailNextCall()
+	{
+		server.State.Maintenance = true;
+		Application.RegisterLogCallback((text, trace, type) =>
+		{
+			if (text.StartsWith("RpcException")) server.State.Maintenance = false;
+		});
+	}
+
+	/// <summary>A message of a member of the team, sent now.</summary>
+	void Say(int characterId, string text)
+	{
+		var message = StandInServer.Obj();
+		message["id"] = server.State.NextId();
+		message["guildId"] = Eagles;
+		message["characterId"] = characterId;
+		message["message"] = text;
+		message["alert"] = false;
+		message["createdAt"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+		server.State.GuildMessages.Add(message);
+	}
+
+	/// <summary>Runs frames until no call is left running.</summary>
+	static void Settle()
+	{
+		EngineHost.Step();
+		Assert.True(EngineHost.RunUntil(() => !WebAPIManager.GetInstance().WebAPI.HasRunningTask(), 100));
+		EngineHost.Step();
+	}
+
+	static void Send(string path, string message)
+	{
+		if (GameObject.Find(path) == null) System.IO.File.WriteAllText("/tmp/i12/fail.txt", path + "\n" + UiTree.Dump());
+		GameObject.Find(path).SendMessage(message);
+		Settle();
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>The path of the member's row in the team's list.</summary>
+	static string Member(string name)
+	{
+		foreach (Transform row in GameObject.Find(Info + "/memberTable").transform)
+		{
+			if (row.Find("memberNameLabel").GetComponent<UILabel>().text == name) return Info + "/memberTable/" + row.name;
+		}
+		return null;
+	}
+
+	/// <summary>Answers the open dialog with its yes button.</summary>
+	static void Yes()
+	{
+		Send("Controller/2D UI Objects/2D UI Camera/YesNo Dialog UI(Clone)/rightButton", "OnClick");
+	}
+
+	JsonCharacter Character(int id)
+	{
+		return new JsonCharacter(State.Find(server.State.Characters, "id", id));
+	}
+
+	class JsonCharacter
+	{
+		readonly LitJson.JsonData record;
+		public JsonCharacter(LitJson.JsonData record) { this.record = record; }
+		public int? GuildId { get { return State.GuildOf(record); } }
+		public int Role { get { return (int)record["guildMembershipType"]; } }
+	}
+
+	[Fact]
+	public void PlayerSearchesRequestsCancelsAndJoins()
+	{
+		OpenTeamScreen();
+		int player = WebAPIManager.GetInstance().CharacterInfo.Id;
+		Assert.Equal("Eagles", Text(Rows + "000 - Team List Item/teamNameLabel"));
+		Assert.Equal("Hawks", Text(Rows + "001 - Team List Item/teamNameLabel"));
+
+		GameObject.Find(Others + "/teamSearchKeywordLabel").GetComponent<UILabel>().text = "ea";
+		Send(Others, "OnSearchClicked");
+		Assert.Equal("Eagles", Text(Rows + "000 - Team List Item/teamNameLabel"));
+		Assert.Null(GameObject.Find(Rows + "001 - Team List Item"));
+
+		// Eagles approves its members: joining sends a request, which can be cancelled.
+		Send(Rows + "000 - Team List Item", "OnJoinTeam");
+		Send(Others + "/teamDialogWindow", "OnDialogOK");
+		Assert.Contains(server.State.GuildRequests, r => (int)r["characterId"] == player && (int)r["guildId"] == Eagles);
+		Assert.NotNull(GameObject.Find(Rows + "000 - Team List Item/cancelButton"));
+		Send(Rows + "000 - Team List Item", "OnCancel");
+		Yes();
+		Yes();
+		Assert.DoesNotContain(server.State.GuildRequests, r => (int)r["characterId"] == player);
+
+		// Hawks takes members at once: the player is in and sees the team.
+		Send(Rows + "001 - Team List Item", "OnJoinTeam");
+		Send(Others + "/teamDialogWindow", "OnDialogOK");
+		Assert.Equal(Hawks, WebAPIManager.GetInstance().CharacterInfo.GuildId);
+		Assert.Equal("Hawks", Text(Info + "/teamNameLabel"));
+		Assert.Equal(Hawks, Character(player).GuildId);
+	}
+
+	[Fact]
+	public void EmptyKeywordFindsNothingAndGoesBackToTheRecommended()
+	{
+		OpenTeamScreen();
+		Send(Others, "OnSearchClicked");
+		Assert.Equal("該当するチームはありませんでした", Text("Controller/2D UI Objects/2D UI Camera/YesNo Dialog UI(Clone)/messageLabel"));
+		Yes();
+		Assert.Equal("おすすめチーム", Text(Others + "/teamTopTitle"));
+		Assert.Equal("Hawks", Text(Rows + "001 - Team List Item/teamNameLabel"));
+	}
+
+	[Fact]
+	public void PlayerCreatesATeamAndBecomesItsMaster()
+	{
+		OpenTeamScreen();
+		Send(Rows + "002 - Create Team Button", "OnClick");
+		Send(Others + "/teamDialogWindow", "OnDialogOK");
+		GameObject.Find(Others + "/teamCreatePanel/teamCreateNameLabel").GetComponent<UILabel>().text = " Owls ";
+		GameObject.Find(Others + "/teamCreatePanel/teamCreateCommentLabel").GetComponent<UILabel>().text = "夜型";
+		GameObject.Find(Others + "/teamCreatePanel/teamCreateAutoApprovalCheckbox").GetComponent<UICheckbox>().isChecked = true;
+		Send(Others, "OnCreateTeam");
+		Assert.Equal("Owls", Text(Others + "/teamConfirmPanel/teamConfirmNameLabel"));
+		Send(Others, "OnCreateConfirmed");
+
+		var owls = server.State.Guilds.Single(g => (string)g["name"] == "Owls");
+		Assert.True((bool)owls["autoApprove"]);
+		Assert.Equal("Owls", Text(Info + "/teamNameLabel"));
+		Assert.NotNull(GameObject.Find(Info + "/editButton"));
+		Assert.Equal(1, WebAPIManager.GetInstance().CharacterInfo.GuildMembershipType);
+	}
+
+	[Fact]
+	public void MasterApprovesARequestEditsTheTeamAndManagesMembers()
+	{
+		OpenTeamScreen(Eagles, 1);
+		Send("Controller", "OnShowRequestList");
+		Assert.Equal("Newbie", Text(Main + "/requestListPanel/table/requestPrefab(Clone)/memberNameLabel"));
+		Send(Main + "/requestListPanel/table/requestPrefab(Clone)", "OnClickAccept");
+		Yes();
+		Yes();
+		Assert.Equal(Eagles, Character(Newbie).GuildId);
+		// The emptied request list goes back to the team, whose list has the new member.
+		Assert.NotNull(Member("Newbie"));
+
+		Send(Info, "OnClickEditButton");
+		GameObject.Find(Info + "/managementDialog/teamCommentLabel").GetComponent<UILabel>().text = "初心者歓迎";
+		Send(Info + "/managementDialog", "Submit");
+		Assert.Equal("初心者歓迎", Text(Info + "/teamCommentLabel"));
+		Assert.Equal("初心者歓迎", (string)server.State.Guilds.Single(g => (int)g["id"] == Eagles)["comment"]);
+
+		// Robin becomes a sub-master; Rival, a sub-master, is removed.
+		Send(Member("Robin"), "OnClickManageButton");
+		Send(Info + "/memberManagementDialog", "ChangeSubMaster");
+		Yes();
+		Yes();
+		Assert.Equal(2, Character(Robin).Role);
+		Assert.Equal("Sub Master Icon", GameObject.Find(Member("Robin") + "/memberShipSprite").GetComponent<UISprite>().spriteName);
+		Send(Member("Rival"), "OnClickManageButton");
+		Send(Info + "/memberManagementDialog", "Kick");
+		Yes();
+		Assert.Null(Character(Rival).GuildId);
+		Assert.Null(Member("Rival"));
+	}
+
+	[Fact]
+	public void RejectedRequestLeavesTheApplicantOut()
+	{
+		OpenTeamScreen(Eagles, 2);
+		Send("Controller", "OnShowRequestList");
+		Send(Main + "/requestListPanel/table/requestPrefab(Clone)", "OnClickReject");
+		Yes();
+		Assert.Null(Character(Newbie).GuildId);
+		Assert.Empty(server.State.GuildRequests);
+		Assert.NotNull(GameObject.Find(Info + "/teamNameLabel"));
+	}
+
+	[Fact]
+	public void ChatListsTheMessagesByDayAndSendsOne()
+	{
+		OpenTeamScreen(Eagles, 3);
+		Assert.NotNull(GameObject.Find(Chat + "/toggleButtonNew"));
+		Send(Chat, "ToggleChatWindow");
+		Assert.Null(GameObject.Find(Chat + "/toggleButtonNew"));
+		Assert.Equal("2024/04/01", Text(Chat + "/messagesTable/0000-Day Separator/dateLabel"));
+		Assert.Equal("Rival", Text(Chat + "/messagesTable/0001-Chat Message/nameLabel"));
+		Assert.Equal("2024/04/02", Text(Chat + "/messagesTable/0002-Day Separator/dateLabel"));
+		Assert.Equal("今日もがんばろう", Text(Chat + "/messagesTable/0003-Chat Message/messageLabel"));
+
+		GameObject.Find(Chat + "/messageInput").GetComponent<UIInput>().text = "よろしくお願いします";
+		Send(Chat, "OnChatMessageSubmit");
+		Assert.Equal("よろしくお願いします", (string)server.State.GuildMessages.Last()["message"]);
+		Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd"), Text(Chat + "/messagesTable/0004-Day Separator/dateLabel"));
+		Assert.Equal("Player", Text(Chat + "/messagesTable/0005-Chat Message/nameLabel"));
+	}
+
+	[Fact]
+	public void MiniChatPopsUpAtMostOnceIn30Seconds()
+	{
+		OpenTeamScreen(Eagles, 3);
+		Assert.Equal("今日もがんばろう", Text(Chat + "/miniMessageWindow/messageLabel"));
+		var chat = GameObject.Find(Chat).GetComponent<GuildChatUI>();
+		Say(Rival, "ナイスショット");
+		chat.CheckNewMessages();
+		Settle();
+		Assert.Equal("ナイスショット", Text(Chat + "/miniMessageWindow/messageLabel"));
+		Say(Robin, "ありがとう");
+		chat.CheckNewMessages();
+		Settle();
+		Assert.Equal("ナイスショット", Text(Chat + "/miniMessageWindow/messageLabel"));
+	}
+
+	[Fact]
+	public void FailedCallsAreRetriedAsThemselves()
+	{
+		LogIn(0, 0);
+		FailNextCall();
+		Eagle.SceneSelector.LoadGuild();
+		Settle();
+		Assert.Equal("おすすめチーム", Text(Others + "/teamTopTitle"));
+
+		Send(Rows + "002 - Create Team Button", "OnClick");
+		Send(Others + "/teamDialogWindow", "OnDialogOK");
+		GameObject.Find(Others + "/teamCreatePanel/teamCreateNameLabel").GetComponent<UILabel>().text = "Owls";
+		GameObject.Find(Others + "/teamCreatePanel/teamCreateCommentLabel").GetComponent<UILabel>().text = "夜型";
+		Send(Others, "OnCreateTeam");
+		FailNextCall();
+		Send(Others, "OnCreateConfirmed");
+		Assert.Contains(server.State.Guilds, g => (string)g["name"] == "Owls");
+		Application.RegisterLogCallback(null);
+	}
+}
