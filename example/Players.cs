@@ -20,12 +20,18 @@ namespace Example
 			character["stamina"] = 20;
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			state.Characters.Add(character);
+			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
 			user["loginId"] = loginId;
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
+			// What a player has come by: the seed's currencies, storage and items.
+			var stock = state.Seed["player"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
+			foreach (JsonData item in stock["items"]) state.GiveItem((int)character["id"], (int)item["masterItemCode"], (int)item["amount"]);
 		}
 
 		/// <summary>Puts the user's character in the team, in the role (GUILD_MEMBERSHIP_TYPE).</summary>
@@ -33,6 +39,7 @@ namespace Example
 		{
 			var user = state.Users.Find(u => (string)u["loginId"] == loginId);
 			var character = State.Find(state.Characters, "id", (int)user["selectedCharacterId"]);
+			state.LoadTeams();
 			character["guildId"] = guildId;
 			character["guildMembershipType"] = membershipType;
 		}

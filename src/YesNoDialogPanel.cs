@@ -63,6 +63,11 @@ public class YesNoDialogPanel : MonoBehaviour
 		return dialog;
 	}
 
+	public DIALOG_TYPE Type
+	{
+		set { leftButton.SetActive(value == DIALOG_TYPE.YES_NO); }
+	}
+
 	/// <summary>A press closes the dialog unless this is set false.</summary>
 	public bool IsDestroyOnButoonClick = true;
 }

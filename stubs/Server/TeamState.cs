@@ -10,19 +10,25 @@ namespace Server
 	/// </summary>
 	public partial class State
 	{
+		List<JsonData> guilds, guildMessages;
+
 		/// <summary>The teams, in the shape GuildInfo reads.</summary>
-		public List<JsonData> Guilds { get; } = new List<JsonData>();
+		public List<JsonData> Guilds { get { LoadTeams(); return guilds; } }
 
 		/// <summary>The chat messages: id, guildId, characterId, message, alert, createdAt.</summary>
-		public List<JsonData> GuildMessages { get; } = new List<JsonData>();
+		public List<JsonData> GuildMessages { get { LoadTeams(); return guildMessages; } }
 
-		/// <summary>The seed's teams, requests and messages; the teams' members join the characters.</summary>
-		void LoadTeams()
+		/// <summary>
+		/// The seed's teams, requests and messages, once, when the teams are first asked for; the
+		/// teams' members join the characters then.
+		/// </summary>
+		public void LoadTeams()
 		{
+			if (guilds != null) return;
 			var teams = Seed["teams"];
-			Guilds.AddRange(Records(teams["guilds"]));
+			guilds = Records(teams["guilds"]);
+			guildMessages = Records(teams["messages"]);
 			GuildRequests.AddRange(Records(teams["requests"]));
-			GuildMessages.AddRange(Records(teams["messages"]));
 			Characters.AddRange(Records(teams["characters"]));
 		}
 

@@ -474,6 +474,58 @@ namespace Solleren.Eagle.Network {
             return new Task<UseSerialCodeResponse>(success => UseSerialCode(characterId, serialCode, success));
         }
 
+        public Task<ListCharacterItemsResponse> ListCharacterItemsAsync(int characterId) {
+            return Call("/items/list", Args("characterId", characterId),
+                j => new ListCharacterItemsResponse { Items = CharacterItemInfo.CreateList(j.GetValueOrDefault("items")) });
+        }
+
+        public Task<BuyShopItemResponse> BuyShopItemAsync(int characterId, int lineupCode) {
+            return Call("/shop/buy", Args("characterId", characterId, "lineupCode", lineupCode),
+                j => new BuyShopItemResponse {
+                    CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo"))
+                });
+        }
+
+        public Task<SellCharacterItemResponse> SellCharacterItemAsync(int characterId, int characterItemId) {
+            return Call("/items/consumables/sell", Args("characterId", characterId, "characterItemId", characterItemId),
+                j => new SellCharacterItemResponse { Price = (int)j.GetValueOrDefault("price") });
+        }
+
+        public Task<UseCharacterItemResponse> UseCharacterItemAsync(int characterId, int characterItemId) {
+            return Call("/items/consumables/use", Args("characterId", characterId, "characterItemId", characterItemId),
+                j => new UseCharacterItemResponse { CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")) });
+        }
+
+        public Task<ListBillingsResponse> ListBillingsAsync() {
+            return Call("/billings/list", Args(),
+                j => new ListBillingsResponse { Billings = MasterBillingInfo.CreateList(j.GetValueOrDefault("billings")) });
+        }
+
+        public Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature) {
+            return Call("/billings/android/consume", Args("receipt", receipt, "signature", signature),
+                j => new ConsumeAndroidReceiptResponse {
+                    Status = (int)j.GetValueOrDefault("status"),
+                    ProductId = (string)j.GetValueOrDefault("productId"),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo"))
+                });
+        }
+
+        public Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode) {
+            return Call("/holes/confirm", Args("characterId", characterId, "masterHoleCode", masterHoleCode),
+                j => new ConfirmHoleResponse { CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo")) });
+        }
+
+        public Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode) {
+            return Call("/holes/start", Args("characterId", characterId, "masterHoleCode", masterHoleCode),
+                j => new StartHoleResponse {
+                    Started = (bool)j.GetValueOrDefault("started"),
+                    SessionKey = (string)j.GetValueOrDefault("sessionKey"),
+                    CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo"))
+                });
+        }
+
         public Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId) {
             return Call("/guilds/info", Args("guildId", guildId),
                 j => new GetGuildInfoResponse { GuildInfo = GuildInfo.Create(j.GetValueOrDefault("guildInfo")) });

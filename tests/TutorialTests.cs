@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using Example;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using Server;
+using Solleren.Eagle.Network;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : IDisposable
+{
+	const string Window = "Controller/uiCamera/NPCWindow(Clone)/";
+	const string Select = "CharacterSelectController/CharacterSelect";
+	readonly StandInServer server = new StandInServer();
+
+	public TutorialTests()
+	{
+		EngineHost.Reset();
+		server.Start();
+		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
+		EngineHost.SceneLoaded = SceneMap.Load;
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	// Logs in at the title; with a step, as a player with a character whose tutorial is at it. The title's UI camera stays.
+	void LogIn(int tutorialStep = -1)
+	{
+		if (tutorialStep >= 0)
+		{
+			Players.Add(server.State, "device/player", tutorialStep);
+			PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		}
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/StartOKSprite") != null, 300));
+	}
+
+	Fsm StartTutorial()
+	{
+		LogIn(100);
+		TutorialManager.Instance.StartTutorial(TutorialStepID.CharacterCreate);
+		return TutorialManager.Instance.Fsm.Fsm;
+	}
+
+	static void Click(string path)
+	{
+		GameObject.Find(path).SendMessage("OnClick");
+	}
+
+	// Clicks a button of the NPC window once the window is built and the button sends to its receiver.
+	static void Press(string button)
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Window + button) != null && GameObject.Find(Window + button).GetComponent<UIButtonMessage>().target != null, 100));
+		Click(Window + button);
+	}
+
+	static string Text(string path)
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(path) != null, 100));
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void NewUserCreatesACharacterAndTheTutorialStarts()
+	{
+		LogIn();
+		Application.LoadLevel("CharacterSelect");
+		GameObject select = GameObject.Find(Select);
+
+		Click(Select + "/Female");
+		select.SendMessage("SetRandomDefaultCharacterName");
+		string name = select.transform.Find("usernameInput").GetComponent<UIInput>().text;
+		Assert.Contains(name, new[] { "ハナコ", "ユキ" });
+		select.SendMessage("OnSelectDecide");
+		Assert.Equal("女性キャラクターでよろしいですか？", Text(Select + "/confirmDialog/messageLabel"));
+		GameObject.Find(Select + "/confirmDialog").SendMessage("OnYesClick");
+
+		Assert.True(EngineHost.RunUntil(() => TutorialManager.Instance.TutorialStep == TutorialStepID.CharacterCreate, 100));
+		var character = server.State.Characters.Find(c => (string)c["name"] == name);
+		Assert.Equal(2, (int)character["gender"]);
+		Assert.Equal((int)character["id"], WebAPIManager.GetInstance().CharacterInfo.Id);
+		Assert.Single((List<CharacterHoleInfo>)Eagle.SharedObjectManager.Get(Hole.sharedKeyUnlockHoleList));
+		Assert.Equal(PlayMakerController.tutorialStartEvent, TutorialManager.Instance.Fsm.Fsm.LastEvent.Name);
+	}
+
+	[Fact]
+	public void NoCharacterOrNoNameIsNotSent()
+	{
+		LogIn();
+		Application.LoadLevel("CharacterSelect");
+		GameObject select = GameObject.Find(Select);
+
+		select.SendMessage("OnSelectDecide");
+		Assert.Equal("キャラクターを選んでください", Text(Select + "/errorLabel"));
+		Click(Select + "/Male");
+		select.SendMessage("OnSelectDecide");
+		select.transform.Find("usernameInput").GetComponent<UIInput>().text = "  ";
+		GameObject.Find(Select + "/confirmDialog").SendMessage("OnYesClick");
+
+		Assert.Equal("名前を入力してください", Text(Select + "/errorLabel"));
+		EngineHost.RunUntil(() => false, 30);
+		Assert.Empty(server.State.Characters);
+	}
+
+	[Fact]
+	public void ActionsSaveTheStepAndSetAFlag()
+	{
+		Fsm fsm = StartTutorial();
+		var user = server.State.Users.Find(u => (string)u["loginId"] == "device/player");
+
+		fsm.Enter(new SaveTutorialPlayMakerAction { step = TutorialStepID.AreaSelect, isLocal = false });
+		Assert.True(EngineHost.RunUntil(() => WebAPIManager.GetInstance().UserInfo.TutorialStep == 200, 100));
+		Assert.Equal(200, (int)user["tutorialStep"]);
+
+		var setFlag = new SetUserFlag { key = new FsmString { Value = "TutorialGolf" }, value = new FsmString { Value = "1" } };
+		fsm.Enter(setFlag);
+		Assert.True(EngineHost.RunUntil(() => setFlag.Finished, 100));
+
+		var found = new FsmEvent("FOUND");
+		fsm.Enter(new ExistUserFlag { key = new FsmString { Value = "TutorialGolf" }, isTrue = found, isFalse = new FsmEvent("MISSING") });
+		Assert.Same(found, fsm.LastEvent);
+	}
+
+	[Fact]
+	public void FlagNotCachedIsFetchedFromTheServer()
+	{
+		Fsm fsm = StartTutorial();
+		Eagle.SharedObjectManager.Unregister("UserFlags");
+
+		var missing = new FsmEvent("MISSING");
+		fsm.Enter(new ExistUserFlag { key = new FsmString { Value = "TutorialGolf" }, isTrue = new FsmEvent("FOUND"), isFalse = missing });
+
+		Assert.True(EngineHost.RunUntil(() => fsm.LastEvent == missing, 100));
+	}
+
+	[Fact]
+	public void EveryYesNoPressReachesTheStateMachine()
+	{
+		Fsm fsm = StartTutorial();
+		const string dialog = "Controller/uiCamera/YesNo Dialog UI(Clone)/";
+
+		fsm.Enter(new YesNoDialogPlayMakerAction { eventReceiver = new FsmOwnerDefault(), title = new FsmString(), message = new FsmString(), position = new FsmVector3 { UseVariable = true }, dialogType = YesNoDialogPanel.DIALOG_TYPE.YES_NO });
+		Click(dialog + "rightButton");
+		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
+
+		fsm.Enter(new YesNoDialogPlayMakerAction { eventReceiver = new FsmOwnerDefault(), title = new FsmString(), message = new FsmString(), position = new FsmVector3 { UseVariable = true }, dialogType = YesNoDialogPanel.DIALOG_TYPE.YES_NO });
+		Click(dialog + "leftButton");
+		Assert.Equal(PlayMakerController.OnNoButtonClickEvent, fsm.LastEvent.Name);
+	}
+
+	[Fact]
+	public void NpcWindowActionPassesItsButtonToTheStateMachine()
+	{
+		Fsm fsm = StartTutorial();
+
+		fsm.Enter(new NPCWindowPlayMakerAction { npcWindowId = new FsmInt { Value = 1 }, eventReceiver = new FsmOwnerDefault(), parent = new FsmGameObject { UseVariable = true }, position = new FsmVector3 { UseVariable = true }, replaceKeyword = new ReplaceKeyword[0] });
+		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
+
+		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
+		fsm.Exit();
+		EngineHost.Step();
+		Assert.Null(GameObject.Find(Window));
+	}
+
+	[Fact]
+	public void ScenarioPlaysItsLinesAndCallsBack()
+	{
+		LogIn(700);
+		bool finished = false;
+
+		Scenario.Play("Tutorial_01", () => finished = true);
+		Assert.Equal("ようこそ、Playerさん！", Text(Window + "Dialog Bottom/Panel/Table/1Text(Clone)"));
+		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
+		Press("Dialog Top/Panel/Table/1Button Set2(Clone)/Yes Button");
+		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/0Text(Clone)"));
+		Assert.False(finished);
+		Press("Back/Button");
+
+		Assert.True(finished);
+		Assert.Equal(true, Eagle.SharedObjectManager.Get("ScenarioFlag_Tutorial_01"));
+	}
+
+	[Fact]
+	public void ScenarioPlayedOnceStopsAtItsOnceLine()
+	{
+		LogIn(700);
+		Eagle.SharedObjectManager.Register("ScenarioFlag_Tutorial_01", true);
+		bool finished = false;
+
+		Scenario.Play("Tutorial_01", () => finished = true);
+		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
+		Press("Dialog Top/Panel/Table/1Button Set2(Clone)/Yes Button");
+
+		Assert.True(finished);
+		EngineHost.Step();
+		Assert.Null(GameObject.Find(Window));
+	}
+
+	[Fact]
+	public void UnlockedHolesShowTheirWindowsInTurn()
+	{
+		LogIn(700);
+		UnlockedHoleNPCWindow.AddUnlockedHoleId(2);
+		UnlockedHoleNPCWindow.AddUnlockedHoleId(1);
+		bool done = false;
+
+		UnlockedHoleNPCWindow.ShowWindow(() => done = true);
+		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/0Text(Clone)"));
+		Press("Back/Button");
+
+		Assert.True(done);
+		Assert.Equal("", PlayerPrefsManager.GetString(PlayerPrefsManager.CharacterKey.NewUnlockedHoleList));
+	}
+}
