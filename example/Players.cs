@@ -27,11 +27,11 @@ namespace Example
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
-			// What a player has come by: the seed's currencies, storage and items.
+			// What a player has come by: the seed's currencies, items and what the character wears.
 			var stock = state.Seed["player"];
 			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
 			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
-			foreach (JsonData item in stock["items"]) state.GiveItem((int)character["id"], (int)item["masterItemCode"], (int)item["amount"]);
+			state.Outfit((int)character["id"], stock["items"]);
 		}
 
 		/// <summary>Puts the user's character in the team, in the role (GUILD_MEMBERSHIP_TYPE).</summary>

@@ -22,6 +22,12 @@ namespace Example
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 			{ "Gacha", new[] { typeof(GachaManager) } },
 			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
+			{ "Closet", new[] { typeof(ClosetHUD) } },
+			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
+			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "Guild", new[] { typeof(TeamHUD) } },
 		};
 
@@ -38,6 +44,13 @@ namespace Example
 			{ "CharacterSelect", CharacterSelectScene.Build },
 			{ "Gacha", Prefabs.Gacha },
 			{ "GachaPerformance", Prefabs.GachaPerformance },
+			{ "Closet", ItemScenes.Closet },
+			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
+			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Title", SupportScenes.Title },
+			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
 			{ "Guild", TeamScenes.Guild },
 		};
 
@@ -52,6 +65,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			Prefabs.Load();
+			SupportScenes.Prefabs();
 			var root = new GameObject("Controller");
 			root.SetActive(false);
 			foreach (Type type in controllers)

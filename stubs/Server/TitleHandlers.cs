@@ -36,7 +36,7 @@ namespace Server
 			reply["token"] = token;
 			reply["userInfo"] = user;
 			reply["characterInfo"] = character;
-			reply["characterEquipmentInfo"] = character == null ? null : State.Equipments.GetValueOrDefault((int)character["id"]);
+			reply["characterEquipmentInfo"] = character == null ? null : State.Equipment((int)character["id"]);
 			reply["replayBattleDataCount"] = user["replayBattleDataCount"];
 			reply["lastEnabledCourse"] = user["lastEnabledCourse"];
 			return reply;

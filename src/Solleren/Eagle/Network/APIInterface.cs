@@ -69,6 +69,9 @@ namespace Solleren.Eagle.Network {
         Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
         Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
         Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
+        Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds);
+        Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint);
+        Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId);
         Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId);
     }
 }

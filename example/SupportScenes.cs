@@ -1,0 +1,154 @@
+// The support area's scenes and prefabs as their files hold them: Play Games button, config, code input, error screen, loading progress, contact form, transfer menu.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	public static class SupportScenes
+	{
+		/// <summary>The Play Games button opens the leaderboard.</summary>
+		public static void Title(GameObject root)
+		{
+			root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.AddComponent<ShowLeaderBoardButton>();
+		}
+
+		/// <summary>
+		/// The config's panel, from its asset bundle, and a row for music and one for sound effects:
+		/// a slider that tells the row of a change, a mute button, its hidden mute mark and three bars.
+		/// </summary>
+		public static void Config(GameObject root)
+		{
+			// The config's panel comes in an asset bundle.
+			var panel = EngineHost.AddSceneComponent<InstantiateAssetBundle>(root);
+			Set(panel, "path", "UIs/ConfigUI");
+			Set(panel, "closeNowLoading", true);
+			foreach (string type in new[] { "BGM", "SE" })
+			{
+				var row = new GameObject(type + " Volume");
+				row.transform.parent = root.transform;
+				var volume = EngineHost.AddSceneComponent<Volume>(row);
+				Set(volume, "type", Enum.Parse(volume.GetType().GetField("type", Fields).FieldType, type));
+				var bars = new List<UISprite>();
+				for (int i = 1; i <= 3; i++)
+				{
+					var bar = new GameObject("bar" + i).AddComponent<UISprite>();
+					bar.transform.parent = row.transform;
+					bars.Add(bar);
+				}
+				Set(volume, "volumeSprites", bars);
+				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
+				row.transform.Find("muteSprite").gameObject.SetActive(false);
+			}
+		}
+
+		/// <summary>
+		/// The code input: its 2D UI camera, a panel for each kind of code with an input for each of
+		/// the code's parts (two for an invite code, three for a serial code, one for a pass code),
+		/// and the send button.
+		/// </summary>
+		public static void CodeInput(GameObject root)
+		{
+			GameObject camera = Path(root.transform, "Camera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
+			foreach (var panel in new[] { new KeyValuePair<string, int>("inviteCodePanel", 2), new KeyValuePair<string, int>("serialCodePanel", 3), new KeyValuePair<string, int>("passCodePanel", 1) })
+			{
+				var codePanel = root.transform.Find(panel.Key).gameObject.AddComponent<CodeInputPanel>();
+				var labels = new UILabel[panel.Value];
+				for (int i = 0; i < labels.Length; i++)
+				{
+					Transform input = Path(codePanel.transform, "Input " + (i + 1));
+					input.gameObject.AddComponent<UIInput>();
+					labels[i] = Path(input, "Label").gameObject.AddComponent<UILabel>();
+				}
+				Set(codePanel, "labels", labels);
+			}
+			Button(root.transform, Path(root.transform, "Submit Button"), "OnPressSubmitButton");
+		}
+
+		/// <summary>The error screen: a tap anywhere goes back to the title.</summary>
+		public static void Error(GameObject root)
+		{
+			Button(root.transform, new GameObject("Error Panel").transform, "OnStartClick");
+		}
+
+		/// <summary>
+		/// The contact form (its fields where the form's code looks for them, its buttons, the types
+		/// in its pull-down) and the transfer menu, which logs in.
+		/// </summary>
+		public static void Prefabs()
+		{
+			Resources.Load<SmartictMenu>("UIs/SmartictUI/Smartict Menu").GetComponent<SmartictLogin>();
+			var nowLoading = Resources.Load<UpdateProgressLabel>("UIs/NowLoading");
+			GameObject progress = Path(nowLoading.transform, "Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").gameObject;
+			if (progress.GetComponent<UILabel>() == null)
+			{
+				progress.AddComponent<UILabel>();
+			}
+			var hud = Resources.Load<ContactHUD>("UIs/ContactUI/Contact HUD");
+			Transform panel = hud.transform.Find("contactPanel");
+			if (panel.Find("Contact Draggable Panel") != null)
+			{
+				return;
+			}
+			Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
+			Transform contents = Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
+			Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();
+			Path(contents, "Team Name Root/Team Name Label").gameObject.AddComponent<UILabel>();
+			Transform type = Path(contents, "Contact Type Root/Contact Type Pull Down/Contact Type Button Main");
+			Path(type, "Contact Type  ButtonL/Contact Type Massage Label").gameObject.AddComponent<UILabel>();
+			Path(type, "Contact Type  ButtonL/Contact Type Button BgL").gameObject.AddComponent<UISprite>();
+			Path(type, "Contact Type ButtonS/Contact Type Button BgS").gameObject.AddComponent<UISprite>();
+			Button(hud, Path(type, "Contact Type ButtonS"), "OnClickButtonPullDown");
+			Transform input = Path(contents, "Contact Contents Root/Contact Contents Input");
+			Path(input, "Submit Text Label").gameObject.AddComponent<UILabel>();
+			Path(input, "Text Background").gameObject.AddComponent<UISprite>();
+			input.gameObject.AddComponent<UIInput>();
+			Set(input.gameObject.AddComponent<ContactContensInput>(), "contactHUDObject", hud.gameObject);
+			Button(hud, Path(contents, "Submit Button"), "OnClickSendContact");
+			Button(hud, Path(hud.transform, "Close Button"), "OnClickCloseButton");
+			Button(hud, Path(hud.transform, "Privacy Policy Button"), "OnPrivacyPolicy");
+			Path(hud.transform, "Anchor").gameObject.AddComponent<UIAnchor>();
+			Transform popup = ((GameObject)hud.GetType().GetField("popupRootObj", Fields).GetValue(hud)).transform;
+			foreach (string name in new[] { "不具合", "アカウント", "その他" })
+			{
+				Transform entry = Path(popup, name);
+				Path(entry, "Label").gameObject.AddComponent<UILabel>().text = name;
+				Button(hud, entry, "OnClickContentTypeL");
+			}
+		}
+
+		/// <summary>The child at the path, made where missing.</summary>
+		static Transform Path(Transform parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform child = parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.parent = parent;
+				}
+				parent = child;
+			}
+			return parent;
+		}
+
+		static void Button(Component target, Transform button, string message)
+		{
+			var click = button.gameObject.AddComponent<UIButtonMessage>();
+			click.target = target.gameObject;
+			click.functionName = message;
+		}
+
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		/// <summary>A serialized field of a component, as the scene file sets it.</summary>
+		static void Set(Component component, string field, object value)
+		{
+			component.GetType().GetField(field, Fields).SetValue(component, value);
+		}
+	}
+}
