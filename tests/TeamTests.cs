@@ -48,14 +48,11 @@ public class TeamTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
 	}
 
-	/// <summary>The server fails the next call, and only that one.</summary>
-	void FailNextCall()
+	/// <summary>The server comes back, and the player closes the error of the call that failed, which lets its retry run.</summary>
+	void Recover()
 	{
-		server.State.Maintenance = true;
-		Application.RegisterLogCallback((text, trace, type) =>
-		{
-			if (text.StartsWith("RpcException")) server.State.Maintenance = false;
-		});
+		server.State.Maintenance = false;
+		Send("Controller/2D UI Objects/2D UI Camera/Close Dialog UI(Clone)/closeButton", "OnClick");
 	}
 
 	/// <summary>A message of a member of the team, sent now.</summary>
@@ -266,9 +263,10 @@ public class TeamTests : IDisposable
 	public void FailedCallsAreRetriedAsThemselves()
 	{
 		LogIn(0, 0);
-		FailNextCall();
+		server.State.Maintenance = true;
 		Eagle.SceneSelector.LoadGuild();
 		Settle();
+		Recover();
 		Assert.Equal("おすすめチーム", Text(Others + "/teamTopTitle"));
 
 		Send(Rows + "002 - Create Team Button", "OnClick");
@@ -276,9 +274,9 @@ public class TeamTests : IDisposable
 		GameObject.Find(Others + "/teamCreatePanel/teamCreateNameLabel").GetComponent<UILabel>().text = "Owls";
 		GameObject.Find(Others + "/teamCreatePanel/teamCreateCommentLabel").GetComponent<UILabel>().text = "夜型";
 		Send(Others, "OnCreateTeam");
-		FailNextCall();
+		server.State.Maintenance = true;
 		Send(Others, "OnCreateConfirmed");
+		Recover();
 		Assert.Contains(server.State.Guilds, g => (string)g["name"] == "Owls");
-		Application.RegisterLogCallback(null);
 	}
 }
