@@ -13,7 +13,9 @@ namespace Example
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
-		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores.
+		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
+		/// with "--team" too, the player is the master of the seed's team Eagles, whose team event is
+		/// going on.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -25,6 +27,7 @@ namespace Example
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
+				if (Array.IndexOf(args, "--team") >= 0) TeamScenes.MasterOfEagles(server.State);
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);

@@ -31,6 +31,7 @@ namespace Example
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
 			{ "Guild", new[] { typeof(TeamHUD) } },
+			{ "TeamEvent", new[] { typeof(TeamEventHUD) } },
 		};
 
 		/// <summary>
@@ -56,6 +57,7 @@ namespace Example
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
 			{ "Guild", TeamScenes.Guild },
+			{ "TeamEvent", TeamScenes.TeamEvent },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

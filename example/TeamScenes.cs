@@ -1,83 +1,117 @@
-// The team scenes as their files hold them: the team screen's panels and dialogs wired to each other, and the chat's prefab.
-using System.Reflection;
+// The team scenes as their files hold them: the team screen's panels and dialogs wired to each other, the team event's views, and the prefabs they load.
+using System;
+using Server;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Example
 {
 	public static class TeamScenes
 	{
+		/// <summary>
+		/// The player is the master of the seed's team Eagles, and the seed's team event 1 goes on.
+		/// </summary>
+		public static void MasterOfEagles(State state)
+		{
+			Players.JoinTeam(state, "device/player", 9101, 1);
+			HoldTeamEvent(state);
+		}
+
+		/// <summary>The seed's team event 1 goes on from yesterday to tomorrow, on course 1.</summary>
+		public static void HoldTeamEvent(State state)
+		{
+			var teamEvent = StandInServer.Obj();
+			teamEvent["code"] = 1;
+			teamEvent["start_at"] = DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss");
+			teamEvent["end_at"] = DateTime.Now.AddDays(1).ToString("yyyy/MM/dd HH:mm:ss");
+			teamEvent["banner_image"] = "banner_team_event";
+			teamEvent["target_course_code"] = 1;
+			state.MasterRows("TeamEventTable").Add(teamEvent);
+		}
+
 		/// <summary>The chat prefab's message and day rows are prefabs, out of sight.</summary>
 		public static void Chat()
 		{
-			Prefabs(Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath), "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			Hide(Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath), "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
 		}
 
 		/// <summary>
 		/// The team screen: its own team's panel and the request list refer to each other, the edit
-		/// dialog is the HUD's edit window, the dialogs and the windows for a new team start hidden.
+		/// dialog is the HUD's edit window, the request list's button sits on the team's panel; the
+		/// dialogs, that button and the windows for a new team start hidden.
 		/// </summary>
 		public static void Guild(GameObject root)
 		{
 			var hud = root.GetComponent<TeamHUD>();
 			UiCamera(root);
-			var main = Field<TeamMainPanel>(hud, "teamMainPanel");
-			var info = EngineHost.AddSceneComponent<TeamInformationPanel>(Field<GameObject>(main, "teamInfoPanel"));
-			var requests = EngineHost.AddSceneComponent<RequestListPanel>(Field<GameObject>(main, "requestListPanel"));
+			var main = (TeamMainPanel)Prefabs.Field(hud, "teamMainPanel");
+			var info = EngineHost.AddSceneComponent<TeamInformationPanel>((GameObject)Prefabs.Field(main, "teamInfoPanel"));
+			var requests = EngineHost.AddSceneComponent<RequestListPanel>((GameObject)Prefabs.Field(main, "requestListPanel"));
 			Replace(requests, "teamInformationPanel", info);
 			Replace(info, "requestListPanel", requests);
-			Field<GameObject>(requests, "requestListButton").transform.parent = info.transform;
-			Prefabs(requests, "requestPrefab");
-			Prefabs(info, "memberPrefab", "managedMemberPrefab");
+			var requestListButton = (GameObject)Prefabs.Field(requests, "requestListButton");
+			requestListButton.transform.parent = info.transform;
+			requestListButton.SetActive(false);
+			Hide(requests, "requestPrefab");
+			Hide(info, "memberPrefab", "managedMemberPrefab");
 			// A prefab's row refers to no object of the scene until the panel sets it; only the
 			// master's rows have the manage button.
-			Part<TeamMember>(Field<GameObject>(info, "memberPrefab"), "teamInformationPanel", "manageButton");
-			Part<TeamMember>(Field<GameObject>(info, "managedMemberPrefab"), "teamInformationPanel");
-			Part<TeamMember>(Field<GameObject>(requests, "requestPrefab"), "teamInformationPanel", "manageButton");
-			Part<RequestCard>(Field<GameObject>(requests, "requestPrefab"), "RequestListPanel");
-			var edit = Field<TeamManagementDialog>(info, "managementDialog");
+			Part<TeamMember>((GameObject)Prefabs.Field(info, "memberPrefab"), "teamInformationPanel", "manageButton");
+			Part<TeamMember>((GameObject)Prefabs.Field(info, "managedMemberPrefab"), "teamInformationPanel");
+			Part<TeamMember>((GameObject)Prefabs.Field(requests, "requestPrefab"), "teamInformationPanel", "manageButton");
+			Part<RequestCard>((GameObject)Prefabs.Field(requests, "requestPrefab"), "RequestListPanel");
+			var edit = (TeamManagementDialog)Prefabs.Field(info, "managementDialog");
 			Replace(edit, "TeamInformationPanel", info);
 			Replace(hud, "editWindow", edit.gameObject);
 			edit.gameObject.SetActive(false);
-			Field<TeamMemberManagementDialog>(info, "memberManagementDialog").gameObject.SetActive(false);
-			Field<GameObject>(main, "newTeamPanel").SetActive(false);
-			Field<GameObject>(hud, "newTeamWindow").SetActive(false);
+			((TeamMemberManagementDialog)Prefabs.Field(info, "memberManagementDialog")).gameObject.SetActive(false);
+			((GameObject)Prefabs.Field(main, "newTeamPanel")).SetActive(false);
+			((GameObject)Prefabs.Field(hud, "newTeamWindow")).SetActive(false);
 
 			// The join dialog lies deeper than the placeholders go: it is filled here.
-			var other = Field<OtherTeamPanel>(main, "otherTeamsPanel");
-			var dialog = Field<TeamDialogWindow>(other, "teamDialogWindow");
-			var dialogObject = dialog.gameObject;
-			Object.DestroyImmediate(dialog);
-			dialog = EngineHost.AddSceneComponent<TeamDialogWindow>(dialogObject);
-			Set(other, "teamDialogWindow", dialog);
+			var other = (OtherTeamPanel)Prefabs.Field(main, "otherTeamsPanel");
+			var dialogObject = ((TeamDialogWindow)Prefabs.Field(other, "teamDialogWindow")).gameObject;
+			Object.DestroyImmediate(dialogObject.GetComponent<TeamDialogWindow>());
+			var dialog = EngineHost.AddSceneComponent<TeamDialogWindow>(dialogObject);
+			Prefabs.Set(other, "teamDialogWindow", dialog);
 			Under(dialog, "window", "teamDialogMessageLabel", "teamDialogOKLabel");
-			Field<GameObject>(dialog, "window").SetActive(false);
+			((GameObject)Prefabs.Field(dialog, "window")).SetActive(false);
 			Under(other, "teamListPanel", "teamListTable");
 			Under(other, "teamCreatePanel", "teamCreateNameLabel", "teamCreateCommentLabel", "teamCreateRecommendedCheckbox", "teamCreateAutoApprovalCheckbox");
 			Under(other, "teamConfirmPanel", "teamConfirmNameLabel", "teamConfirmCommentLabel", "teamConfirmRecommendLabel1", "teamConfirmRecommendLabel2", "teamConfirmAutoJoinLabel1", "teamConfirmAutoJoinLabel2");
-			Prefabs(other, "teamListItemPrefab", "createTeamButtonPrefab");
-			var create = Field<GameObject>(other, "createTeamButtonPrefab").AddComponent<UIButtonMessage>();
-			create.functionName = "OnNewTeam";
+			Hide(other, "teamListItemPrefab", "createTeamButtonPrefab");
+			((GameObject)Prefabs.Field(other, "createTeamButtonPrefab")).AddComponent<UIButtonMessage>().functionName = "OnNewTeam";
+		}
+
+		/// <summary>
+		/// The team event: the bonus time's place under the HUD; its board's prefab takes taps and
+		/// shows the bonus time's start and end.
+		/// </summary>
+		public static void TeamEvent(GameObject root)
+		{
+			UiCamera(root);
+			var board = Resources.Load<TeamEventBonusTimeBoard>("UIs/Team Event HUD/Chance Time");
+			if (board.GetComponent<BoxCollider>() == null) board.gameObject.AddComponent<BoxCollider>();
+			Prefabs.Set(board, "dateFormat", "MM/dd HH:mm");
+			Prefabs.Set(board, "labelFormat", "{0} - {1}");
+			Prefabs.Child(root.transform, "Chance Time Root").gameObject.AddComponent<TeamEventBonusTimeCreator>();
 		}
 
 		/// <summary>The camera of the 2D UI, which the HUD loads the header and the chat under.</summary>
 		static void UiCamera(GameObject root)
 		{
-			var objects = new GameObject("2D UI Objects");
-			objects.transform.parent = root.transform;
-			var camera = new GameObject("2D UI Camera");
-			camera.transform.parent = objects.transform;
+			var camera = Prefabs.Child(Prefabs.Child(root.transform, "2D UI Objects"), "2D UI Camera").gameObject;
 			camera.layer = LayerMask.NameToLayer("2D UI");
 			camera.AddComponent<UICamera>();
 		}
 
 		/// <summary>Moves the prefabs that the fields hold out of sight, under a hidden "Prefabs" object.</summary>
-		static void Prefabs(Component owner, params string[] fields)
+		static void Hide(Component owner, params string[] fields)
 		{
 			var holder = owner.transform.Find("Prefabs");
 			if (holder == null)
 			{
-				holder = new GameObject("Prefabs").transform;
-				holder.parent = owner.transform;
+				holder = Prefabs.Child(owner.transform, "Prefabs");
 				holder.gameObject.SetActive(false);
 			}
 			foreach (string field in fields)
@@ -107,31 +141,16 @@ namespace Example
 
 		static Transform TransformOf(Component owner, string field)
 		{
-			var value = Field<Object>(owner, field);
+			var value = Prefabs.Field(owner, field);
 			return value is Component ? ((Component)value).transform : ((GameObject)value).transform;
 		}
 
 		/// <summary>Points the field at the object the scene shares, in place of the blank one made for it.</summary>
 		static void Replace(Component owner, string field, Object value)
 		{
-			var blank = Field<Object>(owner, field);
-			Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : blank);
-			Set(owner, field, value);
-		}
-
-		static T Field<T>(object owner, string name) where T : class
-		{
-			return FieldOf(owner, name).GetValue(owner) as T;
-		}
-
-		static void Set(object owner, string name, object value)
-		{
-			FieldOf(owner, name).SetValue(owner, value);
-		}
-
-		static FieldInfo FieldOf(object owner, string name)
-		{
-			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var blank = Prefabs.Field(owner, field);
+			Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : (Object)blank);
+			Prefabs.Set(owner, field, value);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A row of the team event master: held from its start to its end.
@@ -19,4 +20,24 @@ public class TEAM_EVENT_DATA
 	public int target_course_code;
 
 	public int CurrentTargetCourseCode { get { return target_course_code; } }
+
+	/// <summary>
+	/// The event's rewards, rows of their own table that name the event's code.
+	/// </summary>
+	public List<TEAM_EVENT_REWARD_DATA> Rewards
+	{
+		get { return MasterDataManager.Instance.Get<TeamEventRewardTable>().All().FindAll(r => r.master_team_event_code == code); }
+	}
+
+	/// <summary>
+	/// The event's bonus time going on now, or null.
+	/// </summary>
+	public TEAM_EVENT_BONUS_TIME_DATA CurrentBonusTime
+	{
+		get
+		{
+			var now = DateTime.Now;
+			return MasterDataManager.Instance.Get<TeamEventBonusTimeTable>().All().Find(b => b.master_team_event_code == code && b.StartAt <= now && now < b.EndAt);
+		}
+	}
 }

@@ -27,6 +27,6 @@ public class TeamEventTeamInfoView : MonoBehaviour {
 			rankingLabel.text = parent.TeamRank.Rank.ToString();
 		}
 
-		fixedTepLabel.text = parent.TeamScore.TotalPp.ToString();
+		fixedTepLabel.text = parent.TeamScore.TotalTep.ToString();
 	}
 }

@@ -1,3 +1,4 @@
+using Eagle;
 using Solleren.Eagle.Network;
 using Solleren.IteratorTasks;
 using UnityEngine;
@@ -26,6 +27,7 @@ public class TeamInformationPanel : MonoBehaviour
 		// A player in no team is shown the other teams instead.
 		if (!WebAPIManager.GetInstance().CharacterInfo.GuildId.HasValue)
 		{
+			SceneSelector.CloseNowLoading();
 			NGUITools.FindInParents<TeamMainPanel>(gameObject).SwitchMode(TeamUIMode.OTHER);
 			return;
 		}
@@ -79,6 +81,7 @@ public class TeamInformationPanel : MonoBehaviour
 				{
 					return;
 				}
+				SceneSelector.CloseNowLoading();
 				var self = t.Result.GuildMembers.Find(m => m.Id == manager.CharacterInfo.Id);
 				if (self != null)
 				{

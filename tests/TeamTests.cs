@@ -78,7 +78,6 @@ public class TeamTests : IDisposable
 
 	static void Send(string path, string message)
 	{
-		if (GameObject.Find(path) == null) System.IO.File.WriteAllText("/tmp/i12/fail.txt", path + "\n" + UiTree.Dump());
 		GameObject.Find(path).SendMessage(message);
 		Settle();
 	}
@@ -104,17 +103,9 @@ public class TeamTests : IDisposable
 		Send("Controller/2D UI Objects/2D UI Camera/YesNo Dialog UI(Clone)/rightButton", "OnClick");
 	}
 
-	JsonCharacter Character(int id)
+	LitJson.JsonData Record(int characterId)
 	{
-		return new JsonCharacter(State.Find(server.State.Characters, "id", id));
-	}
-
-	class JsonCharacter
-	{
-		readonly LitJson.JsonData record;
-		public JsonCharacter(LitJson.JsonData record) { this.record = record; }
-		public int? GuildId { get { return State.GuildOf(record); } }
-		public int Role { get { return (int)record["guildMembershipType"]; } }
+		return State.Find(server.State.Characters, "id", characterId);
 	}
 
 	[Fact]
@@ -145,7 +136,7 @@ public class TeamTests : IDisposable
 		Send(Others + "/teamDialogWindow", "OnDialogOK");
 		Assert.Equal(Hawks, WebAPIManager.GetInstance().CharacterInfo.GuildId);
 		Assert.Equal("Hawks", Text(Info + "/teamNameLabel"));
-		Assert.Equal(Hawks, Character(player).GuildId);
+		Assert.Equal(Hawks, State.GuildOf(Record(player)));
 	}
 
 	[Fact]
@@ -188,7 +179,7 @@ public class TeamTests : IDisposable
 		Send(Main + "/requestListPanel/table/requestPrefab(Clone)", "OnClickAccept");
 		Yes();
 		Yes();
-		Assert.Equal(Eagles, Character(Newbie).GuildId);
+		Assert.Equal(Eagles, State.GuildOf(Record(Newbie)));
 		// The emptied request list goes back to the team, whose list has the new member.
 		Assert.NotNull(Member("Newbie"));
 
@@ -203,12 +194,12 @@ public class TeamTests : IDisposable
 		Send(Info + "/memberManagementDialog", "ChangeSubMaster");
 		Yes();
 		Yes();
-		Assert.Equal(2, Character(Robin).Role);
+		Assert.Equal(2, (int)Record(Robin)["guildMembershipType"]);
 		Assert.Equal("Sub Master Icon", GameObject.Find(Member("Robin") + "/memberShipSprite").GetComponent<UISprite>().spriteName);
 		Send(Member("Rival"), "OnClickManageButton");
 		Send(Info + "/memberManagementDialog", "Kick");
 		Yes();
-		Assert.Null(Character(Rival).GuildId);
+		Assert.Null(State.GuildOf(Record(Rival)));
 		Assert.Null(Member("Rival"));
 	}
 
@@ -219,7 +210,7 @@ public class TeamTests : IDisposable
 		Send("Controller", "OnShowRequestList");
 		Send(Main + "/requestListPanel/table/requestPrefab(Clone)", "OnClickReject");
 		Yes();
-		Assert.Null(Character(Newbie).GuildId);
+		Assert.Null(State.GuildOf(Record(Newbie)));
 		Assert.Empty(server.State.GuildRequests);
 		Assert.NotNull(GameObject.Find(Info + "/teamNameLabel"));
 	}
@@ -278,5 +269,48 @@ public class TeamTests : IDisposable
 		Send(Others, "OnCreateConfirmed");
 		Recover();
 		Assert.Contains(server.State.Guilds, g => (string)g["name"] == "Owls");
+	}
+
+	[Fact]
+	public void TeamEventShowsThePlayersAndTheTeamsScores()
+	{
+		TeamScenes.HoldTeamEvent(server.State);
+		LogIn(Eagles, 3);
+		Record(WebAPIManager.GetInstance().CharacterInfo.Id)["teamEventPp"] = 120;
+		Eagle.SceneSelector.LoadTeamEvent();
+		Settle();
+		Assert.Equal("120", Text("Controller/individualInfoView/totalPlayerPpLabel"));
+		Assert.Equal("次の報酬まであと380PP", Text("Controller/individualInfoView/nextRewardLabel"));
+		Assert.Equal("200", Text("Controller/sectionInfoView/sectionPpLabel"));
+		Assert.Equal("2", Text("Controller/sectionInfoView/sectionPlayerCountLabel"));
+		// The team's TEP, not its PP (200), behind Hawks.
+		Assert.Equal("120", Text("Controller/teamInfoView/fixedTepLabel"));
+		Assert.Equal("2", Text("Controller/teamInfoView/rankingLabel"));
+	}
+
+	[Fact]
+	public void SinglePlayResultShowsThePointsThenEachRewardReached()
+	{
+		TeamScenes.HoldTeamEvent(server.State);
+		LogIn(Eagles, 3);
+		var player = Record(WebAPIManager.GetInstance().CharacterInfo.Id);
+		player["teamEventPp"] = 90;
+		Eagle.SceneSelector.LoadTeamEvent();
+		Settle();
+		// A hole played gives the player 40 PP and the team 400 TEP.
+		player["teamEventPp"] = 130;
+		server.State.Guilds.Single(g => (int)g["id"] == Eagles)["teamEventTep"] = 520;
+		bool finished = false;
+		EngineHost.AddSceneComponent<TeamEventSinglePlayResultDialog>(new GameObject("Result")).SetInfo(() => finished = true, 40, 400);
+		Settle();
+		Assert.Equal("40", Text("Result/totalPp"));
+		Assert.Equal("400", Text("Result/totalTep"));
+		Send("Result", "OnNotify");
+		Assert.Equal("チームイベントでポイントを獲得しました！", (string)server.State.GuildMessages.Last()["message"]);
+		Assert.Equal("100PP達成！ 100ゴールド袋を獲得", Text("Result/rewardLabel"));
+		Send("Result", "OnNext");
+		Assert.Equal("チーム500TEP達成！ 3スタミナドリンクを獲得", Text("Result/rewardLabel"));
+		Send("Result", "OnNext");
+		Assert.True(finished);
 	}
 }

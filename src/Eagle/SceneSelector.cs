@@ -287,5 +287,10 @@ namespace Eagle
 				yield return null;
 			}
 		}
+
+		public static bool IsTeamEvent()
+		{
+			return Application.loadedLevelName == Scenes.TeamEvent;
+		}
 	}
 }

@@ -7,6 +7,9 @@ namespace Solleren.Eagle.Network
 	[System.Serializable]
 	public class TeamEventIndividualScoreInfo
 	{
+		/// <summary>The key under which the last fetched score is shared.</summary>
+		public static readonly string SharedObjectKey = "TeamEventIndividualScoreInfo";
+
 		public int TotalPp { get; set; }
 
 		/// <summary>JSONデータからの作成</summary>
