@@ -15,16 +15,18 @@ namespace Example
 		/// With "--player", the device has logged in before as a player with a character whose
 		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
 		/// with "--team" too, the player is the master of the seed's team Eagles, whose team event is
-		/// going on.
+		/// going on; with "--veteran" in place of "--player", that player has rare items too.
 		/// </summary>
 		public static void Main(string[] args)
 		{
 			var server = new StandInServer();
 			server.Start();
 			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-			if (Array.IndexOf(args, "--player") >= 0)
+			bool veteran = Array.IndexOf(args, "--veteran") >= 0;
+			if (veteran || Array.IndexOf(args, "--player") >= 0)
 			{
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
+				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
 				if (Array.IndexOf(args, "--team") >= 0) TeamScenes.MasterOfEagles(server.State);

@@ -30,6 +30,8 @@ namespace Example
 			{ "Config", new Type[0] },
 			{ "Error", new[] { typeof(ErrorController) } },
 			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
+			{ "Composition", new[] { typeof(Composition2HUD) } },
+			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 			{ "Guild", new[] { typeof(TeamHUD) } },
 			{ "TeamEvent", new[] { typeof(TeamEventHUD) } },
 		};
@@ -56,6 +58,8 @@ namespace Example
 			{ "Config", SupportScenes.Config },
 			{ "Error", SupportScenes.Error },
 			{ "CodeInput", SupportScenes.CodeInput },
+			{ "Composition", CompositionScenes.Composition },
+			{ "GolfCourse", GolfScenes.GolfCourse },
 			{ "Guild", TeamScenes.Guild },
 			{ "TeamEvent", TeamScenes.TeamEvent },
 		};

@@ -40,4 +40,10 @@ public class EquipmentAttributeCalculator
 		if (item.HasSubParam) values[ITEM_DATA.ParamKind(data.GetSubParamType())] += item.GetSubParam();
 		values[item.EnchantType] += item.EnchantValue;
 	}
+
+	/// <summary>The full MP of the skill power.</summary>
+	public int Mp
+	{
+		get { return PlayerParamMaster.Instance.GetMaxMp(SkillPower); }
+	}
 }

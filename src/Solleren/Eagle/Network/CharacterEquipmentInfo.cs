@@ -80,6 +80,32 @@ namespace Solleren.Eagle.Network
 		{
 			WebAPIManager.GetInstance().CharacterEquipmentInfo = null;
 		}
+
+		/// <summary>The skills of the equipped items, at the items' skill levels.</summary>
+		public List<SkillInfo> GetUseableSkillList()
+		{
+			var skills = new List<SkillInfo>();
+			foreach (var slot in new[] { Head, UpperBody, LowerBody, Hands, Feet, Club, Accessory, Hair, Face })
+			{
+				if (slot == null || slot.MainCharacterItem == null)
+				{
+					continue;
+				}
+				var item = slot.MainCharacterItem;
+				var skill = SkillInfo.Create(item.GetItemData().skillCode, item.SkillLevel);
+				if (skill != null)
+				{
+					skills.Add(skill);
+				}
+			}
+			return skills;
+		}
+
+		/// <summary>The enchant level of the club, which its shots show; 0 without a club.</summary>
+		public int GetEnchantEffectLevel()
+		{
+			return Club == null || Club.MainCharacterItem == null ? 0 : Club.MainCharacterItem.Level;
+		}
 	}
 
 	/// <summary>装備部位ごとの装備アイテム</summary>
