@@ -14,7 +14,8 @@ namespace Example
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
 		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
-		/// with "--veteran" in place of "--player", that player has rare items too.
+		/// with "--team" too, the player is the master of the seed's team Eagles, whose team event is
+		/// going on; with "--veteran" in place of "--player", that player has rare items too.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -28,6 +29,7 @@ namespace Example
 				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
+				if (Array.IndexOf(args, "--team") >= 0) TeamScenes.MasterOfEagles(server.State);
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);

@@ -34,6 +34,8 @@ namespace Example
 			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
 			{ "ReplayBattleMatching", new[] { typeof(ReplayBattleMatchingController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
+			{ "Guild", new[] { typeof(TeamHUD) } },
+			{ "TeamEvent", new[] { typeof(TeamEventHUD) } },
 		};
 
 		/// <summary>
@@ -61,6 +63,8 @@ namespace Example
 			{ "Composition", CompositionScenes.Composition },
 			{ "ReplayHoleSetSelect", Prefabs.ReplayHoleSetSelect },
 			{ "GolfCourse", GolfScenes.GolfCourse },
+			{ "Guild", TeamScenes.Guild },
+			{ "TeamEvent", TeamScenes.TeamEvent },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

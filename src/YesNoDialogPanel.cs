@@ -48,7 +48,10 @@ public class YesNoDialogPanel : MonoBehaviour
 		{
 			handler();
 		}
-		Destroy(gameObject);
+		if (IsDestroyOnButoonClick)
+		{
+			Destroy(gameObject);
+		}
 	}
 
 	/// <summary>Opens a dialog under the 2D UI camera; a button without a handler only closes it.</summary>
@@ -64,4 +67,7 @@ public class YesNoDialogPanel : MonoBehaviour
 	{
 		set { leftButton.SetActive(value == DIALOG_TYPE.YES_NO); }
 	}
+
+	/// <summary>A press closes the dialog unless this is set false.</summary>
+	public bool IsDestroyOnButoonClick = true;
 }

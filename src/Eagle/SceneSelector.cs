@@ -301,5 +301,10 @@ namespace Eagle
 			SharedObjectManager.Register(holeInfo);
 			Load(Scenes.GolfCourse);
 		}
+
+		public static bool IsTeamEvent()
+		{
+			return Application.loadedLevelName == Scenes.TeamEvent;
+		}
 	}
 }

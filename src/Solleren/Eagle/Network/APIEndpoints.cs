@@ -561,5 +561,10 @@ namespace Solleren.Eagle.Network {
             return Call("/replay_battles/decide_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
                 j => new DecideReplayBattleHoleResponse());
         }
+
+        public Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId) {
+            return Call("/guilds/info", Args("guildId", guildId),
+                j => new GetGuildInfoResponse { GuildInfo = GuildInfo.Create(j.GetValueOrDefault("guildInfo")) });
+        }
     }
 }

@@ -75,5 +75,6 @@ namespace Solleren.Eagle.Network {
         Task<CombineEquipmentResponse> CombineEquipmentAsync(int characterId, int baseCharacterItemId, List<int> materialCharacterItemIds);
         Task<EnchantEquipmentResponse> EnchantEquipmentAsync(int characterId, int baseCharacterItemId, int materialCharacterItemId);
         Task<DecideReplayBattleHoleResponse> DecideReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode);
+        Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId);
     }
 }
