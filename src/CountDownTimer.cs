@@ -25,4 +25,17 @@ public class CountDownTimer : MonoBehaviour
 			ElapsedTime += Time.deltaTime;
 		}
 	}
+
+	float timeLimit;
+
+	/// <summary>Sets the time limit that the time left counts down from.</summary>
+	public void SetupTimer(float timeLimit)
+	{
+		this.timeLimit = timeLimit;
+	}
+
+	public float RemainTime
+	{
+		get { return timeLimit - ElapsedTime; }
+	}
 }

@@ -33,4 +33,6 @@ public class HOLE_DATA
 	{
 		return Resources.Load(string.Format("UIs/HoleSelectHUD/HoleIcon/Hole{0:D4}", code), typeof(Texture)) as Texture;
 	}
+
+	public string name;
 }

@@ -35,4 +35,20 @@ public class HoleRingRoot : MonoBehaviour
 			}
 		}
 	}
+
+	/// <summary>The number of rings the ball has flown through.</summary>
+	public int HitNum()
+	{
+		return System.Array.FindAll(GetComponentsInChildren<HoleRing>(), ring => ring.IsHit).Length;
+	}
+
+	public int GetRingNum()
+	{
+		return GetComponentsInChildren<HoleRing>().Length;
+	}
+
+	public bool IsHitAllRings()
+	{
+		return HitNum() == GetRingNum();
+	}
 }

@@ -19,8 +19,6 @@ namespace Solleren.Eagle.Network
 
 		public void UpdateHonorCharacterId(List<GolfPlayer> players, int score) { throw new NotImplementedException(); }
 
-		public TRIAL_STAGE_DATA GetTrialStage() { throw new NotImplementedException(); }
-
 		public void SetNightmareHoleResult(HoleRecord holeRecord) { throw new NotImplementedException(); }
 	}
 }

@@ -5,6 +5,7 @@ public class HoleResultInfo
 {
 	public class TotalData
 	{
+		public bool IsPlayerWin { get { throw new NotImplementedException(); } }
 	}
 
 	public static TotalData Total() { throw new NotImplementedException(); }

@@ -13,3 +13,13 @@ namespace Solleren.EditorExtensions
 {
 	static class Library { }
 }
+
+namespace Solleren.Eagle.ISystem
+{
+	static class Library { }
+}
+
+namespace Eagle.Result
+{
+	static class Library { }
+}

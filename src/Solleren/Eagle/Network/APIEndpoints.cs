@@ -218,7 +218,9 @@ namespace Solleren.Eagle.Network {
                     RewardGachaPoints = (int)j.GetValueOrDefault("rewardGachaPoints"),
                     RewardItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("rewardItems")),
                     CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")),
-                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo"))
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    RewardEp = (int)j.GetValueOrDefault("rewardEp"),
+                    RewardRareEp = (int)j.GetValueOrDefault("rewardRareEp")
                 });
         }
 
@@ -523,6 +525,19 @@ namespace Solleren.Eagle.Network {
                     Started = (bool)j.GetValueOrDefault("started"),
                     SessionKey = (string)j.GetValueOrDefault("sessionKey"),
                     CharacterHoleInfo = CharacterHoleInfo.Create(j.GetValueOrDefault("characterHoleInfo"))
+                });
+        }
+
+        public Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
+            return Call("/trial_events/stages/confirm", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
+                j => new ConfirmTrialEventStageResponse { Allowed = (bool)j.GetValueOrDefault("allowed") });
+        }
+
+        public Task<StartTrialEventStageResponse> StartTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
+            return Call("/trial_events/stages/start", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
+                j => new StartTrialEventStageResponse {
+                    Allowed = (bool)j.GetValueOrDefault("allowed"),
+                    SessionKey = (string)j.GetValueOrDefault("sessionKey")
                 });
         }
     }

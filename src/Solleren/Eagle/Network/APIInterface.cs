@@ -69,5 +69,7 @@ namespace Solleren.Eagle.Network {
         Task<ConsumeAndroidReceiptResponse> ConsumeAndroidReceiptAsync(string receipt, string signature);
         Task<ConfirmHoleResponse> ConfirmHoleAsync(int characterId, int masterHoleCode);
         Task<StartHoleResponse> StartHoleAsync(int characterId, int masterHoleCode);
+        Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber);
+        Task<StartTrialEventStageResponse> StartTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber);
     }
 }

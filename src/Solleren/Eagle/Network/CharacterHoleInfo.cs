@@ -184,5 +184,65 @@ namespace Solleren.Eagle.Network
 			}
 			return null;
 		}
+
+		/// <summary>The trial event, round and stage that the hole is played as; event code 0 for none.</summary>
+		public int TrialEventCode { get; set; }
+		public int TrialEventRoundCount { get; set; }
+		public int TrialEventStageNumber { get; set; }
+
+		TRIAL_EVENT_STAGE_DATA trialStage;
+
+		public bool IsTrialEvent
+		{
+			get { return TrialEventCode != 0; }
+		}
+
+		public TRIAL_EVENT_STAGE_DATA GetTrialEventStage()
+		{
+			return System.Linq.Enumerable.First(TrialEventStageTable.GetRoundStageDataList(TrialEventCode, TrialEventRoundCount), stage => stage.stage_number == TrialEventStageNumber);
+		}
+
+		/// <summary>
+		/// The stage to play: its hole, and with the boss's play the cup position and wind it was
+		/// played in.
+		/// </summary>
+		public void SetTrialEventStage(TRIAL_EVENT_STAGE_DATA stage)
+		{
+			trialStage = stage;
+			MasterHoleCode = stage.master_hole_code;
+			if (PlayRecordInfo != null)
+			{
+				GreenType = PlayRecordInfo.CupPosition;
+				WindAngle = PlayRecordInfo.WindDirection;
+				WindVelocity = PlayRecordInfo.WindForce;
+			}
+		}
+
+		public TRIAL_STAGE_DATA GetTrialStage()
+		{
+			return trialStage;
+		}
+
+		/// <summary>
+		/// Starts the stage's session on the server, which spends the stamina; the session key is kept
+		/// for the stage's finish.
+		/// </summary>
+		public void StartTrialStage(Action onStarted)
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.StartTrialEventStageAsync(CharacterId, TrialEventCode, TrialEventRoundCount, TrialEventStageNumber).OnComplete(t => {
+				if (!t.IsCompleted || !t.Result.Allowed)
+				{
+					return;
+				}
+				global::Eagle.SharedObjectManager.Register(sharedKeySession, t.Result.SessionKey);
+				manager.CharacterInfo.UseStamina(trialStage.stamina_cost);
+				if (onStarted != null)
+				{
+					onStarted();
+				}
+			});
+			manager.WebAPI.StartTask(task, () => StartTrialStage(onStarted), true);
+		}
 	}
 }

@@ -145,5 +145,23 @@ namespace Solleren.Eagle.Network
 			get { return PlayerPrefsManager.GetInt(PlayerPrefsManager.CharacterKey.PrefsMp, Mp); }
 			set { PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.PrefsMp, value); }
 		}
+
+		/// <summary>
+		/// Asks the server whether the trial event stage can be played, then opens the golf course on it.
+		/// </summary>
+		public void ConfirmTrialEventStage(CharacterHoleInfo holeInfo)
+		{
+			var webAPI = WebAPIManager.GetInstance().WebAPI;
+			var task = webAPI.Interface.ConfirmTrialEventStageAsync(Id, holeInfo.TrialEventCode, holeInfo.TrialEventRoundCount, holeInfo.TrialEventStageNumber).OnComplete(t => {
+				if (!t.IsCompleted || !t.Result.Allowed)
+				{
+					return;
+				}
+				global::Eagle.GameMode.Current = global::Eagle.GameMode.Type.TrialStage;
+				global::Eagle.SharedObjectManager.Register(holeInfo);
+				global::Eagle.SceneSelector.LoadGolfCourseScene();
+			});
+			webAPI.StartTask(task, () => ConfirmTrialEventStage(holeInfo), true);
+		}
 	}
 }

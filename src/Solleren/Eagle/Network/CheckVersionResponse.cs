@@ -474,6 +474,9 @@ namespace Solleren.Eagle.Network
 				public CharacterInfo CharacterInfo;
 				/// <summary>更新後のユーザー情報</summary>
 				public UserInfo UserInfo;
+				/// <summary>The tees (EP) and platinum tees (rare EP) the stage gave.</summary>
+				public int RewardEp;
+				public int RewardRareEp;
     }
     
     /// <summary>

@@ -1,0 +1,16 @@
+/// <summary>
+/// The character as it was before a play's result: what the result screens count up from.
+/// </summary>
+public class SinglePlayResultBeforeInformation
+{
+	public int Level { get; private set; }
+	public int Experience { get; private set; }
+	public int MaxStorage { get; private set; }
+
+	public SinglePlayResultBeforeInformation(int level, int experience, int maxStorage)
+	{
+		Level = level;
+		Experience = experience;
+		MaxStorage = maxStorage;
+	}
+}
