@@ -23,6 +23,7 @@ namespace Example
 			{ "Gacha", new[] { typeof(GachaManager) } },
 			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
+			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
 		};
 
 		/// <summary>
@@ -39,6 +40,7 @@ namespace Example
 			{ "Gacha", Prefabs.Gacha },
 			{ "GachaPerformance", Prefabs.GachaPerformance },
 			{ "GolfCourse", GolfScenes.GolfCourse },
+			{ "TrialEvent", Prefabs.TrialEvent },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -126,8 +126,9 @@ public class GolfCourseTrialStageMode: GolfCourseGameMode
 
         resultData.SetFinishStageResult(rewardGold, rewardGachaPoint);
 
-        // The stage number and state are left in the shared store for the trial scene loaded
+        // The round, stage number and state are left in the shared store for the trial scene loaded
         // afterwards.
+        Eagle.SharedObjectManager.Register(TrialStageScenario.SharedObjectRoundCountKey, characterHoleInfo.TrialEventRoundCount);
         Eagle.SharedObjectManager.Register(TrialStageScenario.SharedObjectStageNumberKey, trialStage.stage_number);
         Eagle.SharedObjectManager.Register(TrialStageScenario.SharedObjectStateKey, resultData.GetStateString());
 

@@ -298,6 +298,8 @@ public class TrialEventHUD : Eagle.UI.UIBehaviour {
         continue;
       if(log.TrialEventRound < currentRoundCount)
         continue;
+      if(log.TrialEventRound > currentRoundCount)
+        currentStageNumber = 0;
 
       currentRoundCount = Mathf.Max(currentRoundCount, log.TrialEventRound);
       currentStageNumber = Mathf.Max(currentStageNumber, log.TrialEventStageNumber);

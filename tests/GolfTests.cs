@@ -55,7 +55,7 @@ public class GolfTests : IDisposable
 	}
 
 	// The player addresses the ball: the shot button shows.
-	static bool IsReady()
+	internal static bool IsReady()
 	{
 		return GameObject.Find(Gauge + "/Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button") != null;
 	}
@@ -68,7 +68,7 @@ public class GolfTests : IDisposable
 
 	// Presses the gauge as a finger would: at the hinted power less the shortfall, then at the
 	// impact zone's centre, or lets the impact pointer run out.
-	static void Shoot(float shortfall = 0f, bool hitImpact = true)
+	internal static void Shoot(float shortfall = 0f, bool hitImpact = true)
 	{
 		float power = GaugeValue("powerAssistPointer") - shortfall;
 		Tap("GolfCourseHUD(Clone)", "OnPressShotGaugeButton");

@@ -1,0 +1,97 @@
+// The trial event map scene as its file holds it: the cameras, the map with a place for each stage, the stage button and avatar list it copies, the dialogs.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Prefabs
+	{
+		/// <summary>
+		/// The TrialEvent scene: its 2D UI camera; the draggable map with the places of a round's
+		/// three stages; the stage button (a tap on it, or on its member avatar) and the avatar list
+		/// with its camera; the stage detail with its play and close buttons, the team ranking with
+		/// its cards, and the clear logo, waiting closed.
+		/// </summary>
+		public static void TrialEvent(GameObject root)
+		{
+			var hud = root.GetComponent<TrialEventHUD>();
+			var camera = ((Camera)Field(hud, "forwardUiCamera")).gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
+			var map = ((UIDraggablePanel)Field(hud, "mapDraggablePanel")).gameObject;
+			map.AddComponent<UIPanel>();
+			var stages = (List<TrialEventMapStage>)Field(hud, "stageList");
+			for (int i = 1; i <= 3; i++)
+			{
+				stages.Add(Child(map.transform, "Stage" + i).gameObject.AddComponent<TrialEventMapStage>());
+			}
+
+			var stageButton = Resources.Load<TrialEventMapStageButton>("UIs/TrialEventHUD/Stage Button");
+			if (stageButton.transform.Find("Member Avatar") == null)
+			{
+				Button(stageButton.gameObject, stageButton.gameObject, "OnClickStageButton");
+				Button(Child(stageButton.transform, "Member Avatar").gameObject, stageButton.gameObject, "OnClickMemberAvatar");
+				var avatarList = Resources.Load<TrialEventMapAvatarList>("UIs/TrialEventHUD/Map Avatar List");
+				Child(avatarList.transform, "Avatar Camera").gameObject.AddComponent<Camera>();
+				var avatar = Resources.Load<TrialEventMapAvatar>("UIs/TrialEventHUD/Map Avatar");
+				avatar.gameObject.AddComponent<AvatarModel>();
+				Set(avatarList, "avatarPrefab", avatar.gameObject);
+				foreach (string card in new[] { "Player Ranking Card", "Ranking Card" })
+				{
+					var prefab = Resources.Load<TrialEventRankingCard>("UIs/TrialEventHUD/" + card);
+					Button(prefab.gameObject, prefab.gameObject, "ShowProfile");
+				}
+			}
+			Set(hud, "stageButtonPrefab", stageButton.gameObject);
+			Set(hud, "mapAvatarListPrefab", Resources.Load("UIs/TrialEventHUD/Map Avatar List"));
+
+			var detail = (TrialEventHoleDetailDialog)Field(hud, "holeDetailDialog");
+			var play = (GameObject)Field(detail, "playButton");
+			play.AddComponent<BoxCollider>();
+			Button(play, detail.gameObject, "OnPlayButton");
+			Button(Child(detail.transform, "Close Button").gameObject, detail.gameObject, "OnCloseButton");
+			var ranking = (TrialEventTeamRankingDialog)Field(hud, "teamRankingDialog");
+			Set(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
+			Set(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
+			Button(Child(ranking.transform, "Close Button").gameObject, ranking.gameObject, "OnCloseButton");
+			foreach (Component closed in new Component[] { detail, ranking, (Component)Field(hud, "mapClearLogo") })
+			{
+				closed.gameObject.SetActive(false);
+			}
+			Button(Child(root.transform, "Team Member Button").gameObject, root, "OnTeamMemberButton");
+			Button(Child(root.transform, "Return Button").gameObject, root, "OnPressReturnButton");
+		}
+
+		/// <summary>
+		/// The trial stage's result HUD on the golf course and the screens it shows: the next-screen
+		/// button, the experience, the stage result with two condition rows, and the tee dialog,
+		/// which shows once its tween has run.
+		/// </summary>
+		public static void TrialStage()
+		{
+			const string path = "UIs/GolfCourseHUD/";
+			var hud = Resources.Load<TrialStageResultHUD>(path + "TrialStageResultHUD");
+			var result = Resources.Load<TrialEventStageResult>(path + "Trial Event Stage Result");
+			var rows = (List<TrialEventClearConditionResultLabel>)Field(result, "clearConditionList");
+			if (rows.Count > 0)
+			{
+				return;
+			}
+			for (int i = 1; i <= 2; i++)
+			{
+				rows.Add(EngineHost.AddSceneComponent<TrialEventClearConditionResultLabel>(Child(result.transform, "Condition" + i).gameObject));
+			}
+			var dialog = Resources.Load<TrialEventEpGetDialog>(path + "Trial Event Ep Get Dialog");
+			Child(dialog.transform, "Tween").gameObject.AddComponent<TweenScale>();
+			Resources.Load<UIButtonMessage>(path + "Next Screen Button");
+			Resources.Load<SinglePlayResultExperience>(path + "Character Experience");
+			foreach (string screen in new[] { "nextScreenButtonPrefab:Next Screen Button", "characterExperiencePrefab:Character Experience",
+				"trialEventStageResultPrefab:Trial Event Stage Result", "trialEventEpGetDialogPrefab:Trial Event Ep Get Dialog" })
+			{
+				typeof(StageHoleResultHUD).GetField(screen.Split(':')[0], BindingFlags.Instance | BindingFlags.NonPublic)
+					.SetValue(hud, Resources.Load(path + screen.Split(':')[1]));
+			}
+		}
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using Eagle;
+using Example;
+using LitJson;
+using Server;
+using Solleren.Eagle.Network;
+using UnityEngine;
+using Xunit;
+
+public class TrialTests : IDisposable
+{
+	const string Map = "Controller/mapDraggablePanel/";
+	const string Result = "TrialStageResultHUD(Clone)/ui2dCamera/";
+
+	readonly StandInServer server = new StandInServer();
+
+	public TrialTests()
+	{
+		EngineHost.Reset();
+		server.Start();
+		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
+		EngineHost.SceneLoaded = SceneMap.Load;
+		Players.Add(server.State, "device/trial", 700);
+		Players.Add(server.State, "device/mate", 700);
+		server.State.Characters[1]["name"] = "Mate";
+		foreach (var character in server.State.Characters)
+		{
+			character["guildId"] = 1;
+		}
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/trial");
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+	}
+
+	void Cleared(int character, int round, int stage)
+	{
+		var log = StandInServer.Obj();
+		log["characterId"] = server.State.Characters[character]["id"];
+		log["trialEventCode"] = 1;
+		log["trialEventRound"] = round;
+		log["trialEventStageNumber"] = stage;
+		log["state"] = "Cleared";
+		server.State.TrialStageLogs.Add(log);
+	}
+
+	static void Tap(string path, string message = "OnClick")
+	{
+		GameObject.Find(path).SendMessage(message);
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	// Logs in and opens the trial event's map.
+	static void OpenMap()
+	{
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		SceneSelector.LoadTrialEvent();
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Map + "Stage1/Stage Button(Clone)") != null, 100));
+	}
+
+	[Fact]
+	public void TheMapShowsTheRoundsStagesAndPlaysTheCurrentOne()
+	{
+		// Round 1 done and the first stage of round 2: the player is on round 2's second stage.
+		Cleared(0, 1, 1);
+		Cleared(0, 1, 3);
+		Cleared(0, 2, 1);
+		Cleared(1, 1, 2);
+		OpenMap();
+		Assert.Equal("2", Text("Controller/roundCountLabel"));
+		Assert.Equal("Icon On", GameObject.Find(Map + "Stage1/Stage Button(Clone)/stageIcon").GetComponent<UISprite>().spriteName);
+		Assert.True(GameObject.Find(Map + "Stage2/Stage Button(Clone)/iconOnBg").activeSelf);
+		Assert.Equal("Icon Off", GameObject.Find(Map + "Stage3/Stage Button(Clone)/stageIcon").GetComponent<UISprite>().spriteName);
+		// The mate, a round behind, is ranked second.
+		Tap("Controller/Team Member Button");
+		Assert.Equal("Mate", Text("Controller/teamRankingDialog/rankTable/Ranking Card(Clone)/nameLabel"));
+
+		Tap(Map + "Stage2/Stage Button(Clone)");
+		Assert.Equal("条件1：3打以内でカップイン", Text("Controller/holeDetailDialog/clearConditionLabel"));
+		Tap("Controller/holeDetailDialog/playButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse", 100));
+		Assert.True(GameMode.IsTrialStage);
+		var hole = SharedObjectManager.Get<CharacterHoleInfo>();
+		Assert.Equal(2, hole.TrialEventRoundCount);
+		Assert.Equal(2, hole.TrialEventStageNumber);
+	}
+
+	// Opens the map on round 1 with its first stage cleared, and plays stage 2 (a 30 second time
+	// limit, 4 strokes) from its start on the fairway, up to the first address.
+	void PlayStage2()
+	{
+		Cleared(0, 1, 1);
+		OpenMap();
+		Tap(Map + "Stage2/Stage Button(Clone)");
+		Tap("Controller/holeDetailDialog/playButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse", 100));
+		SharedObjectManager.Get<CharacterHoleInfo>().GreenType = 1;
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
+		Assert.Equal(new Vector3(0, 0, 60), GolfEngine.Player.GolfBall.ShotPosition);
+	}
+
+	static bool ResultShown()
+	{
+		return GameObject.Find("TrialStageResultHUD(Clone)") != null;
+	}
+
+	// Plays to the cup, leaves that many of the result's screens by their next buttons and waits for
+	// the next one's.
+	static void PlayThroughResult(int screens)
+	{
+		while (GameObject.Find("TrialStageResultHUD(Clone)") == null)
+		{
+			GolfTests.Shoot();
+			Assert.True(EngineHost.RunUntil(() => GolfTests.IsReady() || GameObject.Find("TrialStageResultHUD(Clone)") != null, 1000));
+		}
+		for (int i = 0; i < screens; i++)
+		{
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find(Result + "Next Screen Button(Clone)") != null, 1000));
+			Tap(Result + "Next Screen Button(Clone)");
+			EngineHost.Step();
+		}
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Result + "Next Screen Button(Clone)") != null, 1000));
+	}
+
+	[Fact]
+	public void AStageClearedOnTheCourseGivesItsTeesAndGoesBackToTheMap()
+	{
+		PlayStage2();
+		// The experience, then the stage's conditions; the tees follow.
+		PlayThroughResult(1);
+		Assert.Equal("4打以内でカップイン", Text(Result + "Trial Event Stage Result(Clone)/Condition1/termLabel"));
+		Assert.True(GameObject.Find(Result + "Trial Event Stage Result(Clone)/Condition1/achievedMarkRoot").activeSelf);
+		PlayThroughResult(1);
+		Assert.Equal("×10", Text(Result + "Trial Event Ep Get Dialog(Clone)/teeLabel"));
+		Tap(Result + "Next Screen Button(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "TrialEvent", 100));
+		Assert.Equal(60, (int)server.State.Users[0]["ep"]);
+		Assert.Contains(server.State.TrialStageLogs, log => (int)log["trialEventStageNumber"] == 2 && (string)log["state"] == "Cleared");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Map + "Stage3/Stage Button(Clone)/iconOnBg") != null, 100));
+		Assert.True(GameObject.Find(Map + "Stage3/Stage Button(Clone)/iconOnBg").activeSelf);
+	}
+
+	[Fact]
+	public void AStagePlayedPastItsTimeLimitFailsAndTheMapTellsWhy()
+	{
+		PlayStage2();
+		// The clock runs while the player stands at the ball.
+		float end = Time.time + 35f;
+		EngineHost.RunUntil(() => Time.time >= end, 10000);
+		PlayThroughResult(1);
+		Assert.Equal("30秒以内にカップイン", Text(Result + "Trial Event Stage Result(Clone)/Condition2/termLabel"));
+		Assert.True(GameObject.Find(Result + "Trial Event Stage Result(Clone)/Condition2/failedMarkRoot").activeSelf);
+		// No tees: the next button leaves the result.
+		Tap(Result + "Next Screen Button(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "TrialEvent", 100));
+		Assert.Equal(50, (int)server.State.Users[0]["ep"]);
+		Assert.Contains(server.State.TrialStageLogs, log => (string)log["state"] == "Failed");
+		// The map plays the event's scenario for a stage failed on time.
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/forwardUiCamera/NPCWindow(Clone)") != null, 300));
+	}
+}
