@@ -22,19 +22,30 @@ namespace Example
 			character["mp"] = 100;
 			state.Characters.Add(character);
 			state.UnlockedHoles.Add(State.HoleRecord((int)character["id"], 1));
-			// A club with a skill in hand.
-			state.Equipments[(int)character["id"]] = JsonMapper.ToObject("{\"club\": {\"mainCharacterItem\": {\"id\": " + state.NextId() + ", \"masterItemCode\": 201, \"level\": 1, \"skillLevel\": 1}}}");
 			var user = JsonMapper.ToObject(state.Seed["newUser"].ToJson());
 			user["id"] = state.NextId();
 			user["loginId"] = loginId;
 			user["selectedCharacterId"] = character["id"];
 			user["tutorialStep"] = tutorialStep;
 			state.Users.Add(user);
-			// What a player has come by: the seed's currencies, storage and items.
+			// What a player has come by: the seed's currencies, items and what the character wears.
 			var stock = state.Seed["player"];
 			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
 			foreach (string key in stock["character"].Keys) character[key] = stock["character"][key];
-			foreach (JsonData item in stock["items"]) state.GiveItem((int)character["id"], (int)item["masterItemCode"], (int)item["amount"]);
+			state.Outfit((int)character["id"], stock["items"]);
+		}
+
+		/// <summary>Gives the player of the login id the seed's "veteran" stock: more gold, and rare items at their levels.</summary>
+		public static void AddVeteranStock(State state, string loginId)
+		{
+			var user = state.Users.Find(u => (string)u["loginId"] == loginId);
+			var stock = state.Seed["veteran"];
+			foreach (string key in stock["user"].Keys) user[key] = stock["user"][key];
+			foreach (JsonData entry in stock["items"])
+			{
+				var item = state.GiveItem((int)user["selectedCharacterId"], (int)entry["masterItemCode"], (int)entry["amount"]);
+				if (entry.ContainsKey("level")) item["level"] = entry["level"];
+			}
 		}
 	}
 }

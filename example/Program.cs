@@ -13,17 +13,21 @@ namespace Example
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
-		/// tutorial is done.
+		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
+		/// with "--veteran" in place of "--player", that player has rare items too.
 		/// </summary>
 		public static void Main(string[] args)
 		{
 			var server = new StandInServer();
 			server.Start();
 			Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-			if (Array.IndexOf(args, "--player") >= 0)
+			bool veteran = Array.IndexOf(args, "--veteran") >= 0;
+			if (veteran || Array.IndexOf(args, "--player") >= 0)
 			{
 				Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
+				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);
@@ -45,7 +49,7 @@ namespace Example
 				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
 			}
 			if (words.Count == 0) return true;
-			GameObject target = words.Count > 1 ? GameObject.Find(words[1]) : null;
+			GameObject target = words.Count > 1 ? Find(words[1]) : null;
 			switch (words[0])
 			{
 			case "quit":
@@ -78,10 +82,37 @@ namespace Example
 			case "type":
 				if (target == null || words.Count < 3) break;
 				target.GetComponent<UIInput>().text = words[2];
+				// The finger goes elsewhere: the input loses the focus.
+				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);
 			return true;
+		}
+
+		/// <summary>GameObject.Find, where a name below the root may end in [n]: the n-th active child of that name, from 1.</summary>
+		static GameObject Find(string path)
+		{
+			if (!path.Contains("[")) return GameObject.Find(path);
+			string[] parts = path.Split('/');
+			GameObject found = GameObject.Find(parts[0]);
+			for (int i = 1; i < parts.Length && found != null; i++)
+			{
+				Match m = Regex.Match(parts[i], "^(.*)\\[(\\d+)\\]$");
+				string name = m.Success ? m.Groups[1].Value : parts[i];
+				int n = m.Success ? int.Parse(m.Groups[2].Value) : 1;
+				Transform parent = found.transform;
+				found = null;
+				foreach (Transform child in parent)
+				{
+					if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
+					{
+						found = child.gameObject;
+						break;
+					}
+				}
+			}
+			return found;
 		}
 
 		static void Wait(float seconds)

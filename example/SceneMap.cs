@@ -22,6 +22,15 @@ namespace Example
 			{ "CharacterSelect", new[] { typeof(CharacterSelectController) } },
 			{ "Gacha", new[] { typeof(GachaManager) } },
 			{ "GachaPerformance", new[] { typeof(GachaPerformanceController) } },
+			{ "Closet", new[] { typeof(ClosetHUD) } },
+			{ "AvatarCustomize", new[] { typeof(AvatarCustomizeController) } },
+			{ "LockerRoom", new[] { typeof(NewLockerHUD) } },
+			{ "Event", new[] { typeof(EventHUD) } },
+			{ "EventRanking", new[] { typeof(EventRankingHUD) } },
+			{ "Config", new Type[0] },
+			{ "Error", new[] { typeof(ErrorController) } },
+			{ "CodeInput", new[] { typeof(CodeInputHUD) } },
+			{ "Composition", new[] { typeof(Composition2HUD) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
 		};
@@ -39,6 +48,16 @@ namespace Example
 			{ "CharacterSelect", CharacterSelectScene.Build },
 			{ "Gacha", Prefabs.Gacha },
 			{ "GachaPerformance", Prefabs.GachaPerformance },
+			{ "Closet", ItemScenes.Closet },
+			{ "AvatarCustomize", ItemScenes.AvatarCustomize },
+			{ "LockerRoom", ItemScenes.LockerRoom },
+			{ "Event", EventScenes.Event },
+			{ "EventRanking", EventScenes.EventRanking },
+			{ "Title", SupportScenes.Title },
+			{ "Config", SupportScenes.Config },
+			{ "Error", SupportScenes.Error },
+			{ "CodeInput", SupportScenes.CodeInput },
+			{ "Composition", CompositionScenes.Composition },
 			{ "GolfCourse", GolfScenes.GolfCourse },
 			{ "TrialEvent", Prefabs.TrialEvent },
 		};
@@ -54,6 +73,7 @@ namespace Example
 			}
 			Console.WriteLine("[scene] " + scene);
 			Prefabs.Load();
+			SupportScenes.Prefabs();
 			var root = new GameObject("Controller");
 			root.SetActive(false);
 			foreach (Type type in controllers)

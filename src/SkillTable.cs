@@ -1,5 +1,5 @@
 /// <summary>
-/// The skills.
+/// The skills by code.
 /// </summary>
 public class SkillTable : MasterTable<SKILL_DATA>
 {

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityConstants;
 using UnityEngine;
 
@@ -265,12 +266,25 @@ namespace Eagle
 			Application.LoadLevel(Scenes.GachaPerformance);
 		}
 
-		/// <summary>Keeps the Now Loading overlay up while a scene downloads what it needs.</summary>
+		/// <summary>
+		/// The Now Loading overlay shows the downloads' progress while an asset loader runs.
+		/// </summary>
 		public static void ActivateProgressBar()
 		{
-			if (nowLoading != null)
+			if (nowLoading != null && nowLoading.activeInHierarchy)
 			{
-				nowLoading.SetActive(true);
+				var label = nowLoading.GetComponent<UpdateProgressLabel>();
+				label.StartCoroutine(SendProgress(label.gameObject));
+			}
+		}
+
+		static IEnumerator SendProgress(GameObject overlay)
+		{
+			AssetLoader loader;
+			while ((loader = Object.FindObjectOfType<AssetLoader>()) != null)
+			{
+				overlay.SendMessage("UpdateLabel", loader.Progress);
+				yield return null;
 			}
 		}
 	}

@@ -23,3 +23,8 @@ namespace Eagle.Result
 {
 	static class Library { }
 }
+
+namespace Eagle.Sam
+{
+	static class Library { }
+}

@@ -528,6 +528,37 @@ namespace Solleren.Eagle.Network {
                 });
         }
 
+        public Task<ChangeCharacterEquipmentResponse> ChangeCharacterEquipmentAsync(int characterId, List<int> mainCharacterItemIds, List<int> subCharacterItemIds) {
+            return Call("/characters/equipment/change", Args("characterId", characterId, "mainCharacterItemIds", mainCharacterItemIds, "subCharacterItemIds", subCharacterItemIds),
+                j => new ChangeCharacterEquipmentResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
+
+        public Task<ListAvatarCustomizeByAttachPointResponse> ListAvatarCustomizeByAttachPointAsync(int characterId, int attachPoint) {
+            return Call("/avatar_customize/list", Args("characterId", characterId, "attachPoint", attachPoint),
+                j => new ListAvatarCustomizeByAttachPointResponse { CharacterItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("characterItems")) });
+        }
+
+        public Task<ChangeAvatarCustomizeResponse> ChangeAvatarCustomizeAsync(int characterId, int attachPoint, int characterItemId) {
+            return Call("/avatar_customize/change", Args("characterId", characterId, "attachPoint", attachPoint, "characterItemId", characterItemId),
+                j => new ChangeAvatarCustomizeResponse { CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo")) });
+        }
+
+        public Task<CombineEquipmentResponse> CombineEquipmentAsync(int characterId, int baseCharacterItemId, List<int> materialCharacterItemIds) {
+            return Call("/items/combine", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemIds", materialCharacterItemIds),
+                j => new CombineEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
+
+        public Task<EnchantEquipmentResponse> EnchantEquipmentAsync(int characterId, int baseCharacterItemId, int materialCharacterItemId) {
+            return Call("/items/enchant", Args("characterId", characterId, "baseCharacterItemId", baseCharacterItemId, "materialCharacterItemId", materialCharacterItemId),
+                j => new EnchantEquipmentResponse {
+                    CharacterItemInfo = CharacterItemInfo.Create(j.GetValueOrDefault("characterItemInfo")),
+                    CharacterEquipmentInfo = CharacterEquipmentInfo.Create(j.GetValueOrDefault("characterEquipmentInfo"))
+                });
+        }
+
         public Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
             return Call("/trial_events/stages/confirm", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
                 j => new ConfirmTrialEventStageResponse { Allowed = (bool)j.GetValueOrDefault("allowed") });
