@@ -66,7 +66,7 @@ namespace Example
 		public static void GolfCourse(GameObject root)
 		{
 			root.GetComponent<GolfCourseController>().enabled = false;
-			Prefabs.TrialStage();
+			Prefabs.GolfCourseEvents();
 			const string hud = "UIs/GolfCourseHUD/";
 			var hudPrefab = Resources.Load<GolfCourseHUD>(hud + "GolfCourseHUD").transform;
 			if (hudPrefab.Find("2D UI Objects") != null)

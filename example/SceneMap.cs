@@ -33,6 +33,7 @@ namespace Example
 			{ "Composition", new[] { typeof(Composition2HUD) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
+			{ "DriconEvent", new[] { typeof(DriconEventHUD) } },
 		};
 
 		/// <summary>
@@ -60,6 +61,7 @@ namespace Example
 			{ "Composition", CompositionScenes.Composition },
 			{ "GolfCourse", GolfScenes.GolfCourse },
 			{ "TrialEvent", Prefabs.TrialEvent },
+			{ "DriconEvent", Prefabs.DriconEvent },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

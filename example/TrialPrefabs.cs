@@ -1,4 +1,4 @@
-// The trial event map scene as its file holds it: the cameras, the map with a place for each stage, the stage button and avatar list it copies, the dialogs.
+// The trial event map and the distance challenge as their scenes hold them, and their parts on the golf course.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -64,11 +64,12 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The trial stage's result HUD on the golf course and the screens it shows: the next-screen
-		/// button, the experience, the stage result with two condition rows, and the tee dialog,
-		/// which shows once its tween has run.
+		/// The golf course's parts of the trial stages and the distance challenge: the trial stage's
+		/// result HUD and the screens it shows (the next-screen button, the experience, the stage
+		/// result with two condition rows, and the tee dialog, which shows once its tween has run);
+		/// the distance label of the challenge and its result HUD.
 		/// </summary>
-		public static void TrialStage()
+		public static void GolfCourseEvents()
 		{
 			const string path = "UIs/GolfCourseHUD/";
 			var hud = Resources.Load<TrialStageResultHUD>(path + "TrialStageResultHUD");
@@ -92,6 +93,41 @@ namespace Example
 				typeof(StageHoleResultHUD).GetField(screen.Split(':')[0], BindingFlags.Instance | BindingFlags.NonPublic)
 					.SetValue(hud, Resources.Load(path + screen.Split(':')[1]));
 			}
+			DriconEventResult();
+		}
+
+		/// <summary>
+		/// The distance challenge's golf course parts: the distance label beside the shot distance,
+		/// and the result HUD with its views waiting hidden, its home and retry buttons.
+		/// </summary>
+		static void DriconEventResult()
+		{
+			const string path = "UIs/GolfCourseHUD/";
+			Resources.Load<DriconEventDistanceLabel>(path + "2DParts/Shot Distance UI");
+			var hud = Resources.Load<DriconEventResultHUD>(path + "DriconEventResultHUD");
+			foreach (string view in new[] { "touchScreenMessagePanel", "homeButtonView", "driconScoreView", "rewardItemView", "retryMessageView" })
+			{
+				((GameObject)Field(hud, view)).SetActive(false);
+			}
+			var home = (GameObject)Field(hud, "homeButtonView");
+			Set(Child(home.transform, "Home Button").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.DriconEvent);
+			Set(Child(home.transform, "Retry Button").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.RetryGolfCourse);
+		}
+
+		/// <summary>
+		/// The DriconEvent scene: its 2D UI camera, the play, ranking and return buttons; the ranking
+		/// dialog waits closed.
+		/// </summary>
+		public static void DriconEvent(GameObject root)
+		{
+			var camera = Child(root.transform, "2D UI Camera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
+			var hud = root.GetComponent<DriconEventHUD>();
+			Button((GameObject)Field(hud, "playButton"), root, "OnPlayButton");
+			Button((GameObject)Field(hud, "rankingButton"), root, "OnRankingButton");
+			Button(Child(root.transform, "Return Button").gameObject, root, "OnPressReturnButton");
+			((GameObject)Field(hud, "rankingDialog")).SetActive(false);
 		}
 	}
 }

@@ -40,6 +40,10 @@ public abstract class GolfCourseGameMode
         {
             gameMode = new GolfCourseNightmareMode();
         }
+        if (Eagle.GameMode.IsDriconEvent)
+        {
+            gameMode = new GolfCourseDriconEventMode();
+        }
 
         gameMode.controller = golfCourseController;
 

@@ -185,6 +185,10 @@ public class JumpScene : MonoBehaviour
 				SceneSelector.LoadNightmare();
 				break;
 				
+			case SceneName.DriconEvent:
+				SceneSelector.LoadDriconEvent();
+				break;
+				
 			case SceneName.RetryGolfCourse:
 				SceneSelector.LoadGolfCourseScene();
 				break;

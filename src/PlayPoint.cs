@@ -53,4 +53,10 @@ public class PlayPoint
 	{
 		pointGainRatio = 1f;
 	}
+
+	/// <summary>The value as it shows with one decimal ("F1"), so that shown values compare as they show.</summary>
+	public static float RoundAsStringF1(float value)
+	{
+		return float.Parse(value.ToString("F1"));
+	}
 }

@@ -213,7 +213,7 @@ public class HomeTests : IDisposable
 		GoHome();
 		const string banner = Camera + "Information Banner/";
 		Assert.Equal("Dot on", Find(banner + "dotsGrid/Dot 0").GetComponent<UISprite>().spriteName);
-		Assert.Null(Find(banner + "dotsGrid/Dot 3"));
+		Assert.Null(Find(banner + "dotsGrid/Dot 4"));
 		Wait(1.1f);
 		Assert.Equal("Dot on", Find(banner + "dotsGrid/Dot 1").GetComponent<UISprite>().spriteName);
 

@@ -287,5 +287,18 @@ namespace Eagle
 				yield return null;
 			}
 		}
+
+		public static void LoadDriconEvent()
+		{
+			Load(Scenes.DriconEvent);
+		}
+
+		/// <summary>The golf course, to drive the distance challenge's hole.</summary>
+		public static void LoadDriconEventGolfCourse(Solleren.Eagle.Network.CharacterHoleInfo holeInfo)
+		{
+			GameMode.Current = GameMode.Type.DriconEvent;
+			SharedObjectManager.Register(holeInfo);
+			LoadGolfCourseScene();
+		}
 	}
 }

@@ -32,5 +32,6 @@ namespace UnityConstants
 		public const string GolfCourse = "GolfCourse";
 		public const string HoleSelect = "HoleSelect";
 		public const string GachaPerformance = "GachaPerformance";
+		public const string DriconEvent = "DriconEvent";
 	}
 }

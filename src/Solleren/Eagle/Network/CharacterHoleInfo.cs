@@ -248,5 +248,8 @@ namespace Solleren.Eagle.Network
 			});
 			manager.WebAPI.StartTask(task, () => StartTrialStage(onStarted), true);
 		}
+
+		/// <summary>The distance challenge's event that the hole is driven in; 0 for none.</summary>
+		public int DriconEventCode { get; set; }
 	}
 }

@@ -280,5 +280,11 @@ namespace Solleren.Eagle.Network
 			var data = GetItemData();
 			return !data.IsAttachPoint(ATTACH_POINT.CLUB) && !data.IsAttachPoint(ATTACH_POINT.ACCESSORY);
 		}
+
+		/// <summary>The rarity mark of an item, by its rarity.</summary>
+		public static string GetRaritySpriteName(ITEM_DATA itemData)
+		{
+			return "Icon Rare" + itemData.rarity;
+		}
 	}
 }

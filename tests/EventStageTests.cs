@@ -7,14 +7,14 @@ using Solleren.Eagle.Network;
 using UnityEngine;
 using Xunit;
 
-public class TrialTests : IDisposable
+public class EventStageTests : IDisposable
 {
 	const string Map = "Controller/mapDraggablePanel/";
 	const string Result = "TrialStageResultHUD(Clone)/ui2dCamera/";
 
 	readonly StandInServer server = new StandInServer();
 
-	public TrialTests()
+	public EventStageTests()
 	{
 		EngineHost.Reset();
 		server.Start();
@@ -164,5 +164,40 @@ public class TrialTests : IDisposable
 		Assert.Contains(server.State.TrialStageLogs, log => (string)log["state"] == "Failed");
 		// The map plays the event's scenario for a stage failed on time.
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/forwardUiCamera/NPCWindow(Clone)") != null, 300));
+	}
+
+	[Fact]
+	public void TheDistanceChallengeDrivesOnceAgainstTheNextRewardAndKeepsTheBest()
+	{
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		JumpScene.Jump(JumpScene.SceneName.DriconEvent, "");
+		Assert.True(EngineHost.RunUntil(() => Text("Controller/scoreGoalLabel") == "150y", 100));
+		Assert.Equal("0y", Text("Controller/scoreCurrentLabel"));
+		Tap("Controller/playButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse", 100));
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
+		const string label = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Shot Distance UI(Clone)/";
+		GolfTests.Shoot();
+		// The distance label shows in flight, against the next reward's distance.
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(label + "targetLabel") != null, 100));
+		Assert.Equal("/150.0 y", Text(label + "targetLabel"));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("DriconEventResultHUD(Clone)") != null, 1000));
+
+		float best = PlayerPrefsManager.GetFloat(PlayerPrefsManager.CharacterKey.DriconScore);
+		Assert.True(best > 150f);
+		Assert.Equal(best + " y", Text("DriconEventResultHUD(Clone)/driconScoreView/resultYardsLabel"));
+		Assert.True(GameObject.Find("DriconEventResultHUD(Clone)/driconScoreView/newRecordIcon").GetComponent<UISprite>().enabled);
+		// The reward reached, then the retry message and the way home.
+		const string touch = "DriconEventResultHUD(Clone)/touchScreenMessagePanel";
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(touch) != null, 200));
+		Tap(touch);
+		Assert.Equal("150 y", Text("DriconEventResultHUD(Clone)/rewardItemView/goalDistanceLabel"));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(touch) != null, 200));
+		Tap(touch);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("DriconEventResultHUD(Clone)/homeButtonView/Home Button") != null, 10));
+		Tap("DriconEventResultHUD(Clone)/homeButtonView/Home Button");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "DriconEvent", 100));
+		Assert.True(EngineHost.RunUntil(() => Text("Controller/scoreCurrentLabel") == (int)best + "y", 100));
 	}
 }
