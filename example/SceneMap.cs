@@ -34,6 +34,7 @@ namespace Example
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
 			{ "DriconEvent", new[] { typeof(DriconEventHUD) } },
+			{ "NightmareBreak", new[] { typeof(NightmareBreakController) } },
 		};
 
 		/// <summary>
@@ -62,6 +63,7 @@ namespace Example
 			{ "GolfCourse", GolfScenes.GolfCourse },
 			{ "TrialEvent", Prefabs.TrialEvent },
 			{ "DriconEvent", Prefabs.DriconEvent },
+			{ "NightmareBreak", Prefabs.NightmareBreak },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -4,7 +4,7 @@ using Solleren.IteratorTasks;
 /// <summary>
 /// The nightmare stages.
 /// </summary>
-public class NightmareStageTable
+public class NightmareStageTable : MasterTable<NIGHTMARE_STAGE_DATA>
 {
 	/// <summary>
 	/// Gives up the stage that the resume data holds; onComplete runs once the server has taken it.
@@ -22,5 +22,10 @@ public class NightmareStageTable
 				}
 			});
 		manager.WebAPI.StartTask(task, () => { GiveupNightmareStage(onComplete); });
+	}
+
+	public static NIGHTMARE_STAGE_DATA Get(int code)
+	{
+		return MasterDataManager.Instance.Get<NightmareStageTable>().rows.Find(row => row.code == code);
 	}
 }

@@ -200,4 +200,132 @@ public class EventStageTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "DriconEvent", 100));
 		Assert.True(EngineHost.RunUntil(() => Text("Controller/scoreCurrentLabel") == (int)best + "y", 100));
 	}
+
+	// A nightmare event is held from yesterday to tomorrow.
+	void HoldNightmareEvent()
+	{
+		var nightmare = StandInServer.Obj();
+		nightmare["code"] = 1;
+		nightmare["start_at"] = DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss");
+		nightmare["end_at"] = DateTime.Now.AddDays(1).ToString("yyyy/MM/dd HH:mm:ss");
+		nightmare["banner_image"] = "banner_trial";
+		server.State.MasterRows("NightmareEventTable").Add(nightmare);
+	}
+
+	// Logs in and starts the nightmare stage as its stage select would: the session key and the
+	// stage's start kept for resuming, its first hole on the golf course, up to the first address.
+	static void StartNightmare(int stageCode)
+	{
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		var hole = NightmareStageHoleTable.GetStageHoles(stageCode)[0];
+		var result = new NightmareStageResultData(stageCode);
+		NightmareResumeData.SaveSessionKey("nightmare");
+		NightmareResumeData.SaveStageRecords(result, 1, 1, 0f, 0f);
+		GameMode.Current = GameMode.Type.Nightmare;
+		SharedObjectManager.Register(new CharacterHoleInfo {
+			CharacterId = WebAPIManager.GetInstance().CharacterInfo.Id, MasterHoleCode = hole.master_hole_code, GreenType = 1,
+			NightmareStageHoleData = hole, NightmareStageResultData = result });
+		SceneSelector.LoadGolfCourseScene();
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
+	}
+
+	static bool NightmareResultShown()
+	{
+		return GameObject.Find("NightmareResultHUD(Clone)") != null;
+	}
+
+	static void PlayToNightmareResult()
+	{
+		while (!NightmareResultShown())
+		{
+			GolfTests.Shoot();
+			Assert.True(EngineHost.RunUntil(() => GolfTests.IsReady() || NightmareResultShown(), 1000));
+		}
+	}
+
+	[Fact]
+	public void ANightmareStageIsPlayedHoleByHoleWithinItsStrokesAndSavedAsItGoes()
+	{
+		StartNightmare(1);
+		GolfTests.Shoot();
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 1000));
+		Assert.Equal(1, NightmareResumeData.GetHoleProgressData().strokeCount);
+		Assert.True(NightmareResumeData.ExistsResumeData(1));
+		PlayToNightmareResult();
+		int firstHole = SharedObjectManager.Get<CharacterHoleInfo>().NightmareStageResultData.TotalStrokeCount;
+		Assert.Equal("ホール1クリア", Text("NightmareResultHUD(Clone)/resultLabel"));
+
+		// The next hole counts on from the first's strokes.
+		Tap("NightmareResultHUD(Clone)");
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
+		Assert.Equal(2, SharedObjectManager.Get<CharacterHoleInfo>().MasterHoleCode);
+		Assert.Equal(2, NightmareResumeData.GetStageRecordData().holeNumber);
+		Assert.Equal(firstHole.ToString(), Text("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Hole Information UI(Clone)/Nightmare Stage Count(Clone)/strokeCountLabel"));
+		PlayToNightmareResult();
+		Assert.Equal("ステージクリア！", Text("NightmareResultHUD(Clone)/resultLabel"));
+		int total = SharedObjectManager.Get<CharacterHoleInfo>().NightmareStageResultData.TotalStrokeCount;
+		Assert.Equal(total, server.State.NightmareBests[server.State.Characters[0]["id"] + ":1"]);
+		Assert.False(NightmareResumeData.ExistsResumeData());
+		Tap("NightmareResultHUD(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+	}
+
+	[Fact]
+	public void ANightmareStageWhoseStrokesRunOutIsLostAndGivenUp()
+	{
+		StartNightmare(2);
+		// Its one stroke falls short of the cup.
+		GolfTests.Shoot(0.3f);
+		Assert.True(EngineHost.RunUntil(NightmareResultShown, 1000));
+		Assert.Equal("ストロークが尽きました", Text("NightmareResultHUD(Clone)/resultLabel"));
+		Tap("NightmareResultHUD(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		Assert.False(NightmareResumeData.ExistsResumeData());
+	}
+
+	// The game started again, its terms approved before.
+	static void Restart()
+	{
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/StartOKSprite") != null, 300));
+		Tap("GameStart Panel");
+	}
+
+	// Answers the NPC window once it is built (its text, the last part, is in).
+	static void Answer(string button)
+	{
+		const string window = "Controller/2D UI Camera/NPCWindow(Clone)/Dialog Center/Panel/Table/";
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "1Text(Clone)") != null, 100));
+		EngineHost.Step();
+		var answered = GameObject.Find(window + "0Button Set2(Clone)/" + button);
+		answered.SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => answered == null, 100));
+	}
+
+	[Fact]
+	public void AnUnfinishedNightmareIsResumedOrGivenUpAtTheNextStart()
+	{
+		const string window = "Controller/2D UI Camera/NPCWindow(Clone)/Dialog Center/Panel/Table/";
+		HoldNightmareEvent();
+		StartNightmare(1);
+		GolfTests.Shoot();
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 1000));
+
+		// At the next start: declined once, then continued.
+		Restart();
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "1Text(Clone)") != null, 100));
+		Assert.Contains("ハイナイトメア", Text(window + "1Text(Clone)"));
+		Answer("No Button");
+		Answer("Yes Button");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Nightmare", 100));
+		Assert.True(NightmareResumeData.ExistsResumeData(1));
+
+		// At the one after: declined twice, the stage is given up.
+		Restart();
+		Answer("No Button");
+		Answer("No Button");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
+		Assert.False(NightmareResumeData.ExistsResumeData());
+	}
 }

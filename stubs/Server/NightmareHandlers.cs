@@ -1,8 +1,15 @@
 // Stands in for the game server's nightmare stages.
+using System.Collections.Generic;
 using LitJson;
 
 namespace Server
 {
+	public partial class State
+	{
+		/// <summary>Each character's fewest strokes of a nightmare stage, by "characterId:stageCode".</summary>
+		public Dictionary<string, int> NightmareBests { get; } = new Dictionary<string, int>();
+	}
+
 	public partial class StandInServer
 	{
 		[Route("/nightmare/giveup")]
@@ -10,6 +17,30 @@ namespace Server
 		{
 			var reply = Obj();
 			reply["userInfo"] = call.User;
+			return reply;
+		}
+
+		/// <summary>
+		/// A cleared stage: keeps the character's fewest strokes; the first clear gives the seed's
+		/// gold.
+		/// </summary>
+		[Route("/nightmare/finish")]
+		JsonData FinishNightmareStage(Call call)
+		{
+			string key = (int)call.Args["characterId"] + ":" + (int)call.Args["nightmareStageCode"];
+			int strokes = (int)call.Args["strokeCount"];
+			int best;
+			bool first = !State.NightmareBests.TryGetValue(key, out best);
+			State.NightmareBests[key] = first || strokes < best ? strokes : best;
+			if (first)
+			{
+				call.User["gold"] = (int)call.User["gold"] + (int)State.Seed["golf"]["rewardGold"];
+			}
+			var reply = Obj();
+			reply["characterInfo"] = State.Find(State.Characters, "id", (int)call.Args["characterId"]);
+			reply["userInfo"] = call.User;
+			reply["initialReward"] = first;
+			reply["bestStrokeCount"] = State.NightmareBests[key];
 			return reply;
 		}
 	}

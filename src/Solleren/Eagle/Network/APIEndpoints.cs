@@ -571,5 +571,15 @@ namespace Solleren.Eagle.Network {
                     SessionKey = (string)j.GetValueOrDefault("sessionKey")
                 });
         }
+
+        public Task<FinishNightmareStageResponse> FinishNightmareStageAsync(int characterId, string sessionKey, int nightmareStageCode, int strokeCount) {
+            return Call("/nightmare/finish", Args("characterId", characterId, "sessionKey", sessionKey, "nightmareStageCode", nightmareStageCode, "strokeCount", strokeCount),
+                j => new FinishNightmareStageResponse {
+                    CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    InitialReward = (bool?)j.GetValueOrDefault("initialReward"),
+                    BestStrokeCount = NullableInt(j.GetValueOrDefault("bestStrokeCount"))
+                });
+        }
     }
 }

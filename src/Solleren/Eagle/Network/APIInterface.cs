@@ -76,5 +76,6 @@ namespace Solleren.Eagle.Network {
         Task<EnchantEquipmentResponse> EnchantEquipmentAsync(int characterId, int baseCharacterItemId, int materialCharacterItemId);
         Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber);
         Task<StartTrialEventStageResponse> StartTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber);
+        Task<FinishNightmareStageResponse> FinishNightmareStageAsync(int characterId, string sessionKey, int nightmareStageCode, int strokeCount);
     }
 }

@@ -251,5 +251,41 @@ namespace Solleren.Eagle.Network
 
 		/// <summary>The distance challenge's event that the hole is driven in; 0 for none.</summary>
 		public int DriconEventCode { get; set; }
+
+		/// <summary>The nightmare stage's hole that the hole is played as, and the stage so far.</summary>
+		public NIGHTMARE_STAGE_HOLE_DATA NightmareStageHoleData { get; set; }
+		public NightmareStageResultData NightmareStageResultData { get; set; }
+
+		public void SetNightmareHoleResult(HoleRecord holeRecord)
+		{
+			NightmareStageResultData.holeRecords[NightmareStageHoleData.hole_number - 1] = holeRecord;
+		}
+
+		/// <summary>
+		/// The hole is holed out: its record goes into the stage's; after the stage's last hole the
+		/// stage is finished on the server and the resume data cleared.
+		/// </summary>
+		public void FinishNightmareHole(HoleRecord holeRecord, Action onFinished)
+		{
+			SetNightmareHoleResult(holeRecord);
+			if (!NightmareStageHoleData.IsLastHole)
+			{
+				onFinished();
+				return;
+			}
+			var manager = WebAPIManager.GetInstance();
+			var result = NightmareStageResultData;
+			var task = manager.WebAPI.Interface.FinishNightmareStageAsync(CharacterId, NightmareResumeData.GetSessionKey(), result.stageCode, result.TotalStrokeCount).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				manager.CharacterInfo = t.Result.CharacterInfo;
+				manager.UserInfo = t.Result.UserInfo;
+				NightmareResumeData.ClearAll();
+				onFinished();
+			});
+			manager.WebAPI.StartTask(task, () => FinishNightmareHole(holeRecord, onFinished), true);
+		}
 	}
 }

@@ -1,4 +1,4 @@
-// The trial event map and the distance challenge as their scenes hold them, and their parts on the golf course.
+// The trial event map, the distance challenge and the nightmare break as their scenes hold them, and their parts on the golf course.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -128,6 +128,14 @@ namespace Example
 			Button((GameObject)Field(hud, "rankingButton"), root, "OnRankingButton");
 			Button(Child(root.transform, "Return Button").gameObject, root, "OnPressReturnButton");
 			((GameObject)Field(hud, "rankingDialog")).SetActive(false);
+		}
+
+		/// <summary>The NightmareBreak scene: the 2D UI camera that its NPC windows open on.</summary>
+		public static void NightmareBreak(GameObject root)
+		{
+			var camera = Child(root.transform, "2D UI Camera").gameObject;
+			camera.layer = LayerMask.NameToLayer("2D UI");
+			camera.AddComponent<UICamera>();
 		}
 	}
 }

@@ -1,9 +1,0 @@
-// Placeholder until the nightmare stages bring it: only what the golf course names. Delete it then.
-using System;
-
-public class GolfCourseNightmareMode : GolfCourseGameMode
-{
-	public override void StartHole(Action onFinished) { throw new NotImplementedException(); }
-
-	public override void FinishHole() { throw new NotImplementedException(); }
-}
