@@ -8,7 +8,7 @@ namespace Example
 	public static partial class Prefabs
 	{
 		/// <summary>
-		/// The TrialEvent scene: its 2D UI camera; the draggable map with the places of a round's
+		/// The TrialEvent scene: its 2D UI camera; the tees header; the draggable map with the places of a round's
 		/// three stages; the stage button (a tap on it, or on its member avatar) and the avatar list
 		/// with its camera; the stage detail with its play and close buttons, the team ranking with
 		/// its cards, and the clear logo, waiting closed.
@@ -59,6 +59,8 @@ namespace Example
 			{
 				closed.gameObject.SetActive(false);
 			}
+			var teeHeader = EngineHost.AddSceneComponent<TrialEventTeeHeader>(Child(root.transform, "Tee Header").gameObject);
+			Button(Child(teeHeader.transform, "Trade Shop Button").gameObject, teeHeader.gameObject, "OnTradeShopButton");
 			Button(Child(root.transform, "Team Member Button").gameObject, root, "OnTeamMemberButton");
 			Button(Child(root.transform, "Return Button").gameObject, root, "OnPressReturnButton");
 		}

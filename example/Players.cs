@@ -47,5 +47,27 @@ namespace Example
 				if (entry.ContainsKey("level")) item["level"] = entry["level"];
 			}
 		}
+
+		/// <summary>A nightmare event is held, from yesterday to tomorrow.</summary>
+		public static void HoldNightmareEvent(State state)
+		{
+			var nightmare = StandInServer.Obj();
+			nightmare["code"] = 1;
+			nightmare["start_at"] = System.DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss");
+			nightmare["end_at"] = System.DateTime.Now.AddDays(1).ToString("yyyy/MM/dd HH:mm:ss");
+			nightmare["banner_image"] = "banner_trial";
+			state.MasterRows("NightmareEventTable").Add(nightmare);
+		}
+
+		/// <summary>
+		/// The device keeps the first character's nightmare stage 1 unfinished: its session key and its
+		/// start, as the game saves them, under the character's keys.
+		/// </summary>
+		public static void LeaveNightmareUnfinished(State state)
+		{
+			string character = "Character" + state.Characters[0]["id"] + ".";
+			UnityEngine.PlayerPrefs.SetString(character + "NightmareResumeSessionKey", "nightmare");
+			UnityEngine.PlayerPrefs.SetString(character + "NightmareResumeRecord", "{\"stageCode\":1,\"holeNumber\":1,\"greenType\":1,\"windAngle\":0.0,\"windVelocity\":0.0,\"holeRecords\":[]}");
+		}
 	}
 }

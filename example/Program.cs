@@ -14,7 +14,8 @@ namespace Example
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
 		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
-		/// with "--veteran" in place of "--player", that player has rare items too.
+		/// with "--veteran" in place of "--player", that player has rare items too; with "--nightmare"
+		/// too, a nightmare event is held and the device keeps a nightmare stage unfinished.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -28,6 +29,11 @@ namespace Example
 				if (veteran) Players.AddVeteranStock(server.State, "device/player");
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
+				if (Array.IndexOf(args, "--nightmare") >= 0)
+				{
+					Players.HoldNightmareEvent(server.State);
+					Players.LeaveNightmareUnfinished(server.State);
+				}
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);

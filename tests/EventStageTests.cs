@@ -75,6 +75,7 @@ public class EventStageTests : IDisposable
 		Cleared(1, 1, 2);
 		OpenMap();
 		Assert.Equal("2", Text("Controller/roundCountLabel"));
+		Assert.Equal("50", Text("Controller/Tee Header/normalTeeLabel"));
 		Assert.Equal("Icon On", GameObject.Find(Map + "Stage1/Stage Button(Clone)/stageIcon").GetComponent<UISprite>().spriteName);
 		Assert.True(GameObject.Find(Map + "Stage2/Stage Button(Clone)/iconOnBg").activeSelf);
 		Assert.Equal("Icon Off", GameObject.Find(Map + "Stage3/Stage Button(Clone)/stageIcon").GetComponent<UISprite>().spriteName);
@@ -201,17 +202,6 @@ public class EventStageTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => Text("Controller/scoreCurrentLabel") == (int)best + "y", 100));
 	}
 
-	// A nightmare event is held from yesterday to tomorrow.
-	void HoldNightmareEvent()
-	{
-		var nightmare = StandInServer.Obj();
-		nightmare["code"] = 1;
-		nightmare["start_at"] = DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd HH:mm:ss");
-		nightmare["end_at"] = DateTime.Now.AddDays(1).ToString("yyyy/MM/dd HH:mm:ss");
-		nightmare["banner_image"] = "banner_trial";
-		server.State.MasterRows("NightmareEventTable").Add(nightmare);
-	}
-
 	// Logs in and starts the nightmare stage as its stage select would: the session key and the
 	// stage's start kept for resuming, its first hole on the golf course, up to the first address.
 	static void StartNightmare(int stageCode)
@@ -307,7 +297,7 @@ public class EventStageTests : IDisposable
 	public void AnUnfinishedNightmareIsResumedOrGivenUpAtTheNextStart()
 	{
 		const string window = "Controller/2D UI Camera/NPCWindow(Clone)/Dialog Center/Panel/Table/";
-		HoldNightmareEvent();
+		Players.HoldNightmareEvent(server.State);
 		StartNightmare(1);
 		GolfTests.Shoot();
 		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 1000));
