@@ -32,6 +32,7 @@ namespace UnityConstants
 		public const string GolfCourse = "GolfCourse";
 		public const string HoleSelect = "HoleSelect";
 		public const string GachaPerformance = "GachaPerformance";
+		public const string ReplayBattleMatching = "ReplayBattleMatching";
 		public const string DriconEvent = "DriconEvent";
 	}
 }

@@ -559,6 +559,11 @@ namespace Solleren.Eagle.Network {
                 });
         }
 
+        public Task<DecideReplayBattleHoleResponse> DecideReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode) {
+            return Call("/replay_battles/decide_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
+                j => new DecideReplayBattleHoleResponse());
+        }
+
         public Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
             return Call("/trial_events/stages/confirm", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
                 j => new ConfirmTrialEventStageResponse { Allowed = (bool)j.GetValueOrDefault("allowed") });
