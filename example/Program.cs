@@ -15,7 +15,8 @@ namespace Example
 		/// With "--player", the device has logged in before as a player with a character whose
 		/// tutorial is done; with "--event" too, an event is held in which the player's team has scores;
 		/// with "--team" too, the player is the master of the seed's team Eagles, whose team event is
-		/// going on; with "--veteran" in place of "--player", that player has rare items too.
+		/// going on; with "--veteran" in place of "--player", that player has rare items too; with "--nightmare"
+		/// too, a nightmare event is held and the device keeps a nightmare stage unfinished.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -30,6 +31,11 @@ namespace Example
 				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 				if (Array.IndexOf(args, "--event") >= 0) EventScenes.HoldEvent(server.State);
 				if (Array.IndexOf(args, "--team") >= 0) TeamScenes.MasterOfEagles(server.State);
+				if (Array.IndexOf(args, "--nightmare") >= 0)
+				{
+					Players.HoldNightmareEvent(server.State);
+					Players.LeaveNightmareUnfinished(server.State);
+				}
 			}
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);

@@ -36,6 +36,9 @@ namespace Example
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
 			{ "Guild", new[] { typeof(TeamHUD) } },
 			{ "TeamEvent", new[] { typeof(TeamEventHUD) } },
+			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
+			{ "DriconEvent", new[] { typeof(DriconEventHUD) } },
+			{ "NightmareBreak", new[] { typeof(NightmareBreakController) } },
 		};
 
 		/// <summary>
@@ -65,6 +68,9 @@ namespace Example
 			{ "GolfCourse", GolfScenes.GolfCourse },
 			{ "Guild", TeamScenes.Guild },
 			{ "TeamEvent", TeamScenes.TeamEvent },
+			{ "TrialEvent", Prefabs.TrialEvent },
+			{ "DriconEvent", Prefabs.DriconEvent },
+			{ "NightmareBreak", Prefabs.NightmareBreak },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

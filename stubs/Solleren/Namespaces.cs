@@ -14,6 +14,16 @@ namespace Solleren.EditorExtensions
 	static class Library { }
 }
 
+namespace Solleren.Eagle.ISystem
+{
+	static class Library { }
+}
+
+namespace Eagle.Result
+{
+	static class Library { }
+}
+
 namespace Eagle.Sam
 {
 	static class Library { }

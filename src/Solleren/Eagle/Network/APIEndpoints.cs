@@ -218,7 +218,9 @@ namespace Solleren.Eagle.Network {
                     RewardGachaPoints = (int)j.GetValueOrDefault("rewardGachaPoints"),
                     RewardItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("rewardItems")),
                     CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")),
-                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo"))
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    RewardEp = (int)j.GetValueOrDefault("rewardEp"),
+                    RewardRareEp = (int)j.GetValueOrDefault("rewardRareEp")
                 });
         }
 
@@ -565,6 +567,29 @@ namespace Solleren.Eagle.Network {
         public Task<GetGuildInfoResponse> GetGuildInfoAsync(int guildId) {
             return Call("/guilds/info", Args("guildId", guildId),
                 j => new GetGuildInfoResponse { GuildInfo = GuildInfo.Create(j.GetValueOrDefault("guildInfo")) });
+        }
+
+        public Task<ConfirmTrialEventStageResponse> ConfirmTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
+            return Call("/trial_events/stages/confirm", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
+                j => new ConfirmTrialEventStageResponse { Allowed = (bool)j.GetValueOrDefault("allowed") });
+        }
+
+        public Task<StartTrialEventStageResponse> StartTrialEventStageAsync(int characterId, int trialEventCode, int round, int stageNumber) {
+            return Call("/trial_events/stages/start", Args("characterId", characterId, "trialEventCode", trialEventCode, "round", round, "stageNumber", stageNumber),
+                j => new StartTrialEventStageResponse {
+                    Allowed = (bool)j.GetValueOrDefault("allowed"),
+                    SessionKey = (string)j.GetValueOrDefault("sessionKey")
+                });
+        }
+
+        public Task<FinishNightmareStageResponse> FinishNightmareStageAsync(int characterId, string sessionKey, int nightmareStageCode, int strokeCount) {
+            return Call("/nightmare/finish", Args("characterId", characterId, "sessionKey", sessionKey, "nightmareStageCode", nightmareStageCode, "strokeCount", strokeCount),
+                j => new FinishNightmareStageResponse {
+                    CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")),
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
+                    InitialReward = (bool?)j.GetValueOrDefault("initialReward"),
+                    BestStrokeCount = NullableInt(j.GetValueOrDefault("bestStrokeCount"))
+                });
         }
     }
 }
