@@ -34,6 +34,11 @@ namespace Example
 			{ "ReplayHoleSetSelect", new[] { typeof(InstantiatePrefab) } },
 			{ "ReplayBattleMatching", new[] { typeof(ReplayBattleMatchingController) } },
 			{ "GolfCourse", new[] { typeof(GolfCourseLoader), typeof(GolfCourseController) } },
+			{ "Guild", new[] { typeof(TeamHUD) } },
+			{ "TeamEvent", new[] { typeof(TeamEventHUD) } },
+			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
+			{ "DriconEvent", new[] { typeof(DriconEventHUD) } },
+			{ "NightmareBreak", new[] { typeof(NightmareBreakController) } },
 		};
 
 		/// <summary>
@@ -61,6 +66,11 @@ namespace Example
 			{ "Composition", CompositionScenes.Composition },
 			{ "ReplayHoleSetSelect", Prefabs.ReplayHoleSetSelect },
 			{ "GolfCourse", GolfScenes.GolfCourse },
+			{ "Guild", TeamScenes.Guild },
+			{ "TeamEvent", TeamScenes.TeamEvent },
+			{ "TrialEvent", Prefabs.TrialEvent },
+			{ "DriconEvent", Prefabs.DriconEvent },
+			{ "NightmareBreak", Prefabs.NightmareBreak },
 		};
 
 		/// <summary>The hook for EngineHost.SceneLoaded: builds the scene that the game asked for.</summary>

@@ -2,8 +2,9 @@ using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
-/// Hands the Android back key to the objects that handle it, the newest first, until one marks
-/// EventReceived.
+/// Hands the Android back key to the objects that handle it, the oldest first, until one marks
+/// EventReceived: the header, loaded before the team chat, passes it to the scene, and the chat,
+/// whose handler claims it even while closed, does not take it from them.
 /// </summary>
 public class AndroidBackListener : MonoBehaviour
 {
@@ -36,7 +37,7 @@ public class AndroidBackListener : MonoBehaviour
 		}
 		EventReceived = false;
 		var objects = FindObjectsOfType<GameObject>();
-		for (int i = objects.Length - 1; i >= 0 && !EventReceived; i--)
+		for (int i = 0; i < objects.Length && !EventReceived; i++)
 		{
 			objects[i].SendMessage("OnAndroidBackButton", this, SendMessageOptions.DontRequireReceiver);
 		}

@@ -16,6 +16,8 @@ public class GolfTests : IDisposable
 	public GolfTests()
 	{
 		EngineHost.Reset();
+		// A login of an earlier test leaves its unlocked holes, which OpenHoleSelect would take for this one's.
+		SharedObjectManager.Unregister("UnlockHoleList");
 		server.Start();
 		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 		EngineHost.SceneLoaded = SceneMap.Load;

@@ -33,5 +33,6 @@ namespace UnityConstants
 		public const string HoleSelect = "HoleSelect";
 		public const string GachaPerformance = "GachaPerformance";
 		public const string ReplayBattleMatching = "ReplayBattleMatching";
+		public const string DriconEvent = "DriconEvent";
 	}
 }

@@ -291,5 +291,104 @@ namespace Solleren.Eagle.Network
 			});
 			manager.WebAPI.StartTask(task, StartReplayBattle, true);
 		}
+
+		/// <summary>The trial event, round and stage that the hole is played as; event code 0 for none.</summary>
+		public int TrialEventCode { get; set; }
+		public int TrialEventRoundCount { get; set; }
+		public int TrialEventStageNumber { get; set; }
+
+		TRIAL_EVENT_STAGE_DATA trialStage;
+
+		public bool IsTrialEvent
+		{
+			get { return TrialEventCode != 0; }
+		}
+
+		public TRIAL_EVENT_STAGE_DATA GetTrialEventStage()
+		{
+			return System.Linq.Enumerable.First(TrialEventStageTable.GetRoundStageDataList(TrialEventCode, TrialEventRoundCount), stage => stage.stage_number == TrialEventStageNumber);
+		}
+
+		/// <summary>
+		/// The stage to play: its hole, and with the boss's play the cup position and wind it was
+		/// played in.
+		/// </summary>
+		public void SetTrialEventStage(TRIAL_EVENT_STAGE_DATA stage)
+		{
+			trialStage = stage;
+			MasterHoleCode = stage.master_hole_code;
+			if (PlayRecordInfo != null)
+			{
+				GreenType = PlayRecordInfo.CupPosition;
+				WindAngle = PlayRecordInfo.WindDirection;
+				WindVelocity = PlayRecordInfo.WindForce;
+			}
+		}
+
+		public TRIAL_STAGE_DATA GetTrialStage()
+		{
+			return trialStage;
+		}
+
+		/// <summary>
+		/// Starts the stage's session on the server, which spends the stamina; the session key is kept
+		/// for the stage's finish.
+		/// </summary>
+		public void StartTrialStage(Action onStarted)
+		{
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.StartTrialEventStageAsync(CharacterId, TrialEventCode, TrialEventRoundCount, TrialEventStageNumber).OnComplete(t => {
+				if (!t.IsCompleted || !t.Result.Allowed)
+				{
+					return;
+				}
+				global::Eagle.SharedObjectManager.Register(sharedKeySession, t.Result.SessionKey);
+				manager.CharacterInfo.UseStamina(trialStage.stamina_cost);
+				if (onStarted != null)
+				{
+					onStarted();
+				}
+			});
+			manager.WebAPI.StartTask(task, () => StartTrialStage(onStarted), true);
+		}
+
+		/// <summary>The distance challenge's event that the hole is driven in; 0 for none.</summary>
+		public int DriconEventCode { get; set; }
+
+		/// <summary>The nightmare stage's hole that the hole is played as, and the stage so far.</summary>
+		public NIGHTMARE_STAGE_HOLE_DATA NightmareStageHoleData { get; set; }
+		public NightmareStageResultData NightmareStageResultData { get; set; }
+
+		public void SetNightmareHoleResult(HoleRecord holeRecord)
+		{
+			NightmareStageResultData.holeRecords[NightmareStageHoleData.hole_number - 1] = holeRecord;
+		}
+
+		/// <summary>
+		/// The hole is holed out: its record goes into the stage's; after the stage's last hole the
+		/// stage is finished on the server and the resume data cleared.
+		/// </summary>
+		public void FinishNightmareHole(HoleRecord holeRecord, Action onFinished)
+		{
+			SetNightmareHoleResult(holeRecord);
+			if (!NightmareStageHoleData.IsLastHole)
+			{
+				onFinished();
+				return;
+			}
+			var manager = WebAPIManager.GetInstance();
+			var result = NightmareStageResultData;
+			var task = manager.WebAPI.Interface.FinishNightmareStageAsync(CharacterId, NightmareResumeData.GetSessionKey(), result.stageCode, result.TotalStrokeCount).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				manager.CharacterInfo = t.Result.CharacterInfo;
+				manager.UserInfo = t.Result.UserInfo;
+				NightmareResumeData.ClearAll();
+				onFinished();
+			});
+			manager.WebAPI.StartTask(task, () => FinishNightmareHole(holeRecord, onFinished), true);
+		}
 	}
 }
