@@ -1,11 +1,12 @@
 using Eagle;
+using Eagle.UI;
 using Solleren.Eagle.Network;
 using UnityEngine;
 
 /// <summary>
 /// The result of a single play hole: the strokes and the score against par, the play points,
 /// the experience and gold it gave and the level. The first tap shows the new records, the
-/// second goes back to the hole select.
+/// second, after a team event's points if the hole gave any, goes back to the hole select.
 /// </summary>
 public class SinglePlayResult : MonoBehaviour
 {
@@ -18,6 +19,8 @@ public class SinglePlayResult : MonoBehaviour
 	[SerializeField] private UILabel levelLabel;
 	[SerializeField] private GameObject newStrokeRecord;
 	[SerializeField] private GameObject newPlayPointRecord;
+
+	const string TeamEventResultPath = "UIs/GolfCourseHUD/2DParts/Team Event Single Play Result";
 
 	private bool isNewStrokeRecord;
 	private bool isNewPlayPointRecord;
@@ -69,6 +72,19 @@ public class SinglePlayResult : MonoBehaviour
 			newPlayPointRecord.SetActive(isNewPlayPointRecord);
 			return;
 		}
+		// In a team event, its dialog tells the points the hole gave first.
+		var result = SharedObjectManager.Get<FinishHoleResponse>();
+		if (result.TeamEventPp.HasValue)
+		{
+			UIBehaviour.LoadChildUIFromPath(transform.parent, TeamEventResultPath).GetComponent<TeamEventSinglePlayResultDialog>()
+				.SetInfo(ShowUnlockedHoles, result.TeamEventPp.Value, result.TeamEventTep.Value);
+			return;
+		}
+		ShowUnlockedHoles();
+	}
+
+	void ShowUnlockedHoles()
+	{
 		UnlockedHoleNPCWindow.ShowWindow(SceneSelector.LoadHoleSelect);
 	}
 }

@@ -35,10 +35,10 @@ public class GolfTests : IDisposable
 		GameObject.Find(path).SendMessage(message);
 	}
 
-	// Logs in, waits for the main menu's unlocked holes and opens the course's hole select.
+	// Logs in unless at the main menu, waits for its unlocked holes and opens the course's hole select.
 	static void OpenHoleSelect()
 	{
-		TitleTests.StartAndApprove();
+		if (Application.loadedLevelName != "MainMenu") TitleTests.StartAndApprove();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu" && CharacterHoleInfo.GetUnlockedHoleCodes().Count > 0, 100));
 		SceneSelector.LoadCourseSelect();
 		Tap("Controller/Course1");
@@ -46,7 +46,7 @@ public class GolfTests : IDisposable
 	}
 
 	// Hole 1 on its first green, up to the first address.
-	static void PlayHole1()
+	internal static void PlayHole1()
 	{
 		OpenHoleSelect();
 		Tap("Controller/normalHoleRoot/Hole1");
@@ -84,7 +84,7 @@ public class GolfTests : IDisposable
 		Assert.True(EngineHost.RunUntil(() => !IsReady(), 100));
 	}
 
-	static bool ResultShown()
+	internal static bool ResultShown()
 	{
 		return GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Single Play Result(Clone)") != null;
 	}

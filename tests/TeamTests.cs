@@ -289,28 +289,40 @@ public class TeamTests : IDisposable
 	}
 
 	[Fact]
-	public void SinglePlayResultShowsThePointsThenEachRewardReached()
+	public void AHoleOfTheTargetCourseShowsThePointsThenEachRewardReached()
 	{
+		const string result = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Team Event Single Play Result(Clone)";
 		TeamScenes.HoldTeamEvent(server.State);
 		LogIn(Eagles, 3);
 		var player = Record(WebAPIManager.GetInstance().CharacterInfo.Id);
-		player["teamEventPp"] = 90;
+		player["teamEventPp"] = 99;
+		var eagles = server.State.Guilds.Single(g => (int)g["id"] == Eagles);
+		eagles["teamEventTep"] = 499;
 		Eagle.SceneSelector.LoadTeamEvent();
 		Settle();
-		// A hole played gives the player 40 PP and the team 400 TEP.
-		player["teamEventPp"] = 130;
-		server.State.Guilds.Single(g => (int)g["id"] == Eagles)["teamEventTep"] = 520;
-		bool finished = false;
-		EngineHost.AddSceneComponent<TeamEventSinglePlayResultDialog>(new GameObject("Result")).SetInfo(() => finished = true, 40, 400);
+		Send("Controller", "OnPressReturnButton");
+		GolfTests.PlayHole1();
+		while (!GolfTests.ResultShown())
+		{
+			GolfTests.Shoot();
+			Assert.True(EngineHost.RunUntil(() => GolfTests.IsReady() || GolfTests.ResultShown(), 1000));
+		}
+		var touch = GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Screen Touch UI(Clone)");
+		touch.SendMessage("OnPress", true);
+		touch.SendMessage("OnPress", true);
 		Settle();
-		Assert.Equal("40", Text("Result/totalPp"));
-		Assert.Equal("400", Text("Result/totalTep"));
-		Send("Result", "OnNotify");
+		// The hole's play points count for both, on the server too.
+		int pp = (int)server.State.UnlockedHoles.Find(h => (int)h["masterHoleCode"] == 1 && (int)h["characterId"] == (int)player["id"])["playPointsRecord"];
+		Assert.Equal(pp.ToString(), Text(result + "/totalPp"));
+		Assert.Equal(pp.ToString(), Text(result + "/totalTep"));
+		Assert.Equal(99 + pp, (int)player["teamEventPp"]);
+		Assert.Equal(499 + pp, (int)eagles["teamEventTep"]);
+		Send(result, "OnNotify");
 		Assert.Equal("チームイベントでポイントを獲得しました！", (string)server.State.GuildMessages.Last()["message"]);
-		Assert.Equal("100PP達成！ 100ゴールド袋を獲得", Text("Result/rewardLabel"));
-		Send("Result", "OnNext");
-		Assert.Equal("チーム500TEP達成！ 3スタミナドリンクを獲得", Text("Result/rewardLabel"));
-		Send("Result", "OnNext");
-		Assert.True(finished);
+		Assert.Equal("100PP達成！ 100ゴールド袋を獲得", Text(result + "/rewardLabel"));
+		Send(result, "OnNext");
+		Assert.Equal("チーム500TEP達成！ 3スタミナドリンクを獲得", Text(result + "/rewardLabel"));
+		Send(result, "OnNext");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/NPCWindow(Clone)") != null, 100));
 	}
 }

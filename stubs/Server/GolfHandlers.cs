@@ -129,10 +129,31 @@ namespace Server
 			reply["medalBonuses"] = new JsonData();
 			reply["medalBonuses"].SetJsonType(JsonType.Array);
 			reply["characterInfo"] = character;
-			reply["teamEventPp"] = null;
-			reply["teamEventTep"] = null;
+			var guild = TeamEventGuild(character, code);
+			if (guild != null)
+			{
+				character["teamEventPp"] = Points(character, "teamEventPp") + playPoints;
+				guild["teamEventTep"] = Points(guild, "teamEventTep") + playPoints;
+			}
+			reply["teamEventPp"] = guild == null ? null : (JsonData)playPoints;
+			reply["teamEventTep"] = guild == null ? null : (JsonData)playPoints;
 			reply["teamEventPpCoefficient"] = null;
 			return reply;
+		}
+
+		/// <summary>The character's team while a team event goes on whose target course holds the hole, else null.</summary>
+		JsonData TeamEventGuild(JsonData character, int code)
+		{
+			int course = (int)HoleRow(code)["master_course_code"];
+			var now = DateTime.Now;
+			foreach (JsonData row in State.MasterRows("TeamEventTable"))
+			{
+				if (DateTime.Parse((string)row["start_at"]) <= now && now < DateTime.Parse((string)row["end_at"]) && (int)row["target_course_code"] == course)
+				{
+					return Guild(State.GuildOf(character) ?? 0);
+				}
+			}
+			return null;
 		}
 
 		/// <summary>The caller's unlocked hole named by the call; a hole not unlocked is an error.</summary>
