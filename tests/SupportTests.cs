@@ -250,6 +250,37 @@ public class SupportTests : IDisposable
 	}
 
 	[Fact]
+	public void UnansweredDownloadAsksToRetryOrGoToTheTitle()
+	{
+		TitleLogsIn();
+		const string held = "/assets/Android/UIs/ConfigUI.unity3d";
+		server.State.HeldPaths.Add(held);
+		LoadObject result = null;
+		AssetLoader.LoadAsync("UIs/ConfigUI", load => result = load);
+		float start = Time.time;
+
+		Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>() != null, 1000));
+		Assert.True(Time.time - start >= AssetLoader.timeoutSeconds);
+		lock (server.State) server.State.HeldPaths.Remove(held);
+		UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>().transform.Find("rightButton").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => result != null, 100));
+		Assert.NotNull(result.AssetBundle);
+
+		lock (server.State) server.State.HeldPaths.Add(held);
+		result = null;
+		var controller = Find("Controller");
+		var loader = AssetLoader.LoadAsync("UIs/ConfigUI", load => result = load);
+		Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>() != null, 1000));
+		UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>().transform.Find("leftButton").SendMessage("OnClick");
+		EngineHost.RunUntil(() => false, 10);
+
+		Assert.False(controller);
+		Assert.Equal("Title", Application.loadedLevelName);
+		Assert.False(loader);
+		Assert.Null(result);
+	}
+
+	[Fact]
 	public void ImageIsDownloadedOnceAndThenServedFromTheCache()
 	{
 		TitleLogsIn();

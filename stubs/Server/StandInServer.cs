@@ -106,6 +106,11 @@ namespace Server
 			{
 				return;
 			}
+			lock (State)
+			{
+				// A held request stays open; closing the listener ends it.
+				if (State.HeldPaths.Contains(context.Request.Url.AbsolutePath)) return;
+			}
 			using (var response = context.Response)
 			{
 				byte[] body;

@@ -11,5 +11,8 @@ namespace Server
 
 		/// <summary>The reports' arguments, as the client sent them.</summary>
 		public List<JsonData> ErrorReports { get; } = new List<JsonData>();
+
+		/// <summary>For tests: paths whose requests get no answer until the server stops.</summary>
+		public HashSet<string> HeldPaths { get; } = new HashSet<string>();
 	}
 }

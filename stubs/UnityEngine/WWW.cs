@@ -11,9 +11,10 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable
 	{
-		// Polling isDone waits this long at most for the answer, so a run does not depend on the network's speed.
-		const int TimeoutMilliseconds = 5000;
-		static readonly HttpClient s_client = new HttpClient();
+		// The first poll of isDone waits this long at most for the answer, so a run does not depend on the network's speed;
+		// later polls only look. A request with no answer stays not done, as in Unity, which has no timeout of its own.
+		const int FirstWaitMilliseconds = 2000;
+		static readonly HttpClient s_client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
 		class Answer
 		{
@@ -25,6 +26,7 @@ namespace UnityEngine
 		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		readonly System.Threading.Tasks.Task<Answer> m_request;
 		Answer m_answer;
+		bool m_polled;
 
 		public WWW(string url) : this(url, null) { }
 
@@ -67,16 +69,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_answer == null)
-				{
-					if (m_request.Wait(TimeoutMilliseconds)) m_answer = m_request.Result;
-					else
-					{
-						m_cancel.Cancel();
-						m_answer = new Answer { error = "Request timeout" };
-					}
-				}
-				return true;
+				if (m_answer == null && m_request.Wait(m_polled ? 0 : FirstWaitMilliseconds)) m_answer = m_request.Result;
+				m_polled = true;
+				return m_answer != null;
 			}
 		}
 
