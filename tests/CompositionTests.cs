@@ -8,26 +8,16 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class CompositionTests : IDisposable
+public class CompositionTests : GameTest
 {
 	const int SportShirt = 101000200, ProShirt = 101000300, GoldShirt = 101000500, GoldPants = 102000500, GoldGloves = 104000500;
 	const string Normal = "Controller/ui2dCamera/Composition Normal(Clone)/";
 	const string Enchant = "Controller/ui2dCamera/Composition Enchant(Clone)/";
-	readonly StandInServer server = new StandInServer();
 
 	public CompositionTests()
 	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	JsonData User

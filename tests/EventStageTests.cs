@@ -7,19 +7,13 @@ using Solleren.Eagle.Network;
 using UnityEngine;
 using Xunit;
 
-public class EventStageTests : IDisposable
+public class EventStageTests : GameTest
 {
 	const string Map = "Controller/mapDraggablePanel/";
 	const string Result = "TrialStageResultHUD(Clone)/ui2dCamera/";
 
-	readonly StandInServer server = new StandInServer();
-
 	public EventStageTests()
 	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/trial", 700);
 		Players.Add(server.State, "device/mate", 700);
 		server.State.Characters[1]["name"] = "Mate";
@@ -28,11 +22,6 @@ public class EventStageTests : IDisposable
 			character["guildId"] = 1;
 		}
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/trial");
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	void Cleared(int character, int round, int stage)

@@ -4,22 +4,11 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class EventTests : IDisposable
+public class EventTests : GameTest
 {
-	readonly StandInServer server = new StandInServer();
-
 	public EventTests()
 	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	// The player starts the game and opens the event top from the main menu.

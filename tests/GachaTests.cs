@@ -7,24 +7,10 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class GachaTests : IDisposable
+public class GachaTests : GameTest
 {
-	readonly StandInServer server = new StandInServer();
 	JsonData user;
 	int itemsHeld;
-
-	public GachaTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
 
 	// A player past the tutorial starts the game and, from the main menu, opens the gacha top or a gacha.
 	void OpenGacha(int gachaPoints, int cp, int gachaId = (int)GachaManager.GachaMode.GACHA_TOP)

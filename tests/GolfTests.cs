@@ -7,27 +7,16 @@ using Solleren.Eagle.Network;
 using UnityEngine;
 using Xunit;
 
-public class GolfTests : IDisposable
+public class GolfTests : GameTest
 {
 	const string Gauge = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Shot Gauge UI(Clone)";
 
-	readonly StandInServer server = new StandInServer();
-
 	public GolfTests()
 	{
-		EngineHost.Reset();
 		// A login of an earlier test leaves its unlocked holes, which OpenHoleSelect would take for this one's.
 		SharedObjectManager.Unregister("UnlockHoleList");
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/golfer", 700);
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/golfer");
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	static void Tap(string path, string message = "OnClick")

@@ -6,7 +6,7 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class HomeTests : IDisposable
+public class HomeTests : GameTest
 {
 	const string Hud = "Main Menu HUD(Clone)/";
 	const string Camera = Hud + "ui2dCamera/";
@@ -14,24 +14,13 @@ public class HomeTests : IDisposable
 	const string Bonus = Camera + "Login Bonus HUD(Clone)";
 	const string Message = Camera + "NPCWindow(Clone)/Dialog Center/Panel/Table/";
 
-	readonly StandInServer server = new StandInServer();
-
 	public HomeTests()
 	{
-		EngineHost.Reset();
 		foreach (string key in new[] { "LOGIN_NOTICE", LoginBonus.SharedKeylastLoginDate })
 		{
 			SharedObjectManager.Unregister(key);
 		}
 		LoginMessage.Done = false;
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	static GameObject Find(string path)

@@ -7,24 +7,14 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ItemTests : IDisposable
+public class ItemTests : GameTest
 {
 	const int SportShirt = 101000200, ProShirt = 101000300;
-	readonly StandInServer server = new StandInServer();
 
 	public ItemTests()
 	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	// The player logs in from the title, reaches home, then goes to the scene until its cards are up.

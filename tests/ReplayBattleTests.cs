@@ -7,25 +7,10 @@ using Solleren.Eagle.Network;
 using UnityEngine;
 using Xunit;
 
-public class ReplayBattleTests : IDisposable
+public class ReplayBattleTests : GameTest
 {
 	const string Hud = "ReplayHoleSetSelectHUD(Clone)/";
 	const string Dialog = Hud + "2D UI Objects/2D UI Camera/Confirm Dialog Anchor(Clone)/Play Data Entry Panel/";
-
-	readonly StandInServer server = new StandInServer();
-
-	public ReplayBattleTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
 
 	JsonData Character
 	{

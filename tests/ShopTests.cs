@@ -7,25 +7,20 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class ShopTests : IDisposable
+public class ShopTests : GameTest
 {
-	readonly StandInServer server = new StandInServer();
 	JsonData user;
 
 	public ShopTests()
 	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
 		Players.Add(server.State, "device/player", (int)TutorialStepID.GolfPlayTips);
 		user = server.State.Users[0];
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Store.PayForTest(false);
-		server.Stop();
+		base.Dispose();
 	}
 
 	// A player past the tutorial starts the game and, from the main menu, opens a shop.

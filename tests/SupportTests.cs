@@ -6,23 +6,9 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class SupportTests : IDisposable
+public class SupportTests : GameTest
 {
-	readonly StandInServer server = new StandInServer();
 	readonly List<string> log = new List<string>();
-
-	public SupportTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
 
 	[Fact]
 	public void TransferIdLogsInAndTitleShowsSuccess()

@@ -5,7 +5,7 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class TeamTests : IDisposable
+public class TeamTests : GameTest
 {
 	const int Eagles = 9101, Hawks = 9102, Rival = 9001, Robin = 9002, Newbie = 9004;
 	const string Main = "Controller/teamMainPanel";
@@ -13,20 +13,6 @@ public class TeamTests : IDisposable
 	const string Rows = Others + "/teamListPanel/teamListTable/";
 	const string Info = Main + "/teamInfoPanel";
 	const string Chat = "Controller/2D UI Objects/2D UI Camera/Chat Container(Clone)";
-	readonly StandInServer server = new StandInServer();
-
-	public TeamTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
 
 	/// <summary>A player past the tutorial logs in, in the team in the role if one is given, and opens the team screen.</summary>
 	void OpenTeamScreen(int guildId = 0, int membershipType = 0)

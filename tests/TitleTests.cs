@@ -4,23 +4,8 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-public class TitleTests : IDisposable
+public class TitleTests : GameTest
 {
-	readonly StandInServer server = new StandInServer();
-
-	public TitleTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
-
 	// Loads the title, waits for the login, taps to start and approves the terms.
 	internal static void StartAndApprove()
 	{

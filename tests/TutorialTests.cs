@@ -8,24 +8,10 @@ using Solleren.Eagle.Network;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : IDisposable
+public class TutorialTests : GameTest
 {
 	const string Window = "Controller/uiCamera/NPCWindow(Clone)/";
 	const string Select = "CharacterSelectController/CharacterSelect";
-	readonly StandInServer server = new StandInServer();
-
-	public TutorialTests()
-	{
-		EngineHost.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
-		EngineHost.SceneLoaded = SceneMap.Load;
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
-	}
 
 	// Logs in at the title; with a step, as a player with a character whose tutorial is at it. The title's UI camera stays.
 	void LogIn(int tutorialStep = -1)
