@@ -100,13 +100,7 @@ namespace Server
 			foreach (JsonData row in State.MasterRows("LoginBonusTable"))
 			{
 				if ((int)row["code"] != days) continue;
-				var present = Obj();
-				present["id"] = State.NextId();
-				present["characterId"] = characterId;
-				present["masterItemCode"] = row["master_item_code"];
-				present["amount"] = row["amount"];
-				State.Presents.Add(present);
-				reply["itemInfo"] = present;
+				reply["itemInfo"] = State.GivePresent(characterId, row);
 			}
 			reply["totalLoginDays"] = days;
 			return reply;

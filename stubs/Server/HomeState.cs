@@ -23,5 +23,17 @@ namespace Server
 		{
 			return Bundles["MasterData/" + table]["mainAsset"]["fields"]["rows"];
 		}
+
+		/// <summary>Puts a reward row's item (master_item_code, amount) in the character's present box.</summary>
+		public JsonData GivePresent(int characterId, JsonData reward)
+		{
+			var present = StandInServer.Obj();
+			present["id"] = NextId();
+			present["characterId"] = characterId;
+			present["masterItemCode"] = reward["master_item_code"];
+			present["amount"] = reward["amount"];
+			Presents.Add(present);
+			return present;
+		}
 	}
 }

@@ -208,12 +208,7 @@ namespace Server
 			foreach (JsonData row in State.MasterRows("RewardTable"))
 			{
 				if ((string)row["name"] != name) continue;
-				var present = Obj();
-				present["id"] = State.NextId();
-				present["characterId"] = characterId;
-				present["masterItemCode"] = row["master_item_code"];
-				present["amount"] = row["amount"];
-				State.Presents.Add(present);
+				State.GivePresent(characterId, row);
 			}
 		}
 	}

@@ -7,14 +7,7 @@ namespace Solleren.UI
 	{
 		public static GameObject AddChild(this GameObject parent, GameObject prefab)
 		{
-			GameObject child = (GameObject)Object.Instantiate(prefab);
-			Transform t = child.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			child.layer = parent.layer;
-			return child;
+			return NGUITools.AddChild(parent, prefab);
 		}
 	}
 }
