@@ -20,10 +20,10 @@ namespace Example
 
 			GameObject ui = Child(root, "CharacterSelect");
 			var select = ui.AddComponent<CharacterSelect>();
-			Set(select, "errorLabel", Child(ui, "errorLabel").AddComponent<UILabel>());
+			Prefabs.Set(select, "errorLabel", Child(ui, "errorLabel").AddComponent<UILabel>());
 			GameObject input = Child(ui, "usernameInput");
 			Child(input, "Label").AddComponent<UILabel>().text = "名前を入力";
-			Set(select, "usernameInput", input.AddComponent<UIInput>());
+			Prefabs.Set(select, "usernameInput", input.AddComponent<UIInput>());
 
 			var options = new List<CharacterSelectButton>();
 			foreach (var gender in new[] { "Male", "Female" })
@@ -34,20 +34,20 @@ namespace Example
 				button.pressedSprite = gender + "_on";
 				var choice = option.AddComponent<CharacterSelectButton>();
 				choice.masterCharacterCode = options.Count + 1;
-				Set(choice, "characterSelect", select);
+				Prefabs.Set(choice, "characterSelect", select);
 				options.Add(choice);
 			}
-			Set(select, "characterSelectOptions", options);
+			Prefabs.Set(select, "characterSelectOptions", options);
 
 			GameObject dialogObject = Child(ui, "confirmDialog");
 			dialogObject.SetActive(false);
 			var dialog = dialogObject.AddComponent<CharacterSelectConfirmDialog>();
-			Set(dialog, "characterSelect", select);
-			Set(dialog, "characterSprite", Child(dialogObject, "characterSprite").AddComponent<UISprite>());
-			Set(dialog, "messageLabel", Child(dialogObject, "messageLabel").AddComponent<UILabel>());
-			Set(dialog, "maleAtlas", Child(dialogObject, "maleAtlas").AddComponent<UIAtlas>());
-			Set(dialog, "femaleAtlas", Child(dialogObject, "femaleAtlas").AddComponent<UIAtlas>());
-			Set(select, "confirmDialog", dialog);
+			Prefabs.Set(dialog, "characterSelect", select);
+			Prefabs.Set(dialog, "characterSprite", Child(dialogObject, "characterSprite").AddComponent<UISprite>());
+			Prefabs.Set(dialog, "messageLabel", Child(dialogObject, "messageLabel").AddComponent<UILabel>());
+			Prefabs.Set(dialog, "maleAtlas", Child(dialogObject, "maleAtlas").AddComponent<UIAtlas>());
+			Prefabs.Set(dialog, "femaleAtlas", Child(dialogObject, "femaleAtlas").AddComponent<UIAtlas>());
+			Prefabs.Set(select, "confirmDialog", dialog);
 		}
 
 		static GameObject Child(GameObject parent, string name)
@@ -55,12 +55,6 @@ namespace Example
 			var child = new GameObject(name);
 			child.transform.parent = parent.transform;
 			return child;
-		}
-
-		// A serialized field, as the scene file sets it.
-		static void Set(object target, string field, object value)
-		{
-			target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 		}
 	}
 }

@@ -15,11 +15,11 @@ namespace Example
 		{
 			foreach (var course in MasterDataManager.Instance.Get<CourseTable>().All())
 			{
-				Child(root.transform, "Course" + course.code).gameObject.AddComponent<CourseButton>().CourseNum = course.code;
+				Prefabs.Path(root.transform, "Course" + course.code).gameObject.AddComponent<CourseButton>().CourseNum = course.code;
 			}
 			// The return button and the back key go home.
-			Set(Child(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
-			Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
+			Prefabs.Set(Prefabs.Path(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
+			Prefabs.Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
 		}
 
 		/// <summary>
@@ -28,33 +28,33 @@ namespace Example
 		/// </summary>
 		public static void HoleSelect(GameObject root)
 		{
-			var camera = Child(root.transform, "2D UI Objects/2D UI Camera").gameObject;
+			var camera = Prefabs.Path(root.transform, "2D UI Objects/2D UI Camera").gameObject;
 			camera.layer = LayerMask.NameToLayer("2D UI");
 			camera.AddComponent<UICamera>();
-			Child(root.transform, "leftArrow").gameObject.AddComponent<AreaChangeButton>();
-			Child(root.transform, "rightArrow").gameObject.AddComponent<AreaChangeButton>();
-			var dialog = Child(root.transform, "holeDetailDialog").gameObject;
-			Button(Child(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
+			Prefabs.Path(root.transform, "leftArrow").gameObject.AddComponent<AreaChangeButton>();
+			Prefabs.Path(root.transform, "rightArrow").gameObject.AddComponent<AreaChangeButton>();
+			var dialog = Prefabs.Path(root.transform, "holeDetailDialog").gameObject;
+			Button(Prefabs.Path(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
 			foreach (string background in new[] { "normalHoleRoot/Area Bg", "hardHoleRoot/Normal Root/Area Normal Bg", "hardHoleRoot/Hard Root/Area Hard Bg" })
 			{
-				Child(root.transform, background).gameObject.AddComponent<UITiledSprite>();
+				Prefabs.Path(root.transform, background).gameObject.AddComponent<UITiledSprite>();
 			}
-			var atlas = Child(root.transform, "Hole Atlas").gameObject.AddComponent<UIAtlas>();
+			var atlas = Prefabs.Path(root.transform, "Hole Atlas").gameObject.AddComponent<UIAtlas>();
 			int courseId = (int)SharedObjectManager.Get(CourseButton.sharedKeySelectCourse);
 			foreach (var row in MasterDataManager.Instance.Get<HoleTable>().All().Where(h => h.master_course_code == courseId))
 			{
-				var icon = Child(root.transform, (row.IsNormal() ? "normalHoleRoot/Hole" : "hardHoleRoot/Hole") + row.hole_num);
+				var icon = Prefabs.Path(root.transform, (row.IsNormal() ? "normalHoleRoot/Hole" : "hardHoleRoot/Hole") + row.hole_num);
 				// The hole root, a part that the HUD holds, gets its icon root on first ask.
 				icon.parent.gameObject.GetComponent<HoleIconRoot>();
-				var board = Child(icon, "Board Root/Board").gameObject.AddComponent<UISprite>();
+				var board = Prefabs.Path(icon, "Board Root/Board").gameObject.AddComponent<UISprite>();
 				board.atlas = atlas;
 				icon.gameObject.AddComponent<UIImageButton>();
-				Child(icon, "Hole Label").gameObject.AddComponent<UILabel>().text = row.hole_num.ToString();
+				Prefabs.Path(icon, "Hole Label").gameObject.AddComponent<UILabel>().text = row.hole_num.ToString();
 				foreach (string part in new[] { "Medals/Medal1", "Medals/Medal2", "Medals/Medal3", "HoleIn1" })
 				{
-					Child(icon, part);
+					Prefabs.Path(icon, part);
 				}
-				Child(icon, "Lock").gameObject.AddComponent<HoleLockButton>();
+				Prefabs.Path(icon, "Lock").gameObject.AddComponent<HoleLockButton>();
 				var hole = icon.gameObject.AddComponent<Hole>();
 				hole.holeNum = row.hole_num;
 				hole.holeCategory = row.category;
@@ -76,13 +76,13 @@ namespace Example
 			{
 				return;
 			}
-			var camera2d = Child(hudPrefab, "2D UI Objects/2D UI Camera").gameObject;
+			var camera2d = Prefabs.Path(hudPrefab, "2D UI Objects/2D UI Camera").gameObject;
 			camera2d.layer = LayerMask.NameToLayer("2D UI");
 			camera2d.AddComponent<UICamera>();
-			var camera3d = Child(hudPrefab, "3D UI Objects/3D UI Camera").gameObject;
+			var camera3d = Prefabs.Path(hudPrefab, "3D UI Objects/3D UI Camera").gameObject;
 			camera3d.AddComponent<UICamera>();
 			camera3d.AddComponent<Camera>();
-			Child(Resources.Load<ShotGauge>(hud + "2DParts/Shot Gauge UI").transform, "Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button");
+			Prefabs.Path(Resources.Load<ShotGauge>(hud + "2DParts/Shot Gauge UI").transform, "Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button");
 			Resources.Load<ShotTypeLabel>(hud + "2DParts/Shot Type UI");
 			Resources.Load<LandFormTexture>(hud + "2DParts/Land Form Texture UI");
 			Resources.Load<ShotResultUI>(hud + "2DParts/Shot Result UI");
@@ -94,20 +94,20 @@ namespace Example
 			Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall");
 
 			var effect = Resources.Load("Effects/Effect") as GameObject;
-			Set(Resources.Load<OneShotEffect>("GolfCourseObjects/OneShotEffect"), "effectSources",
+			Prefabs.Set(Resources.Load<OneShotEffect>("GolfCourseObjects/OneShotEffect"), "effectSources",
 				new[] { New<EffectSource>(new { id = EffectID.CupIn }) });
 			var results = new List<GolfCourseResultEffectSource>();
 			foreach (GolfCourseResultID id in Enum.GetValues(typeof(GolfCourseResultID)))
 			{
 				results.Add(New<GolfCourseResultEffectSource>(new { id, visualEffect = effect, removeDelay = 3f }));
 			}
-			Set(Resources.Load<GolfCourseResultEffect>("GolfCourseObjects/GolfCourseResultEffect"), "effectSources", results.ToArray());
+			Prefabs.Set(Resources.Load<GolfCourseResultEffect>("GolfCourseObjects/GolfCourseResultEffect"), "effectSources", results.ToArray());
 			var skills = new List<SkillEffectSource>();
 			foreach (SkillEffectID id in Enum.GetValues(typeof(SkillEffectID)))
 			{
 				skills.Add(New<SkillEffectSource>(new { id, visualEffect = effect, removeDelay = 1f }));
 			}
-			Set(Resources.Load<SkillEffect>("GolfCourseObjects/SkillEffect"), "effectSources", skills.ToArray());
+			Prefabs.Set(Resources.Load<SkillEffect>("GolfCourseObjects/SkillEffect"), "effectSources", skills.ToArray());
 		}
 
 		/// <summary>An object of the type with the fields (private ones too) that the values name.</summary>
@@ -116,31 +116,12 @@ namespace Example
 			var made = new T();
 			foreach (PropertyInfo value in values.GetType().GetProperties())
 			{
-				Set(made, value.Name, value.GetValue(values));
+				Prefabs.Set(made, value.Name, value.GetValue(values));
 			}
 			return made;
 		}
 
-		static void Set(object target, string field, object value)
-		{
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		/// <summary>The object at the path under the parent, made where it is not yet there.</summary>
-		static Transform Child(Transform parent, string path)
-		{
-			foreach (string name in path.Split('/'))
-			{
-				var child = parent.Find(name);
-				if (child == null)
-				{
-					child = new GameObject(name).transform;
-					child.parent = parent;
-				}
-				parent = child;
-			}
-			return parent;
-		}
 
 		static void Button(GameObject button, GameObject target, string functionName)
 		{

@@ -89,6 +89,22 @@ namespace Example
 			return child;
 		}
 
+		/// <summary>The object at the path under the parent, made where it is not yet there.</summary>
+		internal static Transform Path(Transform parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				var child = parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name).transform;
+					child.parent = parent;
+				}
+				parent = child;
+			}
+			return parent;
+		}
+
 		internal static void Button(GameObject button, GameObject target, string functionName)
 		{
 			var message = button.AddComponent<UIButtonMessage>();

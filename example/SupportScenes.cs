@@ -23,14 +23,14 @@ namespace Example
 		{
 			// The config's panel comes in an asset bundle.
 			var panel = EngineHost.AddSceneComponent<InstantiateAssetBundle>(root);
-			Set(panel, "path", "UIs/ConfigUI");
-			Set(panel, "closeNowLoading", true);
+			Example.Prefabs.Set(panel, "path", "UIs/ConfigUI");
+			Example.Prefabs.Set(panel, "closeNowLoading", true);
 			foreach (string type in new[] { "BGM", "SE" })
 			{
 				var row = new GameObject(type + " Volume");
 				row.transform.parent = root.transform;
 				var volume = EngineHost.AddSceneComponent<Volume>(row);
-				Set(volume, "type", Enum.Parse(volume.GetType().GetField("type", Fields).FieldType, type));
+				Example.Prefabs.Set(volume, "type", Enum.Parse(volume.GetType().GetField("type", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType, type));
 				var bars = new List<UISprite>();
 				for (int i = 1; i <= 3; i++)
 				{
@@ -38,13 +38,13 @@ namespace Example
 					bar.transform.parent = row.transform;
 					bars.Add(bar);
 				}
-				Set(volume, "volumeSprites", bars);
+				Example.Prefabs.Set(volume, "volumeSprites", bars);
 				row.transform.Find("slider").GetComponent<UISlider>().eventReceiver = row;
 				row.transform.Find("muteSprite").gameObject.SetActive(false);
 			}
 			// The return button and the back key go home.
-			Set(Example.Prefabs.Child(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
-			Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
+			Example.Prefabs.Set(Example.Prefabs.Child(root.transform, "ReturnButton").gameObject.AddComponent<JumpScene>(), "sceneName", JumpScene.SceneName.MainMenu);
+			Example.Prefabs.Set(EngineHost.AddSceneComponent<JumpSceneAndroidBack>(root), "sceneName", JumpScene.SceneName.MainMenu);
 		}
 
 		/// <summary>
@@ -54,7 +54,7 @@ namespace Example
 		/// </summary>
 		public static void CodeInput(GameObject root)
 		{
-			GameObject camera = Path(root.transform, "Camera").gameObject;
+			GameObject camera = Example.Prefabs.Path(root.transform, "Camera").gameObject;
 			camera.layer = LayerMask.NameToLayer("2D UI");
 			camera.AddComponent<UICamera>();
 			foreach (var panel in new[] { new KeyValuePair<string, int>("inviteCodePanel", 2), new KeyValuePair<string, int>("serialCodePanel", 3), new KeyValuePair<string, int>("passCodePanel", 1) })
@@ -63,13 +63,13 @@ namespace Example
 				var labels = new UILabel[panel.Value];
 				for (int i = 0; i < labels.Length; i++)
 				{
-					Transform input = Path(codePanel.transform, "Input " + (i + 1));
+					Transform input = Example.Prefabs.Path(codePanel.transform, "Input " + (i + 1));
 					input.gameObject.AddComponent<UIInput>();
-					labels[i] = Path(input, "Label").gameObject.AddComponent<UILabel>();
+					labels[i] = Example.Prefabs.Path(input, "Label").gameObject.AddComponent<UILabel>();
 				}
-				Set(codePanel, "labels", labels);
+				Example.Prefabs.Set(codePanel, "labels", labels);
 			}
-			Button(root.transform, Path(root.transform, "Submit Button"), "OnPressSubmitButton");
+			Button(root.transform, Example.Prefabs.Path(root.transform, "Submit Button"), "OnPressSubmitButton");
 		}
 
 		/// <summary>The error screen: a tap anywhere goes back to the title.</summary>
@@ -86,7 +86,7 @@ namespace Example
 		{
 			Resources.Load<SmartictMenu>("UIs/SmartictUI/Smartict Menu").GetComponent<SmartictLogin>();
 			var nowLoading = Resources.Load<UpdateProgressLabel>("UIs/NowLoading");
-			GameObject progress = Path(nowLoading.transform, "Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").gameObject;
+			GameObject progress = Example.Prefabs.Path(nowLoading.transform, "Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").gameObject;
 			if (progress.GetComponent<UILabel>() == null)
 			{
 				progress.AddComponent<UILabel>();
@@ -97,48 +97,33 @@ namespace Example
 			{
 				return;
 			}
-			Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
-			Transform contents = Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
-			Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();
-			Path(contents, "Team Name Root/Team Name Label").gameObject.AddComponent<UILabel>();
-			Transform type = Path(contents, "Contact Type Root/Contact Type Pull Down/Contact Type Button Main");
-			Path(type, "Contact Type  ButtonL/Contact Type Massage Label").gameObject.AddComponent<UILabel>();
-			Path(type, "Contact Type  ButtonL/Contact Type Button BgL").gameObject.AddComponent<UISprite>();
-			Path(type, "Contact Type ButtonS/Contact Type Button BgS").gameObject.AddComponent<UISprite>();
-			Button(hud, Path(type, "Contact Type ButtonS"), "OnClickButtonPullDown");
-			Transform input = Path(contents, "Contact Contents Root/Contact Contents Input");
-			Path(input, "Submit Text Label").gameObject.AddComponent<UILabel>();
-			Path(input, "Text Background").gameObject.AddComponent<UISprite>();
+			Example.Prefabs.Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
+			Transform contents = Example.Prefabs.Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
+			Example.Prefabs.Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();
+			Example.Prefabs.Path(contents, "Team Name Root/Team Name Label").gameObject.AddComponent<UILabel>();
+			Transform type = Example.Prefabs.Path(contents, "Contact Type Root/Contact Type Pull Down/Contact Type Button Main");
+			Example.Prefabs.Path(type, "Contact Type  ButtonL/Contact Type Massage Label").gameObject.AddComponent<UILabel>();
+			Example.Prefabs.Path(type, "Contact Type  ButtonL/Contact Type Button BgL").gameObject.AddComponent<UISprite>();
+			Example.Prefabs.Path(type, "Contact Type ButtonS/Contact Type Button BgS").gameObject.AddComponent<UISprite>();
+			Button(hud, Example.Prefabs.Path(type, "Contact Type ButtonS"), "OnClickButtonPullDown");
+			Transform input = Example.Prefabs.Path(contents, "Contact Contents Root/Contact Contents Input");
+			Example.Prefabs.Path(input, "Submit Text Label").gameObject.AddComponent<UILabel>();
+			Example.Prefabs.Path(input, "Text Background").gameObject.AddComponent<UISprite>();
 			input.gameObject.AddComponent<UIInput>();
-			Set(input.gameObject.AddComponent<ContactContensInput>(), "contactHUDObject", hud.gameObject);
-			Button(hud, Path(contents, "Submit Button"), "OnClickSendContact");
-			Button(hud, Path(hud.transform, "Close Button"), "OnClickCloseButton");
-			Button(hud, Path(hud.transform, "Privacy Policy Button"), "OnPrivacyPolicy");
-			Path(hud.transform, "Anchor").gameObject.AddComponent<UIAnchor>();
-			Transform popup = ((GameObject)hud.GetType().GetField("popupRootObj", Fields).GetValue(hud)).transform;
+			Example.Prefabs.Set(input.gameObject.AddComponent<ContactContensInput>(), "contactHUDObject", hud.gameObject);
+			Button(hud, Example.Prefabs.Path(contents, "Submit Button"), "OnClickSendContact");
+			Button(hud, Example.Prefabs.Path(hud.transform, "Close Button"), "OnClickCloseButton");
+			Button(hud, Example.Prefabs.Path(hud.transform, "Privacy Policy Button"), "OnPrivacyPolicy");
+			Example.Prefabs.Path(hud.transform, "Anchor").gameObject.AddComponent<UIAnchor>();
+			Transform popup = ((GameObject)Example.Prefabs.Field(hud, "popupRootObj")).transform;
 			foreach (string name in new[] { "不具合", "アカウント", "その他" })
 			{
-				Transform entry = Path(popup, name);
-				Path(entry, "Label").gameObject.AddComponent<UILabel>().text = name;
+				Transform entry = Example.Prefabs.Path(popup, name);
+				Example.Prefabs.Path(entry, "Label").gameObject.AddComponent<UILabel>().text = name;
 				Button(hud, entry, "OnClickContentTypeL");
 			}
 		}
 
-		/// <summary>The child at the path, made where missing.</summary>
-		static Transform Path(Transform parent, string path)
-		{
-			foreach (string name in path.Split('/'))
-			{
-				Transform child = parent.Find(name);
-				if (child == null)
-				{
-					child = new GameObject(name).transform;
-					child.parent = parent;
-				}
-				parent = child;
-			}
-			return parent;
-		}
 
 		static void Button(Component target, Transform button, string message)
 		{
@@ -147,12 +132,5 @@ namespace Example
 			click.functionName = message;
 		}
 
-		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		/// <summary>A serialized field of a component, as the scene file sets it.</summary>
-		static void Set(Component component, string field, object value)
-		{
-			component.GetType().GetField(field, Fields).SetValue(component, value);
-		}
 	}
 }
