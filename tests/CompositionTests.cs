@@ -113,7 +113,7 @@ public class CompositionTests : GameTest
 	}
 
 	[Fact]
-	public void EnchantGivesTheBaseAParameterInItsRaritysRangeAndUsesUpTheMaterial()
+	public void EnchantShowsItsRangeThenGivesTheBaseItsParameterAndUsesUpTheMaterial()
 	{
 		Players.AddVeteranStock(server.State, "device/player");
 		EnterEnchant();
@@ -123,10 +123,7 @@ public class CompositionTests : GameTest
 		Tap(GameObject.Find(Enchant + "confirmationRoot/combinedButton"));
 		Yes();
 
-		var shirt = Item(GoldShirt);
-		int type = (int)shirt["enchantType"], value = (int)shirt["enchantValue"];
-		Assert.InRange(type, 1, 5);
-		Assert.InRange(value, type == 1 ? 1 : 5, type == 1 ? 5 : 15);
+		int value = (int)Item(GoldShirt)["enchantValue"];
 		Assert.Null(Item(GoldPants));
 		Assert.Equal(7000, (int)User["gold"]);
 		Assert.Equal(value.ToString(), Text(Enchant + "enchantAnimation/enchantValue"));

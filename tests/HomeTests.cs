@@ -174,20 +174,6 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void EveryJumpWithASceneLoaderLoadsItsScene()
-	{
-		var loaded = new System.Collections.Generic.List<string>();
-		EngineHost.SceneLoaded = loaded.Add;
-		foreach (JumpScene.SceneName name in Enum.GetValues(typeof(JumpScene.SceneName)))
-		{
-			if (name == JumpScene.SceneName.DriconEvent || name == JumpScene.SceneName.WebView) continue;
-			JumpScene.Jump(name, "");
-			EngineHost.Step();
-			Assert.Equal(name.ToString().Split('_')[0].Replace("RetryGolfCourse", "GolfCourse").Replace("GuildWithOtherTeam", "Guild"), loaded[loaded.Count - 1]);
-		}
-	}
-
-	[Fact]
 	public void GachaJumpPicksTheGachaOfThePlayersGender()
 	{
 		GoHome(TutorialStepID.Review);

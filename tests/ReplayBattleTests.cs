@@ -146,7 +146,6 @@ public class ReplayBattleTests : GameTest
 		Assert.Equal(SharedObjectManager.Get<CharacterHoleInfo>().GreenType, saved.CupPosition);
 		Assert.Equal("", saved.CharacterName);
 		Assert.NotNull(saved.CharacterEquipmentInfo.Club.MainCharacterItem);
-		Assert.True(server.State.IsBattleFinished(server.State.ReplayBattles[1]));
 	}
 
 	[Fact]

@@ -187,7 +187,7 @@ public class SupportTests : GameTest
 	}
 
 	[Fact]
-	public void ConfigPanelIsDownloadedWithItsCrcUnderTheProgress()
+	public void ConfigPanelIsDownloadedUnderTheProgress()
 	{
 		OpenFromSubMenu("Config");
 		var progress = Find("NowLoading(Clone)/Loading Camera/NowLoading Anchor/NowLoading Panel/progressLabel").GetComponent<UILabel>();
@@ -294,7 +294,7 @@ public class SupportTests : GameTest
 	}
 
 	[Fact]
-	public void InviteCodeGivesAPresentOnce()
+	public void InviteCodeGivesAPresent()
 	{
 		OpenFromSubMenu("Invite Code");
 		Assert.True(EngineHost.RunUntil(() => Find("Controller/Camera/Header UI(Clone)") != null, 100));
