@@ -6,7 +6,7 @@ namespace Solleren.Eagle.Network
 {
 	/// <summary>キャラクターのコース情報</summary>
 	[System.Serializable]
-	public partial class CharacterHoleInfo
+	public class CharacterHoleInfo
 	{
 		public int CharacterId { get; set; }
 		public int MasterHoleCode { get; set; }

@@ -5,7 +5,7 @@ namespace Solleren.Eagle.Network
 {
 	/// <summary>ホールのプレイ記録</summary>
 	[System.Serializable]
-	public partial class HolePlayRecordInfo
+	public class HolePlayRecordInfo
 	{
 		public int CharacterId { get; set; }
 		public int CharacterFirstMp { get; set; }
@@ -32,14 +32,6 @@ namespace Solleren.Eagle.Network
 			instance.CharacterEquipmentInfo = CharacterEquipmentInfo.Create(jsonData.GetValueOrDefault("characterEquipmentInfo"));
 			instance.ShotRecords = ShotRecordInfo.CreateList(jsonData.GetValueOrDefault("shotRecords")) ?? new List<ShotRecordInfo>();
 			return instance;
-		}
-
-		public static List<HolePlayRecordInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<HolePlayRecordInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 
 		public string CharacterName { get; set; }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 
 namespace Solleren.Eagle.Network
@@ -12,14 +11,6 @@ namespace Solleren.Eagle.Network
 		{
 			if (jsonData == null) return null;
 			return new ItemInfo();
-		}
-
-		public static List<ItemInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<ItemInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 	}
 }

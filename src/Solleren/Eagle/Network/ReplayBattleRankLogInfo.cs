@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 
 namespace Solleren.Eagle.Network
@@ -12,14 +11,6 @@ namespace Solleren.Eagle.Network
 		{
 			if (jsonData == null) return null;
 			return new ReplayBattleRankLogInfo();
-		}
-
-		public static List<ReplayBattleRankLogInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<ReplayBattleRankLogInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 	}
 }

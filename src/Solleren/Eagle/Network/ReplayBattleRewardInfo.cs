@@ -25,13 +25,5 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("unlockedHoleIds", out v)) for (var i = 0; i < v.Count; i++) instance.UnlockedHoleIds.Add((int)v[i]);
 			return instance;
 		}
-
-		public static List<ReplayBattleRewardInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<ReplayBattleRewardInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
-		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 
 namespace Solleren.Eagle.Network
@@ -20,14 +19,6 @@ namespace Solleren.Eagle.Network
 			JsonData v;
 			if (jsonData.TryGetValue("totalPp", out v)) instance.TotalPp = (int)v;
 			return instance;
-		}
-
-		public static List<TeamEventIndividualScoreInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<TeamEventIndividualScoreInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
@@ -44,14 +43,6 @@ namespace Solleren.Eagle.Network
 			if (jsonData.TryGetValue("rareEp", out v)) instance.RareEp = (int)v;
 			if (jsonData.TryGetValue("nightmareKey", out v)) instance.NightmareKey = (int)v;
 			return instance;
-		}
-
-		public static List<UserInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<UserInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 
 		/// <summary>
