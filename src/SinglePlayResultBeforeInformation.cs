@@ -4,13 +4,9 @@
 public class SinglePlayResultBeforeInformation
 {
 	public int Level { get; private set; }
-	public int Experience { get; private set; }
-	public int MaxStorage { get; private set; }
 
 	public SinglePlayResultBeforeInformation(int level, int experience, int maxStorage)
 	{
 		Level = level;
-		Experience = experience;
-		MaxStorage = maxStorage;
 	}
 }

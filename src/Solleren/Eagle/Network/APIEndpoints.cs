@@ -218,9 +218,7 @@ namespace Solleren.Eagle.Network {
                     RewardGachaPoints = (int)j.GetValueOrDefault("rewardGachaPoints"),
                     RewardItems = CharacterItemInfo.CreateList(j.GetValueOrDefault("rewardItems")),
                     CharacterInfo = CharacterInfo.Create(j.GetValueOrDefault("characterInfo")),
-                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo")),
-                    RewardEp = (int)j.GetValueOrDefault("rewardEp"),
-                    RewardRareEp = (int)j.GetValueOrDefault("rewardRareEp")
+                    UserInfo = UserInfo.Create(j.GetValueOrDefault("userInfo"))
                 });
         }
 

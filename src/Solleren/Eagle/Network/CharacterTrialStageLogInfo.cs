@@ -8,7 +8,6 @@ namespace Solleren.Eagle.Network
 	public class CharacterTrialStageLogInfo
 	{
 		public int CharacterId { get; set; }
-		public int TrialEventCode { get; set; }
 		public int TrialEventRound { get; set; }
 		public int TrialEventStageNumber { get; set; }
 		public string State { get; set; }
@@ -20,7 +19,6 @@ namespace Solleren.Eagle.Network
 		public CharacterTrialStageLogInfo(int characterId, int trialEventCode, int trialEventRound, int trialEventStageNumber, string state)
 		{
 			CharacterId = characterId;
-			TrialEventCode = trialEventCode;
 			TrialEventRound = trialEventRound;
 			TrialEventStageNumber = trialEventStageNumber;
 			State = state;
@@ -33,7 +31,6 @@ namespace Solleren.Eagle.Network
 			var instance = new CharacterTrialStageLogInfo();
 			JsonData v;
 			if (jsonData.TryGetValue("characterId", out v)) instance.CharacterId = (int)v;
-			if (jsonData.TryGetValue("trialEventCode", out v)) instance.TrialEventCode = (int)v;
 			if (jsonData.TryGetValue("trialEventRound", out v)) instance.TrialEventRound = (int)v;
 			if (jsonData.TryGetValue("trialEventStageNumber", out v)) instance.TrialEventStageNumber = (int)v;
 			if (jsonData.TryGetValue("state", out v)) instance.State = (string)v;

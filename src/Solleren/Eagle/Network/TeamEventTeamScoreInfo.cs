@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 
 namespace Solleren.Eagle.Network
@@ -12,7 +11,6 @@ namespace Solleren.Eagle.Network
 		public static readonly string SharedObjectTimeKey = "TeamEventTeamScoreInfoTime";
 
 		public int TotalTep { get; set; }
-		public int TotalPp { get; set; }
 		public string ComboEndAt { get; set; }
 		public int SectionPp { get; set; }
 		public int SectionPlayer { get; set; }
@@ -24,19 +22,10 @@ namespace Solleren.Eagle.Network
 			var instance = new TeamEventTeamScoreInfo();
 			JsonData v;
 			if (jsonData.TryGetValue("totalTep", out v)) instance.TotalTep = (int)v;
-			if (jsonData.TryGetValue("totalPp", out v)) instance.TotalPp = (int)v;
 			if (jsonData.TryGetValue("comboEndAt", out v)) instance.ComboEndAt = (string)v;
 			if (jsonData.TryGetValue("sectionPp", out v)) instance.SectionPp = (int)v;
 			if (jsonData.TryGetValue("sectionPlayer", out v)) instance.SectionPlayer = (int)v;
 			return instance;
-		}
-
-		public static List<TeamEventTeamScoreInfo> CreateList(JsonData jsonData)
-		{
-			if (jsonData == null) return null;
-			var list = new List<TeamEventTeamScoreInfo>();
-			for (var i = 0; i < jsonData.Count; i++) list.Add(Create(jsonData[i]));
-			return list;
 		}
 	}
 }

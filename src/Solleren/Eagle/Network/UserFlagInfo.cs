@@ -8,7 +8,6 @@ namespace Solleren.Eagle.Network
 	public class UserFlagInfo
 	{
 		public string Key { get; set; }
-		public string Value { get; set; }
 
 		/// <summary>JSONデータからの作成</summary>
 		public static UserFlagInfo Create(JsonData jsonData)
@@ -17,7 +16,6 @@ namespace Solleren.Eagle.Network
 			var instance = new UserFlagInfo();
 			JsonData v;
 			if (jsonData.TryGetValue("key", out v)) instance.Key = (string)v;
-			if (jsonData.TryGetValue("value", out v)) instance.Value = (string)v;
 			return instance;
 		}
 
