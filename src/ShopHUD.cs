@@ -168,16 +168,12 @@ public class ShopHUD : UIBehaviour
 		{
 			if (t.IsCompleted)
 			{
-				// Each part of the reply may be missing; what came replaces the local copy.
-				if (t.Result.UserInfo != null) manager.UserInfo = t.Result.UserInfo;
-				if (t.Result.CharacterInfo != null) manager.CharacterInfo = t.Result.CharacterInfo;
-				if (t.Result.CharacterItems != null)
+				manager.UserInfo = t.Result.UserInfo;
+				manager.CharacterInfo = t.Result.CharacterInfo;
+				foreach (var bought in t.Result.CharacterItems)
 				{
-					foreach (var bought in t.Result.CharacterItems)
-					{
-						items.RemoveAll(item => item.Id == bought.Id);
-						items.Add(bought);
-					}
+					items.RemoveAll(item => item.Id == bought.Id);
+					items.Add(bought);
 				}
 				card.UpdateInfo(items.Find(item => item.MasterItemCode == card.data.master_item_code));
 				sceneBaseUI.Header.Refresh();

@@ -52,9 +52,6 @@ public class WebAPIManager : MonoBehaviour
 
 	public void OnAPIEndpointChanged(string url)
 	{
-		if (!string.IsNullOrEmpty(url))
-		{
-			((API)WebAPI.Interface).BaseUrl = url;
-		}
+		((API)WebAPI.Interface).BaseUrl = url;
 	}
 }
