@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Base for the four play modes; each mode decides how a hole is started and what happens with the
+/// Base for the play modes; each mode decides how a hole is started and what happens with the
 /// result once it is finished.
 /// </summary>
 public abstract class GolfCourseGameMode
