@@ -40,6 +40,7 @@ namespace Example
 			Console.WriteLine("Server stand-in at " + server.BaseUrl);
 			Console.WriteLine(Help);
 			EngineHost.SceneLoaded = SceneMap.Load;
+			PlayMakerFSM.LoadGraph = TutorialGraph.Load;
 			Application.LoadLevel("Title");
 			Wait(3);
 			string line;

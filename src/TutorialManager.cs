@@ -47,10 +47,18 @@ public class TutorialManager : MonoBehaviour
 
 	/// <summary>
 	/// Sets up the tutorial of the scene for the player's step, then calls back. The tutorials'
-	/// graphs are PlayMaker data, not the game's code, so none is attached here and Fsm stays null.
+	/// graphs are PlayMaker data, not the game's code: the FSM that StartTutorial added runs them.
+	/// A player whose tutorial is done has none: that FSM goes, and the scene runs as for any player.
 	/// </summary>
 	public void SetUpTutorial(Action onSetUp)
 	{
+		if (Fsm != null && IsTutorialAchieved())
+		{
+			Destroy(GetComponent<PlayMakerController>());
+			Destroy(Fsm);
+			Fsm = null;
+			TutorialStep = TutorialStepID.None;
+		}
 		if (onSetUp != null)
 		{
 			onSetUp();

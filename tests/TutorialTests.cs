@@ -38,10 +38,10 @@ public class TutorialTests : GameTest
 	}
 
 	// Clicks a button of the NPC window once the window is built and the button sends to its receiver.
-	static void Press(string button)
+	static void Press(string button, string window = Window)
 	{
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Window + button) != null && GameObject.Find(Window + button).GetComponent<UIButtonMessage>().target != null, 100));
-		Click(Window + button);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + button) != null && GameObject.Find(window + button).GetComponent<UIButtonMessage>().target != null, 100));
+		Click(window + button);
 	}
 
 	static string Text(string path)
@@ -51,8 +51,9 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void NewUserCreatesACharacterAndTheTutorialStarts()
+	public void NewUserCreatesACharacterAndTheTutorialTakesItHome()
 	{
+		PlayMakerFSM.LoadGraph = TutorialGraph.Load;
 		LogIn();
 		Application.LoadLevel("CharacterSelect");
 		GameObject select = GameObject.Find(Select);
@@ -65,12 +66,22 @@ public class TutorialTests : GameTest
 		Assert.Equal("女性キャラクターでよろしいですか？", Text(Select + "/confirmDialog/messageLabel"));
 		GameObject.Find(Select + "/confirmDialog").SendMessage("OnYesClick");
 
-		Assert.True(EngineHost.RunUntil(() => TutorialManager.Instance.TutorialStep == TutorialStepID.CharacterCreate, 100));
+		// Home's tutorial welcomes the new character by name, its first step saved.
+		const string home = "Main Menu HUD(Clone)/ui2dCamera/";
+		const string welcome = home + "NPCWindow(Clone)/Dialog Bottom/Panel/Table/";
+		Assert.Equal("ようこそ、" + name + "さん！", Text(welcome + "1Text(Clone)"));
 		var character = server.State.Characters.Find(c => (string)c["name"] == name);
 		Assert.Equal(2, (int)character["gender"]);
 		Assert.Equal((int)character["id"], WebAPIManager.GetInstance().CharacterInfo.Id);
 		Assert.Single((List<CharacterHoleInfo>)Eagle.SharedObjectManager.Get(Hole.sharedKeyUnlockHoleList));
-		Assert.Equal(PlayMakerController.tutorialStartEvent, TutorialManager.Instance.Fsm.Fsm.LastEvent.Name);
+		var user = server.State.Users.Find(u => (int)u["selectedCharacterId"] == (int)character["id"]);
+		Assert.Equal((int)TutorialStepID.CharacterCreate, (int)user["tutorialStep"]);
+
+		// Its OK ends the tutorial: home again, run as for any player, opens the day's news.
+		Press("0Button Set1(Clone)/OK Button", welcome);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(home + "noticeWebPanelPrefab(Clone)") != null, 300));
+		Assert.Equal((int)TutorialStepID.GolfPlayTips, (int)user["tutorialStep"]);
+		Assert.Null(TutorialManager.Instance.Fsm);
 	}
 
 	[Fact]

@@ -1,4 +1,6 @@
-// Stand-in for PlayMaker's Fsm: its owner, variables, the running action and the events sent to it.
+// Stand-in for PlayMaker's Fsm: its owner, variables, states with their actions and transitions, and the events sent to it.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
@@ -12,18 +14,33 @@ namespace HutongGames.PlayMaker
 		public FsmEvent(string name) { Name = name; }
 	}
 
-	// The states and transitions are not here: the last event sent is kept for the host to read and act on.
+	// A state: its actions, entered in turn, and the state that each event it listens to leads to.
+	public class FsmState
+	{
+		public readonly string Name;
+		public readonly FsmStateAction[] Actions;
+		public readonly Dictionary<string, FsmState> Transitions = new Dictionary<string, FsmState>();
+
+		public FsmState(string name, params FsmStateAction[] actions)
+		{
+			Name = name;
+			Actions = actions;
+		}
+	}
+
 	public class Fsm
 	{
 		public readonly MonoBehaviour Owner;
 		public readonly FsmVariables Variables = new FsmVariables();
 
-		public FsmStateAction ActiveAction { get; private set; }
+		public FsmState ActiveState { get; private set; }
 		public FsmEvent LastEvent { get; private set; }
+
+		bool entering;
 
 		public Fsm(MonoBehaviour owner) { Owner = owner; }
 
-		// A null event (an action's event left unset) sends nothing.
+		// A null event (an action's event left unset) sends nothing; an event that the active state has a transition on leads to its state.
 		public void Event(FsmEvent fsmEvent)
 		{
 			if (fsmEvent == null)
@@ -32,6 +49,11 @@ namespace HutongGames.PlayMaker
 			}
 			LastEvent = fsmEvent;
 			Debug.Log("FSM " + Owner.name + ": event " + fsmEvent.Name);
+			FsmState next;
+			if (ActiveState != null && ActiveState.Transitions.TryGetValue(fsmEvent.Name, out next))
+			{
+				Enter(next);
+			}
 		}
 
 		public void Event(string eventName) { Event(new FsmEvent(eventName)); }
@@ -47,24 +69,67 @@ namespace HutongGames.PlayMaker
 
 		public FsmObject GetFsmObject(string name) { return Variables.GetFsmObject(name); }
 
-		// Runs an action as its state is entered; the action left before is exited first.
-		public void Enter(FsmStateAction action)
+		// Enters the state, the state left before exited first: its actions are entered in turn until one's event leaves it.
+		public void Enter(FsmState state)
 		{
 			Exit();
-			ActiveAction = action;
-			action.Fsm = this;
-			action.Finished = false;
-			action.OnEnter();
+			ActiveState = state;
+			foreach (FsmStateAction action in state.Actions)
+			{
+				action.Fsm = this;
+				action.Finished = false;
+			}
+			entering = true;
+			try
+			{
+				foreach (FsmStateAction action in state.Actions)
+				{
+					if (ActiveState != state)
+					{
+						return;
+					}
+					action.OnEnter();
+				}
+			}
+			finally
+			{
+				entering = false;
+			}
+			ActionFinished(null);
 		}
+
+		// Runs an action as a state of its own is entered.
+		public void Enter(FsmStateAction action) { Enter(new FsmState(action.GetType().Name, action)); }
 
 		public void Exit()
 		{
-			FsmStateAction action = ActiveAction;
-			ActiveAction = null;
-			if (action != null)
+			FsmState state = ActiveState;
+			ActiveState = null;
+			if (state == null)
+			{
+				return;
+			}
+			foreach (FsmStateAction action in state.Actions)
 			{
 				action.OnExit();
 			}
+		}
+
+		// A state whose actions are all done sends FINISHED; an action that never finishes keeps its state until another event.
+		internal void ActionFinished(FsmStateAction action)
+		{
+			if (entering || ActiveState == null || ActiveState.Actions.Length == 0 || (action != null && Array.IndexOf(ActiveState.Actions, action) < 0))
+			{
+				return;
+			}
+			foreach (FsmStateAction a in ActiveState.Actions)
+			{
+				if (!a.Finished)
+				{
+					return;
+				}
+			}
+			Event(FsmEvent.Finished);
 		}
 	}
 }

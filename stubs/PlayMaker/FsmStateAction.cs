@@ -10,11 +10,11 @@ namespace HutongGames.PlayMaker
 		public virtual void OnEnter() { }
 		public virtual void OnExit() { }
 
-		// A state whose action is done sends FINISHED.
+		// The state sends FINISHED once all its actions are done.
 		public void Finish()
 		{
 			Finished = true;
-			Fsm.Event(FsmEvent.Finished);
+			Fsm.ActionFinished(this);
 		}
 	}
 }

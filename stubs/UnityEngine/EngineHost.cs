@@ -68,7 +68,7 @@ namespace UnityEngine
 		// For hosts: a key press (the Android back key is Escape), down during the next frame.
 		public static void PressKey(KeyCode key) { Input.s_pressed = key; }
 
-		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level, the log callback and the scene hook.
+		// For tests: destroys every object (kept ones too), clears PlayerPrefs, time, the loaded level, the log callback, the scene hook and the FSM graph hook.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_objects.ToArray())
@@ -79,6 +79,7 @@ namespace UnityEngine
 			s_destroyQueue.Clear();
 			s_pendingScene = null;
 			SceneLoaded = null;
+			global::PlayMakerFSM.LoadGraph = null;
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
 			Application.s_loadedLevelName = "";
