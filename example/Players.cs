@@ -71,10 +71,14 @@ namespace Example
 
 		/// <summary>
 		/// The device keeps the first character's nightmare stage 1 unfinished: its session key and its
-		/// start, as the game saves them, under the character's keys.
+		/// start, as the game saves them, under the character's keys; the server keeps the session.
 		/// </summary>
 		public static void LeaveNightmareUnfinished(State state)
 		{
+			var session = StandInServer.Obj();
+			session["characterId"] = state.Characters[0]["id"];
+			session["nightmareStageCode"] = 1;
+			state.HoleSessions["nightmare"] = session;
 			string character = "Character" + state.Characters[0]["id"] + ".";
 			UnityEngine.PlayerPrefs.SetString(character + "NightmareResumeSessionKey", "nightmare");
 			UnityEngine.PlayerPrefs.SetString(character + "NightmareResumeRecord", "{\"stageCode\":1,\"holeNumber\":1,\"greenType\":1,\"windAngle\":0.0,\"windVelocity\":0.0,\"holeRecords\":[]}");

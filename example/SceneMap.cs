@@ -39,6 +39,7 @@ namespace Example
 			{ "TrialEvent", new[] { typeof(TrialEventHUD) } },
 			{ "DriconEvent", new[] { typeof(DriconEventHUD) } },
 			{ "NightmareBreak", new[] { typeof(NightmareBreakController) } },
+			{ "Nightmare", new[] { typeof(NightmareController) } },
 		};
 
 		/// <summary>

@@ -191,21 +191,15 @@ public class EventStageTests : GameTest
 		Assert.True(EngineHost.RunUntil(() => Text("Controller/scoreCurrentLabel") == (int)best + "y", 100));
 	}
 
-	// Logs in and starts the nightmare stage as its stage select would: the session key and the
-	// stage's start kept for resuming, its first hole on the golf course, up to the first address.
-	static void StartNightmare(int stageCode)
+	// Logs in while the nightmare event that holds the stage is on, and opens the Nightmare scene as
+	// home's banner does: the stage starts with its first hole on the golf course, up to the first address.
+	void StartNightmare(int eventCode)
 	{
+		Players.HoldNightmareEvent(server.State);
+		server.State.MasterRows("NightmareEventTable")[0]["code"] = eventCode;
 		TitleTests.StartAndApprove();
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 100));
-		var hole = NightmareStageHoleTable.GetStageHoles(stageCode)[0];
-		var result = new NightmareStageResultData(stageCode);
-		NightmareResumeData.SaveSessionKey("nightmare");
-		NightmareResumeData.SaveStageRecords(result, 1, 1, 0f, 0f);
-		GameMode.Current = GameMode.Type.Nightmare;
-		SharedObjectManager.Register(new CharacterHoleInfo {
-			CharacterId = WebAPIManager.GetInstance().CharacterInfo.Id, MasterHoleCode = hole.master_hole_code, GreenType = 1,
-			NightmareStageHoleData = hole, NightmareStageResultData = result });
-		SceneSelector.LoadGolfCourseScene();
+		SceneSelector.LoadNightmare();
 		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
 	}
 
@@ -286,7 +280,6 @@ public class EventStageTests : GameTest
 	public void AnUnfinishedNightmareIsResumedOrGivenUpAtTheNextStart()
 	{
 		const string window = "Controller/2D UI Camera/NPCWindow(Clone)/Dialog Center/Panel/Table/";
-		Players.HoldNightmareEvent(server.State);
 		StartNightmare(1);
 		GolfTests.Shoot();
 		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 1000));
@@ -297,7 +290,8 @@ public class EventStageTests : GameTest
 		Assert.Contains("ハイナイトメア", Text(window + "1Text(Clone)"));
 		Answer("No Button");
 		Answer("Yes Button");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Nightmare", 100));
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse" && GolfTests.IsReady(), 600));
+		Assert.Equal("1", Text("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Hole Information UI(Clone)/Nightmare Stage Count(Clone)/strokeCountLabel"));
 		Assert.True(NightmareResumeData.ExistsResumeData(1));
 
 		// At the one after: declined twice, the stage is given up.

@@ -1,4 +1,5 @@
 // Stands in for the game server's nightmare stages.
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -12,21 +13,48 @@ namespace Server
 
 	public partial class StandInServer
 	{
+		/// <summary>Opens the stage's session.</summary>
+		[Route("/nightmare/start")]
+		JsonData StartNightmareStage(Call call)
+		{
+			string sessionKey = Guid.NewGuid().ToString("N");
+			State.HoleSessions[sessionKey] = call.Args;
+			var reply = Obj();
+			reply["allowed"] = true;
+			reply["sessionKey"] = sessionKey;
+			return reply;
+		}
+
+		/// <summary>Ends the character's stage session that the call names; another key is an error.</summary>
+		void EndNightmareSession(Call call)
+		{
+			JsonData session;
+			string sessionKey = (string)call.Args["sessionKey"];
+			if (sessionKey == null || !State.HoleSessions.TryGetValue(sessionKey, out session) || (int)session["characterId"] != (int)call.Args["characterId"])
+			{
+				throw new RpcError("SESSION", 11, "ステージのセッションがありません");
+			}
+			State.HoleSessions.Remove(sessionKey);
+		}
+
+		/// <summary>Ends the stage's session.</summary>
 		[Route("/nightmare/giveup")]
 		JsonData GiveupNightmareStage(Call call)
 		{
+			EndNightmareSession(call);
 			var reply = Obj();
 			reply["userInfo"] = call.User;
 			return reply;
 		}
 
 		/// <summary>
-		/// A cleared stage: keeps the character's fewest strokes; the first clear gives the seed's
-		/// gold.
+		/// A cleared stage ends its session and keeps the character's fewest strokes; the first clear
+		/// gives the seed's gold.
 		/// </summary>
 		[Route("/nightmare/finish")]
 		JsonData FinishNightmareStage(Call call)
 		{
+			EndNightmareSession(call);
 			string key = (int)call.Args["characterId"] + ":" + (int)call.Args["nightmareStageCode"];
 			int strokes = (int)call.Args["strokeCount"];
 			int best;

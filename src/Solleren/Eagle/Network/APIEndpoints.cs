@@ -445,6 +445,14 @@ namespace Solleren.Eagle.Network {
                 j => new SetUserFlagResponse { UserFlags = UserFlagInfo.CreateList(j.GetValueOrDefault("userFlags")) });
         }
 
+        public Task<StartNightmareStageResponse> StartNightmareStageAsync(int characterId, int nightmareStageCode) {
+            return Call("/nightmare/start", Args("characterId", characterId, "nightmareStageCode", nightmareStageCode),
+                j => new StartNightmareStageResponse {
+                    Allowed = (bool)j.GetValueOrDefault("allowed"),
+                    SessionKey = (string)j.GetValueOrDefault("sessionKey")
+                });
+        }
+
         public Task<StartReplayBattleHoleResponse> StartReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode) {
             return Call("/replay_battles/start_hole", Args("characterId", characterId, "replayBattleId", replayBattleId, "masterHoleCode", masterHoleCode),
                 j => new StartReplayBattleHoleResponse { HolePlayRecordInfo = HolePlayRecordInfo.Create(j.GetValueOrDefault("holePlayRecordInfo")) });

@@ -54,6 +54,7 @@ namespace Solleren.Eagle.Network {
         Task<SearchGuildResponse> SearchGuildAsync(int characterId, string keyword);
         Task<SellCharacterEquipmentResponse> SellCharacterEquipmentAsync(int characterId, List<int> characterItemIds);
         Task<SetUserFlagResponse> SetUserFlagAsync(string key, string value);
+        Task<StartNightmareStageResponse> StartNightmareStageAsync(int characterId, int nightmareStageCode);
         Task<StartReplayBattleHoleResponse> StartReplayBattleHoleAsync(int characterId, int replayBattleId, int masterHoleCode);
         Task<SwitchLockCharacterEquipmentResponse> SwitchLockCharacterEquipmentAsync(int characterId, int characterItemId);
         Task<TapGameStartResponse> TapGameStartAsync();
