@@ -93,6 +93,21 @@ public class GachaTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyClosesTheExplanationThenTheBoxGachasDialogNotTheOtherTiles()
+	{
+		OpenGacha(0, 0);
+		Tap("Controller/BoxGacha");
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunUntil(() => false, 5);
+		Assert.Null(GameObject.Find("Controller/boxGachaExplainDialog"));
+		Assert.NotNull(GameObject.Find("Controller/BoxGacha/dialogRoot"));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunUntil(() => false, 5);
+		Assert.Null(GameObject.Find("Controller/BoxGacha/dialogRoot"));
+	}
+
+	[Fact]
 	public void HistoryPagesAndWrapsAround()
 	{
 		for (int i = 0; i < 12; i++)

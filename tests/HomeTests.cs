@@ -235,6 +235,25 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyGoesToTheLoginBonusThenToTheLoginMessageBeforeTheHeader()
+	{
+		GoHome();
+		CloseNews();
+		Wait(2);
+		EngineHost.PressKey(KeyCode.Escape);
+		Assert.True(Shows(Message + "1Text(Clone)"));
+		Assert.Null(Find(Bonus));
+		Assert.Null(Find(Camera + "YesNo Dialog UI(Clone)"));
+
+		var manager = WebAPIManager.GetInstance();
+		var before = manager.CharacterInfo;
+		EngineHost.PressKey(KeyCode.Escape);
+		Assert.True(EngineHost.RunUntil(() => manager.CharacterInfo != before, 300));
+		Assert.Null(Find(Camera + "NPCWindow(Clone)"));
+		Assert.Null(Find(Camera + "YesNo Dialog UI(Clone)"));
+	}
+
+	[Fact]
 	public void BackKeyClosesTheSubMenuThenAsksToQuit()
 	{
 		GoHome(TutorialStepID.Review);
