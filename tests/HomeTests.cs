@@ -128,9 +128,14 @@ public class HomeTests : GameTest
 	[Fact]
 	public void SecondLoginOfTheDayGivesNoBonusAndARetiredBattleShowsThePointsLost()
 	{
-		GoHome();
+		// A battle against the seed's rival was started and left: retiring it loses class D's 300 points.
+		GoHome(TutorialStepID.GolfPlayTips, () =>
+		{
+			Character["rankPoints"] = 300;
+			server.State.ReplayBattles.Add(JsonMapper.ToObject("{\"id\": 50, \"characterId\": " + Character["id"].ToJson()
+				+ ", \"holeSetCode\": 1, \"parentBattleId\": 900, \"started\": true, \"records\": {}}"));
+		});
 		server.State.LoginBonusDays[(int)Character["id"]] = new System.Collections.Generic.KeyValuePair<string, int>(DateTime.Now.ToString("yyyy-MM-dd"), 3);
-		WebAPIManager.GetInstance().CharacterInfo.RankPoints = 300;
 		CloseNews();
 
 		Assert.True(Shows(Message + "1Text(Clone)"));

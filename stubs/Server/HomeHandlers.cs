@@ -106,12 +106,23 @@ namespace Server
 			return reply;
 		}
 
-		/// <summary>Replay battles left unfinished are given up; the character comes back as it is now.</summary>
+		/// <summary>
+		/// The character's replay battles that were started and not finished are given up: each against
+		/// an opponent loses the class's battle points, as a lost battle does. The character comes back
+		/// as it is then.
+		/// </summary>
 		[Route("/replay_battles/retire_all")]
 		JsonData RetireAllUnfinishedReplayBattle(Call call)
 		{
+			var character = Character(call);
+			var unfinished = State.ReplayBattles.FindAll(b => (int)b["characterId"] == (int)character["id"] && (bool)b["started"] && !State.IsBattleFinished(b));
+			foreach (var battle in unfinished)
+			{
+				State.ReplayBattles.Remove(battle);
+				if (battle["parentBattleId"] != null) AddRankPoints(character, -Stake(character));
+			}
 			var reply = Obj();
-			reply["characterInfo"] = Character(call);
+			reply["characterInfo"] = character;
 			return reply;
 		}
 	}

@@ -149,25 +149,10 @@ namespace Server
 			if (battle["parentBattleId"] != null)
 			{
 				var parent = State.Find(State.ReplayBattles, "id", (int)battle["parentBattleId"]);
-				int rank = (int)character["rank"];
-				int stake = (int)State.MasterRow("PlayerRankTable", rank)["battle_points"];
+				int stake = Stake(character);
 				int balance = Strokes(parent) - Strokes(battle);
 				points = balance > 0 ? stake : balance < 0 ? -stake : 0;
-				int rankPoints = State.Int(character, "rankPoints") + points;
-				if (rankPoints >= 1000 && State.MasterRow("PlayerRankTable", rank + 1) != null)
-				{
-					rank++;
-					rankPoints -= 1000;
-					promoted = true;
-					GiveRankRewards((int)character["id"], rank);
-				}
-				else if (rankPoints < 0)
-				{
-					rankPoints = rank > 0 ? rankPoints + 1000 : 0;
-					rank = Math.Max(0, rank - 1);
-				}
-				character["rank"] = rank;
-				character["rankPoints"] = Math.Min(rankPoints, 999);
+				promoted = AddRankPoints(character, points);
 			}
 			var rewardInfo = Obj();
 			rewardInfo["rankPoints"] = points;
@@ -176,6 +161,38 @@ namespace Server
 			reply["rewardInfo"] = rewardInfo;
 			reply["characterInfo"] = character;
 			return reply;
+		}
+
+		/// <summary>The battle points that the character's class wins or loses.</summary>
+		int Stake(JsonData character)
+		{
+			return (int)State.MasterRow("PlayerRankTable", (int)character["rank"])["battle_points"];
+		}
+
+		/// <summary>
+		/// Adds the points to the character's class points: a class is gained at 1000 points, with its
+		/// rewards as presents, and lost below 0. True when a class is gained.
+		/// </summary>
+		bool AddRankPoints(JsonData character, int points)
+		{
+			int rank = (int)character["rank"];
+			int rankPoints = State.Int(character, "rankPoints") + points;
+			bool promoted = false;
+			if (rankPoints >= 1000 && State.MasterRow("PlayerRankTable", rank + 1) != null)
+			{
+				rank++;
+				rankPoints -= 1000;
+				promoted = true;
+				GiveRankRewards((int)character["id"], rank);
+			}
+			else if (rankPoints < 0)
+			{
+				rankPoints = rank > 0 ? rankPoints + 1000 : 0;
+				rank = Math.Max(0, rank - 1);
+			}
+			character["rank"] = rank;
+			character["rankPoints"] = Math.Min(rankPoints, 999);
+			return promoted;
 		}
 
 		/// <summary>The caller's battle named by the call; another's or none is an error.</summary>
