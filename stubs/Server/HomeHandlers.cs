@@ -45,6 +45,14 @@ namespace Server
 			return reply;
 		}
 
+		/// <summary>A reply's character carries the count of the presents in its box.</summary>
+		void CountPresents(JsonData reply)
+		{
+			if (!reply.IsObject || !reply.ContainsKey("characterInfo") || reply["characterInfo"] == null) return;
+			var character = reply["characterInfo"];
+			character["presentItemCount"] = State.Presents.FindAll(p => (int)p["characterId"] == (int)character["id"]).Count;
+		}
+
 		[Route("/guilds/members")]
 		JsonData ListGuildMembers(Call call)
 		{

@@ -169,6 +169,7 @@ namespace Server
 					call.User = user;
 				}
 				reply = (JsonData)handler.Invoke(this, new object[] { call });
+				CountPresents(reply);
 			}
 			catch (TargetInvocationException e) when (e.InnerException is RpcError)
 			{
