@@ -1,4 +1,4 @@
-// Stands in for the game server's invite, serial and pass codes: a code that the seed lists gives a character one present, once; any other code is refused.
+// Stands in for the game server's invite, serial and pass codes: a code that the seed lists puts the seed's code reward in a character's present box, once; any other code is refused.
 using LitJson;
 
 namespace Server
@@ -36,11 +36,10 @@ namespace Server
 			{
 				throw new RpcError("INVALID_CODE", 3, "このコードは使えません", "CodeInput");
 			}
-			int count = (character.ContainsKey("presentItemCount") ? (int)character["presentItemCount"] : 0) + 1;
-			character["presentItemCount"] = count;
+			State.GivePresent((int)character["id"], State.Seed["codeReward"]);
 			var reply = Obj();
 			reply["success"] = true;
-			reply["allPresentCount"] = count;
+			reply["allPresentCount"] = State.Presents.FindAll(p => (int)p["characterId"] == (int)character["id"]).Count;
 			return reply;
 		}
 	}
