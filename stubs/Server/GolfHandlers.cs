@@ -76,8 +76,8 @@ namespace Server
 		}
 
 		/// <summary>
-		/// Ends the session: keeps the best strokes and play points, gives the seed's gold and
-		/// experience, and unlocks the next hole of the course.
+		/// Ends the session: keeps the best strokes and play points, adds the play points to the
+		/// character's, gives the seed's gold and experience, and unlocks the next hole of the course.
 		/// </summary>
 		[Route("/holes/finish")]
 		JsonData FinishHole(Call call)
@@ -100,6 +100,7 @@ namespace Server
 
 			var golf = State.Seed["golf"];
 			var character = State.Find(State.Characters, "id", characterId);
+			character["playPoints"] = State.Int(character, "playPoints") + playPoints;
 			character["experience"] = (int)character["experience"] + (int)golf["rewardExperience"];
 			while ((int)character["experience"] >= (int)character["level"] * (int)golf["experiencePerLevel"])
 			{
