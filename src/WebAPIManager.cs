@@ -30,7 +30,22 @@ public class WebAPIManager : MonoBehaviour
 
 	void Awake()
 	{
-		WebAPI = new WebAPI(this, new API(DefaultApiUrl()));
+		var api = new API(DefaultApiUrl());
+		api.Responded += OpenUpdateDialogIfNeeded;
+		WebAPI = new WebAPI(this, api);
+	}
+
+	/// <summary>
+	/// A reply that tells an older client to update opens the update dialog; Responded comes before the
+	/// caller's OnComplete, which asks UpdateDialog.IsOpened().
+	/// </summary>
+	static void OpenUpdateDialogIfNeeded(JsonData reply)
+	{
+		JsonData needUpdate;
+		if (reply.TryGetValue("needUpdate", out needUpdate) && (bool)needUpdate)
+		{
+			UpdateDialog.Open();
+		}
 	}
 
 	/// <summary>The API's first base URL: EAGLE_API_URL, else apiUrl from the settings file.</summary>

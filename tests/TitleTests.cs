@@ -27,6 +27,24 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
+	public void AnOlderClientIsToldToUpdateAndGoesNoFurther()
+	{
+		Players.Add(server.State, "device/player", 700);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		server.State.Seed["requiredClientVersions"]["1"] = VersionLabel.clientVersion + 1;
+
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(UpdateDialog.IsOpened, 100));
+		GameObject.Find("GameStart Panel").SendMessage("OnClick");
+		EngineHost.RunUntil(() => false, 100);
+
+		// The version check skipped the login; the tap only opens the dialog again.
+		Assert.Null(WebAPIManager.GetInstance().UserInfo);
+		Assert.Null(GameObject.Find("Controller/StartOKSprite"));
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void PlayerPastTheTutorialGoesToMainMenu()
 	{
 		Players.Add(server.State, "device/player", 700);

@@ -7,12 +7,16 @@ namespace Server
 {
 	public partial class StandInServer
 	{
+		/// <summary>A client older than the seed's required version for its platform is told to update (needUpdate).</summary>
 		[Route("/version/check", Token = false)]
 		JsonData CheckVersion(Call call)
 		{
+			var required = State.Seed["requiredClientVersions"];
+			string platform = ((int)call.Args["platform"]).ToString();
 			var reply = Obj();
 			reply["apiUrl"] = BaseUrl;
 			reply["assetUrl"] = BaseUrl + "/assets/";
+			reply["needUpdate"] = required.ContainsKey(platform) && (int)call.Args["clientVersion"] < (int)required[platform];
 			return reply;
 		}
 
