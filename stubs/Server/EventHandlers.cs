@@ -8,6 +8,8 @@ namespace Server
 	public partial class StandInServer
 	{
 		const int RankingsPerPage = 10;
+		const int EventPointsRanking = 7;
+		const int CurrentEventsTerm = 2;
 
 		static int GuildId(JsonData character)
 		{
@@ -49,14 +51,16 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The characters ranked by their total in the events shown now, equal totals sharing a rank,
-		/// whatever ranking type and term are asked: a page (from 0) of ten, and the asking
-		/// character's entry, null without a score.
+		/// The ranking of a type over a term: the stand-in keeps the one that the event top asks for,
+		/// the event points (type 7) of the events shown now (term 2), and has no records of any
+		/// other. The characters are ranked by their total, equal totals sharing a rank: a page (from 0)
+		/// of ten, and the asking character's entry, null without a score.
 		/// </summary>
 		[Route("/rankings/list")]
 		JsonData ListRanking(Call call)
 		{
-			var held = State.CurrentEventCodes();
+			bool kept = (int)call.Args["rankingType"] == EventPointsRanking && (int)call.Args["term"] == CurrentEventsTerm;
+			var held = kept ? State.CurrentEventCodes() : new List<int>();
 			var totals = State.EventScores.Where(s => held.Contains((int)s["eventCode"]))
 				.GroupBy(s => (int)s["characterId"])
 				.Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(s => (int)s["value"])))
