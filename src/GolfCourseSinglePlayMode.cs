@@ -7,7 +7,32 @@ public class GolfCourseSinglePlayMode : GolfCourseGameMode
     public override void StartHole(Action onFinished)
     {
         GoogleAnalytics.Instance.TrackEvent("GolfPlay", "Single", characterHoleInfo.GetHoleData().code.ToString());
-        characterHoleInfo.StartHole(onFinished);
+        characterHoleInfo.StartHole(() => LoadTeamEventScores(onFinished));
+    }
+
+    // A hole of the team event's course: the scores before it, against which its result dialog
+    // tells the points gained, whichever way the player came to the hole.
+    void LoadTeamEventScores(Action onLoaded)
+    {
+        var teamEvent = TeamEventTable.CurrentEvent;
+        if (teamEvent == null || characterHoleInfo.GetHoleData().master_course_code != teamEvent.CurrentTargetCourseCode)
+        {
+            onLoaded();
+            return;
+        }
+        var manager = WebAPIManager.GetInstance();
+        var task = manager.WebAPI.Interface.GetTeamEventInfoAsync(manager.CharacterInfo.Id, teamEvent.code)
+                       .OnComplete(t => {
+                           if (!t.IsCompleted)
+                           {
+                               return;
+                           }
+                           Eagle.SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectKey, t.Result.TeamScore);
+                           Eagle.SharedObjectManager.Register(TeamEventIndividualScoreInfo.SharedObjectKey, t.Result.IndividualScore);
+                           Eagle.SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectTimeKey, DateTime.Now.ToString());
+                           onLoaded();
+                       });
+        manager.WebAPI.StartTask(task, () => LoadTeamEventScores(onLoaded), true);
     }
 
     public override void FinishHole()

@@ -284,9 +284,7 @@ public class TeamTests : GameTest
 		player["teamEventPp"] = 99;
 		var eagles = server.State.Guilds.Single(g => (int)g["id"] == Eagles);
 		eagles["teamEventTep"] = 499;
-		Eagle.SceneSelector.LoadTeamEvent();
-		Settle();
-		Send("Controller", "OnPressReturnButton");
+		// Straight from home, the team event's screen unopened.
 		GolfTests.PlayHole1();
 		while (!GolfTests.ResultShown())
 		{
