@@ -21,8 +21,8 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
-	AudioSource bgmSource;
-	AudioSource seSource;
+	internal AudioSource bgmSource;
+	internal AudioSource seSource;
 
 	void Awake()
 	{

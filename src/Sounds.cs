@@ -1,14 +1,12 @@
 using System;
 using UnityEngine;
 
-// The game's sounds by kind: jingles and sound effects play once on one kept audio source; one
-// background music plays at a time.
+// The game's sounds by kind: jingles and sound effects play once on SoundManager's source for
+// effects; one background music plays at a time, on its source for music.
 namespace Sounds
 {
 	public class Sound
 	{
-		static AudioSource source;
-
 		readonly string path;
 
 		public Sound(string path)
@@ -28,16 +26,7 @@ namespace Sounds
 
 		internal static AudioSource Source
 		{
-			get
-			{
-				if (source == null)
-				{
-					var go = new GameObject("Sounds");
-					UnityEngine.Object.DontDestroyOnLoad(go);
-					source = go.AddComponent<AudioSource>();
-				}
-				return source;
-			}
+			get { return SoundManager.Instance.seSource; }
 		}
 	}
 
@@ -90,6 +79,7 @@ namespace Sounds
 		public static void Stop()
 		{
 			SoundLoader.playing = null;
+			SoundManager.Instance.bgmSource.Stop();
 		}
 	}
 
@@ -131,6 +121,14 @@ namespace Sounds
 			if (!IsLoaded)
 			{
 				Load();
+			}
+			// The music playing goes on; another takes its place on the source.
+			if (playing != this)
+			{
+				var source = SoundManager.Instance.bgmSource;
+				source.clip = clip;
+				source.loop = true;
+				source.Play();
 			}
 			playing = this;
 			if (OnComplete != null)

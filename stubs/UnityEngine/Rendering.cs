@@ -147,11 +147,15 @@ namespace UnityEngine
 		public float length { get; set; }
 	}
 
+	// Plays nothing: logs the clip and the volume that it would be heard at.
 	public class AudioSource : Behaviour
 	{
 		public float volume { get; set; } = 1f;
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { Debug.Log("AudioSource: " + clip?.name + " at " + volume * volumeScale); }
+		public void Play() { Debug.Log("AudioSource: " + clip?.name + (loop ? " looped" : "") + " at " + volume); }
 		public void Stop() { }
 	}
 
