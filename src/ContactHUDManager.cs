@@ -2,9 +2,9 @@ using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
-/// The contact form: opens it over the 2D UI with the player's name, keeps the type and text that
-/// the player gives, marks the fields that are not filled in as they should be, and hands the mail
-/// to the device's mail view.
+/// The contact form: opens it over the 2D UI with the player's name and team, keeps the type and
+/// text that the player gives, marks the fields that are not filled in as they should be, and hands
+/// the mail to the device's mail view.
 /// </summary>
 public static class ContactHUDManager
 {
@@ -21,7 +21,7 @@ public static class ContactHUDManager
 		contactText = string.Empty;
 		var obj = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(false), "UIs/ContactUI/Contact HUD");
 		contactHUD = obj.GetComponent<ContactHUD>();
-		contactHUD.SetPresetTexts(WebAPIManager.GetInstance().CharacterInfo.Name, string.Empty, TypeText(), contactText);
+		contactHUD.SetPresetTexts(WebAPIManager.GetInstance().CharacterInfo.Name, TeamName(), TypeText(), contactText);
 	}
 
 	public static void HidePanel()
@@ -62,10 +62,18 @@ public static class ContactHUDManager
 		if (contactText.Length > contentTextMaxLegnth) return contactText.Length;
 
 		var webAPIManager = WebAPIManager.GetInstance();
-		string body = string.Format("{0}\n\nID: {1}\n{2}\n{3} {4}", contactText, webAPIManager.UserInfo.Id,
-			webAPIManager.CharacterInfo.Name, VersionLabel.version, Solleren.Eagle.Network.UserInfo.DeviceInfo);
+		string body = string.Format("{0}\n\nID: {1}\n{2}\n{3}\n{4} {5}", contactText, webAPIManager.UserInfo.Id,
+			webAPIManager.CharacterInfo.Name, TeamName(), VersionLabel.version, Solleren.Eagle.Network.UserInfo.DeviceInfo);
 		Application.OpenURL(UrlManager.GetUrl("CONTACT_MAIL") + "?subject=" + System.Uri.EscapeDataString(contactType) + "&body=" + System.Uri.EscapeDataString(body));
 		return 1;
+	}
+
+	/// <summary>The player's team as the client keeps it (from the team screen this session), else empty.</summary>
+	static string TeamName()
+	{
+		var guildId = WebAPIManager.GetInstance().CharacterInfo.GuildId;
+		var guild = guildId.HasValue ? Solleren.Eagle.Network.GuildInfo.GetCachedGuildInfo(guildId.Value) : null;
+		return guild == null ? string.Empty : guild.Name;
 	}
 
 	static string TypeText()
