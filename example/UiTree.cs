@@ -1,4 +1,4 @@
-// The live UI as text, in place of a screen: active objects with their label texts and sprite names.
+// The live UI as text, in place of a screen: active objects with their label texts, sprite names and textures' names.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -27,6 +27,10 @@ namespace Example
 			foreach (UISprite sprite in node.GetComponents<UISprite>())
 			{
 				text.Append(" [").Append(sprite.spriteName).Append(']');
+			}
+			foreach (UITexture texture in node.GetComponents<UITexture>())
+			{
+				text.Append(" <").Append(texture.mainTexture == null ? "" : texture.mainTexture.name).Append('>');
 			}
 			text.AppendLine();
 			foreach (Transform child in node)

@@ -252,10 +252,14 @@ public class SupportTests : GameTest
 		Assert.True(EngineHost.RunUntil(() => result != null, 100));
 		Assert.NotNull(result.AssetBundle);
 
-		lock (server.State) server.State.HeldPaths.Add(held);
-		result = null;
+		// An image this time, which the title's scene change leaves unloaded; asked again, it loads.
+		const string image = "/assets/Android/Images/Banner_Event01.unity3d";
+		lock (server.State) server.State.HeldPaths.Add(image);
+		ImageLoader.ClearImageCache();
+		bool loaded = false;
 		var controller = Find("Controller");
-		var loader = AssetLoader.LoadAsync("UIs/ConfigUI", load => result = load);
+		ImageLoader.LoadImageToTexture("Banner_Event01", null, () => loaded = true);
+		var loader = UnityEngine.Object.FindObjectOfType<AssetLoader>();
 		Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>() != null, 1000));
 		UnityEngine.Object.FindObjectOfType<YesNoDialogPanel>().transform.Find("leftButton").SendMessage("OnClick");
 		EngineHost.RunUntil(() => false, 10);
@@ -263,7 +267,10 @@ public class SupportTests : GameTest
 		Assert.False(controller);
 		Assert.Equal("Title", Application.loadedLevelName);
 		Assert.False(loader);
-		Assert.Null(result);
+		Assert.False(loaded);
+		lock (server.State) server.State.HeldPaths.Remove(image);
+		ImageLoader.LoadImageToTexture("Banner_Event01", null, () => loaded = true);
+		Assert.True(EngineHost.RunUntil(() => loaded, 100));
 	}
 
 	[Fact]

@@ -11,22 +11,22 @@ namespace Eagle
 	{
 		public static void LoadTitle()
 		{
-			Application.LoadLevel(Scenes.Title);
+			LoadLevel(Scenes.Title);
 		}
 
 		public static void LoadCharacterSelect()
 		{
-			Application.LoadLevel(Scenes.CharacterSelect);
+			LoadLevel(Scenes.CharacterSelect);
 		}
 
 		public static void LoadMainMenu()
 		{
-			Application.LoadLevel(Scenes.MainMenu);
+			LoadLevel(Scenes.MainMenu);
 		}
 
 		public static void LoadNightmareBreak()
 		{
-			Application.LoadLevel(Scenes.NightmareBreak);
+			LoadLevel(Scenes.NightmareBreak);
 		}
 
 		public static void LoadLockerRoom()
@@ -42,7 +42,7 @@ namespace Eagle
 		public static void LoadCourseSelect()
 		{
 			// No Now Loading overlay: nothing in that scene would close it.
-			Application.LoadLevel(Scenes.CourseSelect);
+			LoadLevel(Scenes.CourseSelect);
 		}
 
 		public static void LoadGuild()
@@ -88,7 +88,7 @@ namespace Eagle
 		public static void LoadCodeInput()
 		{
 			// No Now Loading overlay: nothing in that scene would close it.
-			Application.LoadLevel(Scenes.CodeInput);
+			LoadLevel(Scenes.CodeInput);
 		}
 
 		public static void LoadConfig()
@@ -233,6 +233,16 @@ namespace Eagle
 		static GameObject nowLoading;
 
 		/// <summary>
+		/// Loads the scene. The images still loading are cancelled: their loaders drop what comes after
+		/// a scene change, and an image left as loading would never be loaded again.
+		/// </summary>
+		static void LoadLevel(string scene)
+		{
+			ImageLoader.CancelLoadImages();
+			Application.LoadLevel(scene);
+		}
+
+		/// <summary>
 		/// Shows the Now Loading overlay, which stays over the scene load until the new scene closes
 		/// it, then loads the scene.
 		/// </summary>
@@ -244,7 +254,7 @@ namespace Eagle
 				Object.DontDestroyOnLoad(nowLoading);
 			}
 			nowLoading.SetActive(true);
-			Application.LoadLevel(scene);
+			LoadLevel(scene);
 		}
 
 		public static void CloseNowLoading()
@@ -258,7 +268,7 @@ namespace Eagle
 		public static void LoadHoleSelect()
 		{
 			// No Now Loading overlay: nothing in that scene would close it.
-			Application.LoadLevel(Scenes.HoleSelect);
+			LoadLevel(Scenes.HoleSelect);
 		}
 
 		/// <summary>
@@ -266,7 +276,7 @@ namespace Eagle
 		/// </summary>
 		public static void LoadGachaPerformanceScene()
 		{
-			Application.LoadLevel(Scenes.GachaPerformance);
+			LoadLevel(Scenes.GachaPerformance);
 		}
 
 		/// <summary>
