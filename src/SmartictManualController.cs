@@ -15,8 +15,9 @@ public class SmartictManualController : MonoBehaviour {
 
   void OnTakeOverButton() {
     // Hides the start panel and this manual while the confirm dialog is shown; the manual is
-    // destroyed on either answer.
-    GameObject.Find("GameStart Panel").SetActive(false);
+    // destroyed on either answer. After a first take-over the start panel is hidden already.
+    var startPanel = GameObject.Find("GameStart Panel");
+    if (startPanel != null) startPanel.SetActive(false);
     this.gameObject.SetActive(false);
 
     YesNoDialogPanel dialog = YesNoDialogPanel.CreateDialog(this.transform.parent, TextManager.GetString("SMARTICT_CONFIRM_DIALOG_MESSAGE"), TextManager.GetString("SMARTICT_CONFIRM_DIALOG_TITLE"), YesNoDialogPanel.DIALOG_TYPE.YES_NO);
