@@ -13,8 +13,6 @@ public class GolfTests : GameTest
 
 	public GolfTests()
 	{
-		// A login of an earlier test leaves its unlocked holes, which OpenHoleSelect would take for this one's.
-		SharedObjectManager.Unregister("UnlockHoleList");
 		Players.Add(server.State, "device/golfer", 700);
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/golfer");
 	}

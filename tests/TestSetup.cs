@@ -18,6 +18,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		EngineHost.Reset();
+		// A login of an earlier test leaves its unlocked holes, which a hole select would take for this one's.
+		Eagle.SharedObjectManager.Unregister("UnlockHoleList");
 		server.Start();
 		Environment.SetEnvironmentVariable("EAGLE_API_URL", server.BaseUrl);
 		EngineHost.SceneLoaded = SceneMap.Load;
