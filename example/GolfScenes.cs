@@ -23,8 +23,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The hole select's 2D UI camera, its area arrows, the detail dialog's play button and the
-		/// icons of the area's holes, normal and hard.
+		/// The hole select's 2D UI camera, its area arrows and the icons of the areas beside it, the
+		/// detail dialog's play button and the icons of the area's holes, normal and hard.
 		/// </summary>
 		public static void HoleSelect(GameObject root)
 		{
@@ -33,6 +33,8 @@ namespace Example
 			camera.AddComponent<UICamera>();
 			Prefabs.Path(root.transform, "leftArrow").gameObject.AddComponent<AreaChangeButton>();
 			Prefabs.Path(root.transform, "rightArrow").gameObject.AddComponent<AreaChangeButton>();
+			Prefabs.Path(root.transform, "leftAreaIcon/Area Left Icon").gameObject.AddComponent<UISprite>();
+			Prefabs.Path(root.transform, "rightAreaIcon/Area Right Icon").gameObject.AddComponent<UISprite>();
 			var dialog = Prefabs.Path(root.transform, "holeDetailDialog").gameObject;
 			Button(Prefabs.Path(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
 			foreach (string background in new[] { "normalHoleRoot/Area Bg", "hardHoleRoot/Normal Root/Area Normal Bg", "hardHoleRoot/Hard Root/Area Hard Bg" })
