@@ -49,7 +49,11 @@ public class CompositionNormal : MonoBehaviour
 
 	void LoadItems()
 	{
-		CharacterItemInfo.LoadItems(items => transform.root.SendMessage("SetCharacterItemInfo", items));
+		CharacterItemInfo.LoadItems(items => {
+			transform.root.SendMessage("SetCharacterItemInfo", items);
+			// The scene's first load ends here.
+			SceneSelector.CloseNowLoading();
+		});
 	}
 
 	public void Show()

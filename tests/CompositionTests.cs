@@ -42,6 +42,8 @@ public class CompositionTests : GameTest
 		// The scene, its views and the items (each call answers within a frame).
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Composition", 300));
 		EngineHost.RunUntil(() => false, 10);
+		// The Now Loading overlay is closed once the items are loaded.
+		Assert.Null(GameObject.Find("NowLoading(Clone)"));
 		Tap(GameObject.Find("Controller/compositionTopRoot/" + button));
 	}
 
