@@ -1,4 +1,5 @@
 // The trial event map, the distance challenge and the nightmare break as their scenes hold them, and their parts on the golf course.
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -68,7 +69,8 @@ namespace Example
 		/// <summary>
 		/// The golf course's parts of the trial stages and the distance challenge: the trial stage's
 		/// result HUD and the screens it shows (the next-screen button, the experience, the stage
-		/// result with two condition rows, and the tee dialog, which shows once its tween has run);
+		/// result with a row for each kind of clear condition that it can tell of, and the tee
+		/// dialog, which shows once its tween has run);
 		/// the distance label of the challenge and its result HUD.
 		/// </summary>
 		public static void GolfCourseEvents()
@@ -81,7 +83,7 @@ namespace Example
 			{
 				return;
 			}
-			for (int i = 1; i <= 2; i++)
+			for (int i = 1; i <= Enum.GetValues(typeof(TrialEventStageResultData.ClearCondition)).Length; i++)
 			{
 				rows.Add(EngineHost.AddSceneComponent<TrialEventClearConditionResultLabel>(Child(result.transform, "Condition" + i).gameObject));
 			}
