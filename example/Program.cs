@@ -9,7 +9,7 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | slide <path> <value> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
@@ -92,6 +92,12 @@ namespace Example
 				target.GetComponent<UIInput>().text = words[2];
 				// The finger goes elsewhere: the input loses the focus.
 				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+				return true;
+			case "slide":
+				if (target == null || words.Count < 3) break;
+				// A finger drags the slider's thumb to the value, from 0 to 1.
+				target.GetComponent<UISlider>().sliderValue = float.Parse(words[2]);
+				Wait(1);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);
