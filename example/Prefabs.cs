@@ -64,6 +64,21 @@ namespace Example
 				((List<UILabel>)Field(balloon, "nameLabels")).Add(Child(balloon.transform, "nameLabel").gameObject.AddComponent<UILabel>());
 				((List<UILabel>)Field(balloon, "paraLabels")).Add(Child(balloon.transform, "paraLabel").gameObject.AddComponent<UILabel>());
 				var banner = EngineHost.AddSceneComponent<InformationBanner>(Child(hud.ui2dCamera.transform, "Information Banner").gameObject);
+				// The three banners side by side in the draggable panel, which centres the nearest one when a
+				// drag ends; a finger's drag on the banner moves the panel.
+				var panel = (UIDraggablePanel)Field(banner, "bannerPanel");
+				panel.panel.clipRange = new Vector4(0f, 0f, 560f, 200f);
+				panel.relativePositionOnReset = new Vector2(0.5f, 0.5f);
+				panel.gameObject.AddComponent<UICenterOnChild>();
+				string[] sides = { "bannerObjectLeft", "bannerObjectCenter", "bannerObjectRight" };
+				for (int i = 0; i < sides.Length; i++)
+				{
+					var side = ((GameObject)Field(banner, sides[i])).transform;
+					side.parent = panel.transform;
+					side.localPosition = new Vector3((i - 1) * 560f, 0f, 0f);
+					side.localScale = new Vector3(560f, 200f, 1f);
+				}
+				banner.gameObject.AddComponent<UIDragPanelContents>().draggablePanel = panel;
 				var dots = ((UIGrid)Field(banner, "dotsGrid")).transform;
 				for (int i = 0; i < 5; i++)
 				{

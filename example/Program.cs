@@ -9,7 +9,7 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | slide <path> <value> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | slide <path> <value> | drag <path> <dx> [dy] | back | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
@@ -86,6 +86,20 @@ namespace Example
 				Wait(words.Count > 2 ? float.Parse(words[2]) : 0f);
 				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Wait(1);
+				return true;
+			case "drag":
+				if (target == null || words.Count < 3) break;
+				// A finger pressed on the object, moved by dx, dy pixels over ten frames, then lifted.
+				var step = new Vector2(float.Parse(words[2]) / 10f, words.Count > 3 ? float.Parse(words[3]) / 10f : 0f);
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				for (int i = 0; i < 10; i++)
+				{
+					target.SendMessage("OnDrag", step, SendMessageOptions.DontRequireReceiver);
+					EngineHost.Step();
+				}
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				// What the lift starts (a panel springing to a child) takes a while.
+				Wait(2);
 				return true;
 			case "type":
 				if (target == null || words.Count < 3) break;

@@ -206,7 +206,7 @@ public class HomeTests : GameTest
 		Wait(1.1f);
 		Assert.Equal("Dot on", Find(banner + "dotsGrid/Dot 1").GetComponent<UISprite>().spriteName);
 
-		Find(banner + "bannerObjectCenter").SendMessage("OnClick");
+		Find(banner + "bannerPanel/bannerObjectCenter").SendMessage("OnClick");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Closet", 10));
 	}
 

@@ -90,6 +90,16 @@ public class UIButtonMessage : MonoBehaviour
 	}
 }
 
+// Passes a finger's press and drag on these contents to their draggable panel.
+public class UIDragPanelContents : MonoBehaviour
+{
+	public UIDraggablePanel draggablePanel;
+
+	void OnPress(bool pressed) { if (draggablePanel != null) draggablePanel.Press(pressed); }
+
+	void OnDrag(Vector2 delta) { if (draggablePanel != null) draggablePanel.Drag(delta); }
+}
+
 // Passes presses and clicks on to target, as the touched object's own events.
 public class UIForwardEvents : MonoBehaviour
 {

@@ -122,6 +122,18 @@ public class UIDraggablePanel : MonoBehaviour
 		}
 	}
 
+	// A finger on the contents: its lifting ends the drag.
+	public void Press(bool pressed)
+	{
+		if (!pressed && onDragFinished != null) onDragFinished();
+	}
+
+	// The contents follow the finger.
+	public void Drag(Vector2 delta)
+	{
+		MoveView(-delta.x, -delta.y);
+	}
+
 	public void ResetPosition()
 	{
 		Vector3 min, max;
@@ -192,27 +204,35 @@ public class SpringPanel : MonoBehaviour
 	}
 }
 
-// Springs its draggable panel so that the child nearest the clip's centre comes to the centre.
+// Springs its draggable panel so that the child nearest the clip's centre comes to the centre, when
+// enabled and when a drag of the panel ends; then calls onFinished.
 public class UICenterOnChild : MonoBehaviour
 {
 	public SpringPanel.OnFinished onFinished;
+	UIDraggablePanel m_drag;
 
 	public GameObject centeredObject { get; private set; }
 
 	void OnEnable() { Recenter(); }
 
+	void OnDragFinished() { if (enabled) Recenter(); }
+
 	void Recenter()
 	{
-		UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-		if (drag == null) return;
-		Vector4 c = drag.panel.clipRange;
+		if (m_drag == null)
+		{
+			m_drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+			if (m_drag == null) return;
+			m_drag.onDragFinished += OnDragFinished;
+		}
+		Vector4 c = m_drag.panel.clipRange;
 		Vector3 centre = new Vector3(c.x, c.y, 0f);
 		Transform nearest = null;
 		float best = float.MaxValue;
 		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeInHierarchy) continue;
-			Vector3 p = drag.transform.InverseTransformPoint(t.position);
+			Vector3 p = m_drag.transform.InverseTransformPoint(t.position);
 			p.z = 0f;
 			float d = (p - centre).sqrMagnitude;
 			if (d < best)
@@ -223,9 +243,9 @@ public class UICenterOnChild : MonoBehaviour
 		}
 		if (nearest == null) return;
 		centeredObject = nearest.gameObject;
-		Vector3 offset = drag.transform.InverseTransformPoint(nearest.position) - centre;
+		Vector3 offset = m_drag.transform.InverseTransformPoint(nearest.position) - centre;
 		offset.z = 0f;
-		SpringPanel.Begin(drag.gameObject, drag.transform.localPosition - offset, 8f).m_onFinished = onFinished;
+		SpringPanel.Begin(m_drag.gameObject, m_drag.transform.localPosition - offset, 8f).m_onFinished = onFinished;
 	}
 }
 
