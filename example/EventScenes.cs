@@ -45,9 +45,9 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The member ranking's row, whose name button opens the member's profile, and a second page
-		/// with the members as cards (BattleEventMemberRanking, set to the seed event's point type),
-		/// which a button opens in place of the rows.
+		/// The member ranking's row, a prefab out of sight, whose name button opens the member's
+		/// profile, and a second page with the members as cards (BattleEventMemberRanking, set to the
+		/// seed event's point type), which a button opens in place of the rows.
 		/// </summary>
 		public static void EventRanking(GameObject root)
 		{
@@ -55,6 +55,7 @@ namespace Example
 			var hud = root.GetComponent<EventRankingHUD>();
 			var row = ((GameObject)Prefabs.Field(hud, "memberLabelPrefab")).GetComponent<EventMemberLabel>();
 			Prefabs.Button(((Component)Prefabs.Field(row, "NameButton")).gameObject, row.gameObject, "OnShowProfile");
+			TeamScenes.Hide(hud, "memberLabelPrefab");
 			var cards = Prefabs.Child(root.transform, "cardsPage").gameObject;
 			cards.SetActive(false);
 			Prefabs.Set(EngineHost.AddSceneComponent<BattleEventMemberRanking>(cards), "pointType", (TOURNAMENT_POINT_TYPE)41);

@@ -106,7 +106,7 @@ namespace Example
 		}
 
 		/// <summary>Moves the prefabs that the fields hold out of sight, under a hidden "Prefabs" object.</summary>
-		static void Hide(Component owner, params string[] fields)
+		internal static void Hide(Component owner, params string[] fields)
 		{
 			var holder = owner.transform.Find("Prefabs");
 			if (holder == null)
