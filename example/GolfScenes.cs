@@ -72,6 +72,7 @@ namespace Example
 		{
 			root.GetComponent<GolfCourseController>().enabled = false;
 			Prefabs.GolfCourseEvents();
+			TeamScenes.TeamEventResult();
 			const string hud = "UIs/GolfCourseHUD/";
 			var hudPrefab = Resources.Load<GolfCourseHUD>(hud + "GolfCourseHUD").transform;
 			if (hudPrefab.Find("2D UI Objects") != null)

@@ -97,6 +97,15 @@ namespace Example
 			Prefabs.Child(root.transform, "Chance Time Root").gameObject.AddComponent<TeamEventBonusTimeCreator>();
 		}
 
+		/// <summary>
+		/// The team event's result on the golf course: its PP and TEP rewards show within its reward
+		/// screen, not over the score.
+		/// </summary>
+		public static void TeamEventResult()
+		{
+			Under(Resources.Load<TeamEventSinglePlayResultDialog>("UIs/GolfCourseHUD/2DParts/Team Event Single Play Result"), "rewardRoot", "ppReward", "tepReward");
+		}
+
 		/// <summary>The camera of the 2D UI, which the HUD loads the header and the chat under.</summary>
 		static void UiCamera(GameObject root)
 		{
