@@ -29,10 +29,12 @@ namespace Example
 			state.MasterRows("TeamEventTable").Add(teamEvent);
 		}
 
-		/// <summary>The chat prefab's message and day rows are prefabs, out of sight.</summary>
+		/// <summary>The chat prefab's message and day rows are prefabs, out of sight; its "new" badge waits hidden.</summary>
 		public static void Chat()
 		{
-			Hide(Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath), "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			var chat = Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
+			Hide(chat, "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			((GameObject)Prefabs.Field(chat, "toggleButtonNew")).SetActive(false);
 		}
 
 		/// <summary>
