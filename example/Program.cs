@@ -9,7 +9,7 @@ namespace Example
 {
 	public static class Program
 	{
-		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | back | wait <seconds> | tree | quit  (quote a path with spaces)";
+		const string Help = "commands: tap <path> [message] | press <path> [seconds] | type <path> <text> | slide <path> <value> | drag <path> <dx> [dy] | back | wait <seconds> | tree | quit  (quote a path with spaces)";
 
 		/// <summary>
 		/// With "--player", the device has logged in before as a player with a character whose
@@ -88,11 +88,31 @@ namespace Example
 				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Wait(1);
 				return true;
+			case "drag":
+				if (target == null || words.Count < 3) break;
+				// A finger pressed on the object, moved by dx, dy pixels over ten frames, then lifted.
+				var step = new Vector2(float.Parse(words[2]) / 10f, words.Count > 3 ? float.Parse(words[3]) / 10f : 0f);
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				for (int i = 0; i < 10; i++)
+				{
+					target.SendMessage("OnDrag", step, SendMessageOptions.DontRequireReceiver);
+					EngineHost.Step();
+				}
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				// What the lift starts (a panel springing to a child) takes a while.
+				Wait(2);
+				return true;
 			case "type":
 				if (target == null || words.Count < 3) break;
 				target.GetComponent<UIInput>().text = words[2];
 				// The finger goes elsewhere: the input loses the focus.
 				target.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+				return true;
+			case "slide":
+				if (target == null || words.Count < 3) break;
+				// A finger drags the slider's thumb to the value, from 0 to 1.
+				target.GetComponent<UISlider>().sliderValue = float.Parse(words[2]);
+				Wait(1);
 				return true;
 			}
 			Console.WriteLine(target == null && words.Count > 1 ? "no active object at " + words[1] : Help);

@@ -29,10 +29,12 @@ namespace Example
 			state.MasterRows("TeamEventTable").Add(teamEvent);
 		}
 
-		/// <summary>The chat prefab's message and day rows are prefabs, out of sight.</summary>
+		/// <summary>The chat prefab's message and day rows are prefabs, out of sight; its "new" badge waits hidden.</summary>
 		public static void Chat()
 		{
-			Hide(Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath), "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			var chat = Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
+			Hide(chat, "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			((GameObject)Prefabs.Field(chat, "toggleButtonNew")).SetActive(false);
 		}
 
 		/// <summary>
@@ -97,6 +99,15 @@ namespace Example
 			Prefabs.Child(root.transform, "Chance Time Root").gameObject.AddComponent<TeamEventBonusTimeCreator>();
 		}
 
+		/// <summary>
+		/// The team event's result on the golf course: its PP and TEP rewards show within its reward
+		/// screen, not over the score.
+		/// </summary>
+		public static void TeamEventResult()
+		{
+			Under(Resources.Load<TeamEventSinglePlayResultDialog>("UIs/GolfCourseHUD/2DParts/Team Event Single Play Result"), "rewardRoot", "ppReward", "tepReward");
+		}
+
 		/// <summary>The camera of the 2D UI, which the HUD loads the header and the chat under.</summary>
 		static void UiCamera(GameObject root)
 		{
@@ -106,7 +117,7 @@ namespace Example
 		}
 
 		/// <summary>Moves the prefabs that the fields hold out of sight, under a hidden "Prefabs" object.</summary>
-		static void Hide(Component owner, params string[] fields)
+		internal static void Hide(Component owner, params string[] fields)
 		{
 			var holder = owner.transform.Find("Prefabs");
 			if (holder == null)
