@@ -1,5 +1,4 @@
 // Stands in for the game server's nightmare stages.
-using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -17,12 +16,7 @@ namespace Server
 		[Route("/nightmare/start")]
 		JsonData StartNightmareStage(Call call)
 		{
-			string sessionKey = Guid.NewGuid().ToString("N");
-			State.HoleSessions[sessionKey] = call.Args;
-			var reply = Obj();
-			reply["allowed"] = true;
-			reply["sessionKey"] = sessionKey;
-			return reply;
+			return AllowedStageSession(call);
 		}
 
 		/// <summary>Ends the character's stage session that the call names; another key is an error.</summary>

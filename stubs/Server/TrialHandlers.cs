@@ -66,6 +66,12 @@ namespace Server
 				throw new RpcError("STAMINA", 10, "スタミナが足りません");
 			}
 			character["stamina"] = (int)character["stamina"] - (int)row["stamina_cost"];
+			return AllowedStageSession(call);
+		}
+
+		/// <summary>Opens a stage's session for the call's arguments and allows the stage.</summary>
+		JsonData AllowedStageSession(Call call)
+		{
 			string sessionKey = Guid.NewGuid().ToString("N");
 			State.HoleSessions[sessionKey] = call.Args;
 			var reply = Obj();
