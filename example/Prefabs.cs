@@ -20,6 +20,8 @@ namespace Example
 				Button(header.menuButton, header.gameObject, "OnClickSubMenuButton");
 				header.menuButton.AddComponent<HeaderHomeButton>();
 				Button(header.returnButton, header.gameObject, "OnPressReturnButton");
+				// The stamina countdown's label, hidden with it at full stamina.
+				((Component)Field(header, "staminaCountDownLabel")).transform.parent = ((GameObject)Field(header, "staminaCountDown")).transform;
 			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			TeamScenes.Chat();

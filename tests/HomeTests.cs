@@ -153,7 +153,7 @@ public class HomeTests : GameTest
 		WebAPIManager.GetInstance().CharacterInfo.StaminaUpdatedAt = DateTime.Now.AddSeconds(-150).ToString("yyyy/MM/dd HH:mm:ss");
 		Wait(0.1f);
 		Assert.Equal("21/30", Text(Header + "staminaLabel"));
-		Assert.StartsWith("あと1:", Text(Header + "staminaCountDownLabel"));
+		Assert.StartsWith("あと1:", Text(Header + "staminaCountDown/staminaCountDownLabel"));
 
 		Find(Header + "menuButton").SendMessage("OnClick");
 		Assert.NotNull(Find(Header + "SubMenu(Clone)"));
