@@ -27,9 +27,7 @@ public class GolfCourseSinglePlayMode : GolfCourseGameMode
                            {
                                return;
                            }
-                           Eagle.SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectKey, t.Result.TeamScore);
-                           Eagle.SharedObjectManager.Register(TeamEventIndividualScoreInfo.SharedObjectKey, t.Result.IndividualScore);
-                           Eagle.SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectTimeKey, DateTime.Now.ToString());
+                           TeamEventHUD.ShareScores(t.Result);
                            onLoaded();
                        });
         manager.WebAPI.StartTask(task, () => LoadTeamEventScores(onLoaded), true);

@@ -54,9 +54,7 @@ public class TeamEventHUD : UIBehaviour
 				IndividualScore = t.Result.IndividualScore;
 				TeamScore = t.Result.TeamScore;
 				TeamRank = t.Result.TeamRank;
-				SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectKey, TeamScore);
-				SharedObjectManager.Register(TeamEventIndividualScoreInfo.SharedObjectKey, IndividualScore);
-				SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectTimeKey, DateTime.Now.ToString());
+				ShareScores(t.Result);
 
 				individualInfoView.UpdateInfo();
 				sectionInfoView.UpdateInfo();
@@ -65,6 +63,14 @@ public class TeamEventHUD : UIBehaviour
 				SceneSelector.CloseNowLoading();
 			});
 		manager.WebAPI.StartTask(task, LoadInfo);
+	}
+
+	/// <summary>Shares the scores as those before a hole, against which its result tells what was gained.</summary>
+	public static void ShareScores(GetTeamEventInfoResponse info)
+	{
+		SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectKey, info.TeamScore);
+		SharedObjectManager.Register(TeamEventIndividualScoreInfo.SharedObjectKey, info.IndividualScore);
+		SharedObjectManager.Register(TeamEventTeamScoreInfo.SharedObjectTimeKey, DateTime.Now.ToString());
 	}
 
 	void OnPressReturnButton()
