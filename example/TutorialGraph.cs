@@ -1,4 +1,4 @@
-// The tutorial's graph, as the engine would load it with the tutorial's FSM: from "TUTORIAL START" to home with the tutorial done.
+// The tutorial's graph, as the engine would load it with the tutorial's FSM: from "TUTORIAL START", or home's tutorial start, to home with the tutorial done.
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 
@@ -9,7 +9,8 @@ namespace Example
 		/// <summary>
 		/// The hook for PlayMakerFSM.LoadGraph. The new character's step is saved and home loads;
 		/// home's tutorial start welcomes the player by the name that home hands over; its OK saves
-		/// the last step and loads home again, which then runs as for any player.
+		/// the last step and loads home again, which then runs as for any player. A player who left the
+		/// tutorial before its end is welcomed as home starts it.
 		/// </summary>
 		public static void Load(PlayMakerFSM fsm)
 		{
@@ -31,6 +32,7 @@ namespace Example
 			var start = new FsmState("Start");
 			start.Transitions[PlayMakerController.tutorialStartEvent] = created;
 			created.Transitions["MAIN MENU TUTORIAL START"] = welcome;
+			start.Transitions["MAIN MENU TUTORIAL START"] = welcome;
 			welcome.Transitions[PlayMakerController.OnYesButtonClickEvent] = done;
 			fsm.Fsm.Enter(start);
 		}

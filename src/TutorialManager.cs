@@ -30,11 +30,12 @@ public class TutorialManager : MonoBehaviour
 	public TutorialStepID TutorialStep { get; private set; } = TutorialStepID.None;
 
 	/// <summary>
-	/// Takes a player whose tutorial is not finished back to it: every step after character
-	/// creation goes on from the main menu's tutorial.
+	/// Takes a player whose tutorial is not finished back to it: the tutorial's FSM is added at the
+	/// saved step and goes on from the main menu's tutorial.
 	/// </summary>
 	public void ReturnTutorialStep()
 	{
+		AddFsm((TutorialStepID)WebAPIManager.GetInstance().UserInfo.TutorialStep);
 		SceneSelector.LoadMainMenu();
 	}
 
@@ -105,13 +106,18 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	public void StartTutorial(TutorialStepID step)
 	{
+		AddFsm(step);
+		Fsm.SendEvent(PlayMakerController.tutorialStartEvent);
+	}
+
+	void AddFsm(TutorialStepID step)
+	{
 		TutorialStep = step;
 		if (Fsm == null)
 		{
 			Fsm = gameObject.AddComponent<PlayMakerFSM>();
 			gameObject.AddComponent<PlayMakerController>();
 		}
-		Fsm.SendEvent(PlayMakerController.tutorialStartEvent);
 	}
 
 	/// <summary>

@@ -85,6 +85,23 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void PlayerWhoLeftTheTutorialIsWelcomedAtHomeAndEndsIt()
+	{
+		PlayMakerFSM.LoadGraph = TutorialGraph.Load;
+		LogIn((int)TutorialStepID.CharacterCreate);
+		Click("GameStart Panel");
+		Click("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton");
+
+		const string home = "Main Menu HUD(Clone)/ui2dCamera/";
+		const string welcome = home + "NPCWindow(Clone)/Dialog Bottom/Panel/Table/";
+		Assert.Equal("ようこそ、Playerさん！", Text(welcome + "1Text(Clone)"));
+		Press("0Button Set1(Clone)/OK Button", welcome);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(home + "noticeWebPanelPrefab(Clone)") != null, 300));
+		var user = server.State.Users.Find(u => (string)u["loginId"] == "device/player");
+		Assert.Equal((int)TutorialStepID.GolfPlayTips, (int)user["tutorialStep"]);
+	}
+
+	[Fact]
 	public void NoCharacterOrNoNameIsNotSent()
 	{
 		LogIn();
