@@ -15,10 +15,10 @@ namespace Example
 		public static void Load(PlayMakerFSM fsm)
 		{
 			FsmVariables variables = fsm.FsmVariables;
-			var created = new FsmState("CharacterCreate",
+			var created = new FsmState(
 				new SaveTutorialPlayMakerAction { step = TutorialStepID.CharacterCreate, isLocal = false },
 				new SceneSelectorAction { sceneName = SceneSelectorAction.SceneName.MainMenu });
-			var welcome = new FsmState("Welcome", new NPCWindowPlayMakerAction
+			var welcome = new FsmState(new NPCWindowPlayMakerAction
 			{
 				npcWindowId = new FsmInt { Value = 1 },
 				eventReceiver = new FsmOwnerDefault(),
@@ -26,10 +26,10 @@ namespace Example
 				position = new FsmVector3 { UseVariable = true },
 				replaceKeyword = new[] { new ReplaceKeyword { key = "[character_name]", value = variables.GetFsmString("CharacterName") } },
 			});
-			var done = new FsmState("GolfPlayTips",
+			var done = new FsmState(
 				new SaveTutorialPlayMakerAction { step = TutorialStepID.GolfPlayTips, isLocal = false },
 				new SceneSelectorAction { sceneName = SceneSelectorAction.SceneName.MainMenu });
-			var start = new FsmState("Start");
+			var start = new FsmState();
 			start.Transitions[PlayMakerController.tutorialStartEvent] = created;
 			created.Transitions["MAIN MENU TUTORIAL START"] = welcome;
 			start.Transitions["MAIN MENU TUTORIAL START"] = welcome;

@@ -1,5 +1,4 @@
 // Stand-in for PlayMaker's Fsm: its owner, variables, states with their actions and transitions, and the events sent to it.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,8 +6,6 @@ namespace HutongGames.PlayMaker
 {
 	public class FsmEvent
 	{
-		public static readonly FsmEvent Finished = new FsmEvent("FINISHED");
-
 		public readonly string Name;
 
 		public FsmEvent(string name) { Name = name; }
@@ -17,13 +14,11 @@ namespace HutongGames.PlayMaker
 	// A state: its actions, entered in turn, and the state that each event it listens to leads to.
 	public class FsmState
 	{
-		public readonly string Name;
 		public readonly FsmStateAction[] Actions;
 		public readonly Dictionary<string, FsmState> Transitions = new Dictionary<string, FsmState>();
 
-		public FsmState(string name, params FsmStateAction[] actions)
+		public FsmState(params FsmStateAction[] actions)
 		{
-			Name = name;
 			Actions = actions;
 		}
 	}
@@ -35,8 +30,6 @@ namespace HutongGames.PlayMaker
 
 		public FsmState ActiveState { get; private set; }
 		public FsmEvent LastEvent { get; private set; }
-
-		bool entering;
 
 		public Fsm(MonoBehaviour owner) { Owner = owner; }
 
@@ -69,7 +62,7 @@ namespace HutongGames.PlayMaker
 
 		public FsmObject GetFsmObject(string name) { return Variables.GetFsmObject(name); }
 
-		// Enters the state, the state left before exited first: its actions are entered in turn until one's event leaves it.
+		// Enters the state, the state left before exited first: its actions are entered in turn.
 		public void Enter(FsmState state)
 		{
 			Exit();
@@ -79,27 +72,14 @@ namespace HutongGames.PlayMaker
 				action.Fsm = this;
 				action.Finished = false;
 			}
-			entering = true;
-			try
+			foreach (FsmStateAction action in state.Actions)
 			{
-				foreach (FsmStateAction action in state.Actions)
-				{
-					if (ActiveState != state)
-					{
-						return;
-					}
-					action.OnEnter();
-				}
+				action.OnEnter();
 			}
-			finally
-			{
-				entering = false;
-			}
-			ActionFinished(null);
 		}
 
 		// Runs an action as a state of its own is entered.
-		public void Enter(FsmStateAction action) { Enter(new FsmState(action.GetType().Name, action)); }
+		public void Enter(FsmStateAction action) { Enter(new FsmState(action)); }
 
 		public void Exit()
 		{
@@ -113,23 +93,6 @@ namespace HutongGames.PlayMaker
 			{
 				action.OnExit();
 			}
-		}
-
-		// A state whose actions are all done sends FINISHED; an action that never finishes keeps its state until another event.
-		internal void ActionFinished(FsmStateAction action)
-		{
-			if (entering || ActiveState == null || ActiveState.Actions.Length == 0 || (action != null && Array.IndexOf(ActiveState.Actions, action) < 0))
-			{
-				return;
-			}
-			foreach (FsmStateAction a in ActiveState.Actions)
-			{
-				if (!a.Finished)
-				{
-					return;
-				}
-			}
-			Event(FsmEvent.Finished);
 		}
 	}
 }

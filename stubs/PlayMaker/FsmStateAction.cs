@@ -10,11 +10,9 @@ namespace HutongGames.PlayMaker
 		public virtual void OnEnter() { }
 		public virtual void OnExit() { }
 
-		// The state sends FINISHED once all its actions are done.
 		public void Finish()
 		{
 			Finished = true;
-			Fsm.ActionFinished(this);
 		}
 	}
 }
