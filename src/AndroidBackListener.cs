@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Eagle.UI;
 using UnityEngine;
 
 /// <summary>
 /// Hands the Android back key to the objects that handle it until one marks EventReceived: first
-/// those that appeared (were made or made active) last, as a window opened over a screen; of those
-/// that appeared in one frame, the oldest first, so the header, loaded before the team chat, passes
-/// it to the scene, and the chat, whose handler claims it even while closed, does not take it from
-/// them. An object whose collider is off (a tile under another tile's dialog) is passed over.
+/// those that appeared (were made or made active) last, as a window opened over a screen, and of
+/// those that appeared in one frame the last made first, as a page opened with its screen. The team
+/// chat, whose handler toggles it, counts only while open, as appearing when it opened: an open chat
+/// takes the key from the screen under it, a closed one never gets it. An object whose collider is
+/// off (a tile under another tile's dialog) is passed over.
 /// </summary>
 public class AndroidBackListener : MonoBehaviour
 {
@@ -16,8 +18,11 @@ public class AndroidBackListener : MonoBehaviour
 
 	public bool EventReceived;
 
-	// The frame in which each active object was first seen active.
+	// The frame in which each active object was first seen active (an open chat, seen open).
 	Dictionary<GameObject, int> appeared = new Dictionary<GameObject, int>();
+
+	// The team chat keeps to itself whether it is open.
+	static readonly FieldInfo chatOpen = typeof(GuildChatUI).GetField("open", BindingFlags.Instance | BindingFlags.NonPublic);
 
 	public static void Create()
 	{
@@ -38,7 +43,8 @@ public class AndroidBackListener : MonoBehaviour
 
 	void Update()
 	{
-		var objects = FindObjectsOfType<GameObject>();
+		var closedChats = FindObjectsOfType<GuildChatUI>().Where(chat => !(bool)chatOpen.GetValue(chat)).Select(chat => chat.gameObject);
+		var objects = FindObjectsOfType<GameObject>().Except(closedChats).ToArray();
 		var seen = new Dictionary<GameObject, int>();
 		foreach (var go in objects)
 		{
@@ -51,8 +57,8 @@ public class AndroidBackListener : MonoBehaviour
 			return;
 		}
 		EventReceived = false;
-		// A stable sort: the objects of one frame keep their creation order.
-		var order = objects.OrderByDescending(go => appeared[go]).ToArray();
+		// A stable sort: the objects of one frame, the last made first.
+		var order = objects.Reverse().OrderByDescending(go => appeared[go]).ToArray();
 		for (int i = 0; i < order.Length && !EventReceived; i++)
 		{
 			var collider = order[i].GetComponent<Collider>();

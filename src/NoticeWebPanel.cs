@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// A web page in a panel over the UI, with a close button; a page that asks for consent also has
-/// an approve button. Either button closes the panel.
+/// an approve button. Either button closes the panel; the back key closes it as the close button.
 /// </summary>
 public class NoticeWebPanel : MonoBehaviour
 {
@@ -54,6 +54,12 @@ public class NoticeWebPanel : MonoBehaviour
 	public void LoadURL(string url)
 	{
 		webView.Load(url);
+	}
+
+	void OnAndroidBackButton(AndroidBackListener listener)
+	{
+		listener.EventReceived = true;
+		Finish(onClose);
 	}
 
 	void Finish(Action callback)

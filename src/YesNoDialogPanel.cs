@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// A dialog with a title, a message and a yes (right) button, plus a no (left) button for YES_NO.
-/// A press runs its handlers, then closes the dialog.
+/// A press runs its handlers, then closes the dialog; the back key presses the no button, or the
+/// only one.
 /// </summary>
 public class YesNoDialogPanel : MonoBehaviour
 {
@@ -40,6 +41,12 @@ public class YesNoDialogPanel : MonoBehaviour
 	{
 		UIEventListener.Get(rightButton).onClick = go => Answer(onYesClick);
 		UIEventListener.Get(leftButton).onClick = go => Answer(onNoClick);
+	}
+
+	void OnAndroidBackButton(AndroidBackListener listener)
+	{
+		listener.EventReceived = true;
+		Answer(leftButton.activeSelf ? onNoClick : onYesClick);
 	}
 
 	void Answer(Action handler)

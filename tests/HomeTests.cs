@@ -258,4 +258,16 @@ public class HomeTests : GameTest
 		Wait(0.1f);
 		Assert.Equal("ゲームを終了しますか？", Text(Camera + "YesNo Dialog UI(Clone)/messageLabel"));
 	}
+
+	[Fact]
+	public void BackKeyClosesTheQuitDialogAndOpensNoSecond()
+	{
+		GoHome(TutorialStepID.Review);
+		EngineHost.PressKey(KeyCode.Escape);
+		Assert.True(Shows(Camera + "YesNo Dialog UI(Clone)"));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		Wait(0.1f);
+		Assert.Null(Find(Camera + "YesNo Dialog UI(Clone)"));
+	}
 }
