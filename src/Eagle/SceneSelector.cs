@@ -52,7 +52,8 @@ namespace Eagle
 
 		public static void LoadReplayHoleSetSelect()
 		{
-			Load(Scenes.ReplayHoleSetSelect);
+			// No Now Loading overlay: nothing in that scene would close it.
+			LoadLevel(Scenes.ReplayHoleSetSelect);
 		}
 
 		public static void LoadPresentBox()
