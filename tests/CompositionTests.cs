@@ -99,6 +99,15 @@ public class CompositionTests : GameTest
 	}
 
 	[Fact]
+	public void TheFirstBaseListShowsEveryItemOnItsPages()
+	{
+		for (int i = 0; i < 10; i++) server.State.GiveItem((int)User["selectedCharacterId"], SportShirt, 1);
+		Enter("normalButton");
+		Assert.Equal(16, Object.FindObjectsOfType<SelectableItemCard>().Length);
+		Assert.Equal("1/2", Text(Normal + "itemListBgPanel/Page Label"));
+	}
+
+	[Fact]
 	public void AMaterialThatTheGoldDoesNotCoverCannotBeChosen()
 	{
 		User["gold"] = 300;

@@ -27,6 +27,8 @@ public class ItemTests : GameTest
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu", 300));
 		load();
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<SelectableItemCard>().Length + Object.FindObjectsOfType<AvatarCustomizeItemCard>().Length > 0, 30));
+		// The cards come in the frame that the panel starts; its Update shows the page in the next.
+		EngineHost.Step();
 	}
 
 	static void Tap(GameObject button, string message = "OnClick")

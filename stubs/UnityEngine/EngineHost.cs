@@ -19,21 +19,17 @@ namespace UnityEngine
 		// Called by Application.LoadLevel with the scene name, after the scene's objects are gone: the host builds the new scene.
 		public static Action<string> SceneLoaded;
 
-		// One frame: Start, Update, coroutines, LateUpdate, end of frame, destroys, then a scene load asked for in the frame.
+		// One frame: Start, Update, coroutines, Start of the scripts begun since (as Unity runs it before LateUpdate), LateUpdate, end of frame, destroys, then a scene load asked for in the frame.
 		public static void Step()
 		{
 			s_inStep = true;
 			try
 			{
 				Time.Advance();
-				foreach (MonoBehaviour mb in s_behaviours.ToArray())
-					if (mb.m_live && !mb.m_started && !mb.m_destroyed)
-					{
-						mb.m_started = true;
-						Messages.Call(mb, "Start");
-					}
+				StartNew();
 				Each("Update");
 				RunCoroutines(false);
+				StartNew();
 				Each("LateUpdate");
 				RunCoroutines(true);
 				foreach (var entry in s_destroyQueue.ToArray())
@@ -85,6 +81,16 @@ namespace UnityEngine
 			Application.s_loadedLevelName = "";
 			Application.RegisterLogCallback(null);
 			Resources.s_loaded.Clear();
+		}
+
+		static void StartNew()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (mb.m_live && !mb.m_started && !mb.m_destroyed)
+				{
+					mb.m_started = true;
+					Messages.Call(mb, "Start");
+				}
 		}
 
 		static void Each(string message)
