@@ -7,30 +7,7 @@ public class GolfCourseSinglePlayMode : GolfCourseGameMode
     public override void StartHole(Action onFinished)
     {
         GoogleAnalytics.Instance.TrackEvent("GolfPlay", "Single", characterHoleInfo.GetHoleData().code.ToString());
-        characterHoleInfo.StartHole(() => LoadTeamEventScores(onFinished));
-    }
-
-    // A hole of the team event's course: the scores before it, against which its result dialog
-    // tells the points gained, whichever way the player came to the hole.
-    void LoadTeamEventScores(Action onLoaded)
-    {
-        var teamEvent = TeamEventTable.CurrentEvent;
-        if (teamEvent == null || characterHoleInfo.GetHoleData().master_course_code != teamEvent.CurrentTargetCourseCode)
-        {
-            onLoaded();
-            return;
-        }
-        var manager = WebAPIManager.GetInstance();
-        var task = manager.WebAPI.Interface.GetTeamEventInfoAsync(manager.CharacterInfo.Id, teamEvent.code)
-                       .OnComplete(t => {
-                           if (!t.IsCompleted)
-                           {
-                               return;
-                           }
-                           TeamEventHUD.ShareScores(t.Result);
-                           onLoaded();
-                       });
-        manager.WebAPI.StartTask(task, () => LoadTeamEventScores(onLoaded), true);
+        characterHoleInfo.StartHole(onFinished);
     }
 
     public override void FinishHole()

@@ -111,12 +111,37 @@ namespace Solleren.Eagle.Network
 				}
 				global::Eagle.SharedObjectManager.Register(sharedKeySession, t.Result.SessionKey);
 				manager.CharacterInfo.UseStamina(GetHoleData().stamina_cost);
-				if (onStarted != null)
-				{
-					onStarted();
-				}
+				LoadTeamEventScores(onStarted);
 			});
 			manager.WebAPI.StartTask(task, () => StartHole(onStarted), true);
+		}
+
+		// A hole of the team event's course: the scores before it, against which its result dialog
+		// tells the points gained, whichever way the player came to the hole.
+		void LoadTeamEventScores(Action onLoaded)
+		{
+			var teamEvent = TeamEventTable.CurrentEvent;
+			if (teamEvent == null || GetHoleData().master_course_code != teamEvent.CurrentTargetCourseCode)
+			{
+				if (onLoaded != null)
+				{
+					onLoaded();
+				}
+				return;
+			}
+			var manager = WebAPIManager.GetInstance();
+			var task = manager.WebAPI.Interface.GetTeamEventInfoAsync(manager.CharacterInfo.Id, teamEvent.code).OnComplete(t => {
+				if (!t.IsCompleted)
+				{
+					return;
+				}
+				TeamEventHUD.ShareScores(t.Result);
+				if (onLoaded != null)
+				{
+					onLoaded();
+				}
+			});
+			manager.WebAPI.StartTask(task, () => LoadTeamEventScores(onLoaded), true);
 		}
 
 		/// <summary>The unlocked holes, as the last hole list registered them.</summary>
