@@ -15,6 +15,7 @@ public class WebAPI
 
 	readonly MonoBehaviour runner;
 	int runningTasks;
+	// The failures of the call whose retry is running: the task that the retry starts counts on from them.
 	int failures;
 
 	public APIInterface Interface { get; private set; }
@@ -39,10 +40,10 @@ public class WebAPI
 	/// <summary>Starts the task; on a failure the retry (may be null) runs, at most MaxRetryCount times in a row unless retryForever.</summary>
 	public void StartTask(Task task, Action retry, bool retryForever = false)
 	{
-		runner.StartCoroutine(Run(task, retry, retryForever));
+		runner.StartCoroutine(Run(task, retry, retryForever, failures));
 	}
 
-	IEnumerator Run(Task task, Action retry, bool retryForever)
+	IEnumerator Run(Task task, Action retry, bool retryForever, int failed)
 	{
 		runningTasks++;
 		try
@@ -58,7 +59,6 @@ public class WebAPI
 		}
 		if (!task.IsFaulted)
 		{
-			failures = 0;
 			yield break;
 		}
 		var error = task.Exception as RpcException;
@@ -81,14 +81,13 @@ public class WebAPI
 				yield return null;
 			}
 		}
-		HandleError(error, retry, retryForever);
+		HandleError(error, retry, retryForever, failed);
 	}
 
-	void HandleError(RpcException error, Action retry, bool retryForever)
+	void HandleError(RpcException error, Action retry, bool retryForever, int failed)
 	{
 		if (error.ErrorType == API.RESTART || !string.IsNullOrEmpty(error.TargetScene))
 		{
-			failures = 0;
 			// Raised first: a scene that stays handles the error itself (the title logs in again);
 			// a scene that is loaded starts over on its own.
 			if (OnErrorHandlerFinished != null)
@@ -101,12 +100,10 @@ public class WebAPI
 				Application.LoadLevel(scene);
 			}
 		}
-		else if (retry != null && (retryForever || ++failures <= MaxRetryCount))
+		else if (retry != null && (retryForever || failed < MaxRetryCount))
 		{
+			failures = failed + 1;
 			retry();
-		}
-		else
-		{
 			failures = 0;
 		}
 	}
