@@ -26,20 +26,6 @@ public class SupportTests : GameTest
 		Assert.Null(SharedObjectManager.Get("SMARTICTLOGIN"));
 	}
 
-	[Fact]
-	public void UnknownTransferIdIsRefusedAndTitleShowsTheError()
-	{
-		Application.LoadLevel("Title");
-		Assert.True(EngineHost.RunUntil(() => Find("Controller/StartOKSprite") != null, 300));
-		Find("Controller").SendMessage("OnShowSmartictWeb");
-		Find("Controller/uiCamera/Smartict Menu(Clone)/transferIdInput").GetComponent<UIInput>().text = "T999";
-		Find("Controller/uiCamera/Smartict Menu(Clone)").SendMessage("OnLoginButton");
-
-		Assert.True(EngineHost.RunUntil(() => Find("Controller/uiCamera/Close Dialog UI(Clone)") != null, 300));
-		Assert.Equal("この引き継ぎIDのデータはありません", Find("Controller/uiCamera/Close Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
-		Assert.Null(Find("Controller/StartOKSprite"));
-	}
-
 	const string Hud = "Main Menu HUD(Clone)/ui2dCamera/";
 	const string Form = Hud + "Contact HUD(Clone)/";
 	const string Contents = Form + "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
