@@ -29,11 +29,15 @@ namespace Example
 			}
 		}
 
-		/// <summary>The event top's reward views by points and its buttons: the web page, the member ranking and the battle.</summary>
+		/// <summary>
+		/// The event top's reward views by points and its buttons: the web page, the member ranking and
+		/// the battle; the rank reward's clear stamp waits hidden.
+		/// </summary>
 		public static void Event(GameObject root)
 		{
 			ShopScenes.AddCamera(root);
 			var hud = root.GetComponent<EventHUD>();
+			((GameObject)Prefabs.Field(Prefabs.Field(hud, "eventRewardItemView"), "clearStamp")).SetActive(false);
 			var views = (List<EventRewardItemView>)Prefabs.Field(hud, "eventRewardItemViews");
 			for (int i = 1; i <= 3; i++)
 			{
@@ -47,7 +51,7 @@ namespace Example
 		/// <summary>
 		/// The member ranking's row, a prefab out of sight, whose name button opens the member's
 		/// profile, and a second page with the members as cards (BattleEventMemberRanking, set to the
-		/// seed event's point type), which a button opens in place of the rows.
+		/// seed event's point type, its card prefabs out of sight), which a button opens in place of the rows.
 		/// </summary>
 		public static void EventRanking(GameObject root)
 		{
@@ -58,7 +62,9 @@ namespace Example
 			TeamScenes.Hide(hud, "memberLabelPrefab");
 			var cards = Prefabs.Child(root.transform, "cardsPage").gameObject;
 			cards.SetActive(false);
-			Prefabs.Set(EngineHost.AddSceneComponent<BattleEventMemberRanking>(cards), "pointType", (TOURNAMENT_POINT_TYPE)41);
+			var ranking = EngineHost.AddSceneComponent<BattleEventMemberRanking>(cards);
+			Prefabs.Set(ranking, "pointType", (TOURNAMENT_POINT_TYPE)41);
+			TeamScenes.Hide(ranking, "cardPrefab", "selfCardPrefab");
 			var button = EngineHost.AddSceneComponent<SetActiveButton>(Prefabs.Child(root.transform, "cardsButton").gameObject);
 			((List<GameObject>)Prefabs.Field(button, "SetActiveObjectList")).Add(cards);
 			((List<GameObject>)Prefabs.Field(button, "SetInactiveObjectList")).Add(((Component)Prefabs.Field(hud, "memberListTable")).gameObject);

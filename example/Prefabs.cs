@@ -25,9 +25,10 @@ namespace Example
 			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			TeamScenes.Chat();
-			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden.
+			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden, its card prefab out of sight.
 			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
 			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);
+			TeamScenes.Hide(loginBonus, "rewardCardPref");
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
 			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
@@ -61,10 +62,11 @@ namespace Example
 				}
 				((GameObject)Field(hud, "encountButton")).AddComponent<EncountButton>();
 				EngineHost.AddSceneComponent<ProfileButton>(Child(hud.ui2dCamera.transform, "Profile Button").gameObject);
-				// A balloon's name and power labels.
+				// A balloon's name and power labels; the balloon prefab out of sight.
 				var balloon = ((GameObject)Field(hud.Balloons, "mainMenuBalloonPrefab")).GetComponent<MainMenuBalloon>();
 				((List<UILabel>)Field(balloon, "nameLabels")).Add(Child(balloon.transform, "nameLabel").gameObject.AddComponent<UILabel>());
 				((List<UILabel>)Field(balloon, "paraLabels")).Add(Child(balloon.transform, "paraLabel").gameObject.AddComponent<UILabel>());
+				TeamScenes.Hide(hud.Balloons, "mainMenuBalloonPrefab");
 				var banner = EngineHost.AddSceneComponent<InformationBanner>(Child(hud.ui2dCamera.transform, "Information Banner").gameObject);
 				// The three banners side by side in the draggable panel, which centres the nearest one when a
 				// drag ends; a finger's drag on the banner moves the panel.

@@ -100,12 +100,14 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The team event's result on the golf course: its PP and TEP rewards show within its reward
-		/// screen, not over the score.
+		/// The team event's result on the golf course: its points and timer show within its score
+		/// screen, its PP and TEP rewards and their label within its reward screen.
 		/// </summary>
 		public static void TeamEventResult()
 		{
-			Under(Resources.Load<TeamEventSinglePlayResultDialog>("UIs/GolfCourseHUD/2DParts/Team Event Single Play Result"), "rewardRoot", "ppReward", "tepReward");
+			var result = Resources.Load<TeamEventSinglePlayResultDialog>("UIs/GolfCourseHUD/2DParts/Team Event Single Play Result");
+			Under(result, "scoreRoot", "totalPp", "totalTep", "timer");
+			Under(result, "rewardRoot", "ppReward", "tepReward", "rewardLabel");
 		}
 
 		/// <summary>The camera of the 2D UI, which the HUD loads the header and the chat under.</summary>

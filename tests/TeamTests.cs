@@ -297,15 +297,15 @@ public class TeamTests : GameTest
 		Settle();
 		// The hole's play points count for both, on the server too.
 		int pp = (int)server.State.UnlockedHoles.Find(h => (int)h["masterHoleCode"] == 1 && (int)h["characterId"] == (int)player["id"])["playPointsRecord"];
-		Assert.Equal(pp.ToString(), Text(result + "/totalPp"));
-		Assert.Equal(pp.ToString(), Text(result + "/totalTep"));
+		Assert.Equal(pp.ToString(), Text(result + "/scoreRoot/totalPp"));
+		Assert.Equal(pp.ToString(), Text(result + "/scoreRoot/totalTep"));
 		Assert.Equal(99 + pp, (int)player["teamEventPp"]);
 		Assert.Equal(499 + pp, (int)eagles["teamEventTep"]);
 		Send(result, "OnNotify");
 		Assert.Equal("チームイベントでポイントを獲得しました！", (string)server.State.GuildMessages.Last()["message"]);
-		Assert.Equal("100PP達成！ 100ゴールド袋を獲得", Text(result + "/rewardLabel"));
+		Assert.Equal("100PP達成！ 100ゴールド袋を獲得", Text(result + "/rewardRoot/rewardLabel"));
 		Send(result, "OnNext");
-		Assert.Equal("チーム500TEP達成！ 3スタミナドリンクを獲得", Text(result + "/rewardLabel"));
+		Assert.Equal("チーム500TEP達成！ 3スタミナドリンクを獲得", Text(result + "/rewardRoot/rewardLabel"));
 		Send(result, "OnNext");
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/NPCWindow(Clone)") != null, 100));
 	}
