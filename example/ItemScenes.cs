@@ -25,7 +25,10 @@ namespace Example
 			((Component)Prefabs.Field(hud, field)).gameObject.layer = LayerMask.NameToLayer("2D UI");
 		}
 
-		/// <summary>The closet's header and item panel, whose pages, cards and sale dialog (ten icons) are prefabs too.</summary>
+		/// <summary>
+		/// The closet's header and item panel, whose pages, cards and sale dialog (ten icons) are prefabs
+		/// too; its sort and filter buttons name their first choice (the seed's words).
+		/// </summary>
 		public static void Closet(GameObject root)
 		{
 			var hud = root.GetComponent<ClosetHUD>();
@@ -47,6 +50,8 @@ namespace Example
 				((GameObject)Prefabs.Field(panel, "itemCardPagePrefab")).AddComponent<BoxCollider>();
 				Prefabs.Set(panel, "selectableItemCardPrefab", Card());
 				Prefabs.Set(panel, "sellConfirmDialogPrefab", dialog.gameObject);
+				((UILabel)Prefabs.Field(Prefabs.Field(panel, "sort"), "label")).text = "入手順";
+				((UILabel)Prefabs.Field(Prefabs.Field(panel, "filter"), "label")).text = "すべて";
 			}
 			Prefabs.Set(hud, "itemSelectPrefab", panel.gameObject);
 			Prefabs.Set(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);

@@ -31,6 +31,10 @@ namespace Example
 			TeamScenes.Hide(loginBonus, "rewardCardPref");
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
+			// The yes/no dialog's buttons say yes and no (the seed's words) unless its caller names them.
+			var yesNo = Resources.Load<YesNoDialogPanel>("UIs/Shareds/YesNo Dialog UI");
+			((UILabel)Field(yesNo, "rightButtonLabel")).text = "はい";
+			((UILabel)Field(yesNo, "leftButtonLabel")).text = "いいえ";
 			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
 			var subMenu = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu");
 			if (subMenu.transform.Find("Menu Button Panel") == null)
