@@ -23,7 +23,9 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The hole select's 2D UI camera, its area arrows and the icons of the areas beside it, the
+		/// The hole select's 2D UI camera, its area arrows and the icons of the areas beside it (their
+		/// sprites named, the team event's icon hidden till an event shows it), the area's draggable
+		/// panel (a screen and a half wide: at its ends the arrows give way to the areas' icons), the
 		/// detail dialog's play button and the icons of the area's holes, normal and hard.
 		/// </summary>
 		public static void HoleSelect(GameObject root)
@@ -35,6 +37,16 @@ namespace Example
 			Prefabs.Path(root.transform, "rightArrow").gameObject.AddComponent<AreaChangeButton>();
 			Prefabs.Path(root.transform, "leftAreaIcon/Area Left Icon").gameObject.AddComponent<UISprite>();
 			Prefabs.Path(root.transform, "rightAreaIcon/Area Right Icon").gameObject.AddComponent<UISprite>();
+			var hud = root.GetComponent<HoleSelectHUD>();
+			((List<string>)Prefabs.Field(hud, "areaIcons")).AddRange(MasterDataManager.Instance.Get<CourseTable>().All().Select(c => "Area" + c.code + " Icon"));
+			((GameObject)Prefabs.Field(hud, "teamEventIcon")).SetActive(false);
+			Prefabs.Path(root.transform, "2D UI Objects").gameObject.AddComponent<UIRoot>();
+			var area = Prefabs.Path(root.transform, "Area Drag Panel").gameObject;
+			area.AddComponent<UIPanel>();
+			var contents = Prefabs.Path(area.transform, "Area Drag Panel Contents").gameObject;
+			contents.AddComponent<BoxCollider>();
+			contents.AddComponent<UIDragPanelContents>().draggablePanel = area.AddComponent<UIDraggablePanel>();
+			((Transform)Prefabs.Field(EngineHost.AddSceneComponent<HoleSelectAreaPanel>(area), "areaBackground")).localScale = new Vector3(Screen.width * 1.5f, Screen.height, 1f);
 			var dialog = Prefabs.Path(root.transform, "holeDetailDialog").gameObject;
 			Button(Prefabs.Path(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
 			foreach (string background in new[] { "normalHoleRoot/Area Bg", "hardHoleRoot/Normal Root/Area Normal Bg", "hardHoleRoot/Hard Root/Area Hard Bg" })
