@@ -70,7 +70,8 @@ namespace Example
 		/// The golf course's parts of the trial stages and the distance challenge: the trial stage's
 		/// result HUD and the screens it shows (the next-screen button, the experience, the stage
 		/// result with a row for each kind of clear condition that it can tell of, and the tee
-		/// dialog, which shows once its tween has run);
+		/// dialog, which shows once its tween has run), its cover that a tap on the battle's result
+		/// lifts; the objective list's slots for the PP and ring objectives and their template;
 		/// the distance label of the challenge and its result HUD.
 		/// </summary>
 		public static void GolfCourseEvents()
@@ -87,6 +88,26 @@ namespace Example
 			{
 				rows.Add(EngineHost.AddSceneComponent<TrialEventClearConditionResultLabel>(Child(result.transform, "Condition" + i).gameObject));
 			}
+			var cover = hud.transform.Find("screenCover").gameObject;
+			Button(cover, hud.gameObject, "OnScreenCoverClick");
+			cover.SetActive(false);
+			var objectives = Resources.Load<TrialStageObjectiveListUI>(path + "2DParts/Trial Stage Objective List UI");
+			var anchors = (List<GameObject>)typeof(TrialEventObjectiveListUI).GetField("anchors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objectives);
+			for (int i = 1; i <= 2; i++)
+			{
+				anchors.Add(Child(objectives.transform, "Anchor" + i).gameObject);
+			}
+			var objective = EngineHost.AddSceneComponent<TrialEventObjectiveUI>(objectives.transform.Find("prefab").gameObject);
+			// Its list is the one that adds it, not a blank one of its own.
+			UnityEngine.Object.DestroyImmediate(objective.Root.gameObject);
+			Set(objective, "playPointFormat", "あと{0}PP");
+			Set(objective, "ringFormat", "リング {0}/{1}");
+			((Component)Field(objective, "playPointLabel")).transform.parent = ((GameObject)Field(objective, "playPoint")).transform;
+			((Component)Field(objective, "ringLabel")).transform.parent = ((GameObject)Field(objective, "ring")).transform;
+			// The template waits out of sight, as the team screen's prefabs do.
+			var holder = Child(objectives.transform, "Prefabs");
+			holder.gameObject.SetActive(false);
+			objective.transform.parent = holder;
 			var dialog = Resources.Load<TrialEventEpGetDialog>(path + "Trial Event Ep Get Dialog");
 			Child(dialog.transform, "Tween").gameObject.AddComponent<TweenScale>();
 			Resources.Load<UIButtonMessage>(path + "Next Screen Button");

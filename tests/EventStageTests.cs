@@ -157,6 +157,37 @@ public class EventStageTests : GameTest
 	}
 
 	[Fact]
+	public void TheBossStagesBattleResultWaitsForATapBeforeTheStageIsFinished()
+	{
+		Cleared(0, 1, 1);
+		Cleared(0, 1, 2);
+		OpenMap();
+		Tap(Map + "Stage3/Stage Button(Clone)");
+		Tap("Controller/holeDetailDialog/playButton");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse" && ReplayBattleTests.PlayersTurn(), 600));
+		// The player's shots in turn with the rival's recorded four.
+		while (!ResultShown())
+		{
+			GolfTests.Shoot();
+			Assert.True(EngineHost.RunUntil(() => ReplayBattleTests.PlayersTurn() || ResultShown(), 3000));
+		}
+		Assert.Equal("Win", GameObject.Find(Result + "issueResultAnchorPrefab(Clone)/resultSprite").GetComponent<UISprite>().spriteName);
+		// Nothing is sent till the screen's cover is tapped.
+		EngineHost.RunUntil(() => false, 100);
+		Assert.DoesNotContain(server.State.TrialStageLogs, log => (int)log["trialEventStageNumber"] == 3);
+
+		Tap("TrialStageResultHUD(Clone)/screenCover");
+		PlayThroughResult(1);
+		Assert.Equal("ボスに勝つ", Text(Result + "Trial Event Stage Result(Clone)/Condition4/termLabel"));
+		Assert.True(GameObject.Find(Result + "Trial Event Stage Result(Clone)/Condition4/achievedMarkRoot").activeSelf);
+		Assert.Contains(server.State.TrialStageLogs, log => (int)log["trialEventStageNumber"] == 3 && (string)log["state"] == "Cleared");
+		// Past the tees, the map shows the round cleared.
+		PlayThroughResult(1);
+		Tap(Result + "Next Screen Button(Clone)");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("Controller/mapClearLogo") != null, 300));
+	}
+
+	[Fact]
 	public void TheDistanceChallengeDrivesOnceAgainstTheNextRewardAndKeepsTheBest()
 	{
 		TitleTests.StartAndApprove();

@@ -113,7 +113,7 @@ public class ReplayBattleTests : GameTest
 	}
 
 	// The player addresses the ball, not the replayed opponent.
-	static bool PlayersTurn()
+	internal static bool PlayersTurn()
 	{
 		return GolfTests.IsReady() && !((GolfCourseController)UnityEngine.Object.FindObjectOfType(typeof(GolfCourseController))).Player.IsReplay;
 	}
