@@ -1,4 +1,5 @@
 // Stands in for the game server's nightmare stages.
+using System;
 using System.Collections.Generic;
 using LitJson;
 
@@ -12,11 +13,22 @@ namespace Server
 
 	public partial class StandInServer
 	{
-		/// <summary>Opens the stage's session.</summary>
+		/// <summary>Opens the session of a seed stage whose event is on now; another stage is not allowed.</summary>
 		[Route("/nightmare/start")]
 		JsonData StartNightmareStage(Call call)
 		{
-			return AllowedStageSession(call);
+			var now = DateTime.Now;
+			foreach (JsonData stage in State.MasterRows("NightmareStageTable"))
+			{
+				if ((int)stage["code"] != (int)call.Args["nightmareStageCode"]) continue;
+				foreach (JsonData row in State.MasterRows("NightmareEventTable"))
+				{
+					if ((int)row["code"] == (int)stage["master_nightmare_event_code"] && DateTime.Parse((string)row["start_at"]) <= now && now < DateTime.Parse((string)row["end_at"])) return AllowedStageSession(call);
+				}
+			}
+			var reply = Obj();
+			reply["allowed"] = false;
+			return reply;
 		}
 
 		/// <summary>Ends the character's stage session that the call names; another key is an error.</summary>
