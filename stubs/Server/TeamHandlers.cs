@@ -226,7 +226,6 @@ namespace Server
 			var now = DateTime.Now;
 			var team = Obj();
 			team["totalTep"] = Points(guild, "teamEventTep");
-			team["totalPp"] = members.Sum();
 			team["sectionPp"] = members.Sum();
 			team["sectionPlayer"] = members.Count(pp => pp > 0);
 			team["comboEndAt"] = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0).AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");

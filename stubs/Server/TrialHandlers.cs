@@ -123,8 +123,6 @@ namespace Server
 			reply["rewardExperience"] = golf["rewardExperience"];
 			reply["rewardGachaPoints"] = 0;
 			reply["rewardItems"] = Array(new JsonData[0]);
-			reply["rewardEp"] = ep;
-			reply["rewardRareEp"] = rareEp;
 			reply["characterInfo"] = character;
 			reply["userInfo"] = call.User;
 			return reply;
