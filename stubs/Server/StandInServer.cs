@@ -113,6 +113,8 @@ namespace Server
 			}
 			using (var response = context.Response)
 			{
+				// Disposing the response drops the connection, so the answer says so: the client must not send on it again.
+				response.KeepAlive = false;
 				byte[] body;
 				try
 				{
