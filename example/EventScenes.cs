@@ -31,13 +31,14 @@ namespace Example
 
 		/// <summary>
 		/// The event top's reward views by points and its buttons: the web page, the member ranking and
-		/// the battle; the rank reward's clear stamp waits hidden.
+		/// the battle; the rank reward's clear stamp waits hidden, the web page's prefab out of sight.
 		/// </summary>
 		public static void Event(GameObject root)
 		{
 			ShopScenes.AddCamera(root);
 			var hud = root.GetComponent<EventHUD>();
 			((GameObject)Prefabs.Field(Prefabs.Field(hud, "eventRewardItemView"), "clearStamp")).SetActive(false);
+			TeamScenes.Hide(hud, "noticeWebPanelPrefab");
 			var views = (List<EventRewardItemView>)Prefabs.Field(hud, "eventRewardItemViews");
 			for (int i = 1; i <= 3; i++)
 			{

@@ -12,7 +12,7 @@ namespace Example
 		/// The TrialEvent scene: its 2D UI camera; the tees header; the draggable map with the places of a round's
 		/// three stages; the stage button (a tap on it, or on its member avatar) and the avatar list
 		/// with its camera; the stage detail with its play and close buttons, the team ranking with
-		/// its cards, and the clear logo, waiting closed.
+		/// its cards, and the clear logo, waiting closed; the prefabs out of sight.
 		/// </summary>
 		public static void TrialEvent(GameObject root)
 		{
@@ -37,15 +37,17 @@ namespace Example
 				Child(avatarList.transform, "Avatar Camera").gameObject.AddComponent<Camera>();
 				var avatar = Resources.Load<TrialEventMapAvatar>("UIs/TrialEventHUD/Map Avatar");
 				avatar.gameObject.AddComponent<AvatarModel>();
-				Set(avatarList, "avatarPrefab", avatar.gameObject);
+				TeamScenes.Replace(avatarList, "avatarPrefab", avatar.gameObject);
+				TeamScenes.Hide(stageButton, "avatarEffectPrefab");
 				foreach (string card in new[] { "Player Ranking Card", "Ranking Card" })
 				{
 					var prefab = Resources.Load<TrialEventRankingCard>("UIs/TrialEventHUD/" + card);
 					Button(prefab.gameObject, prefab.gameObject, "ShowProfile");
 				}
 			}
-			Set(hud, "stageButtonPrefab", stageButton.gameObject);
-			Set(hud, "mapAvatarListPrefab", Resources.Load("UIs/TrialEventHUD/Map Avatar List"));
+			TeamScenes.Replace(hud, "stageButtonPrefab", stageButton.gameObject);
+			TeamScenes.Replace(hud, "mapAvatarListPrefab", Resources.Load("UIs/TrialEventHUD/Map Avatar List"));
+			TeamScenes.Hide(hud, "noticeWebPanelPrefab");
 
 			var detail = (TrialEventHoleDetailDialog)Field(hud, "holeDetailDialog");
 			var play = (GameObject)Field(detail, "playButton");

@@ -37,14 +37,15 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The performance scene's home button: a tap goes home, a hold opens the header's sub-menu.
+		/// The performance scene's home button: a tap goes home, a hold opens the header's sub-menu
+		/// (its effect's prefab out of sight).
 		/// </summary>
 		public static void GachaPerformance(GameObject root)
 		{
 			var home = Child(root.transform, "HomeButton").gameObject;
 			home.AddComponent<UIImageButton>();
 			Child(home.transform, "sprite").gameObject.AddComponent<UISprite>();
-			EngineHost.AddSceneComponent<InstantiateLongPressEffect>(Child(home.transform, "pressEffect").gameObject);
+			TeamScenes.Hide(EngineHost.AddSceneComponent<InstantiateLongPressEffect>(Child(home.transform, "pressEffect").gameObject), "effectPrefab");
 			var button = EngineHost.AddSceneComponent<GachaHomeButton>(home);
 			button.subMenuPrefab = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu").gameObject;
 			button.subMenuTitlePrefab = (GameObject)Resources.Load("UIs/HeaderUI/SubMenuTitle");

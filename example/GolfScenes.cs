@@ -78,7 +78,8 @@ namespace Example
 		/// <summary>
 		/// The golf course: its controller waits disabled for the loader. The prefabs it loads
 		/// get the parts and effects they hold: the HUD's cameras, shot button and message
-		/// receivers, the ball's effects, the play point board, and the effect sources.
+		/// receivers, the ball's effects (their prefabs out of sight), the play point board, and the
+		/// effect sources.
 		/// </summary>
 		public static void GolfCourse(GameObject root)
 		{
@@ -106,7 +107,7 @@ namespace Example
 			Resources.Load<ClubTableUI>(hud + "2DParts/Club Table UI");
 			Resources.Load<CurveTypeTableUI>(hud + "2DParts/Curve Type Table UI");
 			Resources.Load<PlayPointDirector>(hud + "2DParts/Pp Board");
-			Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall");
+			TeamScenes.Hide(Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall"), "recoverMpPrefab", "trailCommonPrefab", "trailNiceShotPrefab", "trailPuttingPrefab", "particlePrefab");
 
 			var effect = Resources.Load("Effects/Effect") as GameObject;
 			Prefabs.Set(Resources.Load<OneShotEffect>("GolfCourseObjects/OneShotEffect"), "effectSources",

@@ -27,7 +27,8 @@ namespace Example
 
 		/// <summary>
 		/// The closet's header and item panel, whose pages, cards and sale dialog (ten icons) are prefabs
-		/// too; its sort and filter buttons name their first choice (the seed's words).
+		/// too; its sort and filter buttons name their first choice (the seed's words); the prefabs wait
+		/// out of sight.
 		/// </summary>
 		public static void Closet(GameObject root)
 		{
@@ -48,13 +49,17 @@ namespace Example
 					icons.Add(icon.gameObject);
 				}
 				((GameObject)Prefabs.Field(panel, "itemCardPagePrefab")).AddComponent<BoxCollider>();
-				Prefabs.Set(panel, "selectableItemCardPrefab", Card());
-				Prefabs.Set(panel, "sellConfirmDialogPrefab", dialog.gameObject);
+				TeamScenes.Hide(panel, "itemCardPagePrefab");
+				TeamScenes.Replace(panel, "selectableItemCardPrefab", Card());
+				TeamScenes.Replace(panel, "sellConfirmDialogPrefab", dialog.gameObject);
+				// The hint label is the HUD's hint, which it gives the panel.
+				TeamScenes.Replace(panel, "closetHintLabel", null);
 				((UILabel)Prefabs.Field(Prefabs.Field(panel, "sort"), "label")).text = "入手順";
 				((UILabel)Prefabs.Field(Prefabs.Field(panel, "filter"), "label")).text = "すべて";
 			}
-			Prefabs.Set(hud, "itemSelectPrefab", panel.gameObject);
-			Prefabs.Set(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
+			TeamScenes.Replace(hud, "itemSelectPrefab", panel.gameObject);
+			TeamScenes.Replace(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
+			TeamScenes.Hide(hud, "backgroundPrefab", "hintPrefab", "itemDetailDialogPrefab", "confirmDialogPrefab", "chatPrefab");
 		}
 
 		/// <summary>
@@ -70,7 +75,7 @@ namespace Example
 			{
 				((GameObject)Prefabs.Field(card, mark)).SetActive(false);
 			}
-			Prefabs.Set(controller, "itemCardPrefab", card.gameObject);
+			TeamScenes.Replace(controller, "itemCardPrefab", card.gameObject);
 			foreach (string tab in new[] { "HAIR", "FACE" })
 			{
 				Prefabs.Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");

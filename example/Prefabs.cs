@@ -22,6 +22,8 @@ namespace Example
 				Button(header.returnButton, header.gameObject, "OnPressReturnButton");
 				// The stamina countdown's label, hidden with it at full stamina.
 				((Component)Field(header, "staminaCountDownLabel")).transform.parent = ((GameObject)Field(header, "staminaCountDown")).transform;
+				// The hold effect's prefab out of sight.
+				TeamScenes.Hide((Component)Field(header, "instantiatePressEffect"), "effectPrefab");
 			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			TeamScenes.Chat();
@@ -50,7 +52,7 @@ namespace Example
 		/// <summary>
 		/// MainMenu's controller holds the home HUD (its 2D UI camera, the banner, the profile and
 		/// encounter buttons, the closed sub-menus and mini profile) and the avatar carousel with five
-		/// places.
+		/// places; the web page's and the avatar's prefabs out of sight.
 		/// </summary>
 		public static void MainMenu(GameObject root)
 		{
@@ -71,6 +73,7 @@ namespace Example
 				((List<UILabel>)Field(balloon, "nameLabels")).Add(Child(balloon.transform, "nameLabel").gameObject.AddComponent<UILabel>());
 				((List<UILabel>)Field(balloon, "paraLabels")).Add(Child(balloon.transform, "paraLabel").gameObject.AddComponent<UILabel>());
 				TeamScenes.Hide(hud.Balloons, "mainMenuBalloonPrefab");
+				TeamScenes.Hide(hud, "noticeWebPanelPrefab");
 				var banner = EngineHost.AddSceneComponent<InformationBanner>(Child(hud.ui2dCamera.transform, "Information Banner").gameObject);
 				// The three banners side by side in the draggable panel, which centres the nearest one when a
 				// drag ends; a finger's drag on the banner moves the panel.
@@ -100,9 +103,10 @@ namespace Example
 				double angle = locators.childCount * System.Math.PI * 2 / 5;
 				Child(locators, "Locator " + locators.childCount).localPosition = new Vector3((float)System.Math.Sin(angle) * 2f, 0f, 2f - (float)System.Math.Cos(angle) * 2f);
 			}
+			TeamScenes.Hide(avatars, "avatarPrefab");
 			var controller = root.GetComponent<MainMenuController>();
-			Set(controller, "mainMenuHudPrefab", hud.gameObject);
-			Set(controller, "mainMenuAvatarPrefab", avatars.gameObject);
+			TeamScenes.Replace(controller, "mainMenuHudPrefab", hud.gameObject);
+			TeamScenes.Replace(controller, "mainMenuAvatarPrefab", avatars.gameObject);
 		}
 
 		internal static Transform Child(Transform parent, string name)

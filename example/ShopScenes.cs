@@ -5,10 +5,17 @@ namespace Example
 {
 	public static class ShopScenes
 	{
-		/// <summary>The item shop's tabs: each button shows its screen and tells the HUD its mode.</summary>
+		/// <summary>
+		/// The item shop's tabs: each button shows its screen and tells the HUD its mode; the cards
+		/// and their dialogs are prefabs out of sight.
+		/// </summary>
 		public static void ItemShop(GameObject root)
 		{
 			AddCamera(root);
+			var hud = root.GetComponent<ShopHUD>();
+			TeamScenes.Hide(((GameObject)Prefabs.Field(hud, "inventoryCardPrefab")).GetComponent<InventoryItemCard>(), "confirmDialog");
+			TeamScenes.Hide(((GameObject)Prefabs.Field(hud, "itemCardPrefab")).GetComponent<ShopItemCard>(), "confirmDialog");
+			TeamScenes.Hide(hud, "inventoryCardPrefab", "itemCardPrefab", "cpCardPrefab");
 			string[] screens = { "inventoryGrid", "itemShopGrid", "cpShopGrid" };
 			for (int i = 0; i < screens.Length; i++)
 			{
@@ -22,7 +29,7 @@ namespace Example
 
 		/// <summary>
 		/// The trade shop's screen on the root, its top page with its banner, and the tab buttons, which the controller tells
-		/// apart by their names.
+		/// apart by their names; the card's prefab out of sight.
 		/// </summary>
 		public static void TradeShop(GameObject root)
 		{
@@ -31,6 +38,7 @@ namespace Example
 			var controller = root.GetComponent<TradeShopController>();
 			Object.DestroyImmediate(((Component)Prefabs.Field(controller, "hud")).gameObject);
 			Prefabs.Set(controller, "hud", root.GetComponent<TradeShopHUD>());
+			TeamScenes.Hide(root.GetComponent<TradeShopHUD>(), "cardPrefab");
 			Transform hud = root.transform;
 			EngineHost.AddSceneComponent<InformationBanner>(Prefabs.Child(hud.Find("topPage"), "Information Banner").gameObject);
 			Prefabs.Child(hud, "topButton");

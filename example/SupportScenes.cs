@@ -8,10 +8,11 @@ namespace Example
 {
 	public static class SupportScenes
 	{
-		/// <summary>The Play Games button opens the leaderboard.</summary>
+		/// <summary>The Play Games button opens the leaderboard; the prefabs wait out of sight.</summary>
 		public static void Title(GameObject root)
 		{
 			root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.AddComponent<ShowLeaderBoardButton>();
+			TeamScenes.Hide(root.GetComponent<TitleController>(), "noticeWebPanelPrefab", "smartictManualPrefab");
 		}
 
 		/// <summary>
@@ -80,7 +81,7 @@ namespace Example
 
 		/// <summary>
 		/// The contact form (its fields where the form's code looks for them, its buttons, the types
-		/// in its pull-down) and the transfer menu, which logs in.
+		/// in its pull-down, its prefabs out of sight) and the transfer menu, which logs in.
 		/// </summary>
 		public static void Prefabs()
 		{
@@ -97,6 +98,7 @@ namespace Example
 			{
 				return;
 			}
+			TeamScenes.Hide(hud, "yesNoDialogPrefab", "noticeWebPanelPrefab");
 			Example.Prefabs.Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
 			Transform contents = Example.Prefabs.Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
 			Example.Prefabs.Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();

@@ -159,7 +159,7 @@ namespace Example
 		}
 
 		/// <summary>Points the field at the object the scene shares, in place of the blank one made for it.</summary>
-		static void Replace(Component owner, string field, Object value)
+		internal static void Replace(Component owner, string field, Object value)
 		{
 			var blank = Prefabs.Field(owner, field);
 			Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : (Object)blank);
