@@ -58,6 +58,8 @@ namespace Example
 			Set(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
 			Set(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
 			Button(Child(ranking.transform, "Close Button").gameObject, ranking.gameObject, "OnCloseButton");
+			// The round's clear logo shows for three seconds.
+			Set(Field(hud, "mapClearLogo"), "showLogoTime", 3f);
 			foreach (Component closed in new Component[] { detail, ranking, (Component)Field(hud, "mapClearLogo") })
 			{
 				closed.gameObject.SetActive(false);
@@ -117,9 +119,14 @@ namespace Example
 			foreach (string screen in new[] { "nextScreenButtonPrefab:Next Screen Button", "characterExperiencePrefab:Character Experience",
 				"trialEventStageResultPrefab:Trial Event Stage Result", "trialEventEpGetDialogPrefab:Trial Event Ep Get Dialog" })
 			{
-				typeof(StageHoleResultHUD).GetField(screen.Split(':')[0], BindingFlags.Instance | BindingFlags.NonPublic)
-					.SetValue(hud, Resources.Load(path + screen.Split(':')[1]));
+				var field = typeof(StageHoleResultHUD).GetField(screen.Split(':')[0], BindingFlags.Instance | BindingFlags.NonPublic);
+				UnityEngine.Object.DestroyImmediate((GameObject)field.GetValue(hud));
+				field.SetValue(hud, Resources.Load(path + screen.Split(':')[1]));
 			}
+			// The battle's issue, which the HUD copies, waits out of sight.
+			var prefabs = Child(hud.transform, "Prefabs");
+			prefabs.gameObject.SetActive(false);
+			((GameObject)typeof(StageHoleResultHUD).GetField("issueResultAnchorPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hud)).transform.parent = prefabs;
 			DriconEventResult();
 		}
 

@@ -47,9 +47,9 @@ namespace Example
 			Child(home.transform, "sprite").gameObject.AddComponent<UISprite>();
 			TeamScenes.Hide(EngineHost.AddSceneComponent<InstantiateLongPressEffect>(Child(home.transform, "pressEffect").gameObject), "effectPrefab");
 			var button = EngineHost.AddSceneComponent<GachaHomeButton>(home);
-			button.subMenuPrefab = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu").gameObject;
-			button.subMenuTitlePrefab = (GameObject)Resources.Load("UIs/HeaderUI/SubMenuTitle");
-			button.subMenuBGPrefab = (GameObject)Resources.Load("UIs/HeaderUI/SubMenuBG");
+			TeamScenes.Replace(button, "subMenuPrefab", Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu").gameObject);
+			TeamScenes.Replace(button, "subMenuTitlePrefab", Resources.Load("UIs/HeaderUI/SubMenuTitle"));
+			TeamScenes.Replace(button, "subMenuBGPrefab", Resources.Load("UIs/HeaderUI/SubMenuBG"));
 			button.subMenuRoot.SetActive(false);
 		}
 

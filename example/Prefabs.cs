@@ -33,11 +33,15 @@ namespace Example
 			TeamScenes.Hide(loginBonus, "rewardCardPref");
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
-			// The yes/no dialog's buttons say yes and no (the seed's words) unless its caller names them.
+			// The yes/no dialog's buttons say yes and no (the seed's words) unless its caller names them;
+			// each label is on its button, hidden with it.
 			var yesNo = Resources.Load<YesNoDialogPanel>("UIs/Shareds/YesNo Dialog UI");
 			((UILabel)Field(yesNo, "rightButtonLabel")).text = "はい";
 			((UILabel)Field(yesNo, "leftButtonLabel")).text = "いいえ";
-			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu.
+			((UILabel)Field(yesNo, "rightButtonLabel")).transform.parent = ((GameObject)Field(yesNo, "rightButton")).transform;
+			((UILabel)Field(yesNo, "leftButtonLabel")).transform.parent = ((GameObject)Field(yesNo, "leftButton")).transform;
+			// The sub-menu's shortcut buttons, each sending OnClickShotcutButton to the sub-menu; its web
+			// page's prefab out of sight.
 			var subMenu = Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu");
 			if (subMenu.transform.Find("Menu Button Panel") == null)
 			{
@@ -46,6 +50,7 @@ namespace Example
 				{
 					Button(Child(grid, name).gameObject, subMenu.gameObject, "OnClickShotcutButton");
 				}
+				TeamScenes.Hide(subMenu, "noticeWebPanelPrefab");
 			}
 		}
 
