@@ -70,6 +70,13 @@ namespace Example
 				Set(draw, "gachaDrawTypeCodeMale", drawType);
 				Set(draw, "gachaDrawTypeCodeFemale", drawType);
 				((List<GachaExecuteButton>)Field(gacha, "gachaExecuteButtons")).Add(draw);
+				if (drawType != 11)
+				{
+					// The button counts only a point draw; a CP or ticket draw's labels hold the scene's text,
+					// the seed's cost of one draw.
+					((UILabel)Field(draw, "costLabel")).text = drawType == 12 ? "50" : "1";
+					((UILabel)Field(draw, "drawCountLabel")).text = "1";
+				}
 			}
 			dialogRoot.SetActive(false);
 			var detail = (BoxGachaDetail)Field(gacha, "boxGachaDetail");

@@ -99,6 +99,9 @@ namespace Example
 				return;
 			}
 			TeamScenes.Hide(hud, "yesNoDialogPrefab", "noticeWebPanelPrefab");
+			// The panel finds its fields on these paths when it wakes: the blanks made for them go.
+			TeamScenes.Part<ContactPanel>(panel.gameObject, "contactDraggablePanel", "userNameLabel", "teamNameLabel", "contactTypeLabel",
+				"contactTextLabel", "contactTypeButtonBgSSpr", "contactTypeButtonBgLSpr", "contentTextBgSpr", "submitButtonMsg");
 			Example.Prefabs.Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
 			Transform contents = Example.Prefabs.Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");
 			Example.Prefabs.Path(contents, "User Name Root/User Name Label").gameObject.AddComponent<UILabel>();

@@ -133,8 +133,11 @@ namespace Example
 			}
 		}
 
-		/// <summary>The prefab's component, its fields that would name objects of a scene left empty.</summary>
-		static void Part<T>(GameObject prefab, params string[] sceneFields) where T : Component
+		/// <summary>
+		/// The prefab's component, its fields that would name objects of a scene (or that it finds
+		/// itself) left empty.
+		/// </summary>
+		internal static void Part<T>(GameObject prefab, params string[] sceneFields) where T : Component
 		{
 			var part = prefab.GetComponent<T>();
 			foreach (string field in sceneFields)
