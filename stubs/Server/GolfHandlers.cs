@@ -146,10 +146,9 @@ namespace Server
 		JsonData TeamEventGuild(JsonData character, int code)
 		{
 			int course = (int)HoleRow(code)["master_course_code"];
-			var now = DateTime.Now;
 			foreach (JsonData row in State.MasterRows("TeamEventTable"))
 			{
-				if (DateTime.Parse((string)row["start_at"]) <= now && now < DateTime.Parse((string)row["end_at"]) && (int)row["target_course_code"] == course)
+				if (State.IsHeldNow(row) && (int)row["target_course_code"] == course)
 				{
 					return Guild(State.GuildOf(character) ?? 0);
 				}

@@ -24,6 +24,13 @@ namespace Server
 			return Bundles["MasterData/" + table]["mainAsset"]["fields"]["rows"];
 		}
 
+		/// <summary>Whether now is within a master row's period, from its start_at to its end_at.</summary>
+		public static bool IsHeldNow(JsonData row)
+		{
+			var now = System.DateTime.Now;
+			return System.DateTime.Parse((string)row["start_at"]) <= now && now < System.DateTime.Parse((string)row["end_at"]);
+		}
+
 		/// <summary>Puts a reward row's item (master_item_code, amount) in the character's present box.</summary>
 		public JsonData GivePresent(int characterId, JsonData reward)
 		{

@@ -1,6 +1,6 @@
 // Stands in for the game server's nightmare stages.
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using LitJson;
 
 namespace Server
@@ -17,14 +17,10 @@ namespace Server
 		[Route("/nightmare/start")]
 		JsonData StartNightmareStage(Call call)
 		{
-			var now = DateTime.Now;
-			foreach (JsonData stage in State.MasterRows("NightmareStageTable"))
+			var stage = State.MasterRows("NightmareStageTable").Cast<JsonData>().FirstOrDefault(row => (int)row["code"] == (int)call.Args["nightmareStageCode"]);
+			if (stage != null && State.MasterRows("NightmareEventTable").Cast<JsonData>().Any(row => (int)row["code"] == (int)stage["master_nightmare_event_code"] && State.IsHeldNow(row)))
 			{
-				if ((int)stage["code"] != (int)call.Args["nightmareStageCode"]) continue;
-				foreach (JsonData row in State.MasterRows("NightmareEventTable"))
-				{
-					if ((int)row["code"] == (int)stage["master_nightmare_event_code"] && DateTime.Parse((string)row["start_at"]) <= now && now < DateTime.Parse((string)row["end_at"])) return AllowedStageSession(call);
-				}
+				return AllowedStageSession(call);
 			}
 			var reply = Obj();
 			reply["allowed"] = false;
