@@ -73,9 +73,10 @@ namespace Example
 				if (drawType != 11)
 				{
 					// The button counts only a point draw; a CP or ticket draw's labels hold the scene's text,
-					// the seed's cost of one draw.
-					((UILabel)Field(draw, "costLabel")).text = drawType == 12 ? "50" : "1";
-					((UILabel)Field(draw, "drawCountLabel")).text = "1";
+					// the draw type's cost and count.
+					var data = MasterDataManager.Instance.Get<GachaDrawTypeTable>().Get(drawType);
+					((UILabel)Field(draw, "costLabel")).text = data.cost_value.ToString();
+					((UILabel)Field(draw, "drawCountLabel")).text = data.draw_count.ToString();
 				}
 			}
 			dialogRoot.SetActive(false);
