@@ -1,7 +1,6 @@
 // The trial event map, the distance challenge and the nightmare break as their scenes hold them, and their parts on the golf course.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -96,7 +95,7 @@ namespace Example
 			Button(cover, hud.gameObject, "OnScreenCoverClick");
 			cover.SetActive(false);
 			var objectives = Resources.Load<TrialStageObjectiveListUI>(path + "2DParts/Trial Stage Objective List UI");
-			var anchors = (List<GameObject>)typeof(TrialEventObjectiveListUI).GetField("anchors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objectives);
+			var anchors = (List<GameObject>)Field(objectives, "anchors");
 			for (int i = 1; i <= 2; i++)
 			{
 				anchors.Add(Child(objectives.transform, "Anchor" + i).gameObject);
@@ -119,14 +118,12 @@ namespace Example
 			foreach (string screen in new[] { "nextScreenButtonPrefab:Next Screen Button", "characterExperiencePrefab:Character Experience",
 				"trialEventStageResultPrefab:Trial Event Stage Result", "trialEventEpGetDialogPrefab:Trial Event Ep Get Dialog" })
 			{
-				var field = typeof(StageHoleResultHUD).GetField(screen.Split(':')[0], BindingFlags.Instance | BindingFlags.NonPublic);
-				UnityEngine.Object.DestroyImmediate((GameObject)field.GetValue(hud));
-				field.SetValue(hud, Resources.Load(path + screen.Split(':')[1]));
+				TeamScenes.Replace(hud, screen.Split(':')[0], Resources.Load(path + screen.Split(':')[1]));
 			}
 			// The battle's issue, which the HUD copies, waits out of sight.
 			var prefabs = Child(hud.transform, "Prefabs");
 			prefabs.gameObject.SetActive(false);
-			((GameObject)typeof(StageHoleResultHUD).GetField("issueResultAnchorPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hud)).transform.parent = prefabs;
+			((GameObject)Field(hud, "issueResultAnchorPrefab")).transform.parent = prefabs;
 			DriconEventResult();
 		}
 

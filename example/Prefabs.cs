@@ -146,12 +146,25 @@ namespace Example
 
 		internal static object Field(object target, string name)
 		{
-			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+			return FieldOf(target, name).GetValue(target);
 		}
 
 		internal static void Set(object target, string name, object value)
 		{
-			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+			FieldOf(target, name).SetValue(target, value);
+		}
+
+		// The target's field of that name, a base class's private one too.
+		static FieldInfo FieldOf(object target, string name)
+		{
+			for (var type = target.GetType(); ; type = type.BaseType)
+			{
+				var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (field != null)
+				{
+					return field;
+				}
+			}
 		}
 	}
 }
