@@ -180,4 +180,24 @@ public class GolfTests : GameTest
 		Assert.Equal("HoleSelect", Application.loadedLevelName);
 		Assert.Equal("スタミナが5必要です。", GameObject.Find("Controller/2D UI Objects/2D UI Camera/YesNo Dialog UI(Clone)/messageLabel").GetComponent<UILabel>().text);
 	}
+
+	[Fact]
+	public void AStartCountsTheStaminaRecoveredSinceItWasSpent()
+	{
+		OpenHoleSelect();
+		// 2 points counted 250 s ago are 4 now, short of hole 1's 5: the server refuses.
+		var character = server.State.Characters[0];
+		character["stamina"] = 2;
+		character["staminaUpdatedAt"] = DateTime.Now.AddSeconds(-250).ToString("yyyy/MM/dd HH:mm:ss");
+		Tap("Controller/normalHoleRoot/Hole1");
+		Tap("Controller/holeDetailDialog/PlayButton");
+		const string close = "GolfCourseHUD(Clone)/2D UI Objects/2D UI Camera/Close Dialog UI(Clone)/closeButton";
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(close) != null, 300));
+
+		// Counted 370 s ago they are 5: the retry starts the hole and spends them all.
+		character["staminaUpdatedAt"] = DateTime.Now.AddSeconds(-370).ToString("yyyy/MM/dd HH:mm:ss");
+		Tap(close);
+		Assert.True(EngineHost.RunUntil(() => server.State.HoleSessions.Count == 1, 100));
+		Assert.Equal(0, (int)character["stamina"]);
+	}
 }

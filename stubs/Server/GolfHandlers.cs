@@ -57,12 +57,7 @@ namespace Server
 		{
 			var hole = UnlockedHole(call);
 			var character = State.Find(State.Characters, "id", (int)hole["characterId"]);
-			int cost = (int)HoleRow((int)hole["masterHoleCode"])["stamina_cost"];
-			if ((int)character["stamina"] < cost)
-			{
-				throw new RpcError("STAMINA", 10, "スタミナが足りません");
-			}
-			character["stamina"] = (int)character["stamina"] - cost;
+			State.SpendStamina(character, (int)HoleRow((int)hole["masterHoleCode"])["stamina_cost"]);
 			string sessionKey = Guid.NewGuid().ToString("N");
 			var session = Obj();
 			session["characterId"] = hole["characterId"];

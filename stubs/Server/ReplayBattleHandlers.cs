@@ -82,12 +82,7 @@ namespace Server
 			if (!(bool)battle["started"])
 			{
 				var character = Character(call);
-				int cost = (int)State.MasterRow("HoleSetTable", (int)battle["holeSetCode"])["stamina_cost"];
-				if ((int)character["stamina"] < cost)
-				{
-					throw new RpcError("STAMINA", 10, "スタミナが足りません");
-				}
-				character["stamina"] = (int)character["stamina"] - cost;
+				State.SpendStamina(character, (int)State.MasterRow("HoleSetTable", (int)battle["holeSetCode"])["stamina_cost"]);
 				battle["started"] = true;
 			}
 			JsonData record;

@@ -53,13 +53,7 @@ namespace Server
 			int max = State.Int(character, "maxStamina");
 			int value = State.Int(data, "resultValue");
 			int restored = State.Int(data, "resultType") == 1 ? value : State.Int(data, "resultType") == 2 ? max * value / 100 : 0;
-			// The stamina now, one point back every 120 seconds since it was counted, and what the item restores.
-			int stamina = State.Int(character, "stamina");
-			if (stamina < max && character.ContainsKey("staminaUpdatedAt"))
-			{
-				stamina = (int)System.Math.Min(max, stamina + (System.DateTime.Now - System.DateTime.Parse((string)character["staminaUpdatedAt"])).TotalSeconds / 120);
-			}
-			character["stamina"] = System.Math.Min(max, stamina + restored);
+			character["stamina"] = System.Math.Min(max, State.StaminaNow(character) + restored);
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			TakeOne(item);
 			var reply = Obj();

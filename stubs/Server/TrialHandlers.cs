@@ -61,11 +61,7 @@ namespace Server
 		{
 			var row = TrialStageRow(call.Args);
 			var character = State.Find(State.Characters, "id", (int)call.Args["characterId"]);
-			if ((int)character["stamina"] < (int)row["stamina_cost"])
-			{
-				throw new RpcError("STAMINA", 10, "スタミナが足りません");
-			}
-			character["stamina"] = (int)character["stamina"] - (int)row["stamina_cost"];
+			State.SpendStamina(character, (int)row["stamina_cost"]);
 			return AllowedStageSession(call);
 		}
 
