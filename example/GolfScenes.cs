@@ -46,7 +46,9 @@ namespace Example
 			var contents = Prefabs.Path(area.transform, "Area Drag Panel Contents").gameObject;
 			contents.AddComponent<BoxCollider>();
 			contents.AddComponent<UIDragPanelContents>().draggablePanel = area.AddComponent<UIDraggablePanel>();
-			((Transform)Prefabs.Field(EngineHost.AddSceneComponent<HoleSelectAreaPanel>(area), "areaBackground")).localScale = new Vector3(Screen.width * 1.5f, Screen.height, 1f);
+			var areaBackground = (Transform)Prefabs.Field(EngineHost.AddSceneComponent<HoleSelectAreaPanel>(area), "areaBackground");
+			areaBackground.localScale = new Vector3(Screen.width * 1.5f, Screen.height, 1f);
+			areaBackground.gameObject.AddComponent<UISprite>().pivot = UIWidget.Pivot.Left;
 			var dialog = Prefabs.Path(root.transform, "holeDetailDialog").gameObject;
 			Button(Prefabs.Path(dialog.transform, "PlayButton").gameObject, dialog, "OnStartHole");
 			foreach (string background in new[] { "normalHoleRoot/Area Bg", "hardHoleRoot/Normal Root/Area Normal Bg", "hardHoleRoot/Hard Root/Area Hard Bg" })

@@ -122,9 +122,10 @@ public class UIDraggablePanel : MonoBehaviour
 		}
 	}
 
-	// A finger on the contents: its lifting ends the drag.
+	// A finger on the contents: its lifting springs the view back within the bounds and ends the drag.
 	public void Press(bool pressed)
 	{
+		if (!pressed) RestrictWithinBounds(false);
 		if (!pressed && onDragFinished != null) onDragFinished();
 	}
 
