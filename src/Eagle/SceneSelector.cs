@@ -234,13 +234,23 @@ namespace Eagle
 		static GameObject nowLoading;
 
 		/// <summary>
-		/// Loads the scene. The images still loading are cancelled: their loaders drop what comes after
-		/// a scene change, and an image left as loading would never be loaded again.
+		/// Loads the scene, which changes at the end of the frame. The images still loading then are
+		/// cancelled, those that the old scene started in that frame too, by an object that goes with
+		/// the old scene: their loaders drop what comes after a scene change, and an image left as
+		/// loading would never be loaded again.
 		/// </summary>
 		static void LoadLevel(string scene)
 		{
-			ImageLoader.CancelLoadImages();
+			new GameObject("CancelLoadImages").AddComponent<CancelLoadImagesOnDestroy>();
 			Application.LoadLevel(scene);
+		}
+
+		class CancelLoadImagesOnDestroy : MonoBehaviour
+		{
+			void OnDestroy()
+			{
+				ImageLoader.CancelLoadImages();
+			}
 		}
 
 		/// <summary>
