@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Shows the play points given, one after another, on the play point board of the golf course HUD.
 /// When it has shown them and the shot is finished, it tells the HUD (after the frame) that the
-/// performance is over, and is ready for the next shot.
+/// performance is over, and is ready for the next shot. A holed shot's is over only with a showing begun
+/// after its cup-in (the result performance's), not with one begun in the ball's flight.
 /// </summary>
 public class PlayPointDirector : MonoBehaviour
 {
@@ -44,6 +45,7 @@ public class PlayPointDirector : MonoBehaviour
 
 	IEnumerator Perform()
 	{
+		var afterCupIn = IsCupIn;
 		while (points.Count > 0)
 		{
 			var point = points.Dequeue();
@@ -52,7 +54,7 @@ public class PlayPointDirector : MonoBehaviour
 		}
 		pointLabel.text = "";
 		yield return new WaitForEndOfFrame();
-		if (IsShotFinished)
+		if (IsShotFinished && IsCupIn == afterCupIn)
 		{
 			IsShotFinished = false;
 			IsCupIn = false;
