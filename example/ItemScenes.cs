@@ -63,8 +63,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The card prefab with its marks and price hidden, the tabs by attach point, and the buy and
-		/// equip buttons of the chosen item's panel.
+		/// The card prefab with its marks and price hidden, the tabs by attach point, and the chosen
+		/// item's panel: its price and buy button within its buy panel, its equip button.
 		/// </summary>
 		public static void AvatarCustomize(GameObject root)
 		{
@@ -81,6 +81,7 @@ namespace Example
 				Prefabs.Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
 			}
 			var info = (AvatarCustomizeSelectItemInfo)Prefabs.Field(controller, "selectItemInfo");
+			TeamScenes.Under(info, "buyPanel", "cpLabel", "buyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
 		}

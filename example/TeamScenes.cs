@@ -147,7 +147,7 @@ namespace Example
 		}
 
 		/// <summary>Puts the objects that the fields hold inside the one that the parent field holds.</summary>
-		static void Under(Component owner, string parent, params string[] fields)
+		internal static void Under(Component owner, string parent, params string[] fields)
 		{
 			foreach (string field in fields)
 			{

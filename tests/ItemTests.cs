@@ -98,7 +98,7 @@ public class ItemTests : GameTest
 		Enter(SceneSelector.LoadAvatarCustomize);
 		var card = Object.FindObjectsOfType<AvatarCustomizeItemCard>().First(c => c.ItemLineupData.cp == 100);
 		Tap(card.gameObject);
-		Tap(GameObject.Find("Controller/selectItemInfo/buyButton"));
+		Tap(GameObject.Find("Controller/selectItemInfo/buyPanel/buyButton"));
 		Assert.Equal("0", Text("Controller/purchaseDialog/afterCpLabel"));
 		Tap(GameObject.Find("Controller/purchaseDialog"), "OnYesClick");
 
@@ -114,7 +114,7 @@ public class ItemTests : GameTest
 		server.State.Users[0]["cp"] = 50;
 		Enter(SceneSelector.LoadAvatarCustomize);
 		Tap(Object.FindObjectsOfType<AvatarCustomizeItemCard>().First(c => c.ItemLineupData.cp == 100).gameObject);
-		Tap(GameObject.Find("Controller/selectItemInfo/buyButton"));
+		Tap(GameObject.Find("Controller/selectItemInfo/buyPanel/buyButton"));
 
 		Assert.Equal(TextManager.GetString("NOT_ENOUGH_CP_NO_SHOP_MESSAGE"), Text("Controller/uiCamera/YesNo Dialog UI(Clone)/messageLabel"));
 		Assert.Null(GameObject.Find("Controller/purchaseDialog"));
