@@ -70,14 +70,11 @@ namespace Example
 				Set(draw, "gachaDrawTypeCodeMale", drawType);
 				Set(draw, "gachaDrawTypeCodeFemale", drawType);
 				((List<GachaExecuteButton>)Field(gacha, "gachaExecuteButtons")).Add(draw);
-				if (drawType != 11)
-				{
-					// The button counts only a point draw; a CP or ticket draw's labels hold the scene's text,
-					// the draw type's cost and count.
-					var data = MasterDataManager.Instance.Get<GachaDrawTypeTable>().Get(drawType);
-					((UILabel)Field(draw, "costLabel")).text = data.cost_value.ToString();
-					((UILabel)Field(draw, "drawCountLabel")).text = data.draw_count.ToString();
-				}
+				// The labels hold the scene's text, the draw type's cost and count (a point draw's cost is
+				// for each draw); the button counts over a point draw's once the points buy a draw.
+				var data = MasterDataManager.Instance.Get<GachaDrawTypeTable>().Get(drawType);
+				((UILabel)Field(draw, "costLabel")).text = (drawType == 11 ? data.cost_value * data.draw_count : data.cost_value).ToString();
+				((UILabel)Field(draw, "drawCountLabel")).text = data.draw_count.ToString();
 			}
 			dialogRoot.SetActive(false);
 			var detail = (BoxGachaDetail)Field(gacha, "boxGachaDetail");
