@@ -54,8 +54,8 @@ namespace Example
 			Button(play, detail.gameObject, "OnPlayButton");
 			Button(Child(detail.transform, "Close Button").gameObject, detail.gameObject, "OnCloseButton");
 			var ranking = (TrialEventTeamRankingDialog)Field(hud, "teamRankingDialog");
-			Set(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
-			Set(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
+			TeamScenes.Replace(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
+			TeamScenes.Replace(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
 			Button(Child(ranking.transform, "Close Button").gameObject, ranking.gameObject, "OnCloseButton");
 			// The round's clear logo shows for three seconds.
 			Set(Field(hud, "mapClearLogo"), "showLogoTime", 3f);

@@ -114,12 +114,12 @@ namespace Example
 			for (int i = 0; i < subSlots.Length; i++)
 			{
 				subSlots[i] = EngineHost.AddSceneComponent<LockerSubSlot>(Prefabs.Child(subSlotPanel.transform, "Sub Slot " + i).gameObject);
-				Prefabs.Set(subSlots[i], "itemCardPrefab", Card());
+				TeamScenes.Replace(subSlots[i], "itemCardPrefab", Card());
 			}
 			Prefabs.Set(subSlotPanel, "subSlots", subSlots);
 			var table = (Component)Prefabs.Field(hud, "itemCardTable");
 			var page = EngineHost.AddSceneComponent<LockerSelectableItemCardRoot>(Prefabs.Child(table.transform, "ItemCard Root").gameObject);
-			Prefabs.Set(page, "itemCardPrefab", Card());
+			TeamScenes.Replace(page, "itemCardPrefab", Card());
 			Prefabs.Child(((Component)Prefabs.Field(hud, "itemListPanel")).transform, "Page Label").gameObject.AddComponent<UILabel>();
 			Transform undress = Prefabs.Child(((Component)Prefabs.Field(hud, "getundressedPanel")).transform, "Getundressed Button");
 			Prefabs.Child(undress, "Spritetext Getundressed").gameObject.AddComponent<UISprite>();
