@@ -63,8 +63,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// The card prefab with its marks and price hidden, the tabs by attach point, and the buy and
-		/// equip buttons of the chosen item's panel.
+		/// The card prefab with its marks and price hidden, the tabs by attach point, and the chosen
+		/// item's panel: its price and buy button within its buy panel, its equip button.
 		/// </summary>
 		public static void AvatarCustomize(GameObject root)
 		{
@@ -81,6 +81,7 @@ namespace Example
 				Prefabs.Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
 			}
 			var info = (AvatarCustomizeSelectItemInfo)Prefabs.Field(controller, "selectItemInfo");
+			TeamScenes.Under(info, "buyPanel", "cpLabel", "buyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
 		}
@@ -113,12 +114,12 @@ namespace Example
 			for (int i = 0; i < subSlots.Length; i++)
 			{
 				subSlots[i] = EngineHost.AddSceneComponent<LockerSubSlot>(Prefabs.Child(subSlotPanel.transform, "Sub Slot " + i).gameObject);
-				Prefabs.Set(subSlots[i], "itemCardPrefab", Card());
+				TeamScenes.Replace(subSlots[i], "itemCardPrefab", Card());
 			}
 			Prefabs.Set(subSlotPanel, "subSlots", subSlots);
 			var table = (Component)Prefabs.Field(hud, "itemCardTable");
 			var page = EngineHost.AddSceneComponent<LockerSelectableItemCardRoot>(Prefabs.Child(table.transform, "ItemCard Root").gameObject);
-			Prefabs.Set(page, "itemCardPrefab", Card());
+			TeamScenes.Replace(page, "itemCardPrefab", Card());
 			Prefabs.Child(((Component)Prefabs.Field(hud, "itemListPanel")).transform, "Page Label").gameObject.AddComponent<UILabel>();
 			Transform undress = Prefabs.Child(((Component)Prefabs.Field(hud, "getundressedPanel")).transform, "Getundressed Button");
 			Prefabs.Child(undress, "Spritetext Getundressed").gameObject.AddComponent<UISprite>();
