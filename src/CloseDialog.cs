@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A dialog with a title, a message, optional left and right buttons and a close button.
+/// A dialog with a title, a message, optional left and right buttons and a close button; the back key
+/// closes it as the close button.
 /// </summary>
 public class CloseDialog : MonoBehaviour
 {
@@ -17,6 +18,12 @@ public class CloseDialog : MonoBehaviour
 	void Awake()
 	{
 		UIEventListener.Get(closeButton).onClick = go => Destroy(gameObject);
+	}
+
+	void OnAndroidBackButton(AndroidBackListener listener)
+	{
+		listener.EventReceived = true;
+		Destroy(gameObject);
 	}
 
 	public void EnableLeftButton(bool enable)
