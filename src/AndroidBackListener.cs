@@ -9,8 +9,9 @@ using UnityEngine;
 /// those that appeared (were made or made active) last, as a window opened over a screen, and of
 /// those that appeared in one frame the last made first, as a page opened with its screen. The team
 /// chat, whose handler toggles it, counts only while open, as appearing when it opened: an open chat
-/// takes the key from the screen under it, a closed one never gets it. An object whose collider is
-/// off (a tile under another tile's dialog) is passed over.
+/// takes the key from the screen under it, a closed one never gets it. An open sub-menu or mini
+/// profile counts for the object it opened under (the header, home's HUD), so one opened over the chat
+/// closes first. An object whose collider is off (a tile under another tile's dialog) is passed over.
 /// </summary>
 public class AndroidBackListener : MonoBehaviour
 {
@@ -57,8 +58,16 @@ public class AndroidBackListener : MonoBehaviour
 			return;
 		}
 		EventReceived = false;
+		// A sub-menu or the mini profile opens under the object that closes it, a screen's handler there
+		// from its load: while open, it lets its parent count as appearing when it opened.
+		var rank = new Dictionary<GameObject, int>(appeared);
+		foreach (var window in FindObjectsOfType<SubMenuUI>().Concat<Component>(FindObjectsOfType<SubMenuButton>()).Concat(FindObjectsOfType<MiniProfileWindow>()))
+		{
+			var parent = window.transform.parent.gameObject;
+			rank[parent] = Mathf.Max(rank[parent], appeared[window.gameObject]);
+		}
 		// A stable sort: the objects of one frame, the last made first.
-		var order = objects.Reverse().OrderByDescending(go => appeared[go]).ToArray();
+		var order = objects.Reverse().OrderByDescending(go => rank[go]).ToArray();
 		for (int i = 0; i < order.Length && !EventReceived; i++)
 		{
 			var collider = order[i].GetComponent<Collider>();

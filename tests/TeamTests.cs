@@ -221,6 +221,23 @@ public class TeamTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyClosesTheSubMenuOpenedOverTheOpenChatFirst()
+	{
+		const string header = "Controller/2D UI Objects/2D UI Camera/Header UI(Clone)";
+		OpenTeamScreen(Eagles, 3);
+		Send(Chat, "ToggleChatWindow");
+		GameObject.Find(header).SendMessage("ShowSubMenu", true);
+		EngineHost.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.Null(GameObject.Find(header + "/SubMenu(Clone)"));
+
+		// The chat, still open, takes the next one, and the team screen stays.
+		EngineHost.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.Equal("Guild", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void MiniChatPopsUpAtMostOnceIn30Seconds()
 	{
 		OpenTeamScreen(Eagles, 3);
