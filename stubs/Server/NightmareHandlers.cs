@@ -1,6 +1,5 @@
 // Stands in for the game server's nightmare stages.
 using System.Collections.Generic;
-using System.Linq;
 using LitJson;
 
 namespace Server
@@ -17,8 +16,9 @@ namespace Server
 		[Route("/nightmare/start")]
 		JsonData StartNightmareStage(Call call)
 		{
-			var stage = State.MasterRows("NightmareStageTable").Cast<JsonData>().FirstOrDefault(row => (int)row["code"] == (int)call.Args["nightmareStageCode"]);
-			if (stage != null && State.MasterRows("NightmareEventTable").Cast<JsonData>().Any(row => (int)row["code"] == (int)stage["master_nightmare_event_code"] && State.IsHeldNow(row)))
+			var stage = State.MasterRow("NightmareStageTable", (int)call.Args["nightmareStageCode"]);
+			var nightmareEvent = stage == null ? null : State.MasterRow("NightmareEventTable", (int)stage["master_nightmare_event_code"]);
+			if (nightmareEvent != null && State.IsHeldNow(nightmareEvent))
 			{
 				return AllowedStageSession(call);
 			}
