@@ -19,8 +19,8 @@ namespace Example
 				go.AddComponent<BoxCollider>();
 				Prefabs.Button(go, root, button[1]);
 			}
-			TeamScenes.Replace(hud, "compositionNormalPrefab", Normal());
-			TeamScenes.Replace(hud, "compositionEnchantPrefab", Enchant());
+			Prefabs.Replace(hud, "compositionNormalPrefab", Normal());
+			Prefabs.Replace(hud, "compositionEnchantPrefab", Enchant());
 		}
 
 		/// <summary>The base and material panels, the cards under the draggable list, the execute button.</summary>

@@ -38,7 +38,7 @@ namespace Example
 			ShopScenes.AddCamera(root);
 			var hud = root.GetComponent<EventHUD>();
 			((GameObject)Prefabs.Field(Prefabs.Field(hud, "eventRewardItemView"), "clearStamp")).SetActive(false);
-			TeamScenes.Hide(hud, "noticeWebPanelPrefab");
+			Prefabs.Hide(hud, "noticeWebPanelPrefab");
 			var views = (List<EventRewardItemView>)Prefabs.Field(hud, "eventRewardItemViews");
 			for (int i = 1; i <= 3; i++)
 			{
@@ -60,12 +60,12 @@ namespace Example
 			var hud = root.GetComponent<EventRankingHUD>();
 			var row = ((GameObject)Prefabs.Field(hud, "memberLabelPrefab")).GetComponent<EventMemberLabel>();
 			Prefabs.Button(((Component)Prefabs.Field(row, "NameButton")).gameObject, row.gameObject, "OnShowProfile");
-			TeamScenes.Hide(hud, "memberLabelPrefab");
+			Prefabs.Hide(hud, "memberLabelPrefab");
 			var cards = Prefabs.Child(root.transform, "cardsPage").gameObject;
 			cards.SetActive(false);
 			var ranking = EngineHost.AddSceneComponent<BattleEventMemberRanking>(cards);
 			Prefabs.Set(ranking, "pointType", (TOURNAMENT_POINT_TYPE)41);
-			TeamScenes.Hide(ranking, "cardPrefab", "selfCardPrefab");
+			Prefabs.Hide(ranking, "cardPrefab", "selfCardPrefab");
 			var button = EngineHost.AddSceneComponent<SetActiveButton>(Prefabs.Child(root.transform, "cardsButton").gameObject);
 			((List<GameObject>)Prefabs.Field(button, "SetActiveObjectList")).Add(cards);
 			((List<GameObject>)Prefabs.Field(button, "SetInactiveObjectList")).Add(((Component)Prefabs.Field(hud, "memberListTable")).gameObject);

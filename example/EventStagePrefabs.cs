@@ -36,17 +36,17 @@ namespace Example
 				Child(avatarList.transform, "Avatar Camera").gameObject.AddComponent<Camera>();
 				var avatar = Resources.Load<TrialEventMapAvatar>("UIs/TrialEventHUD/Map Avatar");
 				avatar.gameObject.AddComponent<AvatarModel>();
-				TeamScenes.Replace(avatarList, "avatarPrefab", avatar.gameObject);
-				TeamScenes.Hide(stageButton, "avatarEffectPrefab");
+				Replace(avatarList, "avatarPrefab", avatar.gameObject);
+				Hide(stageButton, "avatarEffectPrefab");
 				foreach (string card in new[] { "Player Ranking Card", "Ranking Card" })
 				{
 					var prefab = Resources.Load<TrialEventRankingCard>("UIs/TrialEventHUD/" + card);
 					Button(prefab.gameObject, prefab.gameObject, "ShowProfile");
 				}
 			}
-			TeamScenes.Replace(hud, "stageButtonPrefab", stageButton.gameObject);
-			TeamScenes.Replace(hud, "mapAvatarListPrefab", Resources.Load("UIs/TrialEventHUD/Map Avatar List"));
-			TeamScenes.Hide(hud, "noticeWebPanelPrefab");
+			Replace(hud, "stageButtonPrefab", stageButton.gameObject);
+			Replace(hud, "mapAvatarListPrefab", Resources.Load("UIs/TrialEventHUD/Map Avatar List"));
+			Hide(hud, "noticeWebPanelPrefab");
 
 			var detail = (TrialEventHoleDetailDialog)Field(hud, "holeDetailDialog");
 			var play = (GameObject)Field(detail, "playButton");
@@ -54,8 +54,8 @@ namespace Example
 			Button(play, detail.gameObject, "OnPlayButton");
 			Button(Child(detail.transform, "Close Button").gameObject, detail.gameObject, "OnCloseButton");
 			var ranking = (TrialEventTeamRankingDialog)Field(hud, "teamRankingDialog");
-			TeamScenes.Replace(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
-			TeamScenes.Replace(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
+			Replace(ranking, "playerCardPrefab", Resources.Load("UIs/TrialEventHUD/Player Ranking Card"));
+			Replace(ranking, "memberCardPrefab", Resources.Load("UIs/TrialEventHUD/Ranking Card"));
 			Button(Child(ranking.transform, "Close Button").gameObject, ranking.gameObject, "OnCloseButton");
 			// The round's clear logo shows for three seconds.
 			Set(Field(hud, "mapClearLogo"), "showLogoTime", 3f);
@@ -118,7 +118,7 @@ namespace Example
 			foreach (string screen in new[] { "nextScreenButtonPrefab:Next Screen Button", "characterExperiencePrefab:Character Experience",
 				"trialEventStageResultPrefab:Trial Event Stage Result", "trialEventEpGetDialogPrefab:Trial Event Ep Get Dialog" })
 			{
-				TeamScenes.Replace(hud, screen.Split(':')[0], Resources.Load(path + screen.Split(':')[1]));
+				Replace(hud, screen.Split(':')[0], Resources.Load(path + screen.Split(':')[1]));
 			}
 			// The battle's issue, which the HUD copies, waits out of sight.
 			var prefabs = Child(hud.transform, "Prefabs");

@@ -45,11 +45,11 @@ namespace Example
 			var home = Child(root.transform, "HomeButton").gameObject;
 			home.AddComponent<UIImageButton>();
 			Child(home.transform, "sprite").gameObject.AddComponent<UISprite>();
-			TeamScenes.Hide(EngineHost.AddSceneComponent<InstantiateLongPressEffect>(Child(home.transform, "pressEffect").gameObject), "effectPrefab");
+			Hide(EngineHost.AddSceneComponent<InstantiateLongPressEffect>(Child(home.transform, "pressEffect").gameObject), "effectPrefab");
 			var button = EngineHost.AddSceneComponent<GachaHomeButton>(home);
-			TeamScenes.Replace(button, "subMenuPrefab", Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu").gameObject);
-			TeamScenes.Replace(button, "subMenuTitlePrefab", Resources.Load("UIs/HeaderUI/SubMenuTitle"));
-			TeamScenes.Replace(button, "subMenuBGPrefab", Resources.Load("UIs/HeaderUI/SubMenuBG"));
+			Replace(button, "subMenuPrefab", Resources.Load<SubMenuUI>("UIs/HeaderUI/SubMenu").gameObject);
+			Replace(button, "subMenuTitlePrefab", Resources.Load("UIs/HeaderUI/SubMenuTitle"));
+			Replace(button, "subMenuBGPrefab", Resources.Load("UIs/HeaderUI/SubMenuBG"));
 			button.subMenuRoot.SetActive(false);
 		}
 

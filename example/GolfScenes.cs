@@ -109,7 +109,7 @@ namespace Example
 			Resources.Load<ClubTableUI>(hud + "2DParts/Club Table UI");
 			Resources.Load<CurveTypeTableUI>(hud + "2DParts/Curve Type Table UI");
 			Resources.Load<PlayPointDirector>(hud + "2DParts/Pp Board");
-			TeamScenes.Hide(Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall"), "recoverMpPrefab", "trailCommonPrefab", "trailNiceShotPrefab", "trailPuttingPrefab", "particlePrefab");
+			Prefabs.Hide(Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall"), "recoverMpPrefab", "trailCommonPrefab", "trailNiceShotPrefab", "trailPuttingPrefab", "particlePrefab");
 
 			var effect = Resources.Load("Effects/Effect") as GameObject;
 			Prefabs.Set(Resources.Load<OneShotEffect>("GolfCourseObjects/OneShotEffect"), "effectSources",

@@ -49,17 +49,17 @@ namespace Example
 					icons.Add(icon.gameObject);
 				}
 				((GameObject)Prefabs.Field(panel, "itemCardPagePrefab")).AddComponent<BoxCollider>();
-				TeamScenes.Hide(panel, "itemCardPagePrefab");
-				TeamScenes.Replace(panel, "selectableItemCardPrefab", Card());
-				TeamScenes.Replace(panel, "sellConfirmDialogPrefab", dialog.gameObject);
+				Prefabs.Hide(panel, "itemCardPagePrefab");
+				Prefabs.Replace(panel, "selectableItemCardPrefab", Card());
+				Prefabs.Replace(panel, "sellConfirmDialogPrefab", dialog.gameObject);
 				// The hint label is the HUD's hint, which it gives the panel.
-				TeamScenes.Replace(panel, "closetHintLabel", null);
+				Prefabs.Replace(panel, "closetHintLabel", null);
 				((UILabel)Prefabs.Field(Prefabs.Field(panel, "sort"), "label")).text = "入手順";
 				((UILabel)Prefabs.Field(Prefabs.Field(panel, "filter"), "label")).text = "すべて";
 			}
-			TeamScenes.Replace(hud, "itemSelectPrefab", panel.gameObject);
-			TeamScenes.Replace(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
-			TeamScenes.Hide(hud, "backgroundPrefab", "hintPrefab", "itemDetailDialogPrefab", "confirmDialogPrefab", "chatPrefab");
+			Prefabs.Replace(hud, "itemSelectPrefab", panel.gameObject);
+			Prefabs.Replace(hud, "headerPrefab", Resources.Load<HeaderUI>("UIs/HeaderUI/Header UI").gameObject);
+			Prefabs.Hide(hud, "backgroundPrefab", "hintPrefab", "itemDetailDialogPrefab", "confirmDialogPrefab", "chatPrefab");
 		}
 
 		/// <summary>
@@ -75,13 +75,13 @@ namespace Example
 			{
 				((GameObject)Prefabs.Field(card, mark)).SetActive(false);
 			}
-			TeamScenes.Replace(controller, "itemCardPrefab", card.gameObject);
+			Prefabs.Replace(controller, "itemCardPrefab", card.gameObject);
 			foreach (string tab in new[] { "HAIR", "FACE" })
 			{
 				Prefabs.Button(Prefabs.Child(root.transform, tab).gameObject, root, "OnClickAttachPointButton");
 			}
 			var info = (AvatarCustomizeSelectItemInfo)Prefabs.Field(controller, "selectItemInfo");
-			TeamScenes.Under(info, "buyPanel", "cpLabel", "buyButton");
+			Prefabs.Under(info, "buyPanel", "cpLabel", "buyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "buyButton"), root, "OnClickBuyButton");
 			Prefabs.Button((GameObject)Prefabs.Field(info, "equipPanel"), root, "OnClickEquipButton");
 		}
@@ -114,12 +114,12 @@ namespace Example
 			for (int i = 0; i < subSlots.Length; i++)
 			{
 				subSlots[i] = EngineHost.AddSceneComponent<LockerSubSlot>(Prefabs.Child(subSlotPanel.transform, "Sub Slot " + i).gameObject);
-				TeamScenes.Replace(subSlots[i], "itemCardPrefab", Card());
+				Prefabs.Replace(subSlots[i], "itemCardPrefab", Card());
 			}
 			Prefabs.Set(subSlotPanel, "subSlots", subSlots);
 			var table = (Component)Prefabs.Field(hud, "itemCardTable");
 			var page = EngineHost.AddSceneComponent<LockerSelectableItemCardRoot>(Prefabs.Child(table.transform, "ItemCard Root").gameObject);
-			TeamScenes.Replace(page, "itemCardPrefab", Card());
+			Prefabs.Replace(page, "itemCardPrefab", Card());
 			Prefabs.Child(((Component)Prefabs.Field(hud, "itemListPanel")).transform, "Page Label").gameObject.AddComponent<UILabel>();
 			Transform undress = Prefabs.Child(((Component)Prefabs.Field(hud, "getundressedPanel")).transform, "Getundressed Button");
 			Prefabs.Child(undress, "Spritetext Getundressed").gameObject.AddComponent<UISprite>();

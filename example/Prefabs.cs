@@ -23,14 +23,14 @@ namespace Example
 				// The stamina countdown's label, hidden with it at full stamina.
 				((Component)Field(header, "staminaCountDownLabel")).transform.parent = ((GameObject)Field(header, "staminaCountDown")).transform;
 				// The hold effect's prefab out of sight.
-				TeamScenes.Hide((Component)Field(header, "instantiatePressEffect"), "effectPrefab");
+				Hide((Component)Field(header, "instantiatePressEffect"), "effectPrefab");
 			}
 			Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
 			TeamScenes.Chat();
 			// The login bonus waits with its stamps, its reward pop-up and its touch panel hidden, its card prefab out of sight.
 			var loginBonus = Resources.Load<LoginBonus>("UIs/LoginBonusHUD/Login Bonus HUD");
 			((GameObject)Field(((GameObject)Field(loginBonus, "rewardCardPref")).GetComponent<DayRewardCard>(), "stamp")).SetActive(false);
-			TeamScenes.Hide(loginBonus, "rewardCardPref");
+			Hide(loginBonus, "rewardCardPref");
 			((GameObject)Field(loginBonus, "itemGetPanel")).SetActive(false);
 			((Component)Field(loginBonus, "touchPanel")).gameObject.SetActive(false);
 			// The yes/no dialog's buttons say yes and no (the seed's words) unless its caller names them;
@@ -50,7 +50,7 @@ namespace Example
 				{
 					Button(Child(grid, name).gameObject, subMenu.gameObject, "OnClickShotcutButton");
 				}
-				TeamScenes.Hide(subMenu, "noticeWebPanelPrefab");
+				Hide(subMenu, "noticeWebPanelPrefab");
 			}
 		}
 
@@ -77,8 +77,8 @@ namespace Example
 				var balloon = ((GameObject)Field(hud.Balloons, "mainMenuBalloonPrefab")).GetComponent<MainMenuBalloon>();
 				((List<UILabel>)Field(balloon, "nameLabels")).Add(Child(balloon.transform, "nameLabel").gameObject.AddComponent<UILabel>());
 				((List<UILabel>)Field(balloon, "paraLabels")).Add(Child(balloon.transform, "paraLabel").gameObject.AddComponent<UILabel>());
-				TeamScenes.Hide(hud.Balloons, "mainMenuBalloonPrefab");
-				TeamScenes.Hide(hud, "noticeWebPanelPrefab");
+				Hide(hud.Balloons, "mainMenuBalloonPrefab");
+				Hide(hud, "noticeWebPanelPrefab");
 				var banner = EngineHost.AddSceneComponent<InformationBanner>(Child(hud.ui2dCamera.transform, "Information Banner").gameObject);
 				// The three banners side by side in the draggable panel, which centres the nearest one when a
 				// drag ends; a finger's drag on the banner moves the panel.
@@ -108,10 +108,10 @@ namespace Example
 				double angle = locators.childCount * System.Math.PI * 2 / 5;
 				Child(locators, "Locator " + locators.childCount).localPosition = new Vector3((float)System.Math.Sin(angle) * 2f, 0f, 2f - (float)System.Math.Cos(angle) * 2f);
 			}
-			TeamScenes.Hide(avatars, "avatarPrefab");
+			Hide(avatars, "avatarPrefab");
 			var controller = root.GetComponent<MainMenuController>();
-			TeamScenes.Replace(controller, "mainMenuHudPrefab", hud.gameObject);
-			TeamScenes.Replace(controller, "mainMenuAvatarPrefab", avatars.gameObject);
+			Replace(controller, "mainMenuHudPrefab", hud.gameObject);
+			Replace(controller, "mainMenuAvatarPrefab", avatars.gameObject);
 		}
 
 		internal static Transform Child(Transform parent, string name)
@@ -165,6 +165,57 @@ namespace Example
 					return field;
 				}
 			}
+		}
+
+		/// <summary>Moves the prefabs that the fields hold out of sight, under a hidden "Prefabs" object.</summary>
+		internal static void Hide(Component owner, params string[] fields)
+		{
+			var holder = owner.transform.Find("Prefabs");
+			if (holder == null)
+			{
+				holder = Child(owner.transform, "Prefabs");
+				holder.gameObject.SetActive(false);
+			}
+			foreach (string field in fields)
+			{
+				TransformOf(owner, field).parent = holder;
+			}
+		}
+
+		/// <summary>
+		/// The prefab's component, its fields that would name objects of a scene (or that it finds
+		/// itself) left empty.
+		/// </summary>
+		internal static void Part<T>(GameObject prefab, params string[] sceneFields) where T : Component
+		{
+			var part = prefab.GetComponent<T>();
+			foreach (string field in sceneFields)
+			{
+				Replace(part, field, null);
+			}
+		}
+
+		/// <summary>Puts the objects that the fields hold inside the one that the parent field holds.</summary>
+		internal static void Under(Component owner, string parent, params string[] fields)
+		{
+			foreach (string field in fields)
+			{
+				TransformOf(owner, field).parent = TransformOf(owner, parent);
+			}
+		}
+
+		static Transform TransformOf(Component owner, string field)
+		{
+			var value = Field(owner, field);
+			return value is Component ? ((Component)value).transform : ((GameObject)value).transform;
+		}
+
+		/// <summary>Points the field at the object the scene shares, in place of the blank one made for it.</summary>
+		internal static void Replace(Component owner, string field, Object value)
+		{
+			var blank = Field(owner, field);
+			Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : (Object)blank);
+			Set(owner, field, value);
 		}
 	}
 }

@@ -26,16 +26,16 @@ namespace Example
 				Set(table, "holeSetButtonPrefab", Resources.Load<HoleSetButton>(HoleSetSelectPath + "Hole Set Button").gameObject);
 				var window = (ClassRewardWindow)Field(hud, "classRewardWindow");
 				var classSet = EngineHost.AddSceneComponent<ClassSetRoot>(Child(window.transform, "Class Set Root").gameObject);
-				TeamScenes.Replace(classSet, "classCardPrefab", Resources.Load<ClassRewardCard>(HoleSetSelectPath + "Class Reward Card").gameObject);
-				TeamScenes.Replace(classSet, "classMarkerPrefab", Resources.Load<ClassMarker>(HoleSetSelectPath + "Class Marker").gameObject);
+				Replace(classSet, "classCardPrefab", Resources.Load<ClassRewardCard>(HoleSetSelectPath + "Class Reward Card").gameObject);
+				Replace(classSet, "classMarkerPrefab", Resources.Load<ClassMarker>(HoleSetSelectPath + "Class Marker").gameObject);
 				var detail = (RewardDetailRoot)Field(window, "rewardDetailRoot");
-				TeamScenes.Replace(detail, "equipmentCardPrefab", Resources.Load<RewardEquipmentCard>(HoleSetSelectPath + "Reward Equipment Card").gameObject);
-				TeamScenes.Replace(detail, "itemCardPrefab", Resources.Load<RewardItemCard>(HoleSetSelectPath + "Reward Item Card").gameObject);
+				Replace(detail, "equipmentCardPrefab", Resources.Load<RewardEquipmentCard>(HoleSetSelectPath + "Reward Equipment Card").gameObject);
+				Replace(detail, "itemCardPrefab", Resources.Load<RewardItemCard>(HoleSetSelectPath + "Reward Item Card").gameObject);
 				window.gameObject.SetActive(false);
 				// The event's mini panel comes from an asset bundle while an event is held.
 				Set(hud, "eventMiniPanelPath", "UIs/ReplayHoleSetSelectHUD/EventMiniPanel");
 			}
-			TeamScenes.Replace(root.GetComponent<InstantiatePrefab>(), "prefab", hud.gameObject);
+			Replace(root.GetComponent<InstantiatePrefab>(), "prefab", hud.gameObject);
 		}
 	}
 }

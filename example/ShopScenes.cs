@@ -13,9 +13,9 @@ namespace Example
 		{
 			AddCamera(root);
 			var hud = root.GetComponent<ShopHUD>();
-			TeamScenes.Hide(((GameObject)Prefabs.Field(hud, "inventoryCardPrefab")).GetComponent<InventoryItemCard>(), "confirmDialog");
-			TeamScenes.Hide(((GameObject)Prefabs.Field(hud, "itemCardPrefab")).GetComponent<ShopItemCard>(), "confirmDialog");
-			TeamScenes.Hide(hud, "inventoryCardPrefab", "itemCardPrefab", "cpCardPrefab");
+			Prefabs.Hide(((GameObject)Prefabs.Field(hud, "inventoryCardPrefab")).GetComponent<InventoryItemCard>(), "confirmDialog");
+			Prefabs.Hide(((GameObject)Prefabs.Field(hud, "itemCardPrefab")).GetComponent<ShopItemCard>(), "confirmDialog");
+			Prefabs.Hide(hud, "inventoryCardPrefab", "itemCardPrefab", "cpCardPrefab");
 			string[] screens = { "inventoryGrid", "itemShopGrid", "cpShopGrid" };
 			for (int i = 0; i < screens.Length; i++)
 			{
@@ -38,7 +38,7 @@ namespace Example
 			var controller = root.GetComponent<TradeShopController>();
 			Object.DestroyImmediate(((Component)Prefabs.Field(controller, "hud")).gameObject);
 			Prefabs.Set(controller, "hud", root.GetComponent<TradeShopHUD>());
-			TeamScenes.Hide(root.GetComponent<TradeShopHUD>(), "cardPrefab");
+			Prefabs.Hide(root.GetComponent<TradeShopHUD>(), "cardPrefab");
 			Transform hud = root.transform;
 			EngineHost.AddSceneComponent<InformationBanner>(Prefabs.Child(hud.Find("topPage"), "Information Banner").gameObject);
 			Prefabs.Child(hud, "topButton");

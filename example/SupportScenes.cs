@@ -12,7 +12,7 @@ namespace Example
 		public static void Title(GameObject root)
 		{
 			root.transform.Find("googlePlayGameServiceAchievementsButton").gameObject.AddComponent<ShowLeaderBoardButton>();
-			TeamScenes.Hide(root.GetComponent<TitleController>(), "noticeWebPanelPrefab", "smartictManualPrefab");
+			Example.Prefabs.Hide(root.GetComponent<TitleController>(), "noticeWebPanelPrefab", "smartictManualPrefab");
 		}
 
 		/// <summary>
@@ -98,9 +98,9 @@ namespace Example
 			{
 				return;
 			}
-			TeamScenes.Hide(hud, "yesNoDialogPrefab", "noticeWebPanelPrefab");
+			Example.Prefabs.Hide(hud, "yesNoDialogPrefab", "noticeWebPanelPrefab");
 			// The panel finds its fields on these paths when it wakes: the blanks made for them go.
-			TeamScenes.Part<ContactPanel>(panel.gameObject, "contactDraggablePanel", "userNameLabel", "teamNameLabel", "contactTypeLabel",
+			Example.Prefabs.Part<ContactPanel>(panel.gameObject, "contactDraggablePanel", "userNameLabel", "teamNameLabel", "contactTypeLabel",
 				"contactTextLabel", "contactTypeButtonBgSSpr", "contactTypeButtonBgLSpr", "contentTextBgSpr", "submitButtonMsg");
 			Example.Prefabs.Path(panel, "Contact Draggable Panel").gameObject.AddComponent<UIDraggablePanel>();
 			Transform contents = Example.Prefabs.Path(panel, "Contact Draggable Panel/Contact Draggable Panel Contents");

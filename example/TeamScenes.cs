@@ -33,7 +33,7 @@ namespace Example
 		public static void Chat()
 		{
 			var chat = Resources.Load<GuildChatUI>(GuildChatUI.chatUIPath);
-			Hide(chat, "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
+			Prefabs.Hide(chat, "chatDaySeparatorPrefab", "playerMessagePrefab", "othersMessagePrefab", "alertsMessagePrefab");
 			((GameObject)Prefabs.Field(chat, "toggleButtonNew")).SetActive(false);
 		}
 
@@ -49,22 +49,22 @@ namespace Example
 			var main = (TeamMainPanel)Prefabs.Field(hud, "teamMainPanel");
 			var info = EngineHost.AddSceneComponent<TeamInformationPanel>((GameObject)Prefabs.Field(main, "teamInfoPanel"));
 			var requests = EngineHost.AddSceneComponent<RequestListPanel>((GameObject)Prefabs.Field(main, "requestListPanel"));
-			Replace(requests, "teamInformationPanel", info);
-			Replace(info, "requestListPanel", requests);
+			Prefabs.Replace(requests, "teamInformationPanel", info);
+			Prefabs.Replace(info, "requestListPanel", requests);
 			var requestListButton = (GameObject)Prefabs.Field(requests, "requestListButton");
 			requestListButton.transform.parent = info.transform;
 			requestListButton.SetActive(false);
-			Hide(requests, "requestPrefab");
-			Hide(info, "memberPrefab", "managedMemberPrefab");
+			Prefabs.Hide(requests, "requestPrefab");
+			Prefabs.Hide(info, "memberPrefab", "managedMemberPrefab");
 			// A prefab's row refers to no object of the scene until the panel sets it; only the
 			// master's rows have the manage button.
-			Part<TeamMember>((GameObject)Prefabs.Field(info, "memberPrefab"), "teamInformationPanel", "manageButton");
-			Part<TeamMember>((GameObject)Prefabs.Field(info, "managedMemberPrefab"), "teamInformationPanel");
-			Part<TeamMember>((GameObject)Prefabs.Field(requests, "requestPrefab"), "teamInformationPanel", "manageButton");
-			Part<RequestCard>((GameObject)Prefabs.Field(requests, "requestPrefab"), "RequestListPanel");
+			Prefabs.Part<TeamMember>((GameObject)Prefabs.Field(info, "memberPrefab"), "teamInformationPanel", "manageButton");
+			Prefabs.Part<TeamMember>((GameObject)Prefabs.Field(info, "managedMemberPrefab"), "teamInformationPanel");
+			Prefabs.Part<TeamMember>((GameObject)Prefabs.Field(requests, "requestPrefab"), "teamInformationPanel", "manageButton");
+			Prefabs.Part<RequestCard>((GameObject)Prefabs.Field(requests, "requestPrefab"), "RequestListPanel");
 			var edit = (TeamManagementDialog)Prefabs.Field(info, "managementDialog");
-			Replace(edit, "TeamInformationPanel", info);
-			Replace(hud, "editWindow", edit.gameObject);
+			Prefabs.Replace(edit, "TeamInformationPanel", info);
+			Prefabs.Replace(hud, "editWindow", edit.gameObject);
 			edit.gameObject.SetActive(false);
 			((TeamMemberManagementDialog)Prefabs.Field(info, "memberManagementDialog")).gameObject.SetActive(false);
 			((GameObject)Prefabs.Field(main, "newTeamPanel")).SetActive(false);
@@ -76,12 +76,12 @@ namespace Example
 			Object.DestroyImmediate(dialogObject.GetComponent<TeamDialogWindow>());
 			var dialog = EngineHost.AddSceneComponent<TeamDialogWindow>(dialogObject);
 			Prefabs.Set(other, "teamDialogWindow", dialog);
-			Under(dialog, "window", "teamDialogMessageLabel", "teamDialogOKLabel");
+			Prefabs.Under(dialog, "window", "teamDialogMessageLabel", "teamDialogOKLabel");
 			((GameObject)Prefabs.Field(dialog, "window")).SetActive(false);
-			Under(other, "teamListPanel", "teamListTable");
-			Under(other, "teamCreatePanel", "teamCreateNameLabel", "teamCreateCommentLabel", "teamCreateRecommendedCheckbox", "teamCreateAutoApprovalCheckbox");
-			Under(other, "teamConfirmPanel", "teamConfirmNameLabel", "teamConfirmCommentLabel", "teamConfirmRecommendLabel1", "teamConfirmRecommendLabel2", "teamConfirmAutoJoinLabel1", "teamConfirmAutoJoinLabel2");
-			Hide(other, "teamListItemPrefab", "createTeamButtonPrefab");
+			Prefabs.Under(other, "teamListPanel", "teamListTable");
+			Prefabs.Under(other, "teamCreatePanel", "teamCreateNameLabel", "teamCreateCommentLabel", "teamCreateRecommendedCheckbox", "teamCreateAutoApprovalCheckbox");
+			Prefabs.Under(other, "teamConfirmPanel", "teamConfirmNameLabel", "teamConfirmCommentLabel", "teamConfirmRecommendLabel1", "teamConfirmRecommendLabel2", "teamConfirmAutoJoinLabel1", "teamConfirmAutoJoinLabel2");
+			Prefabs.Hide(other, "teamListItemPrefab", "createTeamButtonPrefab");
 			((GameObject)Prefabs.Field(other, "createTeamButtonPrefab")).AddComponent<UIButtonMessage>().functionName = "OnNewTeam";
 		}
 
@@ -106,8 +106,8 @@ namespace Example
 		public static void TeamEventResult()
 		{
 			var result = Resources.Load<TeamEventSinglePlayResultDialog>("UIs/GolfCourseHUD/2DParts/Team Event Single Play Result");
-			Under(result, "scoreRoot", "totalPp", "totalTep", "timer");
-			Under(result, "rewardRoot", "ppReward", "tepReward", "rewardLabel");
+			Prefabs.Under(result, "scoreRoot", "totalPp", "totalTep", "timer");
+			Prefabs.Under(result, "rewardRoot", "ppReward", "tepReward", "rewardLabel");
 		}
 
 		/// <summary>The camera of the 2D UI, which the HUD loads the header and the chat under.</summary>
@@ -116,57 +116,6 @@ namespace Example
 			var camera = Prefabs.Child(Prefabs.Child(root.transform, "2D UI Objects"), "2D UI Camera").gameObject;
 			camera.layer = LayerMask.NameToLayer("2D UI");
 			camera.AddComponent<UICamera>();
-		}
-
-		/// <summary>Moves the prefabs that the fields hold out of sight, under a hidden "Prefabs" object.</summary>
-		internal static void Hide(Component owner, params string[] fields)
-		{
-			var holder = owner.transform.Find("Prefabs");
-			if (holder == null)
-			{
-				holder = Prefabs.Child(owner.transform, "Prefabs");
-				holder.gameObject.SetActive(false);
-			}
-			foreach (string field in fields)
-			{
-				TransformOf(owner, field).parent = holder;
-			}
-		}
-
-		/// <summary>
-		/// The prefab's component, its fields that would name objects of a scene (or that it finds
-		/// itself) left empty.
-		/// </summary>
-		internal static void Part<T>(GameObject prefab, params string[] sceneFields) where T : Component
-		{
-			var part = prefab.GetComponent<T>();
-			foreach (string field in sceneFields)
-			{
-				Replace(part, field, null);
-			}
-		}
-
-		/// <summary>Puts the objects that the fields hold inside the one that the parent field holds.</summary>
-		internal static void Under(Component owner, string parent, params string[] fields)
-		{
-			foreach (string field in fields)
-			{
-				TransformOf(owner, field).parent = TransformOf(owner, parent);
-			}
-		}
-
-		static Transform TransformOf(Component owner, string field)
-		{
-			var value = Prefabs.Field(owner, field);
-			return value is Component ? ((Component)value).transform : ((GameObject)value).transform;
-		}
-
-		/// <summary>Points the field at the object the scene shares, in place of the blank one made for it.</summary>
-		internal static void Replace(Component owner, string field, Object value)
-		{
-			var blank = Prefabs.Field(owner, field);
-			Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : (Object)blank);
-			Prefabs.Set(owner, field, value);
 		}
 	}
 }
