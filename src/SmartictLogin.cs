@@ -1,4 +1,6 @@
 using Eagle;
+using Solleren.Eagle.Network;
+using Solleren.IteratorTasks;
 using UnityEngine;
 
 /// <summary>
@@ -17,9 +19,18 @@ public class SmartictLogin : MonoBehaviour
 		string transferId = transferIdInput.text.Trim();
 		if (string.IsNullOrEmpty(transferId)) return;
 
-		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "smartict/" + transferId);
-		SharedObjectManager.Register("SMARTICTLOGIN", transferId);
-		SceneSelector.LoadTitle();
+		string loginId = "smartict/" + transferId;
+		var webAPI = WebAPIManager.GetInstance().WebAPI;
+		var task = webAPI.Interface.LoginLoginAsync(loginId, VersionLabel.version,
+			PlayerPrefsManager.GetString(PlayerPrefsManager.AppKey.BaseLoginId), UserInfo.DeviceInfo)
+			.OnComplete(t =>
+			{
+				if (!t.IsCompleted) return;
+				PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, loginId);
+				SharedObjectManager.Register("SMARTICTLOGIN", transferId);
+				SceneSelector.LoadTitle();
+			});
+		webAPI.StartTask(task, null);
 	}
 
 	void OnCloseButton()

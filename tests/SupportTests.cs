@@ -26,6 +26,22 @@ public class SupportTests : GameTest
 		Assert.Null(SharedObjectManager.Get("SMARTICTLOGIN"));
 	}
 
+	[Fact]
+	public void RefusedTransferIdLeavesTheDevicesLoginForTheNextStart()
+	{
+		Players.Add(server.State, "device/player", 700);
+		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
+		Application.LoadLevel("Title");
+		Find("Controller").SendMessage("OnShowSmartictWeb");
+		Find("Controller/uiCamera/Smartict Menu(Clone)/transferIdInput").GetComponent<UIInput>().text = "WRONG-9";
+		Find("Controller/uiCamera/Smartict Menu(Clone)").SendMessage("OnLoginButton");
+
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/uiCamera/Close Dialog UI(Clone)") != null, 300));
+		Assert.Equal("device/player", PlayerPrefsManager.GetString(PlayerPrefsManager.AppKey.LoginId));
+		TitleTests.StartAndApprove();
+		Assert.True(EngineHost.RunUntil(() => Find(Hud + "Header UI(Clone)") != null, 300));
+	}
+
 	const string Hud = "Main Menu HUD(Clone)/ui2dCamera/";
 	const string Form = Hud + "Contact HUD(Clone)/";
 	const string Contents = Form + "contactPanel/Contact Draggable Panel/Contact Draggable Panel Contents/";
