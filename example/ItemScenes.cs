@@ -6,15 +6,21 @@ namespace Example
 {
 	public static class ItemScenes
 	{
-		/// <summary>An item card's prefab: its button sends the tap to the card; the parameter switcher's two sides.</summary>
+		/// <summary>
+		/// An item card's prefab: its button sends the tap to the card; the parameter switcher's two sides,
+		/// the enchant's icon and value within its enchant side; the sub-parameter's within its root.
+		/// </summary>
 		internal static GameObject Card()
 		{
 			var card = Resources.Load<SelectableItemCard>("UIs/Items/Selectable Item Card");
 			if (card.transform.Find("Root") == null)
 			{
 				Transform sides = Prefabs.Child(card.transform, "Root");
-				Prefabs.Child(sides, "Enchant");
+				Transform enchant = Prefabs.Child(sides, "Enchant");
+				((Component)Prefabs.Field(card, "enchantIcon")).transform.parent = enchant;
+				((Component)Prefabs.Field(card, "enchantLabel")).transform.parent = enchant;
 				Prefabs.Child(sides, "Normal");
+				Prefabs.Under(card, "param2Root", "param2Icon", "param2Label");
 				Prefabs.Button(card.CardButton, card.gameObject, "OnClickSelectableItemCard");
 			}
 			return card.gameObject;
