@@ -93,6 +93,18 @@ public class GolfTests : GameTest
 	}
 
 	[Fact]
+	public void TheRightArrowGoesToTheNextAreaThatHasAnUnlockedHole()
+	{
+		// Area 2's hole 10 is unlocked, area 1's hole 2 is not.
+		server.State.UnlockedHoles.Add(State.HoleRecord((int)server.State.Characters[0]["id"], 10));
+		OpenHoleSelect();
+		Tap("Controller/rightArrow", "OnClickRightButton");
+		EngineHost.Step();
+
+		Assert.Equal("エリア2", GameObject.Find("Controller/areaNumberLabel").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void AHolePlayedToTheCupSendsItsStrokesAndUnlocksTheNext()
 	{
 		PlayHole1();
