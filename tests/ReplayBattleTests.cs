@@ -77,6 +77,25 @@ public class ReplayBattleTests : GameTest
 	}
 
 	[Fact]
+	public void HoleSetStartRefusedByTheServerSpendsNoStaminaAndIsRetried()
+	{
+		OpenHoleSetSelect();
+		GameObject.Find(Hud + "holeSetButtonTable").GetComponentsInChildren<HoleSetButton>()[1].SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Dialog + "Oneself Button") != null, 100));
+		// The stamina was spent elsewhere meanwhile: the server refuses the start.
+		Character["stamina"] = 2;
+		Tap(Dialog + "Oneself Button");
+		const string close = Hud + "2D UI Objects/2D UI Camera/Close Dialog UI(Clone)/closeButton";
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(close) != null, 100));
+		Assert.Equal(20, WebAPIManager.GetInstance().CharacterInfo.Stamina);
+
+		Character["stamina"] = 20;
+		Tap(close);
+		Assert.True(EngineHost.RunUntil(GolfTests.IsReady, 600));
+		Assert.Equal(15, WebAPIManager.GetInstance().CharacterInfo.Stamina);
+	}
+
+	[Fact]
 	public void ClassRewardWindowOpensOnceAndShowsAClassRewards()
 	{
 		OpenHoleSetSelect();
