@@ -122,7 +122,10 @@ public class ShotRecordPlayer : MonoBehaviour {
 				prevPosition = position;
 			}
 			this.Ball.transform.position = next.point;
-			this.playIndex++;
+			// A Skip during the wait has already moved the index on to the segment to play next.
+			if (before == this.record.PathData.PointList[this.playIndex]) {
+				this.playIndex++;
+			}
 		}
 		// One frame at the final point before the finish callback runs.
 		yield return 0;
