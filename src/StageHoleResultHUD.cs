@@ -178,11 +178,12 @@ public class StageHoleResultHUD : UIBehaviour {
 		this.issueResultAnchor.SetInfo (totalData);
 
 		this.screenCover.SetActive (true);
+		this.isResultDialogClicked = false;
 		StartCoroutine(WaitClickBattleResultScreen (onComplete));
 	}
 
 	/// <summary>
-	/// This is never reset, so a second call to ShowTrialBattleResultDialog completes immediately.
+	/// Cleared by each ShowTrialBattleResultDialog, so each dialog waits for its own click.
 	/// </summary>
 	private bool isResultDialogClicked = false;
 	private IEnumerator WaitClickBattleResultScreen(Action onComplete)
