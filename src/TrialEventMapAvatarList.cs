@@ -89,7 +89,7 @@ public class TrialEventMapAvatarList : MonoBehaviour
 		var avatar = AddAvatar(stageNumber, character, equipment);
 
 		// 敵ステージの場合はアバターをずらす
-		if (isEnemyStage)
+		if (isEnemyStage && avatar != null)
 		{
 			avatar.transform.localPosition = avatar.transform.localPosition + enemyStagePositionOffset;
 		}
@@ -128,8 +128,11 @@ public class TrialEventMapAvatarList : MonoBehaviour
 				{
 					var avatar = this.AddAvatar(stageNumber, character, t.Result.CharacterEquipmentInfo);
 					// Member avatars are offset so they do not overlap the player's avatar on the
-					// same stage.
-					avatar.transform.localPosition = avatar.transform.localPosition + memberAvatarPositionOffset;
+					// same stage; a stage with no locator shows none.
+					if (avatar != null)
+					{
+						avatar.transform.localPosition = avatar.transform.localPosition + memberAvatarPositionOffset;
+					}
 				}
 			});
 		// The second argument re-issues the same request, used as the retry action.

@@ -80,7 +80,7 @@ public class TrialMapAvatarList : MonoBehaviour {
 	public void ShowPlayerAvatar(int stageNumber, bool isEnemyStage, CharacterInfo character, CharacterEquipmentInfo equipment) {
 		TrialMapAvatar avatar = AddAvatar(stageNumber, character, equipment);
 		// Pushes the player avatar to the left on an enemy stage.
-		if( isEnemyStage ) avatar.transform.localPosition += enemyStagePositionOffset;
+		if( isEnemyStage && avatar != null ) avatar.transform.localPosition += enemyStagePositionOffset;
 	}
 
 	/// <summary>
@@ -109,9 +109,8 @@ public class TrialMapAvatarList : MonoBehaviour {
 				// go checks that this list has not been destroyed while the request was pending.
 				if( t.IsCompleted && go != null ) {
 					TrialMapAvatar avatar = AddAvatar(stageNumber, character, t.Result.CharacterEquipmentInfo);
-					// AddAvatar gives null for an unknown stage, so this line throws when that
-					// happens.
-					avatar.transform.localPosition += memberAvatarPositionOffset;
+					// AddAvatar gives null for an unknown stage, which shows no avatar.
+					if( avatar != null ) avatar.transform.localPosition += memberAvatarPositionOffset;
 				}
 			}
 		),()=> {
