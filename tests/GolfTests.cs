@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Eagle;
 using Example;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using Server;
 using Solleren.Eagle.Network;
 using UnityEngine;
@@ -166,6 +168,31 @@ public class GolfTests : GameTest
 		Assert.Equal(70, GolfEngine.Player.Mp);
 		// The skill stops the wind once its cut-in has played.
 		Assert.True(EngineHost.RunUntil(() => GolfEngine.WindVelocity == 0f, 100));
+	}
+
+	// The next state's action: it reads the index as it is entered.
+	class ReadIndex : FsmStateAction
+	{
+		public FsmInt index;
+		public int read;
+
+		public override void OnEnter() { read = index.Value; }
+	}
+
+	[Fact]
+	public void TheTutorialsSkillCheckStoresTheSkillBeforeItsStateGoesOn()
+	{
+		PlayHole1();
+		TutorialManager.Instance.StartTutorial(TutorialStepID.GolfPlayTips);
+		Fsm fsm = TutorialManager.Instance.Fsm.Fsm;
+		fsm.GetFsmObject("GolfCourseHUD Component").Value = UnityEngine.Object.FindObjectOfType<GolfCourseHUD>();
+		var index = new FsmInt();
+		var check = new FsmState(new HasAvailableSkill { setValue = index, isTrue = new FsmEvent("SKILL"), isFalse = new FsmEvent("NONE") });
+		var next = new ReadIndex { index = index };
+		check.Transitions["SKILL"] = new FsmState(next);
+
+		fsm.Enter(check);
+		Assert.Equal(1, next.read);
 	}
 
 	[Fact]

@@ -33,10 +33,9 @@ namespace HutongGames.PlayMaker.Actions
             {
                 if (hud.Player.CanUseSkill(ski.value))
                 {
-                    Fsm.Event(isTrue);
-                    // Set after the event is sent, so anything reading setValue during the event
-                    // sees the old value.
+                    // Set before the event is sent, so the state it leads to reads the new value.
                     setValue.Value = ski.index + 1;
+                    Fsm.Event(isTrue);
                     return;
                 }
             }
