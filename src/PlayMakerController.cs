@@ -20,6 +20,8 @@ public class PlayMakerController : MonoBehaviour
 
 	private GameObject prevSend;
 
+	private bool pressed;
+
 	private void Awake()
 	{
 		fsm = GetComponent<PlayMakerFSM>();
@@ -29,20 +31,22 @@ public class PlayMakerController : MonoBehaviour
 	{
 		// Ignores a repeat from the same sender, so only the first press reaches the FSM; a null
 		// sender counts as the same sender after the first.
-		if (prevSend != send)
+		if (!pressed || prevSend != send)
 		{
 			fsm.SendEvent(OnYesButtonClickEvent);
 		}
 		prevSend = send;
+		pressed = true;
 	}
 
 	private void OnNoButtonClick(GameObject send = null)
 	{
-		if (prevSend != send)
+		if (!pressed || prevSend != send)
 		{
 			fsm.SendEvent(OnNoButtonClickEvent);
 		}
 		prevSend = send;
+		pressed = true;
 	}
 
 	private void OnRelease()

@@ -157,6 +157,9 @@ public class TutorialTests : GameTest
 		Fsm fsm = StartTutorial();
 		const string dialog = "Controller/uiCamera/YesNo Dialog UI(Clone)/";
 
+		// A first press that names no sender reaches it too.
+		TutorialManager.Instance.gameObject.SendMessage("OnYesButtonClick");
+		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
 		fsm.Enter(new YesNoDialogPlayMakerAction { eventReceiver = new FsmOwnerDefault(), title = new FsmString(), message = new FsmString(), position = new FsmVector3 { UseVariable = true }, dialogType = YesNoDialogPanel.DIALOG_TYPE.YES_NO });
 		Click(dialog + "rightButton");
 		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
@@ -178,6 +181,18 @@ public class TutorialTests : GameTest
 		fsm.Exit();
 		EngineHost.Step();
 		Assert.Null(GameObject.Find(Window));
+	}
+
+	[Fact]
+	public void NpcWindowActionLeftInTheFrameItEnteredOpensNoWindow()
+	{
+		Fsm fsm = StartTutorial();
+
+		fsm.Enter(new NPCWindowPlayMakerAction { npcWindowId = new FsmInt { Value = 1 }, eventReceiver = new FsmOwnerDefault(), parent = new FsmGameObject { UseVariable = true }, position = new FsmVector3 { UseVariable = true }, replaceKeyword = new ReplaceKeyword[0] });
+		fsm.Exit();
+		EngineHost.RunUntil(() => false, 30);
+
+		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
 	}
 
 	[Fact]

@@ -28,6 +28,8 @@ namespace HutongGames.PlayMaker.Actions
 
         // NPCWindow
         private NPCWindow window = null;
+        // Whether the state is active: one left before the end of its frame opens no window.
+        private bool entered;
 
         public ReplaceKeyword[] replaceKeyword;
 
@@ -41,6 +43,7 @@ namespace HutongGames.PlayMaker.Actions
 
         // ステートがアクティブになった時
         public override void OnEnter() {
+            entered = true;
             DoAddNPCWindow();
             // The action finishes at once. The window opens at the end of the frame and stays
             // until the state exits.
@@ -51,6 +54,7 @@ namespace HutongGames.PlayMaker.Actions
         /// Leaving the state closes the window, so it lives only as long as the state does.
         /// </summary>
         public override void OnExit() {
+            entered = false;
             CloseWindow();
         }
 
@@ -72,7 +76,9 @@ namespace HutongGames.PlayMaker.Actions
 
         IEnumerator WaitForEndOfFrame() {
             yield return new UnityEngine.WaitForEndOfFrame();
-            AddNPCWindow();
+            if (entered) {
+                AddNPCWindow();
+            }
         }
 
         private void AddNPCWindow () {
