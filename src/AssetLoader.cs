@@ -42,6 +42,7 @@ public class AssetLoader : MonoBehaviour
 	/// when the owning object is destroyed.
 	/// </summary>
 	static bool mutex = false;
+	bool hasMutex;
 	WWW www;
 	float timeoutCounter;
 	GameObject cachedGameObject;
@@ -78,7 +79,10 @@ public class AssetLoader : MonoBehaviour
 			www = null;
 		}
 
-		mutex = false;
+		if (hasMutex)
+		{
+			mutex = false;
+		}
 	}
 
 	IEnumerator GetMutex()
@@ -88,6 +92,7 @@ public class AssetLoader : MonoBehaviour
 			yield return null;
 		}
 		mutex = true;
+		hasMutex = true;
 	}
 	
 	void UnloadAssetBundles()
@@ -160,6 +165,7 @@ public class AssetLoader : MonoBehaviour
 				load.ErrorMsg = www.error;
 			}
 
+			www.Dispose();
 			www = null;
 		}
 
@@ -251,11 +257,12 @@ public class AssetLoader : MonoBehaviour
 		string currentScene = Application.loadedLevelName;
 		StartCoroutine(LoadAssetsAsync(assetPaths, kind, () =>
 		                               {
+			// Destroyed at the frame's end, after the callback, even one that throws on a failed load.
+			Destroy(this.gameObject);
 			// 途中でシーンを変えた場合は代入・実行しない
 			if (onComplete != null && currentScene == Application.loadedLevelName) {
 				onComplete(loadObjects);
 			}
-			Destroy(this.gameObject);
 		}));
 	}
 

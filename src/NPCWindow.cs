@@ -234,18 +234,17 @@ public class NPCWindow : MonoBehaviour
             AssetKind.Images,
             (load) =>
             {
+                // Cleared first, so a failed load, which throws below, leaves the coroutine no
+                // longer waiting.
+                atlasLoading = false;
                 var asset = load.GetMainAsset() as GameObject;
 
                 if (!string.IsNullOrEmpty(load.ErrorMsg) || asset == null)
                 {
-                    // This throws inside the loader callback, so atlasLoading never clears and the
-                    // coroutine keeps waiting.
                     throw new System.Exception("[ASSET BUNDLE] Load AssetBundle failed. " + load.AssetPath);
                 }
 
                 refAtlas.replacement = asset.GetComponent<UIAtlas>();
-                
-                atlasLoading = false;
             });
 
             while (atlasLoading)
@@ -358,6 +357,8 @@ public class NPCWindow : MonoBehaviour
                     AssetKind.Images,
                     (load) =>
                     {
+                        // Cleared first, as for the atlas.
+                        imageLoading = false;
                         Texture assetImage = load.GetMainAsset() as Texture;
 
                         if(!string.IsNullOrEmpty(load.ErrorMsg) || assetImage == null)
@@ -367,8 +368,6 @@ public class NPCWindow : MonoBehaviour
 
                         texture.mainTexture = assetImage;
                         texture.MakePixelPerfect();
-
-                        imageLoading = false;
                     }
                 );
 

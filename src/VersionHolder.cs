@@ -38,12 +38,12 @@ public class VersionHolder
 		foreach (var pair in versionPaths)
 		{
 			AssetLoader.LoadAsync(pair.Value, (load) => {
-				InsertValues(load);
 				loadCompletedAssets++;
+				InsertValues(load);
 			});
 		}
-		// Every version file must report back before this coroutine ends; a failed load throws
-		// inside the callback, so the counter never reaches the total and this loop keeps waiting.
+		// Every version file must report back before this coroutine ends; a failed load counts
+		// before its callback throws.
 		while (IsLoaded()==false) {
 			yield return null;
 		}

@@ -306,6 +306,20 @@ public class SupportTests : GameTest
 		Assert.NotNull(first.mainTexture);
 	}
 
+	[Fact]
+	public void FailedLoadEndsOnTheErrorSceneWhoseTitleLogsInAgain()
+	{
+		Application.LoadLevel("Title");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/StartOKSprite") != null, 300));
+		// An NPC window shows an image that the server does not have.
+		var image = new NPC_WINDOW_DATA.WindowConponent { type = "Image", value = "Missing" };
+		NPCWindow.Open(new NPC_WINDOW_DATA { positionType = "Center", atlasName = "NPCAtlas", components = new List<NPC_WINDOW_DATA.WindowConponent> { image } }, Eagle.UI.UIBehaviour.Find2DUiCamera(), null);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Error", 300));
+
+		Find("Error Panel").SendMessage("OnClick");
+		Assert.True(EngineHost.RunUntil(() => Find("Controller/StartOKSprite") != null, 300));
+	}
+
 	// Types the code's parts into the code panel's inputs and sends it.
 	static void SendCode(string panel, params string[] parts)
 	{
