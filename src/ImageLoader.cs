@@ -14,6 +14,8 @@ public class ImageLoader
 		public AssetLoader assetLoader;
 
 		public List<UITexture> targetTextures;
+
+		public Action onComplete;
 	}
 
 	private static Texture2D loadingItemIcon;
@@ -122,6 +124,7 @@ public class ImageLoader
 			{
 				loadingImages[name].targetTextures.Add(texture);
 			}
+			loadingImages[name].onComplete += onComplete;
 		}
 		else
 		{
@@ -154,15 +157,16 @@ public class ImageLoader
 					Debug.LogWarning("[IMAGE] Load failed. " + load.AssetPath + " error:" + load.ErrorMsg);
 				}
 				// On a load error onComplete still runs and the textures keep their placeholder.
-				if (onComplete != null)
+				if (loadingInfo.onComplete != null)
 				{
-					onComplete();
+					loadingInfo.onComplete();
 				}
 			});
 			loadingImages[name] = new LoadingInfo
 			{
 				assetLoader = assetLoader,
-				targetTextures = new List<UITexture>()
+				targetTextures = new List<UITexture>(),
+				onComplete = onComplete
 			};
 			if (texture != null)
 			{

@@ -307,6 +307,18 @@ public class SupportTests : GameTest
 	}
 
 	[Fact]
+	public void ImageAskedForAgainWhileItLoadsCallsBackBoth()
+	{
+		TitleLogsIn();
+		ImageLoader.ClearImageCache();
+		bool first = false, second = false;
+		ImageLoader.LoadImageToTexture("Banner_Event01", null, () => first = true);
+		ImageLoader.LoadImageToTexture("Banner_Event01", null, () => second = true);
+
+		Assert.True(EngineHost.RunUntil(() => first && second, 100));
+	}
+
+	[Fact]
 	public void FailedLoadEndsOnTheErrorSceneWhoseTitleLogsInAgain()
 	{
 		Application.LoadLevel("Title");
