@@ -98,8 +98,9 @@ public class NumberAnimation : MonoBehaviour
 		// Digits settled: none before stopFirst, then one per stopInterval; with 0.1 and 0.05, 0.2
 		// seconds gives 3.
 		UpdateLabel((int)((animationTime - stopFirst) / stopInterval + 1f));
-		// Default 0.1 + 0.05 * 5 stops updating after 0.35 seconds.
-		if (animationTime > stopFirst + stopInterval * (float)degit)
+		// Default 0.1 + 0.05 * 5 stops updating after 0.35 seconds; a text longer than the digits
+		// runs until all its characters have settled.
+		if (animationTime > stopFirst + stopInterval * (float)Mathf.Max(degit, text.Length))
 		{
 			base.enabled = false;
 		}

@@ -69,6 +69,7 @@ namespace UnityEngine
 		internal List<AnimationEvent> m_events = new List<AnimationEvent>();
 
 		public float length { get; set; }
+		public AnimationEvent[] events { get { return m_events.ToArray(); } }
 		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
 	}
 
