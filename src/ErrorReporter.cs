@@ -8,10 +8,10 @@ public class ErrorReporter : MonoBehaviour {
 	
 	/// <summary>
 	/// lastErrorSent is static, so the throttle spans all instances: at most one report per 5
-	/// seconds of realtime since startup.
+	/// seconds of realtime since startup. It starts with none sent, so the first report goes at once.
 	/// </summary>
 	readonly float minTimeBetweenErrorReports = 5.0f;
-	static float lastErrorSent = 0;
+	static float lastErrorSent = float.MinValue;
 	
 	readonly List<string> suppressErrorMessages = new List<string>(){
 		"RpcException 0 -",

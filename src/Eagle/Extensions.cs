@@ -16,7 +16,7 @@ namespace Eagle
 		
 		public	static	float	YardToMeter( this float yard )
 		{
-			return yard * 0.9144999f;
+			return yard * 0.9144f;
 		}
 
 		public	static	Vector2	ScreenNormalize( this Vector2 screenPosition )

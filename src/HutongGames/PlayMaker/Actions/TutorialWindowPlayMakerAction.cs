@@ -50,10 +50,11 @@ namespace HutongGames.PlayMaker.Actions
             
             window = TutorialWindow.Open(messageKey.Value, receiver, isButton.Value);
             
-            // A null window is only logged; a bound position then throws on the next access.
+            // A null window is only logged, and no position is set.
             if (window == null)
             {
                 Debug.Log("Could not add Tutorial Window");
+                return;
             }
 
             if (position.IsNone == false)
