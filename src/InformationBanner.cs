@@ -214,7 +214,10 @@ public class InformationBanner : MonoBehaviour
 		
 		bannerPanel.ResetPosition();
 		UpdateInformation();
-		ResetTweenPosition();
+		// A lone banner stays in front, its tweens stopped.
+		if (bannerDataList.Count > 1) {
+			ResetTweenPosition();
+		}
 	}
 	
 	void UpdateBanner()

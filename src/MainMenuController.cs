@@ -307,9 +307,12 @@ public class MainMenuController : MonoBehaviour {
 		webAPI.StartTask (task, UpdateJoinPersonCount);
 	}
 
-	void ShowMainMenuAvatar() {
+	// A retry asks for the members again; the player's own avatar is there already.
+	void ShowMainMenuAvatar(bool retry = false) {
 		WebAPIManager mgr = WebAPIManager.GetInstance ();
-		AddAvatarToList (mgr.CharacterInfo, mgr.CharacterEquipmentInfo); // 自分のアバターを表示
+		if (!retry) {
+			AddAvatarToList (mgr.CharacterInfo, mgr.CharacterEquipmentInfo); // 自分のアバターを表示
+		}
 
 		int? guildId = mgr.CharacterInfo.GuildId;
 		if (guildId == null) {
@@ -325,7 +328,7 @@ public class MainMenuController : MonoBehaviour {
 				StartCoroutine (ShowGuildMembersAvatar (t.Result.GuildMembers));
 			}
 		});
-		webapi.StartTask (task, ShowMainMenuAvatar, false);
+		webapi.StartTask (task, () => { ShowMainMenuAvatar(true); }, false);
 	}
 
 	private void AddAvatarToList(CharacterInfo character, CharacterEquipmentInfo equipment) {

@@ -49,15 +49,16 @@ public class HomeTests : GameTest
 		get { return server.State.Characters[0]; }
 	}
 
-	// A player at the tutorial step logs in from the title and reaches home; past the tutorial's hole
-	// steps, home opens the day's news first.
-	void GoHome(TutorialStepID step = TutorialStepID.GolfPlayTips, Action setUp = null)
+	// A player at the tutorial step logs in from the title (which runs atTitle once up) and reaches home;
+	// past the tutorial's hole steps, home opens the day's news first.
+	void GoHome(TutorialStepID step = TutorialStepID.GolfPlayTips, Action setUp = null, Action atTitle = null)
 	{
 		Players.Add(server.State, "device/player", (int)step);
 		if (setUp != null) setUp();
 		PlayerPrefsManager.SetString(PlayerPrefsManager.AppKey.LoginId, "device/player");
 		Application.LoadLevel("Title");
 		Assert.True(Shows("Controller/StartOKSprite"));
+		if (atTitle != null) atTitle();
 		Find("GameStart Panel").SendMessage("OnClick");
 		Find("Controller/uiCamera/noticeWebPanelPrefab(Clone)/approveButton").SendMessage("OnClick");
 		Assert.True(Shows(step >= TutorialStepID.GuideToTheHole3 ? Camera + "noticeWebPanelPrefab(Clone)" : Header + "staminaLabel"));
@@ -103,6 +104,32 @@ public class HomeTests : GameTest
 		Wait(1f);
 		carousel.GetComponent<MainMenuAvatarList>().FirstAvatar.SendMessage("OnClick");
 		Assert.Equal("Mate", Text(Hud + "miniProfileWindow/profileButtonNameLabel"));
+	}
+
+	[Fact]
+	public void AFailedMemberListIsRetriedWithoutAddingThePlayersAvatarAgain()
+	{
+		GoHome(TutorialStepID.GolfPlayTips, () =>
+		{
+			Character["guildId"] = 7;
+			server.State.Characters.Add(JsonMapper.ToObject("{\"id\": 99, \"name\": \"Mate\", \"gender\": 2, \"guildId\": 7}"));
+		},
+		// The server goes down once home has its holes: the calls that home makes next fail.
+		() => Application.RegisterLogCallback((text, trace, type) => server.State.Maintenance |= text.StartsWith("[API] UnlockedHoleList")));
+		server.State.Maintenance = false;
+		while (Shows(Camera + "Close Dialog UI(Clone)"))
+		{
+			Find(Camera + "Close Dialog UI(Clone)/closeButton").SendMessage("OnClick");
+			EngineHost.Step();
+		}
+		Wait(3.5f);
+
+		var names = new System.Collections.Generic.List<string>();
+		foreach (Transform balloon in Find(Hud + "Balloons").transform)
+		{
+			if (balloon.gameObject.activeSelf) names.Add(balloon.Find("nameLabel").GetComponent<UILabel>().text);
+		}
+		Assert.Equal(new[] { "Player", "Mate" }, names);
 	}
 
 	[Fact]
@@ -199,6 +226,33 @@ public class HomeTests : GameTest
 
 		Find(banner + "bannerPanel/bannerObjectCenter").SendMessage("OnClick");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Closet", 10));
+	}
+
+	[Fact]
+	public void ALoneBannerStaysInFrontAfterASwipe()
+	{
+		GoHome(TutorialStepID.GolfPlayTips, () =>
+		{
+			var rows = (System.Collections.IList)server.State.MasterRows("InformationBannerTable");
+			while (rows.Count > 1) rows.RemoveAt(1);
+		});
+		var banner = Find(Camera + "Information Banner");
+		var center = Find(Camera + "Information Banner/bannerPanel/bannerObjectCenter").transform;
+		// The slide to the left that rotates the banners.
+		var slide = center.GetComponentInChildren<TweenPosition>();
+		slide.to = slide.from - new Vector3(560f, 0f, 0f);
+		Vector3 front = center.localPosition;
+
+		banner.SendMessage("OnPress", true);
+		for (int i = 0; i < 10; i++)
+		{
+			banner.SendMessage("OnDrag", new Vector2(-10f, 0f));
+			EngineHost.Step();
+		}
+		banner.SendMessage("OnPress", false);
+		Wait(2f);
+
+		Assert.Equal(front, center.localPosition);
 	}
 
 	[Fact]
