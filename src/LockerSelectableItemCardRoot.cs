@@ -30,7 +30,8 @@ public class LockerSelectableItemCardRoot : MonoBehaviour
 
 	void Start()
 	{
-		if (TutorialManager.Instance.Fsm != null) {
+		// Of the table's pages, the first holds the first card, at which the tutorial points.
+		if (TutorialManager.Instance.Fsm != null && this.transform.parent.GetChild(0) == this.transform) {
 			this.SetFsmVariables ();
 		}
 	}

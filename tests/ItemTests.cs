@@ -142,4 +142,17 @@ public class ItemTests : GameTest
 		Assert.Equal(SportShirt, (int)server.State.Equipment(characterId)["upperBody"]["mainCharacterItem"]["masterItemCode"]);
 		Assert.Equal(SportShirt, WebAPIManager.GetInstance().CharacterEquipmentInfo.UpperBody.MainCharacterItem.MasterItemCode);
 	}
+
+	[Fact]
+	public void LockerTutorialPointsAtTheFirstCardShown()
+	{
+		server.State.Users[0]["tutorialStep"] = (int)TutorialStepID.Locker;
+		Enter(SceneSelector.LoadLockerRoom);
+		Tap(GameObject.Find("Controller/mainMenuPanel/UPPER_BODY"));
+
+		var first = GameObject.Find("Controller/itemCardTable/ItemCard Root").GetComponentInChildren<SelectableItemCard>();
+		var variables = TutorialManager.Instance.Fsm.FsmVariables;
+		Assert.Same(first.gameObject, variables.GetFsmGameObject("itemCard1ButtonParent").Value);
+		Assert.Same(first.CardButton, variables.GetFsmGameObject("itemCard1Button").Value);
+	}
 }
