@@ -24,22 +24,19 @@ public class CompositionItemFilterPanel : MonoBehaviour {
 	}
 	
 	private void TweenPanel () {
-		// A new tween component is added on every click and never removed, so components build up
-		// on the object.
-		TweenPosition tween = this.gameObject.AddComponent<TweenPosition>();
-		tween.duration = this.dialogTweenDuration;
+		// Every click plays the object's one tween afresh.
+		TweenPosition tween = TweenPosition.Begin(this.gameObject, this.dialogTweenDuration, GetTweenToPosition());
 		tween.from = GetTweenFromPosition() ;
-		tween.to = GetTweenToPosition();
 		// The flag flips after from and to are read. Both getters therefore see the state from
 		// before this click.
 		this.isPanelOpened = !isPanelOpened;
 	}
 	
 	private Vector3 GetTweenFromPosition() {
-		return this.isPanelOpened ? new Vector3(-this.dialogWidth, this.initialPosition.y, this.initialPosition.z) : this.initialPosition;
+		return this.isPanelOpened ? new Vector3(this.initialPosition.x - this.dialogWidth, this.initialPosition.y, this.initialPosition.z) : this.initialPosition;
 	}
 	
 	private Vector3 GetTweenToPosition() {
-		return this.isPanelOpened ? this.initialPosition : new Vector3(-this.dialogWidth, this.initialPosition.y, this.initialPosition.z);
+		return this.isPanelOpened ? this.initialPosition : new Vector3(this.initialPosition.x - this.dialogWidth, this.initialPosition.y, this.initialPosition.z);
 	}
 }

@@ -156,4 +156,23 @@ public class CompositionTests : GameTest
 		Assert.NotNull(GameObject.Find(Enchant + "confirmationRoot/basePanel/Base UnCelect"));
 		Assert.Equal(new[] { GoldShirt, GoldGloves, GoldPants }, Object.FindObjectsOfType<SelectableItemCard>().Select(card => card.ItemInfo.MasterItemCode));
 	}
+
+	[Fact]
+	public void FilterPanelSlidesByItsWidthFromWhereItStandsAndBack()
+	{
+		var panel = new GameObject("Filter Panel");
+		panel.transform.localPosition = new Vector3(100f, 20f, 0f);
+		var bg = new GameObject("Bg Filter");
+		bg.transform.parent = new GameObject("Button Bgslide").transform;
+		bg.transform.parent.parent = panel.transform;
+		bg.transform.localScale = new Vector3(300f, 40f, 1f);
+		panel.AddComponent<CompositionItemFilterPanel>();
+
+		Tap(panel);
+		EngineHost.RunUntil(() => false, 60);
+		Assert.Equal(new Vector3(-200f, 20f, 0f), panel.transform.localPosition);
+		Tap(panel);
+		EngineHost.RunUntil(() => false, 60);
+		Assert.Equal(new Vector3(100f, 20f, 0f), panel.transform.localPosition);
+	}
 }

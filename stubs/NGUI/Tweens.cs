@@ -90,6 +90,11 @@ public class TweenPosition : UITweener
 
 	protected override void Capture() { from = to = transform.localPosition; }
 	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from + (to - from) * factor; }
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	{
+		return Begin<TweenPosition>(go, duration, t => { t.from = t.transform.localPosition; t.to = pos; });
+	}
 }
 
 public class TweenScale : UITweener
