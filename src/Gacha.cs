@@ -120,7 +120,7 @@ using Eagle.UI;
 		}
 
 		private void Start() {
-			if (gachaTitleLabels != null) {
+			if (gachaTitleLabels != null && GachaData != null) {
 				SetGachaTitleLabelText();
 			}
 

@@ -92,6 +92,10 @@ public class SubMenuUI : MonoBehaviour
             HideCodeInputMenuButtonOfAndroid(kvp.Key, go);
             HideInviteCodeInputMenuButtonOfAndroid(kvp.Key, go);
 #endif
+#if UNITY_IPHONE
+            HideCodeInputMenuButtonOfiOS(kvp.Key, go);
+            HideInviteCodeInputMenuButtonOfiOS(kvp.Key, go);
+#endif
         }
     }
 
