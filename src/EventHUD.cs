@@ -66,6 +66,7 @@ public class EventHUD : UIBehaviour
     {
         scoreInfo = null;
         teamScoreValue = null;
+        myRankInfo = null;
 
         // Without this, every reload would add another repeating refresh on top of the existing
         // one.

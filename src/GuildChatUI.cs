@@ -63,6 +63,8 @@ public class GuildChatUI : MonoBehaviour
 
 		if (!messagesInitialized && open)
 		{
+			// Set at once, so that a reopening before the messages come fetches them no second time.
+			messagesInitialized = true;
 			OnReloadMessages();
 		}
 

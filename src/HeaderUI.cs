@@ -286,6 +286,7 @@ public class HeaderUI : MonoBehaviour
 		if (this.IsSubMenuOpen) {
 			listener.EventReceived = true;
 			this.ShowSubMenu(false);
+			this.ChangeReturnButtonSprite();
 			return;
 		}
 

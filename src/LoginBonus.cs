@@ -71,7 +71,7 @@ public class LoginBonus : UIBehaviour
 				SharedObjectManager.Register(SharedKeyTotalLoginDay, t.Result.TotalLoginDays);
 				
 				if (t.Result.TotalLoginDays == 0) {
-					next();
+					OnComplete();
 					return;
 				}
 				

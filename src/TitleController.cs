@@ -230,7 +230,9 @@ public class TitleController : MonoBehaviour
 	private void OnDebugLogin()
 	{
 		PlayerPrefsManager.SetBool<PlayerPrefsManager.AppKey>(PlayerPrefsManager.AppKey.ExistUser, false);
-		string loginName = string.Format("device/{0}", userNameInput.text.Trim());
+		string userName = userNameInput.text.Trim();
+		// An empty or untouched name goes as it is, for LogIn to refuse.
+		string loginName = string.IsNullOrEmpty(userName) || userName == userNameInput.defaultText ? userName : string.Format("device/{0}", userName);
 		LogIn(loginName, loginName);
 	}
 
@@ -479,7 +481,9 @@ public class TitleController : MonoBehaviour
 		}
 
 		GooglePlayGameServices.Create();
-		// Unsubscribed in OnDestroy, since the service instance outlives this scene.
+		// Unsubscribed in OnDestroy, since the service instance outlives this scene; a login run
+		// again adds it once more, so it is taken off first.
+		GooglePlayGameServices.Instance.onLoggedin -= EnableGooglePlayGameServiceButton;
 		GooglePlayGameServices.Instance.onLoggedin += EnableGooglePlayGameServiceButton;
 	}
 
