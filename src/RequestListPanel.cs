@@ -40,8 +40,8 @@ public class RequestListPanel : MonoBehaviour
         {
             if (child != null)
             {
-                // Destroy is deferred, so old cards still sit under the table when Reposition runs
-                // in this same call.
+                // Destroy is deferred, but NGUITools.Destroy takes the card off the table first, so
+                // Reposition in this same call lays out only the new cards.
                 NGUITools.Destroy(child.gameObject);
             }
         }
