@@ -180,7 +180,7 @@ public class TutorialTests : GameTest
 		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
 		fsm.Exit();
 		EngineHost.Step();
-		Assert.Null(GameObject.Find(Window));
+		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
 	}
 
 	[Fact]
@@ -226,7 +226,7 @@ public class TutorialTests : GameTest
 
 		Assert.True(finished);
 		EngineHost.Step();
-		Assert.Null(GameObject.Find(Window));
+		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
 	}
 
 	[Fact]
