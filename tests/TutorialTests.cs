@@ -10,7 +10,8 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-	const string Window = "Controller/uiCamera/NPCWindow(Clone)/";
+	const string WindowObject = "Controller/uiCamera/NPCWindow(Clone)";
+	const string Window = WindowObject + "/";
 	const string Select = "CharacterSelectController/CharacterSelect";
 
 	// Logs in at the title; with a step, as a player with a character whose tutorial is at it. The title's UI camera stays.
@@ -180,7 +181,7 @@ public class TutorialTests : GameTest
 		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
 		fsm.Exit();
 		EngineHost.Step();
-		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
+		Assert.Null(GameObject.Find(WindowObject));
 	}
 
 	[Fact]
@@ -192,7 +193,7 @@ public class TutorialTests : GameTest
 		fsm.Exit();
 		EngineHost.RunUntil(() => false, 30);
 
-		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
+		Assert.Null(GameObject.Find(WindowObject));
 	}
 
 	[Fact]
@@ -226,7 +227,7 @@ public class TutorialTests : GameTest
 
 		Assert.True(finished);
 		EngineHost.Step();
-		Assert.Null(GameObject.Find(Window.TrimEnd('/')));
+		Assert.Null(GameObject.Find(WindowObject));
 	}
 
 	[Fact]
