@@ -279,8 +279,8 @@ public class NPCWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// The index prefix on the name keeps the table's name-sorted order equal to the component
-    /// order.
+    /// The two-digit index prefix on the name keeps the table's name-sorted order equal to the
+    /// component order.
     /// </summary>
     IEnumerator AddComponent (UITable table, NPC_WINDOW_DATA.WindowConponent component, int index) {
         if (!componentPath.ContainsKey(component.type))
@@ -307,7 +307,7 @@ public class NPCWindow : MonoBehaviour
 
         SetReferenceAtlas(child);
 
-        child.name = index + child.name;
+        child.name = index.ToString("D2") + child.name;
     }
 
     IEnumerator SetComponentValue(GameObject child, string type, string value)

@@ -51,7 +51,7 @@ public class CompositionTests : GameTest
 	static void EnterEnchant()
 	{
 		Enter("enchantButton");
-		Tap(GameObject.Find("Controller/ui2dCamera/NPCWindow(Clone)/Dialog Center/Panel/Table/0Button Set1(Clone)/OK Button"));
+		Tap(GameObject.Find("Controller/ui2dCamera/NPCWindow(Clone)/Dialog Center/Panel/Table/00Button Set1(Clone)/OK Button"));
 	}
 
 	static void Tap(GameObject button)

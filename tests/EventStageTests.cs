@@ -300,9 +300,9 @@ public class EventStageTests : GameTest
 	static void Answer(string button)
 	{
 		const string window = "Controller/2D UI Camera/NPCWindow(Clone)/Dialog Center/Panel/Table/";
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "1Text(Clone)") != null, 100));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "01Text(Clone)") != null, 100));
 		EngineHost.Step();
-		var answered = GameObject.Find(window + "0Button Set2(Clone)/" + button);
+		var answered = GameObject.Find(window + "00Button Set2(Clone)/" + button);
 		answered.SendMessage("OnClick");
 		Assert.True(EngineHost.RunUntil(() => answered == null, 100));
 	}
@@ -317,8 +317,8 @@ public class EventStageTests : GameTest
 
 		// At the next start: declined once, then continued.
 		Restart();
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "1Text(Clone)") != null, 100));
-		Assert.Contains("ハイナイトメア", Text(window + "1Text(Clone)"));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(window + "01Text(Clone)") != null, 100));
+		Assert.Contains("ハイナイトメア", Text(window + "01Text(Clone)"));
 		Answer("No Button");
 		Answer("Yes Button");
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "GolfCourse" && GolfTests.IsReady(), 600));

@@ -143,12 +143,12 @@ public class HomeTests : GameTest
 		Assert.NotNull(Find(Bonus + "/rewardRoot/rewardCardPref(Clone)/stamp"));
 		Assert.Single(server.State.Presents);
 		Find(Bonus).SendMessage("OnClose");
-		Assert.True(Shows(Message + "1Text(Clone)"));
-		Assert.Equal("おかえりなさい！", Text(Message + "1Text(Clone)"));
+		Assert.True(Shows(Message + "01Text(Clone)"));
+		Assert.Equal("おかえりなさい！", Text(Message + "01Text(Clone)"));
 
 		var manager = WebAPIManager.GetInstance();
 		var before = manager.CharacterInfo;
-		Find(Message + "0Button Set1(Clone)/OK Button").SendMessage("OnClick");
+		Find(Message + "00Button Set1(Clone)/OK Button").SendMessage("OnClick");
 		Assert.True(EngineHost.RunUntil(() => manager.CharacterInfo != before, 300));
 	}
 
@@ -165,10 +165,10 @@ public class HomeTests : GameTest
 		server.State.LoginBonusDays[(int)Character["id"]] = new System.Collections.Generic.KeyValuePair<string, int>(DateTime.Now.ToString("yyyy-MM-dd"), 3);
 		CloseNews();
 
-		Assert.True(Shows(Message + "1Text(Clone)"));
+		Assert.True(Shows(Message + "01Text(Clone)"));
 		Assert.Null(Find(Bonus));
 		Assert.Empty(server.State.Presents);
-		Find(Message + "0Button Set1(Clone)/OK Button").SendMessage("OnClick");
+		Find(Message + "00Button Set1(Clone)/OK Button").SendMessage("OnClick");
 		Assert.True(Shows(Camera + "YesNo Dialog UI(Clone)"));
 		Assert.Contains("300pt", Text(Camera + "YesNo Dialog UI(Clone)/messageLabel"));
 	}
@@ -286,7 +286,7 @@ public class HomeTests : GameTest
 		CloseNews();
 		Wait(2);
 		EngineHost.PressKey(KeyCode.Escape);
-		Assert.True(Shows(Message + "1Text(Clone)"));
+		Assert.True(Shows(Message + "01Text(Clone)"));
 		Assert.Null(Find(Bonus));
 		Assert.Null(Find(Camera + "YesNo Dialog UI(Clone)"));
 

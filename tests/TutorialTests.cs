@@ -70,7 +70,7 @@ public class TutorialTests : GameTest
 		// Home's tutorial welcomes the new character by name, its first step saved.
 		const string home = "Main Menu HUD(Clone)/ui2dCamera/";
 		const string welcome = home + "NPCWindow(Clone)/Dialog Bottom/Panel/Table/";
-		Assert.Equal("ようこそ、" + name + "さん！", Text(welcome + "1Text(Clone)"));
+		Assert.Equal("ようこそ、" + name + "さん！", Text(welcome + "01Text(Clone)"));
 		var character = server.State.Characters.Find(c => (string)c["name"] == name);
 		Assert.Equal(2, (int)character["gender"]);
 		Assert.Equal((int)character["id"], WebAPIManager.GetInstance().CharacterInfo.Id);
@@ -79,7 +79,7 @@ public class TutorialTests : GameTest
 		Assert.Equal((int)TutorialStepID.CharacterCreate, (int)user["tutorialStep"]);
 
 		// Its OK ends the tutorial: home again, run as for any player, opens the day's news.
-		Press("0Button Set1(Clone)/OK Button", welcome);
+		Press("00Button Set1(Clone)/OK Button", welcome);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(home + "noticeWebPanelPrefab(Clone)") != null, 300));
 		Assert.Equal((int)TutorialStepID.GolfPlayTips, (int)user["tutorialStep"]);
 		Assert.Null(TutorialManager.Instance.Fsm);
@@ -95,8 +95,8 @@ public class TutorialTests : GameTest
 
 		const string home = "Main Menu HUD(Clone)/ui2dCamera/";
 		const string welcome = home + "NPCWindow(Clone)/Dialog Bottom/Panel/Table/";
-		Assert.Equal("ようこそ、Playerさん！", Text(welcome + "1Text(Clone)"));
-		Press("0Button Set1(Clone)/OK Button", welcome);
+		Assert.Equal("ようこそ、Playerさん！", Text(welcome + "01Text(Clone)"));
+		Press("00Button Set1(Clone)/OK Button", welcome);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(home + "noticeWebPanelPrefab(Clone)") != null, 300));
 		var user = server.State.Users.Find(u => (string)u["loginId"] == "device/player");
 		Assert.Equal((int)TutorialStepID.GolfPlayTips, (int)user["tutorialStep"]);
@@ -176,7 +176,7 @@ public class TutorialTests : GameTest
 		Fsm fsm = StartTutorial();
 
 		fsm.Enter(new NPCWindowPlayMakerAction { npcWindowId = new FsmInt { Value = 1 }, eventReceiver = new FsmOwnerDefault(), parent = new FsmGameObject { UseVariable = true }, position = new FsmVector3 { UseVariable = true }, replaceKeyword = new ReplaceKeyword[0] });
-		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
+		Press("Dialog Bottom/Panel/Table/00Button Set1(Clone)/OK Button");
 
 		Assert.Equal(PlayMakerController.OnYesButtonClickEvent, fsm.LastEvent.Name);
 		fsm.Exit();
@@ -203,10 +203,10 @@ public class TutorialTests : GameTest
 		bool finished = false;
 
 		Scenario.Play("Tutorial_01", () => finished = true);
-		Assert.Equal("ようこそ、Playerさん！", Text(Window + "Dialog Bottom/Panel/Table/1Text(Clone)"));
-		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
-		Press("Dialog Top/Panel/Table/1Button Set2(Clone)/Yes Button");
-		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/0Text(Clone)"));
+		Assert.Equal("ようこそ、Playerさん！", Text(Window + "Dialog Bottom/Panel/Table/01Text(Clone)"));
+		Press("Dialog Bottom/Panel/Table/00Button Set1(Clone)/OK Button");
+		Press("Dialog Top/Panel/Table/01Button Set2(Clone)/Yes Button");
+		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/00Text(Clone)"));
 		Assert.False(finished);
 		Press("Back/Button");
 
@@ -222,8 +222,8 @@ public class TutorialTests : GameTest
 		bool finished = false;
 
 		Scenario.Play("Tutorial_01", () => finished = true);
-		Press("Dialog Bottom/Panel/Table/0Button Set1(Clone)/OK Button");
-		Press("Dialog Top/Panel/Table/1Button Set2(Clone)/Yes Button");
+		Press("Dialog Bottom/Panel/Table/00Button Set1(Clone)/OK Button");
+		Press("Dialog Top/Panel/Table/01Button Set2(Clone)/Yes Button");
 
 		Assert.True(finished);
 		EngineHost.Step();
@@ -239,7 +239,7 @@ public class TutorialTests : GameTest
 		bool done = false;
 
 		UnlockedHoleNPCWindow.ShowWindow(() => done = true);
-		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/0Text(Clone)"));
+		Assert.Equal("新しいホールが解放されました！", Text(Window + "Dialog Bottom/Panel/Table/00Text(Clone)"));
 		Press("Back/Button");
 
 		Assert.True(done);
