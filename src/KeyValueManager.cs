@@ -13,22 +13,22 @@ public class KeyValueManager : MonoBehaviour
 	{
 		textDictionary = new Dictionary<string, string>();
 		TextAsset textAsset = (TextAsset)Resources.Load(textFilePath, typeof(TextAsset));
-		string[] array = textAsset.text.Replace("\r\n", "\n").Split('\n');
-		foreach (string text in array)
+		string[] lines = textAsset.text.Replace("\r\n", "\n").Split('\n');
+		foreach (string line in lines)
 		{
-			string[] array2 = text.Split('\t');
+			string[] columns = line.Split('\t');
 			// Lines starting with # and blank keys are skipped; text after a second tab is
 			// ignored.
-			if (!array2[0].StartsWith("#") && !(array2[0].Trim() == string.Empty))
+			if (!columns[0].StartsWith("#") && columns[0].Trim() != string.Empty)
 			{
-				if (array2.Length < 2)
+				if (columns.Length < 2)
 				{
-					Debug.LogWarning(string.Format("[KEY VALUE MANAGER] Invalid strings line:\n{0}", text));
+					Debug.LogWarning(string.Format("[KEY VALUE MANAGER] Invalid strings line:\n{0}", line));
 				}
 				else
 				{
 					// A literal backslash-n in the file becomes a real line break.
-					textDictionary.Add(array2[0], array2[1].Replace("\\n", "\n"));
+					textDictionary.Add(columns[0], columns[1].Replace("\\n", "\n"));
 				}
 			}
 		}
