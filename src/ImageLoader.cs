@@ -33,9 +33,9 @@ public class ImageLoader
 
 	public static void CancelLoadImages()
 	{
-		foreach (LoadingInfo value in loadingImages.Values)
+		foreach (LoadingInfo loadingInfo in loadingImages.Values)
 		{
-			value.assetLoader.CancelLoadAsync();
+			loadingInfo.assetLoader.CancelLoadAsync();
 		}
 		loadingImages.Clear();
 	}
@@ -99,11 +99,11 @@ public class ImageLoader
 		{
 			// Detaches the texture from any earlier pending load so a slower, older image cannot
 			// overwrite the new one.
-			foreach (LoadingInfo value in loadingImages.Values)
+			foreach (LoadingInfo loadingInfo in loadingImages.Values)
 			{
-				if (value.targetTextures.Contains(texture))
+				if (loadingInfo.targetTextures.Contains(texture))
 				{
-					value.targetTextures.Remove(texture);
+					loadingInfo.targetTextures.Remove(texture);
 				}
 			}
 		}
@@ -136,19 +136,19 @@ public class ImageLoader
 				loadingImages.Remove(name);
 				if (string.IsNullOrEmpty(load.ErrorMsg))
 				{
-					Texture2D val = load.GetMainAsset() as Texture2D;
-					if (val == null)
+					Texture2D image = load.GetMainAsset() as Texture2D;
+					if (image == null)
 					{
 						// A non-texture asset returns here, so onComplete is skipped and nothing
 						// is cached.
 						return;
 					}
-					imageCache[name] = val;
+					imageCache[name] = image;
 					foreach (UITexture targetTexture in loadingInfo.targetTextures)
 					{
-						if (!(targetTexture == null))
+						if (targetTexture != null)
 						{
-							targetTexture.mainTexture = val;
+							targetTexture.mainTexture = image;
 						}
 					}
 				}
