@@ -49,9 +49,9 @@ public class JumpScene : MonoBehaviour
 		{
 			// The option holds one id per gender split by "|", picked by Gender minus 1; e.g.
 			// "12|15" gives 15 for gender 2.
-			string[] ary = option.Split('|');
-			int[] parsedAry = Array.ConvertAll(ary, s => int.Parse(s));
-			int donationAvatarId = parsedAry[WebAPIManager.GetInstance().CharacterInfo.Gender - 1];
+			string[] idTexts = option.Split('|');
+			int[] ids = Array.ConvertAll(idTexts, s => int.Parse(s));
+			int donationAvatarId = ids[WebAPIManager.GetInstance().CharacterInfo.Gender - 1];
 			SendMessageUpwards("RequestJumpLineup", donationAvatarId);
 		}
 		else
@@ -91,11 +91,11 @@ public class JumpScene : MonoBehaviour
 			case SceneName.Gacha:
 				// With exactly two ids the one for the player's gender is chosen; any other option
 				// opens gacha id 0.
-				string[] ary = option.Split('|');
-				if (ary.Length == 2)
+				string[] idTexts = option.Split('|');
+				if (idTexts.Length == 2)
 				{
-					int[] parsedAry = Array.ConvertAll(ary, s => int.Parse(s));
-					int gachaId = parsedAry[WebAPIManager.GetInstance().CharacterInfo.Gender - 1];
+					int[] ids = Array.ConvertAll(idTexts, s => int.Parse(s));
+					int gachaId = ids[WebAPIManager.GetInstance().CharacterInfo.Gender - 1];
 					SceneSelector.LoadGacha(gachaId);
 				}
 				else
@@ -209,9 +209,9 @@ public class JumpScene : MonoBehaviour
 		option = string.Empty;
 		if (name.Contains("@"))
 		{
-			string[] arry = name.Split('@');
-			name = arry[0];
-			option = arry[1];
+			string[] parts = name.Split('@');
+			name = parts[0];
+			option = parts[1];
 		}
 
 		return (SceneName)Enum.Parse(typeof(SceneName), name, true);
