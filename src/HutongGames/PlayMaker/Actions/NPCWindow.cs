@@ -67,11 +67,11 @@ namespace HutongGames.PlayMaker.Actions
         }
 
         private void DoAddNPCWindow() {
-            GameObject goal = base.Fsm.GetOwnerDefaultTarget (this.eventReceiver);
-            MonoBehaviour action = goal.GetComponent<MonoBehaviour>();
+            GameObject receiver = base.Fsm.GetOwnerDefaultTarget (this.eventReceiver);
+            MonoBehaviour behaviour = receiver.GetComponent<MonoBehaviour>();
             // The coroutine runs on the receiver's first MonoBehaviour, which the receiver must
             // have. Its lifetime bounds the delayed open.
-            action.StartCoroutine(WaitForEndOfFrame());
+            behaviour.StartCoroutine(WaitForEndOfFrame());
         }
 
         IEnumerator WaitForEndOfFrame() {
@@ -82,12 +82,12 @@ namespace HutongGames.PlayMaker.Actions
         }
 
         private void AddNPCWindow () {
-            GameObject goal = base.Fsm.GetOwnerDefaultTarget (this.eventReceiver);
+            GameObject receiver = base.Fsm.GetOwnerDefaultTarget (this.eventReceiver);
 
             if (!parent.IsNone) {
-                window = NPCWindow.Open (npcWindowId.Value, parent.Value.transform, goal);
+                window = NPCWindow.Open (npcWindowId.Value, parent.Value.transform, receiver);
             } else {
-                window = NPCWindow.Open (npcWindowId.Value, goal);
+                window = NPCWindow.Open (npcWindowId.Value, receiver);
             }
 
             if (window == null) {
