@@ -58,8 +58,8 @@ namespace HutongGames.PlayMaker.Actions
         private void CheckUserFlag(System.Collections.Generic.List<Solleren.Eagle.Network.UserFlagInfo> userFlags)
         {
             // Only the key's presence counts; the flag's value is never read.
-            var find = userFlags.Find(f => f.Key == key.Value);
-            Fsm.Event(find != null ? isTrue : isFalse);
+            var flag = userFlags.Find(f => f.Key == key.Value);
+            Fsm.Event(flag != null ? isTrue : isFalse);
         }
     }
 }

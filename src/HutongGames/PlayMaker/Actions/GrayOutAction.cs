@@ -27,12 +27,12 @@ namespace HutongGames.PlayMaker.Actions
             }
 
             // Throws if ignores was left null by Reset and never filled in the inspector.
-            var igs = ignores.Select(x => x.Value).ToArray();
+            var ignoreObjects = ignores.Select(x => x.Value).ToArray();
             var grayOuts = self.GetComponentsInChildren<GrayedOutTarget>();
             
             foreach (var grayOut in grayOuts)
             {
-                if (Array.IndexOf(igs, grayOut.gameObject) != -1)
+                if (Array.IndexOf(ignoreObjects, grayOut.gameObject) != -1)
                 {
                     continue;
                 }

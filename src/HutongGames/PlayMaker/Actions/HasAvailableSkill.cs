@@ -29,12 +29,12 @@ namespace HutongGames.PlayMaker.Actions
             var useAbleSkillList = WebAPIManager.GetInstance().CharacterEquipmentInfo.GetUseableSkillList();
             var hud = Fsm.GetFsmObject("GolfCourseHUD Component").Value as GolfCourseHUD;
 
-            foreach (var ski in useAbleSkillList.Select((value, index) => new { value, index }))
+            foreach (var skill in useAbleSkillList.Select((value, index) => new { value, index }))
             {
-                if (hud.Player.CanUseSkill(ski.value))
+                if (hud.Player.CanUseSkill(skill.value))
                 {
                     // Set before the event is sent, so the state it leads to reads the new value.
-                    setValue.Value = ski.index + 1;
+                    setValue.Value = skill.index + 1;
                     Fsm.Event(isTrue);
                     return;
                 }

@@ -37,8 +37,8 @@ namespace HutongGames.PlayMaker.Actions
             // calculated power exceeds 25; equal counts as false.
             var power = body.powerBase + club.powerBase;
 
-            var target = power < api.CharacterEquipmentInfo.calculator.Power;
-            Fsm.Event(target ? isTrue : isFalse);
+            var isPowerUp = power < api.CharacterEquipmentInfo.calculator.Power;
+            Fsm.Event(isPowerUp ? isTrue : isFalse);
         }
     }
 }

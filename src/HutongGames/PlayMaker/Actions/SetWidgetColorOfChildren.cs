@@ -15,13 +15,13 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnEnter()
         {
-            GameObject obj = Fsm.GetOwnerDefaultTarget(gameObject);
-            if (obj == null)
+            GameObject target = Fsm.GetOwnerDefaultTarget(gameObject);
+            if (target == null)
             {
                 return;
             }
 
-            var childs = obj.GetComponentsInChildren<UIWidget>();
+            var childs = target.GetComponentsInChildren<UIWidget>();
             
             foreach (var child in childs)
             {
