@@ -160,14 +160,14 @@ public class Scenario : MonoBehaviour
 
         // The event string is split at the first ':' only, so "jump:a:b" keeps "a:b" as the
         // argument.
-        var strs = eventStr.Split(new [] { ':' }, 2);
+        var parts = eventStr.Split(new [] { ':' }, 2);
 
-        switch (strs[0])
+        switch (parts[0])
         {
             case "play":
                 // "play" starts a new Scenario object with the same finish callback and does not
                 // advance this one.
-                Play(strs[1], onScenarioFinish);
+                Play(parts[1], onScenarioFinish);
                 break;
 
             case "stop":
@@ -175,9 +175,9 @@ public class Scenario : MonoBehaviour
                 break;
 
             case "jump":
-                string tag;
-                var scene = JumpScene.GetSceneName(strs[1], out tag);
-                JumpScene.Jump(scene, tag);
+                string option;
+                var scene = JumpScene.GetSceneName(parts[1], out option);
+                JumpScene.Jump(scene, option);
                 break;
 
             default:
