@@ -185,7 +185,7 @@ public class NPCWindow : MonoBehaviour
             var table = dialogRoot.GetComponentInChildren<UITable>();
 
             var position = table.transform.localPosition;
-            position.y += (float)data.windowHeight;
+            position.y += data.windowHeight;
             table.transform.localPosition = position;
         }
     }

@@ -100,7 +100,7 @@ public class NumberAnimation : MonoBehaviour
 		UpdateLabel((int)((animationTime - stopFirst) / stopInterval + 1f));
 		// Default 0.1 + 0.05 * 5 stops updating after 0.35 seconds; a text longer than the digits
 		// runs until all its characters have settled.
-		if (animationTime > stopFirst + stopInterval * (float)Mathf.Max(degit, text.Length))
+		if (animationTime > stopFirst + stopInterval * Mathf.Max(degit, text.Length))
 		{
 			base.enabled = false;
 		}
