@@ -19,8 +19,7 @@ namespace Solleren.Eagle.Network
 		/// <summary>The codes of the unlocked holes, as the last hole list registered them.</summary>
 		public static List<int> GetUnlockedHoleCodes()
 		{
-			// The key is Hole.sharedKeyUnlockHoleList.
-			var holes = global::Eagle.SharedObjectManager.Get("UnlockHoleList") as List<CharacterHoleInfo>;
+			var holes = global::Eagle.SharedObjectManager.Get(Hole.sharedKeyUnlockHoleList) as List<CharacterHoleInfo>;
 			return holes == null ? new List<int>() : holes.ConvertAll(hole => hole.MasterHoleCode);
 		}
 
@@ -147,11 +146,11 @@ namespace Solleren.Eagle.Network
 		/// <summary>The unlocked holes, as the last hole list registered them.</summary>
 		public static List<CharacterHoleInfo> GetUnlockedHoleInfoList()
 		{
-			var holes = global::Eagle.SharedObjectManager.Get("UnlockHoleList") as List<CharacterHoleInfo>;
+			var holes = global::Eagle.SharedObjectManager.Get(Hole.sharedKeyUnlockHoleList) as List<CharacterHoleInfo>;
 			if (holes == null)
 			{
 				holes = new List<CharacterHoleInfo>();
-				global::Eagle.SharedObjectManager.Register("UnlockHoleList", holes);
+				global::Eagle.SharedObjectManager.Register(Hole.sharedKeyUnlockHoleList, holes);
 			}
 			return holes;
 		}
