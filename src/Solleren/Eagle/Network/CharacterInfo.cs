@@ -126,10 +126,10 @@ namespace Solleren.Eagle.Network
 			PlayerPrefsManager.SetInt(PlayerPrefsManager.CharacterKey.LastRankPoints, GetTotalRankPoints());
 		}
 
-		/// <summary>The team's master or sub-master (membership types 1 and 2).</summary>
+		/// <summary>The team's master or sub-master.</summary>
 		public bool IsGuildAdmin()
 		{
-			return GuildId != null && (GuildMembershipType == 1 || GuildMembershipType == 2);
+			return GuildId != null && (GuildMembershipType == (int)GUILD_MEMBERSHIP_TYPE.MASTER || GuildMembershipType == (int)GUILD_MEMBERSHIP_TYPE.SUBMASTER);
 		}
 
 		/// <summary>Spends stamina as the server does when a play starts.</summary>
