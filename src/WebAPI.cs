@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Solleren.Eagle.Network;
 using Solleren.IteratorTasks;
+using UnityConstants;
 using UnityEngine;
 
 /// <summary>
@@ -94,7 +95,7 @@ public class WebAPI
 			{
 				OnErrorHandlerFinished();
 			}
-			string scene = string.IsNullOrEmpty(error.TargetScene) ? "Title" : error.TargetScene;
+			string scene = string.IsNullOrEmpty(error.TargetScene) ? Scenes.Title : error.TargetScene;
 			if (Application.loadedLevelName != scene)
 			{
 				Application.LoadLevel(scene);
