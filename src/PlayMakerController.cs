@@ -18,7 +18,7 @@ public class PlayMakerController : MonoBehaviour
 
 	private PlayMakerFSM fsm;
 
-	private GameObject prevSend;
+	private GameObject prevSender;
 
 	private bool pressed;
 
@@ -27,25 +27,25 @@ public class PlayMakerController : MonoBehaviour
 		fsm = GetComponent<PlayMakerFSM>();
 	}
 
-	private void OnYesButtonClick(GameObject send = null)
+	private void OnYesButtonClick(GameObject sender = null)
 	{
 		// Ignores a repeat from the same sender, so only the first press reaches the FSM; a null
 		// sender counts as the same sender after the first.
-		if (!pressed || prevSend != send)
+		if (!pressed || prevSender != sender)
 		{
 			fsm.SendEvent(OnYesButtonClickEvent);
 		}
-		prevSend = send;
+		prevSender = sender;
 		pressed = true;
 	}
 
-	private void OnNoButtonClick(GameObject send = null)
+	private void OnNoButtonClick(GameObject sender = null)
 	{
-		if (!pressed || prevSend != send)
+		if (!pressed || prevSender != sender)
 		{
 			fsm.SendEvent(OnNoButtonClickEvent);
 		}
-		prevSend = send;
+		prevSender = sender;
 		pressed = true;
 	}
 
