@@ -484,28 +484,28 @@ public class GolfPlayer
   /// </summary>
   private void SelectClub(Vector3 dir, GolfClub preferentialClub)
   {
-    GolfClub golfClub1 = preferentialClub;
+    GolfClub club = preferentialClub;
     float dist = dir.magnitude;
     if (this.GolfBall.IsOnGreen())
     {
-      golfClub1 = this.ClubSet.Get(GolfClubEnum.Putter);
+      club = this.ClubSet.Get(GolfClubEnum.Putter);
     }
-    else if (golfClub1 == null)
+    else if (club == null)
     {
-      GolfClub golfClub2 = this.currentClubList.LastOrDefault(c => c.Distance > dist && c.Club != GolfClubEnum.Putter);
-      if (golfClub2 == null)
+      GolfClub reachingClub = this.currentClubList.LastOrDefault(c => c.Distance > dist && c.Club != GolfClubEnum.Putter);
+      if (reachingClub == null)
       {
-        golfClub2 = this.MaxDistanceGolfClub;
+        reachingClub = this.MaxDistanceGolfClub;
       }
-      golfClub1 = golfClub2;
+      club = reachingClub;
     }
-    this.UpdateAssistedShotPower(dist, golfClub1);
+    this.UpdateAssistedShotPower(dist, club);
     // Skips the setter so onChangeGolfClub fires only on a real change.
-    if (this.CurrentClub == golfClub1)
+    if (this.CurrentClub == club)
     {
       return;
     }
-    this.CurrentClub = golfClub1;
+    this.CurrentClub = club;
   }
 
   /// <summary>
@@ -552,8 +552,8 @@ public class GolfPlayer
   {
     // Offset along the club's shot curve, rotated to the aim and then snapped onto the terrain.
     Vector3 shotDistance = this.CurrentClub.GetShotDistance(this.AssistedShotPower, this.ShotCurveType.code);
-    Vector3 vector3 = this.GolfBall.ShotRotation * shotDistance;
-    this.EstimatedLandingPoint = GolfEngine.AdjustToGround(this.BallPosition + vector3);
+    Vector3 shotOffset = this.GolfBall.ShotRotation * shotDistance;
+    this.EstimatedLandingPoint = GolfEngine.AdjustToGround(this.BallPosition + shotOffset);
     if (this.onUpdateEstimatedLandingPoint == null)
     {
       return;
@@ -760,9 +760,9 @@ public class GolfPlayer
     int level = this.playerParameter.GetLevel(MAIN_PARAMETER.POWER, power);
     int maxLevel = this.playerParameter.GetMaxLevel(MAIN_PARAMETER.POWER);
     int parameter1 = (int) skillSet.parameter1;
-    int num1 = Mathf.Min(level + parameter1, maxLevel);
-    int num2 = this.playerParameter.GetParamByLevel(MAIN_PARAMETER.POWER, num1);
-    return num2 - power;
+    int newLevel = Mathf.Min(level + parameter1, maxLevel);
+    int newPower = this.playerParameter.GetParamByLevel(MAIN_PARAMETER.POWER, newLevel);
+    return newPower - power;
   }
 
   private int GetPowerParamUp()
@@ -850,12 +850,12 @@ public class GolfPlayer
     {
       ','
     })).Select(n => int.Parse(n));
-    int[] array = ints as int[] ?? ints.ToArray<int>();
-    if (array.Length != 5)
+    int[] caps = ints as int[] ?? ints.ToArray<int>();
+    if (caps.Length != 5)
     {
       return;
     }
-    if (this.Power <= array[0] && this.Control <= array[1] && (this.Spin <= array[2] && this.Stability <= array[3]) && this.SkillPower <= array[4])
+    if (this.Power <= caps[0] && this.Control <= caps[1] && (this.Spin <= caps[2] && this.Stability <= caps[3]) && this.SkillPower <= caps[4])
     {
       return;
     }
