@@ -383,7 +383,7 @@ public class GolfPlayer
 
   public void SetGolfClubVisible(bool visible)
   {
-    this.Model.SetPlayerGolfClub(visible ? this.CurrentClub : (GolfClub) null);
+    this.Model.SetPlayerGolfClub(visible ? this.CurrentClub : null);
   }
 
   public void SetGolfBallVisible(bool visible)
@@ -442,7 +442,7 @@ public class GolfPlayer
   private void UpdateCurrentClubList()
   {
     // Longest club first; MaxDistanceGolfClub and SelectClub both depend on this order.
-    this.currentClubList = ((IEnumerable<GolfClub>) this.ClubSet.GetList(!this.IsAllowPutter, !this.IsAllowWood)).OrderByDescending(c => c.Distance).ToList<GolfClub>();
+    this.currentClubList = this.ClubSet.GetList(!this.IsAllowPutter, !this.IsAllowWood).OrderByDescending(c => c.Distance).ToList<GolfClub>();
   }
 
   public Vector3 GetCurrentClubShotDistance()
@@ -515,7 +515,7 @@ public class GolfPlayer
   private void SetShotAngle(Vector3 dir)
   {
     float angle = Vector3.Angle(Vector3.forward, dir);
-    if ((double) Vector3.Cross(Vector3.forward, dir).y < 0.0)
+    if (Vector3.Cross(Vector3.forward, dir).y < 0.0f)
     {
       angle = -angle;
     }
@@ -567,7 +567,7 @@ public class GolfPlayer
   /// </summary>
   public void AutoSelectShotStatus()
   {
-    GolfClub club = (GolfClub) null;
+    GolfClub club = null;
     if (this.GolfBall.IsOnBunker())
     {
       club = this.ClubSet.Get(GolfClubEnum.SandWedge);
@@ -679,7 +679,7 @@ public class GolfPlayer
   {
     if (this.UseSkill == null)
     {
-      return (SkillInfo.SkillSet) null;
+      return null;
     }
     return this.UseSkill.GetSkillSet(kind);
   }
@@ -695,7 +695,7 @@ public class GolfPlayer
 
   public void ClearSkill()
   {
-    this.UseSkill = (SkillInfo) null;
+    this.UseSkill = null;
     this.SkillCountRemain = 0;
   }
 
@@ -846,10 +846,10 @@ public class GolfPlayer
     {
       return;
     }
-    IEnumerable<int> ints = ((IEnumerable<string>) flagInfo.Extra.Split(new char[1]
+    IEnumerable<int> ints = flagInfo.Extra.Split(new char[1]
     {
       ','
-    })).Select(n => int.Parse(n));
+    }).Select(n => int.Parse(n));
     int[] caps = ints as int[] ?? ints.ToArray<int>();
     if (caps.Length != 5)
     {
@@ -859,7 +859,7 @@ public class GolfPlayer
     {
       return;
     }
-    string message = string.Format("PlayerParamConsistencyCheck CharacterId:{0}, Power:{1}, Control:{2}, Spin:{3}, Stability:{4}, SkillPower{5}", (object) this.CharacterInfo.Id, (object) this.Power, (object) this.Control, (object) this.Spin, (object) this.Stability, (object) this.SkillPower);
-    Debug.LogWarning((object) message);
+    string message = string.Format("PlayerParamConsistencyCheck CharacterId:{0}, Power:{1}, Control:{2}, Spin:{3}, Stability:{4}, SkillPower{5}", this.CharacterInfo.Id, this.Power, this.Control, this.Spin, this.Stability, this.SkillPower);
+    Debug.LogWarning(message);
   }
 }
