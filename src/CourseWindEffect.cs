@@ -16,11 +16,11 @@ public class CourseWindEffect : MonoBehaviour
 		particleInfoList = new List<ParticleInfo>();
 
 		var particles = GetComponentsInChildren<ParticleSystem>();
-		foreach (var var in particles)
+		foreach (var particle in particles)
 		{
 			// Emission stays off until the first UpdateWind call.
-			var.enableEmission = false;
-			particleInfoList.Add(new ParticleInfo{ particle = var, defaultStartSpeed = var.startSpeed });
+			particle.enableEmission = false;
+			particleInfoList.Add(new ParticleInfo{ particle = particle, defaultStartSpeed = particle.startSpeed });
 		}
 	}
 
@@ -35,12 +35,12 @@ public class CourseWindEffect : MonoBehaviour
 		// Wind under 0.5 rounds to zero and turns the particles off.
 		bool state = Mathf.RoundToInt(velocity) > 0;
 
-		foreach (var var in particleInfoList)
+		foreach (var info in particleInfoList)
 		{
-			var.particle.enableEmission = state;
+			info.particle.enableEmission = state;
 			// Speed scales with the prefab's own start speed, e.g. velocity 3 on a default of 2
 			// gives 6.
-			var.particle.startSpeed = velocity * var.defaultStartSpeed;
+			info.particle.startSpeed = velocity * info.defaultStartSpeed;
 		}
 	}
 }
