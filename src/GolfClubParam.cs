@@ -24,10 +24,8 @@ public class GolfClubParam : MonoBehaviour
 	/// </summary>
 	public GolfClubEnum GetClubEnum()
 	{
-		string name;
-		name = this.name;
 		// Match is exact and case-sensitive; any other name, including an empty one, throws.
-		switch (name) {
+		switch (this.name) {
 		case "W1":
 		{
 			return GolfClubEnum.Wood1;
