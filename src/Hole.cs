@@ -155,11 +155,11 @@ public class Hole : MonoBehaviour
     {
         // The sprite name depends only on the holeCategory field; the category parameter is
         // ignored. "Nomal" is kept as written because it must match the sprite names in the atlas.
-        string c = (holeCategory == HOLE_CATEGORY.NORMAL) ? "Nomal" : "Hard";
-        string a = (StrokeRecord == 1) ? "_HIO" : string.Empty;
-        string b = isActive ? "on" : "off";
+        string categoryName = (holeCategory == HOLE_CATEGORY.NORMAL) ? "Nomal" : "Hard";
+        string holeInOneSuffix = (StrokeRecord == 1) ? "_HIO" : string.Empty;
+        string state = isActive ? "on" : "off";
         // Example: a hard hole with a hole-in-one that is pressed gives "Hard_HIO_on".
-        return string.Format("{0}{1}_{2}", c, a, b);
+        return string.Format("{0}{1}_{2}", categoryName, holeInOneSuffix, state);
     }
 
     private void UpdateLabel()
