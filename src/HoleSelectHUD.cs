@@ -368,7 +368,6 @@ public class HoleSelectHUD : UIBehaviour
 			return;
 		}
 		
-		var b = (data.CurrentTargetCourseCode == courseCode);
-		teamEventIcon.SetActive(b);
+		teamEventIcon.SetActive(data.CurrentTargetCourseCode == courseCode);
 	}
 }
