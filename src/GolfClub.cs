@@ -119,8 +119,8 @@ public class GolfClub
     void ApplyPowerParam()
     {
         // Mathf.RoundToInt rounds halves to even, so 2.5 gives 2.
-        var ratio = Mathf.RoundToInt(powerParam * PowerReflectionRatio);
-        var addPower = playerParameter.GetAdditionalGolfClubPower(ratio);
+        var clubPowerParam = Mathf.RoundToInt(powerParam * PowerReflectionRatio);
+        var addPower = playerParameter.GetAdditionalGolfClubPower(clubPowerParam);
         // Adds to the value set by ReadParam, so calling this twice stacks the bonus.
         Power += addPower * powerParamRatio;
     }
