@@ -161,8 +161,8 @@ public class Scorerer
 				continue;
 			}
 			// Squared distance, so the limit 1.0 is also 1 unit.
-			float distance = (shotRecord.ShotPosition - lastPosition).sqrMagnitude;
-			if (distance > 1.0f)
+			float sqrDistance = (shotRecord.ShotPosition - lastPosition).sqrMagnitude;
+			if (sqrDistance > 1.0f)
 			{
 				var message = string.Format("ShotRecordConsistencyCheck CharacterId:{0}, ReplayBattleId:{1}, HoleCode:{2}, ShotNumber:{3}",
 					characterId,
