@@ -815,14 +815,14 @@ public class GolfCourseController : MonoBehaviour
 		// Nothing happens without an active skill or with no uses left.
 		if (Player.UseSkill == null || Player.SkillCountRemain <= 0) return;
 		
-		SkillInfo.SkillSet skio = Player.GetSkillSet(SkillKind.WindDirectionReset);
-		if (skio != null)
+		SkillInfo.SkillSet skillSet = Player.GetSkillSet(SkillKind.WindDirectionReset);
+		if (skillSet != null)
 		{
 			// 風向操作スキル演出
 			this.SkillEffect.ShowWindDirectionResetSkillEffect();
 		}
-		skio = Player.GetSkillSet(SkillKind.PuttingLine);
-		if (skio != null)
+		skillSet = Player.GetSkillSet(SkillKind.PuttingLine);
+		if (skillSet != null)
 		{
 			// ライン表示スキル演出
 			GolfEngine.Instance.SetShotGuideEnable(true, this.Player);
