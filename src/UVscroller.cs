@@ -9,7 +9,7 @@ public class UVscroller : MonoBehaviour
 	float u = 0.0f;
 	float v = 0.0f;
 
-	Vector2 vec2 = new Vector2();
+	Vector2 offset = new Vector2();
 
 	Renderer thisRenderer;
 	public Renderer renderer {
@@ -53,11 +53,11 @@ public class UVscroller : MonoBehaviour
 			v += 10.0f;
 		}
 
-		vec2.x = u;
-		vec2.y = v;
+		offset.x = u;
+		offset.y = v;
 
 		// Using .material gives this renderer its own material copy, so other objects sharing it
 		// don't scroll.
-		renderer.material.SetTextureOffset("_MainTex" , vec2);
+		renderer.material.SetTextureOffset("_MainTex" , offset);
 	}
 }
