@@ -56,13 +56,13 @@ public class HoleSetButtonTable : UIBehaviour
         List<int> courseCodes = CharacterHoleInfo.GetUnlockedCourseCodes();
         foreach(GameObject prefab in areaButtonPrefabs)
         {
-            GameObject areaButtonPrefab = Instantiate(prefab) as GameObject;
+            GameObject areaButtonObject = Instantiate(prefab) as GameObject;
             // Scale and position are copied from the prefab because changing the parent alters the
             // instance's transform.
-            areaButtonPrefab.transform.parent = transform;
-            areaButtonPrefab.transform.localScale = prefab.transform.localScale;
-            areaButtonPrefab.transform.localPosition = prefab.transform.localPosition;
-            AreaButton areaButton = areaButtonPrefab.GetComponent<AreaButton>();
+            areaButtonObject.transform.parent = transform;
+            areaButtonObject.transform.localScale = prefab.transform.localScale;
+            areaButtonObject.transform.localPosition = prefab.transform.localPosition;
+            AreaButton areaButton = areaButtonObject.GetComponent<AreaButton>();
             // アンロック判定
             areaButton.IsUnlock = courseCodes.Contains(areaButton.courceNo);
         }
