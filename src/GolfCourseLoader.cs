@@ -175,14 +175,14 @@ public class GolfCourseLoader : MonoBehaviour
 
     private void LoadCupPositionMarker()
     {
-        GameObject obj = (GameObject)Instantiate(Resources.Load("GolfCourseObjects/CupPositionMarker"));
-        controller.CupPositionMarker = obj.GetComponent<CupPositionMarker>();
+        GameObject markerObject = (GameObject)Instantiate(Resources.Load("GolfCourseObjects/CupPositionMarker"));
+        controller.CupPositionMarker = markerObject.GetComponent<CupPositionMarker>();
     }
 
     private void LoadGolfCourseHUD()
     {
-        GameObject obj = (GameObject)Instantiate(Resources.Load("UIs/GolfCourseHUD/GolfCourseHUD"));
-        controller.GolfCourseHUD = obj.GetComponent<GolfCourseHUD>();
+        GameObject hudObject = (GameObject)Instantiate(Resources.Load("UIs/GolfCourseHUD/GolfCourseHUD"));
+        controller.GolfCourseHUD = hudObject.GetComponent<GolfCourseHUD>();
     }
 
     /// <summary>
@@ -191,8 +191,8 @@ public class GolfCourseLoader : MonoBehaviour
     [System.Diagnostics.Conditional("EAGLE_DEBUG")]
     private void LoadGolfCourseDebugHUD()
     {
-        GameObject obj = (GameObject)Instantiate(Resources.Load("UIs/GolfCourseDebugHUD/GolfCourseDebugHUD"));
-        var golfCourseDebugHUD = obj.GetComponent<GolfCourseDebugHUD>();
+        GameObject debugHudObject = (GameObject)Instantiate(Resources.Load("UIs/GolfCourseDebugHUD/GolfCourseDebugHUD"));
+        var golfCourseDebugHUD = debugHudObject.GetComponent<GolfCourseDebugHUD>();
         controller.CameraRoot.onCameraChanged += golfCourseDebugHUD.OnCameraChanged;
     }
 }
