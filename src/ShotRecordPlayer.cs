@@ -142,8 +142,8 @@ public class ShotRecordPlayer : MonoBehaviour {
 		float distance = diff.magnitude;
 		// Roll angle = distance / radius in degrees. Example: radius 0.02 and a move of 0.01 give
 		// about 28.6°. Airborne spin is reversed.
-		float radianToDegree = 1.0f / Ball.BallRadius * Mathf.Rad2Deg;
-		float rollAngle = distance * radianToDegree;
+		float degreesPerDistance = 1.0f / Ball.BallRadius * Mathf.Rad2Deg;
+		float rollAngle = distance * degreesPerDistance;
 		rollAngle *= (Ball.IsTouchGround ? 1 : -1);
 		Vector3 rollAxis = Vector3.Cross(Vector3.up, diff);
 		Ball.transform.Rotate(rollAxis, rollAngle, Space.World);
