@@ -65,8 +65,7 @@ public class ShotPathPointData {
 		// A short check up and forward from the ball along the aim, to reject shots that start
 		// blocked by a wall or slope.
 		Vector3 from = origin + Quaternion.FromToRotation(Vector3.forward, dir) * hitTestOriginLine;
-		bool hit = Physics.Linecast(origin, from, hitTestLayerMask);
-		return hit;
+		return Physics.Linecast(origin, from, hitTestLayerMask);
 	}
 
 	private int HitTestPath(Vector3 origin, Vector3 dir, Vector3 offset) {
