@@ -36,7 +36,7 @@ public class HoleSetButton : UIBehaviour
 
     void OnClick()
     {
-        // Only the initial value is set in the shown code, so clicks always pass this check here.
+        // Nothing sets isEnabled to false, so clicks always pass this check.
         if (!isEnabled)
         {
             return;
