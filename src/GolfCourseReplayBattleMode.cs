@@ -33,16 +33,15 @@ public class GolfCourseReplayBattleMode : GolfCourseGameMode {
         var info = holeRecord.ToInfo(webAPIManager.CharacterInfo, webAPIManager.CharacterEquipmentInfo, clubName, userHoleSetCode, windAngle, windVelocity);
         info.CharacterName = string.Empty;
 
-        // The payload is Base64 of the UTF-8 text, not a compressed form, despite the variable
-        // name.
+        // The payload is Base64 of the UTF-8 text, not a compressed form.
         var bytes = System.Text.Encoding.UTF8.GetBytes(info.ToString());
-        var compressedData = System.Convert.ToBase64String(bytes);
+        var playRecord = System.Convert.ToBase64String(bytes);
 
         var task = apiInterface.SaveHolePlayRecordAsync(
             characterHoleInfo.ReplayBattleId,
             characterHoleInfo.MasterHoleCode,
             characterId,
-            compressedData)
+            playRecord)
             .OnComplete((t) => {
                 // A failed or cancelled request does nothing here; retrying is left to StartTask,
                 // which reruns SaveReplayData.
@@ -93,7 +92,7 @@ public class GolfCourseReplayBattleMode : GolfCourseGameMode {
             });
 
         // On retry the whole save is rebuilt, which reads the hole record from the scorer again.
-        webAPI.StartTask(task, new Action(SaveReplayData), true);
+        webAPI.StartTask(task, SaveReplayData, true);
     }
 
     private void ShowReplayBattleResult(int? nextHoleCode, HoleRecord holeRecord)
