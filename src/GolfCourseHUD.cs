@@ -153,16 +153,16 @@ public class GolfCourseHUD : UIBehaviour
 	/// variables exactly, including "cameraSliderThmb".
 	/// </summary>
 	private void SetFsmVariables(){
-		HutongGames.PlayMaker.FsmVariables Fsmvalue= TutorialManager.Instance.Fsm.FsmVariables;
-		Fsmvalue.GetFsmGameObject("ShotGaugeButton").Value =shotGauge.ShotButton;
-		Fsmvalue.GetFsmGameObject("PowerAssistFlag").Value = shotGauge.powerAssistPointer;
-		Fsmvalue.GetFsmGameObject("SinglePlayResult").Value = singlePlayResultDialog;
-		Fsmvalue.GetFsmGameObject("skillButton").Value = skillSelectButton.gameObject;
-		Fsmvalue.GetFsmGameObject("SkillTableUI").Value = skillTableUI;
-		Fsmvalue.GetFsmGameObject ("cameraSlider").Value = cameraSlider.gameObject;
-		Fsmvalue.GetFsmGameObject ("cameraSliderThmb").Value = cameraSliderThumb;
-		Fsmvalue.GetFsmGameObject ("2DUICamera").Value = UiCamera2d.gameObject;
-		Fsmvalue.GetFsmObject("GolfCourseHUD Component").Value = GetComponent<GolfCourseHUD>();
+		HutongGames.PlayMaker.FsmVariables fsmVariables = TutorialManager.Instance.Fsm.FsmVariables;
+		fsmVariables.GetFsmGameObject("ShotGaugeButton").Value =shotGauge.ShotButton;
+		fsmVariables.GetFsmGameObject("PowerAssistFlag").Value = shotGauge.powerAssistPointer;
+		fsmVariables.GetFsmGameObject("SinglePlayResult").Value = singlePlayResultDialog;
+		fsmVariables.GetFsmGameObject("skillButton").Value = skillSelectButton.gameObject;
+		fsmVariables.GetFsmGameObject("SkillTableUI").Value = skillTableUI;
+		fsmVariables.GetFsmGameObject ("cameraSlider").Value = cameraSlider.gameObject;
+		fsmVariables.GetFsmGameObject ("cameraSliderThmb").Value = cameraSliderThumb;
+		fsmVariables.GetFsmGameObject ("2DUICamera").Value = UiCamera2d.gameObject;
+		fsmVariables.GetFsmObject("GolfCourseHUD Component").Value = GetComponent<GolfCourseHUD>();
 	}
 
 	public void OnCameraChanged(CameraSelector.CameraMode mode)
@@ -903,8 +903,7 @@ public class GolfCourseHUD : UIBehaviour
 
 		replayBattleHoleResultUI.SetActive(true);
 
-		var component = replayBattleHoleResultUI.GetComponent<ReplayBattleHoleResultUI> ();
-		component.ShowReplayBattleResult (holeRecord, isLastHole);
+		replayBattleHoleResultUI.GetComponent<ReplayBattleHoleResultUI> ().ShowReplayBattleResult (holeRecord, isLastHole);
 	}
 
 	public void ReplayBattleStartNextHole(){
@@ -1335,7 +1334,7 @@ public class GolfCourseHUD : UIBehaviour
 		Action<int> createJuicyText = (effectNumber) => {
 			var path = string.Format("EF_TX_005_00{0}", effectNumber);
 			GameObject preset = Resources.Load(path) as GameObject;
-			var effect = NGUITools.AddChild (UiCamera2d.gameObject, preset);
+			NGUITools.AddChild (UiCamera2d.gameObject, preset);
 		};
 
 		// Scores -4 through 0 pick effects 1 through 5. Any other score shows nothing.
