@@ -14,10 +14,6 @@ public class GolfClubParam : MonoBehaviour
 	public float lowCurveReflectionRatio;
 	public float sideCurveReflectionRatio;
 	
-	public GolfClubParam()
-	{
-	}
-	
 	/// <summary>
 	/// Club identity comes from the GameObject name, so renaming the object changes or breaks which
 	/// club it is.

@@ -8,9 +8,6 @@ public class ObstacleParam : MonoBehaviour {
 	[SerializeField]
 	private float friction;
 
-	public ObstacleParam() {
-	}
-
 	public float Friction {
 		get { return this.friction; }
 		set { this.friction = value; }
