@@ -451,8 +451,7 @@ public class GolfCourseController : MonoBehaviour
 			return;
 		}
 
-		bool containsKey = this.landingEffectNames.ContainsKey(groundType);
-		if (!containsKey)
+		if (!this.landingEffectNames.ContainsKey(groundType))
 		{
 			return;
 		}
@@ -1061,7 +1060,7 @@ public class GolfCourseController : MonoBehaviour
 		FinishedRecoverMpEffect();
 	}
 	
-	private void SkipRecoverMpEffect(GameObject obj)
+	private void SkipRecoverMpEffect(GameObject go)
 	{
 		StopCoroutine("RecoverMpEffect");
 		FinishedRecoverMpEffect();
