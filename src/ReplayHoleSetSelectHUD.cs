@@ -277,9 +277,9 @@ public class ReplayHoleSetSelectHUD : UIBehaviour
         SceneSelector.LoadMainMenu();
     }
 
-    void SetActiveTouchScreen(bool flag)
+    void SetActiveTouchScreen(bool isActive)
     {
-        touchScreen.SetActive(flag);
+        touchScreen.SetActive(isActive);
     }
 
     void OnOpenClassRewardWindow()
