@@ -14,20 +14,14 @@ public class GolfClubParam : MonoBehaviour
 	public float lowCurveReflectionRatio;
 	public float sideCurveReflectionRatio;
 	
-	public GolfClubParam()
-	{
-	}
-	
 	/// <summary>
 	/// Club identity comes from the GameObject name, so renaming the object changes or breaks which
 	/// club it is.
 	/// </summary>
 	public GolfClubEnum GetClubEnum()
 	{
-		string name;
-		name = this.name;
 		// Match is exact and case-sensitive; any other name, including an empty one, throws.
-		switch (name) {
+		switch (this.name) {
 		case "W1":
 		{
 			return GolfClubEnum.Wood1;

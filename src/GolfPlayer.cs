@@ -383,7 +383,7 @@ public class GolfPlayer
 
   public void SetGolfClubVisible(bool visible)
   {
-    this.Model.SetPlayerGolfClub(visible ? this.CurrentClub : (GolfClub) null);
+    this.Model.SetPlayerGolfClub(visible ? this.CurrentClub : null);
   }
 
   public void SetGolfBallVisible(bool visible)
@@ -442,7 +442,7 @@ public class GolfPlayer
   private void UpdateCurrentClubList()
   {
     // Longest club first; MaxDistanceGolfClub and SelectClub both depend on this order.
-    this.currentClubList = ((IEnumerable<GolfClub>) this.ClubSet.GetList(!this.IsAllowPutter, !this.IsAllowWood)).OrderByDescending(c => c.Distance).ToList<GolfClub>();
+    this.currentClubList = this.ClubSet.GetList(!this.IsAllowPutter, !this.IsAllowWood).OrderByDescending(c => c.Distance).ToList<GolfClub>();
   }
 
   public Vector3 GetCurrentClubShotDistance()
@@ -484,28 +484,28 @@ public class GolfPlayer
   /// </summary>
   private void SelectClub(Vector3 dir, GolfClub preferentialClub)
   {
-    GolfClub golfClub1 = preferentialClub;
+    GolfClub club = preferentialClub;
     float dist = dir.magnitude;
     if (this.GolfBall.IsOnGreen())
     {
-      golfClub1 = this.ClubSet.Get(GolfClubEnum.Putter);
+      club = this.ClubSet.Get(GolfClubEnum.Putter);
     }
-    else if (golfClub1 == null)
+    else if (club == null)
     {
-      GolfClub golfClub2 = this.currentClubList.LastOrDefault(c => c.Distance > dist && c.Club != GolfClubEnum.Putter);
-      if (golfClub2 == null)
+      GolfClub reachingClub = this.currentClubList.LastOrDefault(c => c.Distance > dist && c.Club != GolfClubEnum.Putter);
+      if (reachingClub == null)
       {
-        golfClub2 = this.MaxDistanceGolfClub;
+        reachingClub = this.MaxDistanceGolfClub;
       }
-      golfClub1 = golfClub2;
+      club = reachingClub;
     }
-    this.UpdateAssistedShotPower(dist, golfClub1);
+    this.UpdateAssistedShotPower(dist, club);
     // Skips the setter so onChangeGolfClub fires only on a real change.
-    if (this.CurrentClub == golfClub1)
+    if (this.CurrentClub == club)
     {
       return;
     }
-    this.CurrentClub = golfClub1;
+    this.CurrentClub = club;
   }
 
   /// <summary>
@@ -515,7 +515,7 @@ public class GolfPlayer
   private void SetShotAngle(Vector3 dir)
   {
     float angle = Vector3.Angle(Vector3.forward, dir);
-    if ((double) Vector3.Cross(Vector3.forward, dir).y < 0.0)
+    if (Vector3.Cross(Vector3.forward, dir).y < 0.0f)
     {
       angle = -angle;
     }
@@ -552,8 +552,8 @@ public class GolfPlayer
   {
     // Offset along the club's shot curve, rotated to the aim and then snapped onto the terrain.
     Vector3 shotDistance = this.CurrentClub.GetShotDistance(this.AssistedShotPower, this.ShotCurveType.code);
-    Vector3 vector3 = this.GolfBall.ShotRotation * shotDistance;
-    this.EstimatedLandingPoint = GolfEngine.AdjustToGround(this.BallPosition + vector3);
+    Vector3 shotOffset = this.GolfBall.ShotRotation * shotDistance;
+    this.EstimatedLandingPoint = GolfEngine.AdjustToGround(this.BallPosition + shotOffset);
     if (this.onUpdateEstimatedLandingPoint == null)
     {
       return;
@@ -567,7 +567,7 @@ public class GolfPlayer
   /// </summary>
   public void AutoSelectShotStatus()
   {
-    GolfClub club = (GolfClub) null;
+    GolfClub club = null;
     if (this.GolfBall.IsOnBunker())
     {
       club = this.ClubSet.Get(GolfClubEnum.SandWedge);
@@ -679,7 +679,7 @@ public class GolfPlayer
   {
     if (this.UseSkill == null)
     {
-      return (SkillInfo.SkillSet) null;
+      return null;
     }
     return this.UseSkill.GetSkillSet(kind);
   }
@@ -695,7 +695,7 @@ public class GolfPlayer
 
   public void ClearSkill()
   {
-    this.UseSkill = (SkillInfo) null;
+    this.UseSkill = null;
     this.SkillCountRemain = 0;
   }
 
@@ -760,9 +760,9 @@ public class GolfPlayer
     int level = this.playerParameter.GetLevel(MAIN_PARAMETER.POWER, power);
     int maxLevel = this.playerParameter.GetMaxLevel(MAIN_PARAMETER.POWER);
     int parameter1 = (int) skillSet.parameter1;
-    int num1 = Mathf.Min(level + parameter1, maxLevel);
-    int num2 = this.playerParameter.GetParamByLevel(MAIN_PARAMETER.POWER, num1);
-    return num2 - power;
+    int newLevel = Mathf.Min(level + parameter1, maxLevel);
+    int newPower = this.playerParameter.GetParamByLevel(MAIN_PARAMETER.POWER, newLevel);
+    return newPower - power;
   }
 
   private int GetPowerParamUp()
@@ -846,20 +846,20 @@ public class GolfPlayer
     {
       return;
     }
-    IEnumerable<int> ints = ((IEnumerable<string>) flagInfo.Extra.Split(new char[1]
+    IEnumerable<int> ints = flagInfo.Extra.Split(new char[1]
     {
       ','
-    })).Select(n => int.Parse(n));
-    int[] array = ints as int[] ?? ints.ToArray<int>();
-    if (array.Length != 5)
+    }).Select(n => int.Parse(n));
+    int[] caps = ints as int[] ?? ints.ToArray<int>();
+    if (caps.Length != 5)
     {
       return;
     }
-    if (this.Power <= array[0] && this.Control <= array[1] && (this.Spin <= array[2] && this.Stability <= array[3]) && this.SkillPower <= array[4])
+    if (this.Power <= caps[0] && this.Control <= caps[1] && (this.Spin <= caps[2] && this.Stability <= caps[3]) && this.SkillPower <= caps[4])
     {
       return;
     }
-    string message = string.Format("PlayerParamConsistencyCheck CharacterId:{0}, Power:{1}, Control:{2}, Spin:{3}, Stability:{4}, SkillPower{5}", (object) this.CharacterInfo.Id, (object) this.Power, (object) this.Control, (object) this.Spin, (object) this.Stability, (object) this.SkillPower);
-    Debug.LogWarning((object) message);
+    string message = string.Format("PlayerParamConsistencyCheck CharacterId:{0}, Power:{1}, Control:{2}, Spin:{3}, Stability:{4}, SkillPower{5}", this.CharacterInfo.Id, this.Power, this.Control, this.Spin, this.Stability, this.SkillPower);
+    Debug.LogWarning(message);
   }
 }
