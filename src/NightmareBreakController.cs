@@ -8,8 +8,8 @@ public class NightmareBreakController : MonoBehaviour {
 
   void Start() {
     // Chooses the NPC window for the interrupted stage's tier; the ids are CommonNPCWindow ids.
-    int characterId = NightmareResumeData.IsHighStage () ? HighNightmareBreakId : SuperNightmareBreakId;
-    CommonNPCWindow window = CommonNPCWindow.Open (characterId);
+    int windowId = NightmareResumeData.IsHighStage () ? HighNightmareBreakId : SuperNightmareBreakId;
+    CommonNPCWindow window = CommonNPCWindow.Open (windowId);
     window.OnYes += ContinueNightmareStage;
     window.OnNo += ShowConfirmDialog;
   }
