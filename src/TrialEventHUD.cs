@@ -403,8 +403,8 @@ public class TrialEventHUD : Eagle.UI.UIBehaviour {
     var characterEquipment = WebAPIManager.GetInstance().CharacterEquipmentInfo;
     // Find returns null when currentStageNumber has no entry in this round's data, and then the
     // HasClearReplayBattle call throws.
-    var clearedCurrentStage = stageDataList.Find(s => s.stage_number == currentStageNumber).HasClearReplayBattle;
-    mapAvatarList.ShowPlayerAvatar(currentStageNumber, clearedCurrentStage, characterInfo, characterEquipment);
+    var isEnemyStage = stageDataList.Find(s => s.stage_number == currentStageNumber).HasClearReplayBattle;
+    mapAvatarList.ShowPlayerAvatar(currentStageNumber, isEnemyStage, characterInfo, characterEquipment);
 
     // 他メンバーを表示
     mapAvatarList.ShowMembersAvatar(stageMapMembers.Values.ToList());
