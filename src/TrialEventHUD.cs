@@ -245,11 +245,11 @@ public class TrialEventHUD : Eagle.UI.UIBehaviour {
       return;
     }
     
-    var webApi = WebAPIManager.GetInstance();
-    var api = webApi.WebAPI;
+    var manager = WebAPIManager.GetInstance();
+    var api = manager.WebAPI;
     var apiInterface = api.Interface;
 
-    var characterId = webApi.CharacterInfo.Id;
+    var characterId = manager.CharacterInfo.Id;
     var apiTask = apiInterface.GetTrialEventProgressAsync(characterId, currentEvent.code)
       .OnComplete(t => {
         if(t.IsCompleted) {
@@ -258,7 +258,7 @@ public class TrialEventHUD : Eagle.UI.UIBehaviour {
       });
 
     // GuildId.Value throws if the character has no guild, so this screen expects guild membership.
-    var guildId = webApi.CharacterInfo.GuildId.Value;
+    var guildId = manager.CharacterInfo.GuildId.Value;
     var membersApiTask = apiInterface.GetMembersTrialEventProgressAsync(guildId, currentEvent.code)
       .OnComplete(t => {
         if(t.IsCompleted) {
