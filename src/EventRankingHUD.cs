@@ -83,12 +83,12 @@ public class EventRankingHUD : UIBehaviour
         int rank = 1;
         for (int i = 0; i < memberScoreList.Count; i++)
         {
-            var tmp = memberScoreList[i];
+            var memberScore = memberScoreList[i];
             if (i > 0)
             {
                 var prev = memberScoreList[i-1];
                 // スコアが同じだったら、同順位
-                if (prev.score != tmp.score)
+                if (prev.score != memberScore.score)
                 {
                     rank = i + 1;
                 }
@@ -97,7 +97,7 @@ public class EventRankingHUD : UIBehaviour
             bool isLast = (i + 1) == memberScoreList.Count;
 
             var memberLabel = NGUITools.AddChild(memberListTable.gameObject, memberLabelPrefab).GetComponent<EventMemberLabel>();
-            memberLabel.SetInfo(tmp, rank, isEven, isLast);
+            memberLabel.SetInfo(memberScore, rank, isEven, isLast);
         }
 
         // Asks the table to lay out the new rows again.
