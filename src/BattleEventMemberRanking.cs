@@ -73,8 +73,7 @@ public class BattleEventMemberRanking : MonoBehaviour
 					{
 						if (t.IsCompleted)
 						{
-							var result = t.Result;
-							cachedScores = result.Rankings;
+							cachedScores = t.Result.Rankings;
 							SetCards(cachedScores);
 						}
 					});
