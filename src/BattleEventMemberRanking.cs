@@ -114,8 +114,8 @@ public class BattleEventMemberRanking : MonoBehaviour
 		foreach (var l in list)
 		{
 			l.Rank = rank++;
-			bool selfData = (l.EntityId == selfId);
-			var card = table.gameObject.AddChild(selfData ? selfCardPrefab : cardPrefab).GetComponent<RankingCard>();
+			bool isSelf = (l.EntityId == selfId);
+			var card = table.gameObject.AddChild(isSelf ? selfCardPrefab : cardPrefab).GetComponent<RankingCard>();
 			card.Setup(l, RANKING_TYPE.TEAM_EVENT, RANKING_GROUP_TYPE.WITHIN_TEAM);
 		}
 		// The table only lays out new children once repositionNow is set.
