@@ -41,14 +41,14 @@ public class ClassSetRoot : MonoBehaviour
         int total_rank_count = MasterDataManager.Instance.Get<PlayerRankTable>().All().Count;
         // With six or fewer ranks every card fits between the corners, so the default reset
         // position is kept.
-        if (total_rank_count <= 3 + 3)
+        if (total_rank_count <= cornerClassCardCount * 2)
         {
             return;
         }
 
         // Six cards (three per corner) cannot be centred, so the scroll range covers the rest;
         // with 16 ranks the unit is 1/10.
-        float unit = 1f / (total_rank_count - 6);
+        float unit = 1f / (total_rank_count - cornerClassCardCount * 2);
         int current_rank = WebAPIManager.GetInstance().CharacterInfo.Rank + 1;
         // Rank is zero-based, hence the +1; with 16 ranks and Rank 7, (8 - 3) / 10 = 0.5, and
         // Clamp01 pins the first and last ranks to the ends.
