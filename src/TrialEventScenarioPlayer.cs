@@ -27,14 +27,14 @@ public class TrialEventScenarioPlayer
         {
             // The key is per character and per event code, so each character's progress is kept
             // separately for every event.
-            return $"Character{WebAPIManager.GetInstance().CharacterInfo.Id}_{string.Format("TrialEventScenarioFlag#{0}", trialEventCode)}";
+            return $"Character{WebAPIManager.GetInstance().CharacterInfo.Id}_TrialEventScenarioFlag#{trialEventCode}";
         }
 
         public void Save(int roundCount, int stageNumber, Flag state)
         {
             // Stored as "round,stage,flag", e.g. round 2, stage 3, warmup done gives "2,3,3".
             rawSaveData = $"{roundCount},{stageNumber},{(int)state}";
-            PlayerPrefs.SetString($"{PlayerPrefsKey(trialEventCode)}", rawSaveData);
+            PlayerPrefs.SetString(PlayerPrefsKey(trialEventCode), rawSaveData);
         }
 
         public int RoundCount { get { return GetIndex(0); } }
