@@ -156,11 +156,11 @@ public class TrialEventHoleDetailDialog : MonoBehaviour {
     playButton.SetActive(true);
 
     // 選択ステージが現在のステージならボタンを有効化
-    var currentStage = stageData.stage_number == currentStageNumber;
+    var isCurrentStage = stageData.stage_number == currentStageNumber;
     // A future stage keeps its button visible but greyed out, and the collider is off so it cannot
     // be tapped.
-    playButton.collider.enabled = currentStage;
-    playButtonSprite.color = currentStage ? buttonOnColor : buttonOffColor;
+    playButton.collider.enabled = isCurrentStage;
+    playButtonSprite.color = isCurrentStage ? buttonOnColor : buttonOffColor;
   }
   #endregion
 
