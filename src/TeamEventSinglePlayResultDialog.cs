@@ -152,7 +152,7 @@ public class TeamEventSinglePlayResultDialog : MonoBehaviour {
 	public void ShowTepReward()
 	{
 		// Whether or not a TEP reward is found, the next step after this one is always Close.
-		next = new Action(Close);
+		next = Close;
 		int afterTep = afterTeamScore.TotalTep;
 		int beforeTep = beforeTeamScore.TotalTep;
 
