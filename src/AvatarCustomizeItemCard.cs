@@ -46,9 +46,9 @@ public class AvatarCustomizeItemCard : MonoBehaviour
     /// <summary>
     /// UIカードの、アイコンや、購入済み、装備済みなどの見た目を更新します。
     /// </summary>
-    public void UpdateCardInfo(ITEM_LINEUP_DATA itemData, CharacterItemInfo itemInfo, bool isLocked)
+    public void UpdateCardInfo(ITEM_LINEUP_DATA lineupData, CharacterItemInfo itemInfo, bool isLocked)
     {
-        this.ItemLineupData = itemData;
+        this.ItemLineupData = lineupData;
         this.ItemInfo = itemInfo;
         // Every refresh clears the fitting mark. Only Fitting turns it back on.
         fittingMark.SetActive(false);
@@ -75,7 +75,7 @@ public class AvatarCustomizeItemCard : MonoBehaviour
             {
                 priceRoot.SetActive(true);
 
-                priceLabel.text = itemData.cp.ToString();
+                priceLabel.text = lineupData.cp.ToString();
                 // A sale is a base price above the current price. For example, base_cp 500 and cp
                 // 300 shows 300 in the sale colour with the sale flag.
                 if (this.ItemLineupData.base_cp > this.ItemLineupData.cp)
