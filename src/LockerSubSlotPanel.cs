@@ -74,9 +74,9 @@ public class LockerSubSlotPanel:Eagle.UI.UIBehaviour
 
 	public void ClearSubslotPanel()
 	{
-		foreach (var tmp in subSlots)
+		foreach (var subSlot in subSlots)
 		{
-			tmp.SetItem( null );
+			subSlot.SetItem( null );
 		}
 	}
 
