@@ -74,13 +74,13 @@ public class Composition2ItemCardTable : MonoBehaviour {
 		{
 			if(child.gameObject.activeInHierarchy == true)
 			{
-				var component = child.gameObject.GetComponent<Composition2ItemCardRoot>();
-				if (component.IsFull) {
+				var cardRoot = child.gameObject.GetComponent<Composition2ItemCardRoot>();
+				if (cardRoot.IsFull) {
 					continue;
 				}
 				
-				searchBeginItemCardRoot = component;
-				return component;
+				searchBeginItemCardRoot = cardRoot;
+				return cardRoot;
 			}
 		}
 		
@@ -89,12 +89,12 @@ public class Composition2ItemCardTable : MonoBehaviour {
 			if(child.gameObject.activeInHierarchy == false)
 			{
 				child.gameObject.SetActive(true);
-				var component = child.gameObject.GetComponent<Composition2ItemCardRoot>();
+				var cardRoot = child.gameObject.GetComponent<Composition2ItemCardRoot>();
 				
-				component.RemoveAllItemCard();
+				cardRoot.RemoveAllItemCard();
 				
-				searchBeginItemCardRoot = component;
-				return component;
+				searchBeginItemCardRoot = cardRoot;
+				return cardRoot;
 			}
 		}
 		
