@@ -110,8 +110,8 @@ public class GachaHistoryDialog : MonoBehaviour {
 				dateTime.Hour, dateTime.Minute);
 
 			var gachaDrawTypeTable = MasterDataManager.Instance.Get<GachaDrawTypeTable>();
-			var gacha = gachaDrawTypeTable.Get(data.MasterGachaDrawTypeCode);
-			history.GachaTypeName = gacha.gacha_type_name;
+			var drawType = gachaDrawTypeTable.Get(data.MasterGachaDrawTypeCode);
+			history.GachaTypeName = drawType.gacha_type_name;
 
 			var itemData = MasterDataManager.Instance.GetItemData(data.MasterItemCode);
 			history.ItemName = itemData.name;
