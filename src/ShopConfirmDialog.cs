@@ -63,7 +63,7 @@ public class ShopConfirmDialog : MonoBehaviour {
     this.afterGoldLabel.text = (_currentCP - data.cp).ToString();
 
     // Storage extension shows storage capacity growth in the amount labels instead of owned count.
-    if (_itemData.resultType == 10) { // ITEM RESULT TYPE "STORAGE_EXTENSION"
+    if (_itemData.resultType == (int)RESULT_TYPE.BUYABLE_STORAGE) {
       this.titleLabel.text = TextManager.GetString("ITEM_SHOP_BUY_TITLE_STORAGE_EXTENSION");
       this.messageLabel.text = TextManager.Format("ITEM_SHOP_BUY_MESSAGE_STORAGE_EXTENSION", data.cp, data.amount);
       this.yesButtonLabel.text = TextManager.GetString("ITEM_SHOP_BUY_BUTTON_STORAGE_EXTENSION");
@@ -112,7 +112,7 @@ public class ShopConfirmDialog : MonoBehaviour {
     int _afterStamina = 0;
     // Result type 1 adds a flat amount; otherwise resultValue is a percent of max. Example: max
     // 120, 30 percent adds 36. Either way the result is capped at max.
-    if (itemInfo.GetItemData().resultType == 1) {
+    if (itemInfo.GetItemData().resultType == (int)RESULT_TYPE.RESTORE_STAMINA) {
       _afterStamina = _currentStamina + itemInfo.GetItemData().resultValue;
     } else {
       _afterStamina = _currentStamina + (int)(_maxStamina * (itemInfo.GetItemData().resultValue / 100.0f));
