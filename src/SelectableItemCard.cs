@@ -402,15 +402,15 @@ public class SelectableItemCard : Eagle.UI.UIBehaviour {
 			return;
 		}
 
-		var itemIcon = this.ItemInfo.GetItemData().iconPath;
+		var iconPath = this.ItemInfo.GetItemData().iconPath;
 		// Skips reloading when the same icon path is already on the texture, so repeated setup on
 		// a reused card is cheap.
-		if (this.loadIconName == itemIcon) {
+		if (this.loadIconName == iconPath) {
 			return;		// ロード済みと判定
 		}
 
-		this.loadIconName = itemIcon;
-		ImageLoader.LoadItemIcon(itemIcon, this.itemIcon);
+		this.loadIconName = iconPath;
+		ImageLoader.LoadItemIcon(iconPath, this.itemIcon);
 	}
 
 	// アイテム情報の設定の共通する部分
@@ -454,8 +454,7 @@ public class SelectableItemCard : Eagle.UI.UIBehaviour {
 		// Icons load only when the card is in view; this requires an EnableInCamera on the same
 		// object, unlike the sub-panel setup which allows it to be missing.
 		var enableInCamera = this.GetComponent<EnableInCamera>();
-		var EnableInCameraCheck = enableInCamera.Check();
-		if (EnableInCameraCheck) {
+		if (enableInCamera.Check()) {
 			this.LoadItemIcon();
 		}
 
