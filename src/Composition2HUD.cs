@@ -515,14 +515,14 @@ public class Composition2HUD : Eagle.UI.UIBehaviour
     // チュートリアルからこのコンポーネントのFSM変数に値を設定します。
     void SetFsmVariables()
     {
-        var CarrierFsmVar = TutorialManager.Instance.Fsm.FsmVariables;
+        var fsmVariables = TutorialManager.Instance.Fsm.FsmVariables;
 
-        BindFsmVariable(CarrierFsmVar, "ui2dCamera", this.ui2dCamera);
-        BindFsmVariable(CarrierFsmVar, "normalButton", this.normalButton);
-        BindFsmVariable(CarrierFsmVar, "headerMenuHomeButton", this.headerUI.menuButton);
+        BindFsmVariable(fsmVariables, "ui2dCamera", this.ui2dCamera);
+        BindFsmVariable(fsmVariables, "normalButton", this.normalButton);
+        BindFsmVariable(fsmVariables, "headerMenuHomeButton", this.headerUI.menuButton);
 
         // The FSM reads this variable name exactly as written, so its spelling must stay as it is.
-        CarrierFsmVar.GetFsmObject("comopsition2HUD").Value = this;
+        fsmVariables.GetFsmObject("comopsition2HUD").Value = this;
     }
 
     static void BindFsmVariable(HutongGames.PlayMaker.FsmVariables fsmVar, string variableName, GameObject go)
