@@ -240,7 +240,7 @@ public class Composition2HUD : Eagle.UI.UIBehaviour
             // 鍛えられる装備品は存在しない.
             if (!itemList.Any(item => item.IsEnchantableRarity()))
             {
-                this.ShowAlertWindow(650, null, () => { SceneSelector.LoadGacha(0); });
+                this.ShowAlertWindow(650, null, () => { SceneSelector.LoadGacha((int)GachaManager.GachaMode.GACHA_TOP); });
                 return;
             }
             if (!itemList.Any(item => item.IsMaxLevel() && item.IsEnchantableRarity() && item.IsEnchantableAttachPoint()))

@@ -107,8 +107,8 @@ public class GachaHomeButton : MonoBehaviour {
 
 	public void OnAndroidBackButton(AndroidBackListener listener) {
 		listener.EventReceived = true;
-		// Back reloads the gacha scene with argument 0 rather than going to the main menu.
-		SceneSelector.LoadGacha(0);
+		// Back reloads the gacha top rather than going to the main menu.
+		SceneSelector.LoadGacha((int)GachaManager.GachaMode.GACHA_TOP);
 	}
 
 	#endregion
