@@ -50,10 +50,10 @@ public class EnchantAnimation : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        this.animationEventReciever.onStartRandomAnimation += new Action(this.OnStartRandomAnimation);
-        this.animationEventReciever.onStopIconAnimation += new Action(this.OnStopIconAnimation);
-        this.animationEventReciever.onFinishAnimation += new Action(this.OnEnchantEffectEnd);
-        this.animationEventReciever.onSkipPoint += new Action(this.OnSkipPoint);
+        this.animationEventReciever.onStartRandomAnimation += this.OnStartRandomAnimation;
+        this.animationEventReciever.onStopIconAnimation += this.OnStopIconAnimation;
+        this.animationEventReciever.onFinishAnimation += this.OnEnchantEffectEnd;
+        this.animationEventReciever.onSkipPoint += this.OnSkipPoint;
         this.paramNumberAnimation.enabled = false;
         this.paramNumberAnimation.Digit = 4;
     }
@@ -75,7 +75,7 @@ public class EnchantAnimation : MonoBehaviour
         // The total stagger across digits stays 0.3 seconds whatever the length, e.g. "120" gives
         // 0.1 per digit. An empty string would divide by zero, but ToString of a number always has
         // a digit.
-        this.paramNumberAnimation.StopInterval = 0.3f / (float)this.paramText.Length;
+        this.paramNumberAnimation.StopInterval = 0.3f / this.paramText.Length;
         CompositionItem baseItem = new CompositionItem(info.baseItem.characterItem, info.baseItem.itemMaster);
         this.compositionBasePanel.SetBaseItem(baseItem);
         this.enchantIcon.spriteName = info.item.GetEnchantParamIconName();
@@ -83,7 +83,7 @@ public class EnchantAnimation : MonoBehaviour
         this.enchantValue.text = info.item.GetEnchantParam().ToString();
         // The parameter type is shifted down by one to index RandomIcon's sprite table, so type 1
         // lands on the first sprite; the icon order there must match the type numbering.
-        this.randomIcon.LastIndex = new int?((int)info.item.GetEnchantParamType() - 1);
+        this.randomIcon.LastIndex = info.item.GetEnchantParamType() - 1;
     }
 
     private void OnStartRandomAnimation()
