@@ -71,7 +71,7 @@ public class EnchantSelectItemRoot : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {
-        int page = (int)(this.itemListPanel.clipRange.x - (float)(this.pageWidth / 2) + (float)this.itemListPanelOffset) / this.pageWidth;
+        int page = (int)(this.itemListPanel.clipRange.x - this.pageWidth / 2 + this.itemListPanelOffset) / this.pageWidth;
         if (this.nowPage != page)
         {
             this.nowPage = page;
@@ -95,14 +95,14 @@ public class EnchantSelectItemRoot : MonoBehaviour
     public void Show()
     {
         base.gameObject.SetActive(true);
-        this.itemFilterButton.onSelectFilter += new Action<CharacterItemInfo.FilterType>(this.OnSelectFilter);
-        this.itemSortButton.onSelectSort += new Action<CharacterItemInfo.SortType>(this.OnSelectSort);
+        this.itemFilterButton.onSelectFilter += this.OnSelectFilter;
+        this.itemSortButton.onSelectSort += this.OnSelectSort;
     }
 
     public void Hide()
     {
-        this.itemFilterButton.onSelectFilter -= new Action<CharacterItemInfo.FilterType>(this.OnSelectFilter);
-        this.itemSortButton.onSelectSort -= new Action<CharacterItemInfo.SortType>(this.OnSelectSort);
+        this.itemFilterButton.onSelectFilter -= this.OnSelectFilter;
+        this.itemSortButton.onSelectSort -= this.OnSelectSort;
         base.gameObject.SetActive(false);
     }
 
