@@ -151,7 +151,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 		});
 
 		filteredItemList.ForEach(item => {
-			if (!selectedCardList.Exists(obj => obj.ItemInfo == item)) {
+			if (!selectedCardList.Exists(card => card.ItemInfo == item)) {
 				// Cards beyond 12 per page times 34 pages (408) are never created, so they cannot
 				// be browsed or selected.
 				if (cardCount >= ItemCardsPageMax * ItemPageMax) return;
@@ -266,7 +266,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 			card.SelectNumber = 0;
 			selectedCardList.Remove(card);
 			int number = 1;
-			selectedCardList.ForEach(obj => obj.SelectNumber = number++);
+			selectedCardList.ForEach(selected => selected.SelectNumber = number++);
 		} else {
 			// At most 10 items can be selected per sale; further clicks are ignored.
 			if (selectedCardList.Count >= SellMaxNumOnce) return;
@@ -308,7 +308,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 		int totalPrice = 0;
 		// Sale price is half the item's gold value with integer division, e.g. 15 gold sells for
 		// 7, summed over the selection.
-		selectedCardList.ForEach(obj => totalPrice += obj.ItemInfo.GetItemData().gold / 2);
+		selectedCardList.ForEach(card => totalPrice += card.ItemInfo.GetItemData().gold / 2);
 		return totalPrice;
 	}
 
@@ -319,10 +319,10 @@ public class ClosetItemSelectPanel : MonoBehaviour
 		}
 
 		List<CharacterItemInfo> sellList = new List<CharacterItemInfo>();
-		selectedCardList.ForEach(obj => sellList.Add(obj.ItemInfo));
+		selectedCardList.ForEach(card => sellList.Add(card.ItemInfo));
 
-		var prefab = UIBehaviour.LoadChildUIFromPrefab(this.transform.parent, sellConfirmDialogPrefab);
-		ItemSellConfirmDialog dialog = prefab.GetComponent<ItemSellConfirmDialog>();
+		var dialogObject = UIBehaviour.LoadChildUIFromPrefab(this.transform.parent, sellConfirmDialogPrefab);
+		ItemSellConfirmDialog dialog = dialogObject.GetComponent<ItemSellConfirmDialog>();
 		dialog.SetItemList(sellList);
 		// The after-sale figure is only the local estimate; the gold added on success is the price
 		// the server returns.
@@ -333,7 +333,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 	void RequestSelectItemSell(List<CharacterItemInfo> sellList)
 	{
 		var sellIdList = new List<int>();
-		sellList.ForEach(obj => sellIdList.Add(obj.Id));
+		sellList.ForEach(item => sellIdList.Add(item.Id));
 		WebAPIManager webAPI = WebAPIManager.GetInstance();
 		webAPI.WebAPI.StartTask(
 			webAPI.WebAPI.Interface.SellCharacterEquipmentAsync(webAPI.CharacterInfo.Id, sellIdList)
@@ -344,7 +344,7 @@ public class ClosetItemSelectPanel : MonoBehaviour
 					webAPI.UserInfo.Gold += sellGold;
 					// Sold items are removed locally by id, the selection is cleared, and the list
 					// is rebuilt through the filter handler.
-					itemList.RemoveAll(item => sellList.Exists(obj => obj.Id == item.Id));
+					itemList.RemoveAll(item => sellList.Exists(sold => sold.Id == item.Id));
 					DeselectAllSell();
 
 					OnChangeFilter(filter.SelectType);
