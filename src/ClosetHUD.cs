@@ -32,8 +32,8 @@ public class ClosetHUD : UIBehaviour
 		ClosetHintLabel closetHintLabel = hintObj.GetComponent<ClosetHintLabel>();
 		LoadChildUIFromPrefab(camera2D.transform, chatPrefab);
 
-		GameObject items = LoadChildUIFromPrefab(camera2D.transform, itemSelectPrefab);
-		ClosetItemSelectPanel itemSelect = items.GetComponent<ClosetItemSelectPanel>();
+		GameObject itemSelectObj = LoadChildUIFromPrefab(camera2D.transform, itemSelectPrefab);
+		ClosetItemSelectPanel itemSelect = itemSelectObj.GetComponent<ClosetItemSelectPanel>();
 		itemSelect.closetHintLabel = closetHintLabel;
 		// Selling items updates gold in the header through this callback.
 		itemSelect.onItemsSold += RefreshHeader;
