@@ -156,9 +156,9 @@ public class Composition2BasePanel : MonoBehaviour {
 		ImageLoader.LoadItemIcon( compositionItem.itemMaster.iconPath, basesItemIconTex );
 		
 		baseParam1Obj.SetActive(true);
-		string paramName = compositionItem.characterItem.GetMainParamIconName();
-		baseParam1IconSpr.spriteName = paramName;
-		baseParam1IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( paramName );
+		string paramIconName = compositionItem.characterItem.GetMainParamIconName();
+		baseParam1IconSpr.spriteName = paramIconName;
+		baseParam1IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( paramIconName );
 		baseParam1IconParaValueLabel.text = compositionItem.characterItem.GetMainParam().ToString();
 		
 		if (compositionItem.characterItem.HasSkill)
@@ -188,9 +188,9 @@ public class Composition2BasePanel : MonoBehaviour {
 		{
 			baseParam2Obj.SetActive(true);
 			
-			string subParamName = compositionItem.characterItem.GetSubParamIconName();
-			baseParam2IconSpr.spriteName = subParamName;
-			baseParam2IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( subParamName );
+			string subParamIconName = compositionItem.characterItem.GetSubParamIconName();
+			baseParam2IconSpr.spriteName = subParamIconName;
+			baseParam2IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( subParamIconName );
 			baseParam2IconParaValueLabel.text = compositionItem.characterItem.GetSubParam().ToString();
 		}
 		
@@ -199,9 +199,9 @@ public class Composition2BasePanel : MonoBehaviour {
 		if ( compositionItem.characterItem.Enchanted() ) {
 			baseParam2Obj.SetActive(true);
 			
-			string enchantName = compositionItem.characterItem.GetEnchantParamIconName();
-			baseParam2IconSpr.spriteName = enchantName;
-			baseParam2IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( enchantName );
+			string enchantIconName = compositionItem.characterItem.GetEnchantParamIconName();
+			baseParam2IconSpr.spriteName = enchantIconName;
+			baseParam2IconParaNameLabel.text = Composition2HUD.GetParamJapaneseName( enchantIconName );
 			baseParam2IconParaValueLabel.text = compositionItem.characterItem.GetEnchantParam().ToString();
 		}
 
