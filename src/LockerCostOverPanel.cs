@@ -31,7 +31,7 @@ public class LockerCostOverPanel : UIBehaviour
             PlayerPrefsManager.SetBool(PlayerPrefsManager.CharacterKey.CostOverShow, true);
             isFirstShow = false;
 
-            var window = CommonNPCWindow.Open(510);
+            CommonNPCWindow.Open(510);
         }
 
         this.gameObject.SetActive(true);
