@@ -13,8 +13,7 @@ public class ItemGetPanel : MonoBehaviour
 	{
 		var item = data.GetItemData();
 		itemBg.spriteName = Solleren.Eagle.Network.CharacterItemInfo.GetIconBackgroundSpriteName(item);
-		string itemIconPath = item.iconPath;
-		ImageLoader.LoadItemIcon(itemIconPath, this.itemIcon);
+		ImageLoader.LoadItemIcon(item.iconPath, this.itemIcon);
 		itemName.text = string.Format("{0} × {1}", item.name, data.amount);
 	}
 }
