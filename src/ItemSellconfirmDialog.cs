@@ -23,8 +23,8 @@ public class ItemSellConfirmDialog : MonoBehaviour
 		}
 
 		// Any item of rarity 3 or above switches the confirmation to the rare-item warning.
-		var rareItem = list.Any(i => i.GetItemData().rarity >= RarityCheckValue);
-		if(rareItem) {
+		var hasRareItem = list.Any(i => i.GetItemData().rarity >= RarityCheckValue);
+		if(hasRareItem) {
 			checkMessage.text = TextManager.GetString("CLOSET_EXECUTION_MESSAGE_IN_THE_CASE_OF_RARE");
 		}else {
 			checkMessage.text = TextManager.GetString("CLOSET_SALE_CONFIRM_MESSAGE");
