@@ -240,7 +240,7 @@ public class Composition2HUD : Eagle.UI.UIBehaviour
             // 鍛えられる装備品は存在しない.
             if (!itemList.Any(item => item.IsEnchantableRarity()))
             {
-                this.ShowAlertWindow(650, null, () => { SceneSelector.LoadGacha(0); });
+                this.ShowAlertWindow(650, null, () => { SceneSelector.LoadGacha((int)GachaManager.GachaMode.GACHA_TOP); });
                 return;
             }
             if (!itemList.Any(item => item.IsMaxLevel() && item.IsEnchantableRarity() && item.IsEnchantableAttachPoint()))
@@ -515,14 +515,14 @@ public class Composition2HUD : Eagle.UI.UIBehaviour
     // チュートリアルからこのコンポーネントのFSM変数に値を設定します。
     void SetFsmVariables()
     {
-        var CarrierFsmVar = TutorialManager.Instance.Fsm.FsmVariables;
+        var fsmVariables = TutorialManager.Instance.Fsm.FsmVariables;
 
-        BindFsmVariable(CarrierFsmVar, "ui2dCamera", this.ui2dCamera);
-        BindFsmVariable(CarrierFsmVar, "normalButton", this.normalButton);
-        BindFsmVariable(CarrierFsmVar, "headerMenuHomeButton", this.headerUI.menuButton);
+        BindFsmVariable(fsmVariables, "ui2dCamera", this.ui2dCamera);
+        BindFsmVariable(fsmVariables, "normalButton", this.normalButton);
+        BindFsmVariable(fsmVariables, "headerMenuHomeButton", this.headerUI.menuButton);
 
         // The FSM reads this variable name exactly as written, so its spelling must stay as it is.
-        CarrierFsmVar.GetFsmObject("comopsition2HUD").Value = this;
+        fsmVariables.GetFsmObject("comopsition2HUD").Value = this;
     }
 
     static void BindFsmVariable(HutongGames.PlayMaker.FsmVariables fsmVar, string variableName, GameObject go)
