@@ -177,7 +177,7 @@ public class GuildChatUI : MonoBehaviour
 			}
 			chatMessage.name = string.Format("{0:D4}-Chat Message", this.lastMessageIndex++);
 
-			var message = chatMessage.GetComponent<ChatMessage>() as ChatMessage;
+			var message = chatMessage.GetComponent<ChatMessage>();
 			message.SetMessage(guildMessage, this.ToggleChatWindow);
 
 			messageList.Add(message);
