@@ -64,8 +64,8 @@ public class RequestListPanel : MonoBehaviour
         var manager = WebAPIManager.GetInstance();
         // GuildId.Value assumes the character belongs to a guild. Anyone outside CurrentGuildId,
         // or with another membership type, gets no request list.
-        var isMember = CurrentGuildId == manager.CharacterInfo.GuildId.Value && (manager.CharacterInfo.GuildMembershipType == 2 ||
-                                                                                 manager.CharacterInfo.GuildMembershipType == 1);
+        var isMember = CurrentGuildId == manager.CharacterInfo.GuildId.Value && (manager.CharacterInfo.GuildMembershipType == (int)GUILD_MEMBERSHIP_TYPE.SUBMASTER ||
+                                                                                 manager.CharacterInfo.GuildMembershipType == (int)GUILD_MEMBERSHIP_TYPE.MASTER);
 
         if (!isMember)
             return;

@@ -184,7 +184,7 @@ public class SubMenuUI : MonoBehaviour
 
             case "Gacha":
                 if(!SceneSelector.IsGacha())
-                    SceneSelector.LoadGacha(0);
+                    SceneSelector.LoadGacha((int)GachaManager.GachaMode.GACHA_TOP);
                 break;
 
 			case "Guild":
