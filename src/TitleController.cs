@@ -142,13 +142,13 @@ public class TitleController : MonoBehaviour
 					else
 					{ // キャラをまだ作っていない場合はキャラ作成画面へ
 						// The order matters: no character goes to creation, then unfinished
-						// tutorial (step below 700), then a pending nightmare resume, else main
+						// tutorial (a step before Review), then a pending nightmare resume, else main
 						// menu.
 						if (webAPIManager.CharacterInfo == null)
 						{
 							SceneSelector.LoadCharacterSelect();
 						}
-						else if (webAPIManager.UserInfo.TutorialStep < 700)
+						else if (webAPIManager.UserInfo.TutorialStep < (int)TutorialStepID.Review)
 						{
 							TutorialManager.Instance.ReturnTutorialStep();
 						}
