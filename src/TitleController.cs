@@ -81,8 +81,8 @@ public class TitleController : MonoBehaviour
 	private void LoadDebugUi()
 	{
 		var panel = Instantiate(Resources.Load("UIs/Shareds/Debug/Anchor - Debug")) as GameObject;
-		var obj = GameObject.Find("WebAPIManager(Clone)");
-		panel.GetComponentInChildren<DebugAPISelector>().manager = obj.GetComponent<WebAPIManager>();
+		var managerObject = GameObject.Find("WebAPIManager(Clone)");
+		panel.GetComponentInChildren<DebugAPISelector>().manager = managerObject.GetComponent<WebAPIManager>();
 		panel.transform.parent = GameObject.Find("UI Root (2D)/Camera").transform;
 		panel.transform.localScale = Vector3.one;
 	}
@@ -248,9 +248,9 @@ public class TitleController : MonoBehaviour
 			return;
 		}
 	
-		var SmartictMenuMenuPanel = Resources.Load("UIs/SmartictUI/Smartict Menu") as GameObject;
-		var SmartictMenuInstance = Eagle.UI.UIBehaviour.LoadChildUIFromPrefab(cam.transform, SmartictMenuMenuPanel);
-		var login = SmartictMenuInstance.GetComponent<SmartictLogin>();
+		var smartictMenuPrefab = Resources.Load("UIs/SmartictUI/Smartict Menu") as GameObject;
+		var smartictMenu = Eagle.UI.UIBehaviour.LoadChildUIFromPrefab(cam.transform, smartictMenuPrefab);
+		var login = smartictMenu.GetComponent<SmartictLogin>();
 		login.UiCamera = cam;
     }
 	#endregion // OnClick
@@ -361,11 +361,11 @@ public class TitleController : MonoBehaviour
 											// Set only after the masters above have been fetched.
 											webAPI.AutoUpdateMaster = true; //マスターは取得した
 
-											object obj = SharedObjectManager.Get("SMARTICTLOGIN");
+											object transferId = SharedObjectManager.Get("SMARTICTLOGIN");
 											// The shared object is present only after a transfer
 											// login; it is unregistered so the success dialog
 											// shows once.
-											if (obj != null)
+											if (transferId != null)
 											{ //引越成功
 												SharedObjectManager.Unregister("SMARTICTLOGIN");
 												OpenSmartictLoginSuccessDialog();
