@@ -85,22 +85,20 @@ public class LoginMessage
 			return;
 		}
 		Done = true;
-		bool flag = false;
-		LoginMessageTable loginMessageTable = MasterDataManager.Instance.Get<LoginMessageTable>();
+		bool windowOpened = false;
 		// Rows are tried in table order and only the first matching row opens a window.
-		foreach (LOGIN_MESSAGE_DATA item in loginMessageTable.All())
+		foreach (LOGIN_MESSAGE_DATA item in MasterDataManager.Instance.Get<LoginMessageTable>().All())
 		{
 			if (RunMethods(item))
 			{
-				CommonNPCWindow commonNPCWindow = CommonNPCWindow.Open(item.npcWindowCode);
-				commonNPCWindow.OnClose += after;
-				flag = true;
+				CommonNPCWindow.Open(item.npcWindowCode).OnClose += after;
+				windowOpened = true;
 				break;
 			}
 		}
 		// Saved after the checks run, so last_login_time compares against the previous login.
 		PlayerPrefsManager.SetDateTime(PlayerPrefsManager.CharacterKey.LastLoginTime, DateTime.Now);
-		if (!flag)
+		if (!windowOpened)
 		{
 			// When a window opened, after runs only when that window closes.
 			after();
