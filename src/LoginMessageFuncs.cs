@@ -19,8 +19,7 @@ public class LoginMessageFuncs
 	{
 		// Range(0, 100) gives 0 to 99, so percent 30 passes 30 in 100 times; 0 never passes, 100
 		// always passes.
-		int num = UnityEngine.Random.Range(0, 100);
-		return num < percent;
+		return UnityEngine.Random.Range(0, 100) < percent;
 	}
 
 	public static bool Level(int arg)
@@ -45,26 +44,25 @@ public class LoginMessageFuncs
 
 	public static bool LockHoleNum(int arg)
 	{
-		HoleTable masterData = MasterDataManager.Instance.Get<HoleTable>();
+		HoleTable holeTable = MasterDataManager.Instance.Get<HoleTable>();
 		// Counts holes in courses up to lastCourseId minus unlocked holes, e.g. 27 minus 20 gives
 		// 7 locked.
-		return masterData.All().Count((HOLE_DATA hole) => hole.master_course_code <= CharacterHoleInfo.lastCourseId) - CharacterHoleInfo.GetUnlockedHoleCodes().Count() >= arg;
+		return holeTable.All().Count(hole => hole.master_course_code <= CharacterHoleInfo.lastCourseId) - CharacterHoleInfo.GetUnlockedHoleCodes().Count() >= arg;
 	}
 
 	private static bool LastTime(PlayerPrefsManager.CharacterKey key, int daysAgo)
 	{
-		DateTime dateTime = PlayerPrefsManager.GetDateTime(key);
+		DateTime lastTime = PlayerPrefsManager.GetDateTime(key);
 		// With no stored time, it records now, so the check is false until the days pass from this
 		// first run.
-		if (dateTime.CompareTo(default(DateTime)) == 0)
+		if (lastTime.CompareTo(default(DateTime)) == 0)
 		{
 			PlayerPrefsManager.SetDateTime(key, DateTime.Now);
-			dateTime = DateTime.Now;
+			lastTime = DateTime.Now;
 		}
-		TimeSpan timeSpan = DateTime.Now - dateTime;
 		// Strictly greater, so daysAgo 3 needs more than 72 hours; daysAgo 0 passes after any
 		// elapsed time.
-		return timeSpan > TimeSpan.FromDays(daysAgo);
+		return DateTime.Now - lastTime > TimeSpan.FromDays(daysAgo);
 	}
 
 	public static bool LastHoleUnlockTime(int daysAgo)
