@@ -52,8 +52,8 @@ public class GooglePlayGameServices : MonoBehaviour
 		// Only the first call creates the object; later calls keep the existing instance.
 		if (Instance == null)
 		{
-			GameObject gameObject = new GameObject("GooglePlayGameServices");
-			Instance = gameObject.AddComponent<GooglePlayGameServices>();
+			GameObject go = new GameObject("GooglePlayGameServices");
+			Instance = go.AddComponent<GooglePlayGameServices>();
 		}
 	}
 
@@ -154,7 +154,7 @@ public class GooglePlayGameServices : MonoBehaviour
 
 	public static void UpdateLeaderBoard()
 	{
-		if (!(Instance == null))
+		if (Instance != null)
 		{
 			Instance.UpdateLeaderBoardScores();
 		}
@@ -178,7 +178,7 @@ public class GooglePlayGameServices : MonoBehaviour
 
 	public static void UpdateAchievements()
 	{
-		if (!(Instance == null))
+		if (Instance != null)
 		{
 			Instance.UpdateHoleAchievements();
 		}
@@ -189,12 +189,12 @@ public class GooglePlayGameServices : MonoBehaviour
 		List<int> unlockedHoleCodes = CharacterHoleInfo.GetUnlockedHoleCodes();
 		foreach (KeyValuePair<int, string> holeAchievement in HoleAchievements)
 		{
-			int key = holeAchievement.Key;
-			string value = holeAchievement.Value;
-			if (unlockedHoleCodes.Contains(key))
+			int holeCode = holeAchievement.Key;
+			string achievementId = holeAchievement.Value;
+			if (unlockedHoleCodes.Contains(holeCode))
 			{
-				DebugLog("Unlock Achievement " + value);
-				Unlock(value);
+				DebugLog("Unlock Achievement " + achievementId);
+				Unlock(achievementId);
 			}
 		}
 	}
@@ -209,8 +209,8 @@ public class GooglePlayGameServices : MonoBehaviour
 		}
 		// The achievements list is never filled here, so the lookup finds nothing and progress is
 		// reported unless the id was already recorded.
-		IAchievement iAchievement = achievements.Where((IAchievement a) => a.id == id).FirstOrDefault();
-		if (iAchievement == null || !iAchievement.completed)
+		IAchievement achievement = achievements.Where(a => a.id == id).FirstOrDefault();
+		if (achievement == null || !achievement.completed)
 		{
 			Social.ReportProgress(id, 100.0, delegate(bool success)
 			{
