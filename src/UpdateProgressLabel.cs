@@ -12,7 +12,7 @@ public class UpdateProgressLabel : MonoBehaviour {
 	void UpdateLabel(float progress)
 	{
 		// Floors rather than rounds, so 0.999 shows "99%" and only a full 1.0 shows "100%".
-		float floatDL = Mathf.Floor(progress * 100.0f);
-		this.progresslabel.text = floatDL + "%";
+		float percent = Mathf.Floor(progress * 100.0f);
+		this.progresslabel.text = percent + "%";
 	}
 }
