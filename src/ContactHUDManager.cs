@@ -19,8 +19,7 @@ public static class ContactHUDManager
 		if (contactHUD != null) return;
 		contactType = null;
 		contactText = string.Empty;
-		var obj = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(false), "UIs/ContactUI/Contact HUD");
-		contactHUD = obj.GetComponent<ContactHUD>();
+		contactHUD = UIBehaviour.LoadChildUIFromPath(UIBehaviour.Find2DUiCamera(false), "UIs/ContactUI/Contact HUD").GetComponent<ContactHUD>();
 		contactHUD.SetPresetTexts(WebAPIManager.GetInstance().CharacterInfo.Name, TeamName(), TypeText(), contactText);
 	}
 

@@ -70,13 +70,11 @@ public class HeaderUI : MonoBehaviour
 		// else it is a back button.
 		if (Eagle.SceneSelector.IsMainMenu() && !ShopHUD.Opened && !IsSubMenuOpen)
 		{
-			var spriteName = "Notice off";
-			UpdateReturnButton(spriteName);
+			UpdateReturnButton("Notice off");
 		}
 		else
 		{
-			var spriteName = "button_return_off";
-			UpdateReturnButton(spriteName);
+			UpdateReturnButton("button_return_off");
 		}
 	}
 
