@@ -48,11 +48,11 @@ namespace Server
 		JsonData UseCharacterItem(Call call)
 		{
 			var item = CharacterItem(call);
-			var data = State.MasterRow("ItemTable", (int)item["masterItemCode"]);
+			var master = State.MasterRow("ItemTable", (int)item["masterItemCode"]);
 			var character = Character(call);
 			int max = State.Int(character, "maxStamina");
-			int value = State.Int(data, "resultValue");
-			int restored = State.Int(data, "resultType") == 1 ? value : State.Int(data, "resultType") == 2 ? max * value / 100 : 0;
+			int value = State.Int(master, "resultValue");
+			int restored = State.Int(master, "resultType") == 1 ? value : State.Int(master, "resultType") == 2 ? max * value / 100 : 0;
 			character["stamina"] = System.Math.Min(max, State.StaminaNow(character) + restored);
 			character["staminaUpdatedAt"] = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			TakeOne(item);
