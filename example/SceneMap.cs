@@ -9,7 +9,7 @@ namespace Example
 	{
 		/// <summary>
 		/// The controllers on each scene's root object, for the scenes whose controller is in the
-		/// build; a later area adds its scene here.
+		/// build.
 		/// </summary>
 		public static readonly Dictionary<string, Type[]> Controllers = new Dictionary<string, Type[]>
 		{
