@@ -1,4 +1,4 @@
-// The support area's scenes and prefabs as their files hold them: Play Games button, config, code input, error screen, loading progress, contact form, transfer menu.
+// The support scenes and prefabs as their files hold them: Play Games button, config, code input, error screen, loading progress, contact form, transfer menu.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
