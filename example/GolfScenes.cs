@@ -88,8 +88,8 @@ namespace Example
 			root.GetComponent<GolfCourseController>().enabled = false;
 			Prefabs.GolfCourseEvents();
 			TeamScenes.TeamEventResult();
-			const string hud = "UIs/GolfCourseHUD/";
-			var hudPrefab = Resources.Load<GolfCourseHUD>(hud + "GolfCourseHUD").transform;
+			const string path = "UIs/GolfCourseHUD/";
+			var hudPrefab = Resources.Load<GolfCourseHUD>(path + "GolfCourseHUD").transform;
 			if (hudPrefab.Find("2D UI Objects") != null)
 			{
 				return;
@@ -100,15 +100,15 @@ namespace Example
 			var camera3d = Prefabs.Path(hudPrefab, "3D UI Objects/3D UI Camera").gameObject;
 			camera3d.AddComponent<UICamera>();
 			camera3d.AddComponent<Camera>();
-			Prefabs.Path(Resources.Load<ShotGauge>(hud + "2DParts/Shot Gauge UI").transform, "Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button");
-			Resources.Load<ShotTypeLabel>(hud + "2DParts/Shot Type UI");
-			Resources.Load<LandFormTexture>(hud + "2DParts/Land Form Texture UI");
-			Resources.Load<ShotResultUI>(hud + "2DParts/Shot Result UI");
-			Resources.Load<LieUI>(hud + "2DParts/Lie UI");
-			Resources.Load<HoleInformation>(hud + "2DParts/Hole Information UI");
-			Resources.Load<ClubTableUI>(hud + "2DParts/Club Table UI");
-			Resources.Load<CurveTypeTableUI>(hud + "2DParts/Curve Type Table UI");
-			Resources.Load<PlayPointDirector>(hud + "2DParts/Pp Board");
+			Prefabs.Path(Resources.Load<ShotGauge>(path + "2DParts/Shot Gauge UI").transform, "Shot Gauge Button Anchor/Shot Gauge Button Panel/Shot Button");
+			Resources.Load<ShotTypeLabel>(path + "2DParts/Shot Type UI");
+			Resources.Load<LandFormTexture>(path + "2DParts/Land Form Texture UI");
+			Resources.Load<ShotResultUI>(path + "2DParts/Shot Result UI");
+			Resources.Load<LieUI>(path + "2DParts/Lie UI");
+			Resources.Load<HoleInformation>(path + "2DParts/Hole Information UI");
+			Resources.Load<ClubTableUI>(path + "2DParts/Club Table UI");
+			Resources.Load<CurveTypeTableUI>(path + "2DParts/Curve Type Table UI");
+			Resources.Load<PlayPointDirector>(path + "2DParts/Pp Board");
 			Prefabs.Hide(Resources.Load<GolfBallEffect>("GolfCourseObjects/GolfBall"), "recoverMpPrefab", "trailCommonPrefab", "trailNiceShotPrefab", "trailPuttingPrefab", "particlePrefab");
 
 			var effect = Resources.Load("Effects/Effect") as GameObject;
