@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using LitJson;
 using Server;
+using Solleren.Eagle.Network;
 using UnityEngine;
 
 namespace Example
@@ -17,7 +18,7 @@ namespace Example
 			int code = (int)state.HoldEvent()["code"];
 			var player = state.Characters[0];
 			player["guildId"] = 1;
-			player["guildMembershipType"] = 1;
+			player["guildMembershipType"] = (int)GUILD_MEMBERSHIP_TYPE.MASTER;
 			state.AddEventScore(code, 41, (int)player["id"], 250);
 			foreach (var mate in new[] { "Aki", "Ren" })
 			{

@@ -1,6 +1,7 @@
 // The team scenes as their files hold them: the team screen's panels and dialogs wired to each other, the team event's views, and the prefabs they load.
 using System;
 using Server;
+using Solleren.Eagle.Network;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -13,7 +14,7 @@ namespace Example
 		/// </summary>
 		public static void MasterOfEagles(State state)
 		{
-			Players.JoinTeam(state, "device/player", 9101, 1);
+			Players.JoinTeam(state, "device/player", 9101, (int)GUILD_MEMBERSHIP_TYPE.MASTER);
 			HoldTeamEvent(state);
 		}
 
