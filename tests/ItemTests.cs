@@ -130,7 +130,6 @@ public class ItemTests : GameTest
 
 		Tap(Card(SportShirt).CardButton);
 		Assert.Equal("4", Text("Controller/mainMenuPanel/UPPER_BODY/costLabel"));
-		var pc = Card(ProShirt);
 		Tap(Card(ProShirt).CardButton);
 		// The first time, an NPC window explains the cost.
 		Assert.NotNull(GameObject.Find("Controller/costOverPanel"));
