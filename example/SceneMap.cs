@@ -80,7 +80,7 @@ namespace Example
 			Type[] controllers;
 			if (!Controllers.TryGetValue(scene, out controllers))
 			{
-				Console.WriteLine("[scene] " + scene + " (no controller in the build yet)");
+				Console.WriteLine("[scene] " + scene + " (no controller in the build)");
 				return;
 			}
 			Console.WriteLine("[scene] " + scene);
