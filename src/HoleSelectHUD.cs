@@ -283,7 +283,7 @@ public class HoleSelectHUD : UIBehaviour
 	
 	void LoadHoleSelectScene(int courseNum)
 	{
-		if (!CharacterHoleInfo.GetUnlockedHoleInfoList().Exists(info => info.GetHoleData().master_course_code == courseNum)) {
+		if (!CharacterHoleInfo.GetUnlockedCourseCodes().Contains(courseNum)) {
 			return;
 		}
 		
